@@ -1,0 +1,45 @@
+using System.ComponentModel;
+using Android.Content;
+using Android.Graphics;
+using AndroidX.Core.Content;
+using evrenix.evrenixTouch.Renderers;
+using Xamarin.Forms.Platform.Android;
+
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Entry), typeof(CustomBorderedEntryRenderer))]
+namespace evrenix.evrenixTouch.Renderers
+{
+	/// <summary>
+	/// Every Forms Entry gets the red border drawable as its background, whatever its state,
+	/// because the renderer is exported for the base Entry type.
+	/// </summary>
+	public class CustomBorderedEntryRenderer : EntryRenderer
+	{
+		public CustomBorderedEntryRenderer(Android.Content.Context context) : base(context)
+		{
+		}
+
+		public object UITextBorderStyle { get; private set; }
+
+		protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Entry> e)
+		{
+			base.OnElementChanged(e);
+			DrawRedBorder();
+		}
+
+		protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+		 	base.OnElementPropertyChanged(sender, e);
+			// Runs after every property change, so a background set any other way is replaced on
+			// the next change.
+			DrawRedBorder();	
+		}
+
+		private void DrawRedBorder()
+		{
+			if (Control != null)
+			{
+				Control.Background = AndroidX.Core.Content.Resources.ResourcesCompat.GetDrawable(Resources, Resource.Drawable.RedBorderDrawable, null);	
+			}
+		}
+	}
+}

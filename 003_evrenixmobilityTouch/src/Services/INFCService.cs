@@ -1,0 +1,20 @@
+using core;
+using Plugin.NFC;
+using Xamarin.Forms;
+using OpenContext = evrenix.mobility.Touch.Common.OpenContext;
+
+namespace evrenix.mobility.Touch.Services
+{
+    /// <summary>
+    /// Receives NFC tags while listening is active.
+    /// </summary>
+    public interface INFCService
+    {
+        /// <summary>
+        /// Handles a tag read anywhere in the app, not just on one page.
+        /// </summary>
+        void OnNFCMessageReceivedGlobal(ITagInfo tagInfo);
+        void StartListening();
+        void StopListening();
+    }
+}

@@ -1,0 +1,23 @@
+using evrenix.mobility.Data;
+using evrenix.mobility.Engine;
+using evrenix.mobility.Touch.Services;
+using evrenix.mobility.Touch.Utils;
+using evrenix.mobility.Touch.ViewFormModels.Article;
+
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace evrenix.mobility.Touch.ViewForms.Article {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FicheArticleView : ContentPage, IBasePage {
+        /// <summary>
+        /// Code-behind for the article detail page; the XAML is compiled at build time, so markup
+        /// errors fail the build.
+        /// </summary>
+        public FicheArticleView() {
+            // Must run first, since it builds the controls that the XAML declares.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Runtime.CompilerServices;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.CommunityToolkit.Extensions;
+using evrenix.mobility.Touch.Extensions;
+using evrenix.mobility.Touch.ViewForms.Achat.RecepAchats;
+using evrenix.mobility.Touch.ViewForms.Achat.TiersAchats;
+using evrenix.mobility.Touch.CustomControls;
+
+namespace evrenix.mobility.Touch.ViewForms.Templates
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ListeReceptionnerAchatTemplates : ResourceDictionary
+    {
+        /// <summary>
+        /// Code-behind for a resource dictionary of row templates; the XAML is compiled at build
+        /// time, so binding and resource errors surface early.
+        /// </summary>
+        public ListeReceptionnerAchatTemplates()
+        {
+            // Must run before any template is looked up, or the dictionary stays empty.
+            InitializeComponent();
+        }
+
+    }
+}
