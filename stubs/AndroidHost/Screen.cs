@@ -55,6 +55,7 @@ namespace AndroidHost
         readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> itemViews = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
         AActivity activity;
         List<Item> items = new List<Item>();
+        List<Page> appeared = new List<Page>();
         TextWriter output;
         string shown;
         volatile bool printed;
@@ -348,8 +349,15 @@ namespace AndroidHost
             var text = new System.Text.StringBuilder();
             if (page != null)
             {
+                // Pages no longer shown disappear and the shown ones appear, as Android's platform tells them.
+                foreach (var p in appeared.Except(chain).Reverse())
+                    p.SendDisappearing();
                 foreach (var p in chain)
+                {
                     Render(p);
+                    p.SendAppearing();
+                }
+                appeared = chain;
                 text.AppendLine("== " + (string.IsNullOrEmpty(page.Title) ? "" : page.Title + " ") + "(" + page.GetType().Name + ")" + (page.IsBusy ? " [busy]" : "") + " ==");
                 foreach (var p in chain.OfType<TabbedPage>())
                     foreach (var child in p.Children)
