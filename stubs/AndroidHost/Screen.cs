@@ -52,6 +52,7 @@ namespace AndroidHost
         readonly Type activityType;
         readonly object gate = new object();
         readonly List<Popup> popups = new List<Popup>();
+        readonly List<string> toasts = new List<string>();
         readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> itemViews = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
         AActivity activity;
         List<Item> items = new List<Item>();
@@ -146,6 +147,11 @@ namespace AndroidHost
                     Input = () => value,
                     SetInput = text => value = a.MaxLength >= 0 && text.Length > a.MaxLength ? text.Substring(0, a.MaxLength) : text
                 });
+            });
+            // Toasts (UIKit's and Acr.UserDialogs') are shown under the next screen printed.
+            MessagingCenter.Subscribe<object, string>(this, "evrenix.Toast", (sender, message) =>
+            {
+                lock (gate) toasts.Add(message);
             });
             ADialog.Changed += (s, e) =>
             {
@@ -251,6 +257,9 @@ namespace AndroidHost
                     var item = Find(argument);
                     if (item == null)
                         return "no element " + argument;
+                    // Every touch goes through the activity first, as on Android.
+                    activity.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0));
+                    activity.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0));
                     if (item.Tap == null)
                         return "nothing happens";
                     item.Tap();
@@ -381,9 +390,13 @@ namespace AndroidHost
                     text.AppendLine("   input: " + top.Input());
                 text.AppendLine("   choose: " + string.Join(" ", top.Buttons.Select(b => "[" + b + "]")));
             }
-            var screen = text.ToString();
             lock (gate)
             {
+                foreach (var toast in toasts)
+                    text.AppendLine("~~ " + toast);
+                force |= toasts.Count > 0;
+                toasts.Clear();
+                var screen = text.ToString();
                 if (!force && screen == shown)
                     return;
                 // A page that changes by itself (navigation, a dialog) is printed again; its numbers then apply.
@@ -393,6 +406,8 @@ namespace AndroidHost
                 printed = true;
                 items = list;
                 output.Write(screen);
+                if (screen.Contains("\n~~ "))
+                    shown = screen.Substring(0, screen.IndexOf("\n~~ ") + 1);
                 output.Flush();
             }
         }
