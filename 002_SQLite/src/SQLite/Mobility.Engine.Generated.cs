@@ -2,7 +2,6 @@ using evrenix.mobility.UIKit;
 using data;
 using SQLite;
 using System;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace SQLite

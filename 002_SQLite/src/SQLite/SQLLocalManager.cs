@@ -1,7 +1,7 @@
 using core;
 using dao;
 using data;
-using engine.Sync;
+using static engine.Sync;
 using service;
 using System;
 using System.Collections.Generic;

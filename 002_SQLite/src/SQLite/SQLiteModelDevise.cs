@@ -1,6 +1,5 @@
 using evrenix.mobility.UIKit;
 using SQLite;
-using static evrenix.mobility.Engine.CSVEngine;
 
 namespace SQLite
 {

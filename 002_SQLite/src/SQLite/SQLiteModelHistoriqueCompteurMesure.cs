@@ -1,5 +1,4 @@
 using System;
-using evrenix.mobility.Engine.data;
 
 namespace SQLite
 {

@@ -1,7 +1,6 @@
 using System;
 using evrenix.mobility.UIKit;
 using SQLite;
-using static evrenix.mobility.Engine.CSVEngine;
 
 namespace SQLite
 {

@@ -10,7 +10,6 @@ using Microsoft.IdentityModel.Tokens;
 using Newtonsoft.Json;
 using RestSharp;
 using data;
-using Service;
 using service;
 using tools;
 using core;

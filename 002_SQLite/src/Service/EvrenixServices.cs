@@ -10,7 +10,7 @@ using System.ServiceModel;
 using System.Net;
 using tools;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using evrenix.mobility.UIKit.Dialogs;
 
 namespace service

@@ -2,9 +2,7 @@ using System;
 using System.Threading.Tasks;
 using core;
 using data;
-using domain;
 using service;
-using service.ModelOcr;
 using tools;
 
 namespace dao {

@@ -1,6 +1,5 @@
 using evrenix.mobility.UIKit.Dialogs;
 using data;
-using provider;
 using System;
 using System.Collections.Generic;
 using System.Linq;

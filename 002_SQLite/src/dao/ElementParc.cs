@@ -1,11 +1,9 @@
 using data;
-using data.Referentiel;
-using data.Services.Search;
+using static data.Referentiel;
 using service;
 using SQLite;
 using System;
 using System.Collections.Generic;
-using Xamarin.Essentials;
 
 namespace dao
 {

@@ -1,16 +1,13 @@
 using System;
 using data;
 using System.ServiceModel;
-using SessionEntity = utils.SessionEntity;
 using Newtonsoft.Json;
 using RestSharp;
 using System.Net.Http;
 
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using HttpStatusCode = System.Net.HttpStatusCode;
 using MediaTypeHeaderValue = System.Net.Http.Headers.MediaTypeHeaderValue;
-using ObjectAttached = vl.OvlObjectAttached;
 using Application = Xamarin.Forms.Application;
 using Newtonsoft.Json.Serialization;
 

@@ -4,7 +4,7 @@ using data;
 using Newtonsoft.Json;
 using System;
 using tools;
-using data.Referentiel;
+using static data.Referentiel;
 
 namespace dao
 {

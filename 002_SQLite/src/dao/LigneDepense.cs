@@ -1,6 +1,6 @@
 using System;
 using tools;
-using data.Referentiel;
+using static data.Referentiel;
 using core;
 using evrenix.mobility.Engine;
 

@@ -2,18 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using core;
-using engine.PerformedDocument;
-using engine.Sync;
-using rest.data;
+using static engine.Sync;
 using service;
 using tools;
 using data;
-using rest.helpers;
 
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using System.Reflection;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
 
 namespace dao

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using core;
 using data;
-using rest.data;
-using rest.helpers;
 using tools;
 
 namespace dao

@@ -1,5 +1,4 @@
 using System;
-using dao.business;
 
 namespace dao
 {

@@ -1,7 +1,4 @@
 using System;
-using dao.business;
-using dao.core;
-using dao.data;
 
 namespace dao
 {

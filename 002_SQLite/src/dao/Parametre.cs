@@ -1,4 +1,3 @@
-using zenrivan;
 
 
 namespace dao

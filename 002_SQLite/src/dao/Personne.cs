@@ -1,15 +1,9 @@
 using data;
 using System;
 using Xamarin.Forms;
-using ZenriVan.Data.Referentiel.CodeLibelles;
 using System.Linq;
-using engine.Sync;
-using ERP;
-using res;
+using static engine.Sync;
 using ZenriVan;
-using ZenriVan.Enums;
-using ZenriVan.Models;
-using ERP.FileMobility;
 using dao;
 namespace dao {
     /// <summary>

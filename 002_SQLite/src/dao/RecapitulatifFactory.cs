@@ -1,5 +1,5 @@
 using data;
-using engine.Sync;
+using static engine.Sync;
 using System;
 using System.Collections.Generic;
 using System.Linq;

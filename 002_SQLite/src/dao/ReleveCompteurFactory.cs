@@ -1,7 +1,7 @@
 using core;
 using data;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,7 @@
 using core;
 using data;
 using dao;
-using data.Referentiel;
+using static data.Referentiel;
 using service;
 using System;
 using System.Collections.Generic;

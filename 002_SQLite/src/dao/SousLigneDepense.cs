@@ -1,5 +1,4 @@
 using tools;
-using tools.recherche;
 using data;
 using Newtonsoft.Json;
 using System;

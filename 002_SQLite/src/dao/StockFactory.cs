@@ -1,9 +1,8 @@
 using core;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
-using engine.Sync;
-using engine.Utils;
+using static engine.Sync;
 using service;
 using System;
 using System.Collections.Generic;

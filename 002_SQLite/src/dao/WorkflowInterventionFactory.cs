@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
 using service;
 using Xamarin.Forms;

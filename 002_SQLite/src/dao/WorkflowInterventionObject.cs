@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using tools = evrenix.mobility.Engine.Tools;
-using data = evrenix.mobility.Engine.Data;
-using engine = evrenix.mobility.Engine;
+using tools;
+using data;
+using engine;
 using dao;
-using core = evrenix.mobility.Core;
-using service = evrenix.mobility.Engine.Services;
+using core;
+using service;
 using evrenix.mobility.UIKit.Dialogs;
 using evrenix.mobility.Engine.Cultures;
 

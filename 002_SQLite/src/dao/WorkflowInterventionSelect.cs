@@ -1,13 +1,13 @@
 using System.Collections.Generic;
-using engine = evrenix.mobility.Engine;
-using data = evrenix.mobility.Engine.Data;
-using tools = evrenix.mobility.Engine.Tools;
+using engine;
+using data;
+using tools;
 using dao;
 using System;
 using System.Linq;
 using evrenix.mobility.Engine.Cultures;
-using core = evrenix.mobility.Core;
-using service = evrenix.mobility.Engine.Services;
+using core;
+using service;
 
 namespace dao
 {

@@ -1,7 +1,4 @@
-using evrenix.mobility.Utilities;
 using data;
-using Utilities;
-using static storeCommonResources.AppDataConstants;
 
 namespace dao {
     public class ElementPaye : DomainObject {

@@ -1,4 +1,3 @@
-using evrenix.mobility.Engine.code;
 using dao;
 
 namespace data

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using dao;
 using data;
-using data.Enums;
+using static data.Enums;
 using engine;
 using core;
 using SQLite;

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using core;
-using core.localisation;
 using dao;
 using data;
 using service;
 using tools;
-using Xamarin.Essentials;
 using evrenix.mobility.Engine.Cultures;
 using static engine.SynchroEventArgs;
 

@@ -10,8 +10,6 @@ using SQLite;
 using evrenix.mobility.UIKit;
 using evrenix.mobility.Engine.Cultures;
 using core;
-using os;
-using image;
 using System.Xml.Serialization;
 using evrenix.mobility.Engine;
 

@@ -14,8 +14,6 @@ using service;
 using data;
 using tools;
 using core;
-using schema;
-using business;
 using Newtonsoft.Json;
 using ZenriVan;
 using evrenix.mobility.UIKit.Cartography;

@@ -1,6 +1,4 @@
 using System;
-using evrenix.mobility.Engine.data;
-using evrenix.mobility.Engine.domain;
 
 namespace evrenix.mobility.Engine.dao
 {

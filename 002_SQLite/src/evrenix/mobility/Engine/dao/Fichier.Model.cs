@@ -1,5 +1,3 @@
-using evrenix.mobility.Engine.data;
-using evrenix.mobility.Engine.domain;
 
 namespace evrenix.mobility.Engine.dao
 {
