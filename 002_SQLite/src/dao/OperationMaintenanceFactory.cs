@@ -39,8 +39,8 @@ namespace dao
 
                     // Filter on the valued properties of the current persistent operation, built
                     // once and reused on later reads.
-                    filtreProprietes.AddFiltreAttribute("Shapetype", shapeType: null, valueX: "OperationMaintenance");
-                    filtreProprietes.AddFiltreAttribute("Identifiant", shapeType: null, valueX: PersistentId + "!");
+                    filtreProprietes.AddFiltreAttribute("Shapetype", null, "OperationMaintenance");
+                    filtreProprietes.AddFiltreAttribute("Identifiant", null, PersistentId + "!");
                 }
                 return filtreProprietes;
             }
@@ -104,9 +104,9 @@ namespace dao
             // Récupération des documents de l'OM
             var filtreDocuments = new Filtre("RelDocumentFichier");
             // Only documents flagged for remote viewing are copied onto the work order.
-            filtreDocuments.AddFiltreAttribute("VuEnDeporte", valueX: true);
-            filtreDocuments.AddFiltreAttribute("Shapetype", shapeType: null, valueX: "OperationMaintenance");
-            filtreDocuments.AddFiltreAttribute("Identifiant", shapeType: null, valueX: om.GetUniqueId() + "!");
+            filtreDocuments.AddFiltreAttribute("VuEnDeporte", null, true);
+            filtreDocuments.AddFiltreAttribute("Shapetype", null, "OperationMaintenance");
+            filtreDocuments.AddFiltreAttribute("Identifiant", null, om.GetUniqueId() + "!");
             var relDocumentsFichier = ((IDataManager)DataManager.Offline).GetObjects<RelDocumentFichier>(filtreDocuments, 0);
 
 

@@ -347,6 +347,11 @@ namespace data
 			}
 		}
 
+		public void AddFiltreAttribute(string propertyName, object infValue, object value)
+		{
+			AddFiltreAttribute(propertyName, infValue, value, null, false);
+		}
+
 		public void AddFiltreAttribute(string propertyName, object infValue, object value, object supValue)
 		{
 			AddFiltreAttribute(propertyName, infValue, value, supValue, false);

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using System.ServiceModel.Web;
 
 namespace data
 {

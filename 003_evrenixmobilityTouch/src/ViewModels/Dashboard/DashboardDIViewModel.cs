@@ -188,7 +188,7 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
             // The trailing "!" is part of the filter value passed for the current user.
             filtre.AddFiltreAttribute("Demandeur", EvrenixServices.Utilisateur + "!");
             // The statuses are joined with "|" so the filter matches any of them.
-            filtre.AddFiltreAttribute("Statut", statut: Statuts.DemandeIntervention.CodeEnvoyee + "|" + Statuts.DemandeIntervention.CodePriseEnCompte + "|" + Statuts.DemandeIntervention.CodeEnCours + "|" + Statuts.DemandeIntervention.CodeRefusee + "|" + Statuts.DemandeIntervention.CodeAbandonnee + "|" + Statuts.DemandeIntervention.CodeAValider + "|" + Statuts.DemandeIntervention.CodeValidee + "|" + Statuts.DemandeIntervention.CodeTerminee + "|" + Statuts.DemandeIntervention.CodeCreee);
+            filtre.AddFiltreAttribute("Statut", Statuts.DemandeIntervention.CodeEnvoyee + "|" + Statuts.DemandeIntervention.CodePriseEnCompte + "|" + Statuts.DemandeIntervention.CodeEnCours + "|" + Statuts.DemandeIntervention.CodeRefusee + "|" + Statuts.DemandeIntervention.CodeAbandonnee + "|" + Statuts.DemandeIntervention.CodeAValider + "|" + Statuts.DemandeIntervention.CodeValidee + "|" + Statuts.DemandeIntervention.CodeTerminee + "|" + Statuts.DemandeIntervention.CodeCreee);
             filtre.AddFiltreAttribute("DemandeCourante", true);
             filtre.Sort("NumeroNum", SortOrder.DESC);
             if (filtre.ExtendedProperties == null) filtre.ExtendedProperties = new Dictionary<string, string>();

@@ -1,5 +1,4 @@
 using data;
-using stddata;
 using System.Runtime.Serialization;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
