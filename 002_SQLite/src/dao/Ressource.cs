@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using data;
+
+namespace dao
+{
+    /// <summary>
+    /// Business object over ModelRessource.
+    /// </summary>
+    public class Ressource : DomainObject
+    {
+        public Ressource() : this("") { }
+        public Ressource(string id) : base(id) { }
+        public Ressource(ModelBase model) : base(model) { }
+
+
+        /// <summary>
+        /// Copies the stored values into the backing fields, so loading records no modification;
+        /// linked objects are fetched from their ids on first read. AfterLoad comes last.
+        /// </summary>
+        public override void Load(ModelBase modelBase)
+        {
+            base.Load(modelBase);
+            ModelRessource model = (ModelRessource)modelBase;
+
+
+            _dateCreation = model.DateCreation;
+            _dateModif = model.DateModif;
+            _dateDerniereSynchro = model.DateDerniereSynchro;
+            _id = model.Id;
+            _libelle = model.Libelle;
+            _userModifId = model.UserModifId;
+            _userCreationId = model.UserCreationId;
+            _actif = model.Actif;
+            _uniqueId = model.UniqueId;
+            AfterLoad(model);
+        }
+    }
+}
