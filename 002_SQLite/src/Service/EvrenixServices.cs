@@ -78,7 +78,7 @@ namespace service
             get
             {
                 // Connecting is allowed from a weak signal upwards.
-                return (AppManagerAccess.Manager.SignalStrenght() >= SignalStrength.Weak);
+                return (AppManagerAccess.Manager.SignalStrenght() >= ESignalStrength.Poor);
             }
         }
 

@@ -4,7 +4,6 @@ using data;
 using engine;
 using service;
 using tools;
-using static data.ConstantEntity;
 
 namespace dao
 {

@@ -8,7 +8,7 @@ using engine;
 using Microsoft.AppCenter.Crashes;
 using service;
 using tools;
-using static engine.Sync.Engine;
+using static engine.Sync;
 
 namespace dao
 {

@@ -9,7 +9,6 @@ using System.Threading;
 using core;
 using dao;
 using data;
-using data.Referentiel.CodeLibelles;
 using service;
 using tools;
 #endregion

@@ -130,7 +130,10 @@ namespace data
                 None,
                 Partial,
                 Complete,
-                Error
+                Error,
+                Simple,
+                WithChildsOrParents,
+                Failed
             }
             public ESyncState SyncState { get; set; }
             /// <summary>

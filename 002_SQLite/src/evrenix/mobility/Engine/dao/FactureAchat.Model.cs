@@ -1,6 +1,7 @@
 using System;
+using data;
 
-namespace evrenix.mobility.Engine.dao
+namespace dao
 {
 	//====================================
 	/// <summary>

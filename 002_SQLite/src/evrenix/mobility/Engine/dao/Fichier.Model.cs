@@ -1,5 +1,6 @@
+using data;
 
-namespace evrenix.mobility.Engine.dao
+namespace dao
 {
 	//====================================
 	/// <summary>

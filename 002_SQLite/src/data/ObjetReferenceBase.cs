@@ -1,0 +1,10 @@
+namespace data
+{
+    /// <summary>
+    /// Base of the reference catalogues (Referentiel): the codes, statuses and labels the
+    /// application knows by name.
+    /// </summary>
+    public class ObjetReferenceBase
+    {
+    }
+}

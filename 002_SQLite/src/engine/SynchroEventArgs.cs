@@ -1,0 +1,44 @@
+using System;
+
+namespace engine
+{
+    /// <summary>
+    /// A step of the synchronisation, as raised by Sync.SynchroStep: its number (-1 when steps
+    /// are not counted), two lines of text and the state reached.
+    /// </summary>
+    public class SynchroEventArgs : EventArgs
+    {
+        /// <summary>
+        /// States of the synchronisation, with every spelling the callers use.
+        /// </summary>
+        public enum EState
+        {
+            None,
+            OnGoing, Progress = OnGoing, InProgress = OnGoing,
+            Notification,
+            Authenticate,
+            FailAuthenticate,
+            ChangePassword,
+            CultureChanged,
+            Updated,
+            PullCompleted,
+            Success,
+            Complete, End = Complete, END = Complete, EndSync = Complete,
+            Stop, StopSync = Stop,
+            Error, Fail = Error
+        }
+
+        public int Step { get; }
+        public string Message1 { get; }
+        public string Message2 { get; }
+        public EState State { get; }
+
+        public SynchroEventArgs(int step, string message1, string message2, EState state)
+        {
+            Step = step;
+            Message1 = message1;
+            Message2 = message2;
+            State = state;
+        }
+    }
+}

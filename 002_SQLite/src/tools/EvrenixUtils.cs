@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using core;
+using dao;
+using data;
+
+namespace tools
+{
+    /// <summary>
+    /// Conversions and small helpers shared by the engine and the app: dates and durations as
+    /// text, decimal hours, the session token, operation parameters.
+    /// </summary>
+    public static class EvrenixUtils
+    {
+        public enum ModeDateString
+        {
+            DATE,
+            TIME,
+            DATETIME,
+            Long
+        }
+
+        /// <summary>
+        /// Culture of the device, used for every number and date shown.
+        /// </summary>
+        public static CultureInfo CurrentCulture
+        {
+            get { return CultureInfo.CurrentCulture; }
+        }
+
+        #region Dates et durées
+        public static bool IsEmpty(DateTime? date)
+        {
+            return !date.HasValue || date.Value == DateTime.MinValue;
+        }
+
+        /// <summary>
+        /// Drops seconds and milliseconds: times are entered to the minute.
+        /// </summary>
+        public static DateTime RoundDateTime(DateTime date)
+        {
+            return new DateTime(date.Year, date.Month, date.Day, date.Hour, date.Minute, 0, date.Kind);
+        }
+
+        /// <summary>
+        /// A quantity of hours (1.5) as a duration (1:30).
+        /// </summary>
+        public static TimeSpan DecimalToTime(decimal heures)
+        {
+            return TimeSpan.FromMinutes((double)Math.Round(heures * 60, 0));
+        }
+
+        /// <summary>
+        /// A duration as a quantity of hours, to the minute.
+        /// </summary>
+        public static decimal TimeToDecimal(TimeSpan duree)
+        {
+            return Math.Round((decimal)Math.Round(duree.TotalMinutes) / 60m, 4);
+        }
+
+        public static string DateToString(DateTime date)
+        {
+            return date.ToString("d", CurrentCulture);
+        }
+
+        public static string DateToString(DateTime? date)
+        {
+            return IsEmpty(date) ? string.Empty : DateToString(date.Value);
+        }
+
+        public static string TimeToString(TimeSpan heure)
+        {
+            return heure.ToString(@"hh\:mm", CurrentCulture);
+        }
+
+        public static string DateTimeToString(DateTime date, ModeDateString mode = ModeDateString.DATETIME)
+        {
+            switch (mode)
+            {
+                case ModeDateString.DATE: return DateToString(date);
+                case ModeDateString.TIME: return TimeToString(date.TimeOfDay);
+                case ModeDateString.Long: return date.ToString("D", CurrentCulture) + " " + TimeToString(date.TimeOfDay);
+                default: return DateToString(date) + " " + TimeToString(date.TimeOfDay);
+            }
+        }
+
+        public static string DateTimeToString(DateTime? date, ModeDateString mode = ModeDateString.DATETIME)
+        {
+            return IsEmpty(date) ? string.Empty : DateTimeToString(date.Value, mode);
+        }
+
+        /// <summary>
+        /// A duration as hours and minutes, for example 1h05 or 26h00.
+        /// </summary>
+        public static string DurationToString(TimeSpan duree)
+        {
+            string signe = duree < TimeSpan.Zero ? "-" : string.Empty;
+            duree = duree.Duration();
+            return signe + ((int)duree.TotalHours).ToString(CultureInfo.InvariantCulture) + "h" + duree.Minutes.ToString("00", CultureInfo.InvariantCulture);
+        }
+
+        public static string DurationToString(decimal heures)
+        {
+            return DurationToString(DecimalToTime(heures));
+        }
+        #endregion
+
+        #region Nombres
+        /// <summary>
+        /// A decimal with the given number of digits; with trimZeros the trailing zeros go.
+        /// </summary>
+        public static string DecimalTostring(decimal valeur, int nbDecimales = 2, bool trimZeros = false)
+        {
+            if (nbDecimales < 0) nbDecimales = 0;
+            string format = trimZeros ? "0." + new string('#', nbDecimales) : "N" + nbDecimales;
+            if (trimZeros && nbDecimales == 0) format = "0";
+            return Math.Round(valeur, nbDecimales).ToString(format, CurrentCulture);
+        }
+
+        public static string PercentageToString(decimal valeur)
+        {
+            return DecimalTostring(valeur, 2, true) + " %";
+        }
+
+        public static bool ConvertToBool(string valeur)
+        {
+            if (string.IsNullOrEmpty(valeur)) return false;
+            valeur = valeur.Trim();
+            return valeur == "1" || valeur.Equals("true", StringComparison.OrdinalIgnoreCase) || valeur.Equals("oui", StringComparison.OrdinalIgnoreCase);
+        }
+        #endregion
+
+        #region Codage
+        /// <summary>
+        /// Encrypted with the device's key (IApp.Encode), so only this device reads it back.
+        /// </summary>
+        public static string Encode(string valeur)
+        {
+            if (valeur == null) return null;
+            return AppManagerAccess.Manager.Encode(valeur);
+        }
+
+        public static string Decode(string valeur)
+        {
+            if (valeur == null) return null;
+            return AppManagerAccess.Manager.Decode(valeur);
+        }
+
+        public static string Encode64(string valeur)
+        {
+            return valeur == null ? null : Convert.ToBase64String(Encoding.UTF8.GetBytes(valeur));
+        }
+
+        public static string Decode64(string valeur)
+        {
+            return valeur == null ? null : Encoding.UTF8.GetString(Convert.FromBase64String(valeur));
+        }
+
+        /// <summary>
+        /// Reads "key=value&amp;key2=value2" (URL-encoded values) into a dictionary.
+        /// </summary>
+        public static Dictionary<string, string> DecodeQuery(string query)
+        {
+            var retour = new Dictionary<string, string>();
+            if (string.IsNullOrEmpty(query)) return retour;
+            foreach (string part in query.TrimStart('?').Split('&'))
+            {
+                if (part.Length == 0) continue;
+                int i = part.IndexOf('=');
+                string key = Uri.UnescapeDataString(i < 0 ? part : part.Substring(0, i));
+                retour[key] = i < 0 ? string.Empty : Uri.UnescapeDataString(part.Substring(i + 1).Replace('+', ' '));
+            }
+            return retour;
+        }
+
+        public static string EncodeQuery(IDictionary<string, string> valeurs)
+        {
+            return string.Join("&", valeurs.Select(kvp => Uri.EscapeDataString(kvp.Key) + "=" + Uri.EscapeDataString(kvp.Value ?? string.Empty)));
+        }
+
+        public static string EncodeQuery(string valeur)
+        {
+            return valeur == null ? null : Uri.EscapeDataString(valeur);
+        }
+
+        /// <summary>
+        /// Value of "#Key=value" in a session token ("#OS=..#User=..#Pwd=..#Date=yyMMdd"); null
+        /// when the key is absent.
+        /// </summary>
+        public static string GetTokenValue(string key, string token)
+        {
+            if (string.IsNullOrEmpty(token)) return null;
+            foreach (string part in token.Split('#'))
+            {
+                if (part.StartsWith(key + "=", StringComparison.Ordinal))
+                    return part.Substring(key.Length + 1);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// SHA-256 of the text, as upper-case hexadecimal.
+        /// </summary>
+        public static string HashCode(string valeur)
+        {
+            using (var sha = SHA256.Create())
+            {
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(valeur ?? string.Empty));
+                return string.Concat(hash.Select(b => b.ToString("X2")));
+            }
+        }
+        #endregion
+
+        #region Paramètres d'opération
+        public static OperationParametre AddParametre(OperationState operation, string nom, object valeur, string formatter = null)
+        {
+            if (valeur is DomainObject)
+                return AddPersistentParametre(operation, nom, (DomainObject)valeur, formatter);
+            return operation.AddParametre(nom, valeur, formatter);
+        }
+
+        /// <summary>
+        /// A reference to a business object ("ShapeType.Id"), or to none when it is null.
+        /// </summary>
+        public static OperationParametre AddPersistentParametre(OperationState operation, string nom, DomainObject persistent, string formatter = null)
+        {
+            OperationParametre p = operation.AddPersistentParametre(nom, persistent);
+            if (formatter != null) p.Formatter = formatter;
+            return p;
+        }
+
+        /// <summary>
+        /// A flag of the operation: a named boolean sent with it.
+        /// </summary>
+        public static OperationParametre AddFlag(OperationState operation, string nom, bool valeur, string formatter = null)
+        {
+            if (operation.Flag == null) operation.Flag = new List<OperationParametre>();
+            return AddOperationParametre(operation.Flag, nom, valeur, formatter);
+        }
+
+        public static OperationParametre AddOperationParametre(List<OperationParametre> parametres, string nom, bool valeur, string formatter = null)
+        {
+            var p = new OperationParametre { Nom = nom, Value = valeur ? "true" : "false", Formatter = formatter };
+            parametres.Add(p);
+            return p;
+        }
+        #endregion
+
+        #region Fichiers
+        /// <summary>
+        /// Local name of a document's file: "in_" + file id + the extension of its name, or the
+        /// name itself when wanted.
+        /// </summary>
+        public static string GetDocumentFilename(Fichier fichier, bool nomOriginal)
+        {
+            if (fichier == null) return null;
+            string nom = fichier.Nom ?? string.Empty;
+            return nomOriginal && !string.IsNullOrEmpty(nom) ? Tools.GetValideFileName(nom) : "in_" + fichier.Id + Path.GetExtension(nom);
+        }
+
+        public static byte[] GetEmbeddedResourceBytes(Assembly assembly, string resourceName)
+        {
+            using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+            {
+                if (stream == null) return null;
+                using (var ms = new MemoryStream())
+                {
+                    stream.CopyTo(ms);
+                    return ms.ToArray();
+                }
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// How far the user may change reports of others ("option.rapport.niveauModification"),
+        /// only their own by default.
+        /// </summary>
+        public static Enums.ENiveauModifRapport GetNiveauModifRapport()
+        {
+            return ConfigurationManagerAccess.Manager.GetEnumValue("option.rapport.niveauModification", Enums.ENiveauModifRapport.utilisateur);
+        }
+    }
+}
