@@ -15,6 +15,8 @@ namespace dao
 
         private string _designation;
         public string Designation { get { return _designation; } set { SetValue(ref _designation, value, "Designation"); } }
+        private string _referenceFournisseur;
+        public string ReferenceFournisseur { get { return _referenceFournisseur; } set { SetValue(ref _referenceFournisseur, value, "ReferenceFournisseur"); } }
         private string _statutId;
         public string StatutId => _statutId;
         private Statut _statut;
@@ -162,6 +164,35 @@ namespace dao
                     }
             }
         }
+        private string _magasinId;
+        public string MagasinId => _magasinId;
+        private Magasin _magasin;
+        public Magasin Magasin
+        {
+            get
+            {
+                if (_magasin == null && _magasinId != null) _magasin = (Magasin)DomainObjectFactory.GetObject(MAGASIN, _magasinId);
+                return _magasin;
+            }
+            set
+            {
+                if (value != Magasin)
+                    if (value != null)
+                    {
+                        _magasinId = value.GetUniqueId();
+                        ModifiedProperty["MagasinId"] = value.GetUniqueId();
+                        OnPropertyChange("MagasinId", value.GetUniqueId());
+                        SetValue(ref _magasin, value, "Magasin");
+                    }
+                    else
+                    {
+                        _magasinId = null;
+                        ModifiedProperty["MagasinId"] = null;
+                        OnPropertyChange("Magasin", null);
+                        SetValue(ref _magasin, value, "Magasin");
+                    }
+            }
+        }
         private string _fournisseurId;
         public string FournisseurId => _fournisseurId;
         private Etablissement _fournisseur;
@@ -220,6 +251,8 @@ namespace dao
                     }
             }
         }
+        private string _note;
+        public string Note { get { return _note; } set { SetValue(ref _note, value, "Note"); } }
         private string _imputationEtablissementId;
         public string ImputationEtablissementId => _imputationEtablissementId;
         private Etablissement _imputationEtablissement;
@@ -251,6 +284,35 @@ namespace dao
         }
         private DateTime _dateAchatVente;
         public DateTime DateAchatVente { get { return _dateAchatVente; } set { SetValue(ref _dateAchatVente, value, "DateAchatVente"); } }
+        private string _adresseLivraisonId;
+        public string AdresseLivraisonId => _adresseLivraisonId;
+        private Etablissement _adresseLivraison;
+        public Etablissement AdresseLivraison
+        {
+            get
+            {
+                if (_adresseLivraison == null && _adresseLivraisonId != null) _adresseLivraison = (Etablissement)DomainObjectFactory.GetObject(ETABLISSEMENT, _adresseLivraisonId);
+                return _adresseLivraison;
+            }
+            set
+            {
+                if (value != AdresseLivraison)
+                    if (value != null)
+                    {
+                        _adresseLivraisonId = value.GetUniqueId();
+                        ModifiedProperty["AdresseLivraisonId"] = value.GetUniqueId();
+                        OnPropertyChange("AdresseLivraisonId", value.GetUniqueId());
+                        SetValue(ref _adresseLivraison, value, "AdresseLivraison");
+                    }
+                    else
+                    {
+                        _adresseLivraisonId = null;
+                        ModifiedProperty["AdresseLivraisonId"] = null;
+                        OnPropertyChange("AdresseLivraison", null);
+                        SetValue(ref _adresseLivraison, value, "AdresseLivraison");
+                    }
+            }
+        }
 
         /// <summary>
         /// The stock line the request was made from, as DemandeSortieMagasin keeps it; not stored.
@@ -272,16 +334,20 @@ namespace dao
             base.Load(modelBase);
             ModelDemandeAchat model = (ModelDemandeAchat)modelBase;
             _designation = model.Designation;
+            _referenceFournisseur = model.ReferenceFournisseur;
             _statutId = model.StatutId;
             _typeAchatVenteId = model.TypeAchatVenteId;
             _quantiteAchatVente = model.QuantiteAchatVente;
             _uniteAchatVenteId = model.UniteAchatVenteId;
             _imputationInterventionId = model.ImputationInterventionId;
             _articleId = model.ArticleId;
+            _magasinId = model.MagasinId;
             _fournisseurId = model.FournisseurId;
             _imputationPersonneId = model.ImputationPersonneId;
+            _note = model.Note;
             _imputationEtablissementId = model.ImputationEtablissementId;
             _dateAchatVente = model.DateAchatVente;
+            _adresseLivraisonId = model.AdresseLivraisonId;
 
             _dateCreation = model.DateCreation;
             _dateModif = model.DateModif;

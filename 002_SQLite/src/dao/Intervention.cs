@@ -70,6 +70,8 @@ namespace dao
         public decimal ChargePrevu { get { return _chargePrevu; } set { SetValue(ref _chargePrevu, value, "ChargePrevu"); } }
         private decimal _chargeAPlanifier;
         public decimal ChargeAPlanifier { get { return _chargeAPlanifier; } set { SetValue(ref _chargeAPlanifier, value, "ChargeAPlanifier"); } }
+        private decimal _dureeArret;
+        public decimal DureeArret { get { return _dureeArret; } set { SetValue(ref _dureeArret, value, "DureeArret"); } }
         private DateTime _finReel;
         public DateTime FinReel { get { return _finReel; } set { SetValue(ref _finReel, value, "FinReel"); } }
         private DateTime _debutPrevu;
@@ -664,6 +666,10 @@ namespace dao
         }
         private string _commentaireInterne;
         public string CommentaireInterne { get { return _commentaireInterne; } set { SetValue(ref _commentaireInterne, value, "CommentaireInterne"); } }
+        private bool _signatureClient;
+        public bool SignatureClient { get { return _signatureClient; } set { SetValue(ref _signatureClient, value, "SignatureClient"); } }
+        private bool _signatureIntervenant;
+        public bool SignatureIntervenant { get { return _signatureIntervenant; } set { SetValue(ref _signatureIntervenant, value, "SignatureIntervenant"); } }
 
         /// <summary>
         /// Shape type name, as filters on interventions are built with it.
@@ -756,6 +762,7 @@ namespace dao
             _operationMaintenanceId = model.OperationMaintenanceId;
             _chargePrevu = model.ChargePrevu;
             _chargeAPlanifier = model.ChargeAPlanifier;
+            _dureeArret = model.DureeArret;
             _finReel = model.FinReel;
             _debutPrevu = model.DebutPrevu;
             _finPrevu = model.FinPrevu;
@@ -783,6 +790,8 @@ namespace dao
             _couleurId = model.CouleurId;
             _etapeApresId = model.EtapeApresId;
             _commentaireInterne = model.CommentaireInterne;
+            _signatureClient = model.SignatureClient;
+            _signatureIntervenant = model.SignatureIntervenant;
 
             _dateCreation = model.DateCreation;
             _dateModif = model.DateModif;

@@ -13,6 +13,8 @@ namespace dao
         public RelPropriete(string id) : base(id) { }
         public RelPropriete(ModelBase model) : base(model) { }
 
+        private int _numeroOrdre;
+        public int NumeroOrdre { get { return _numeroOrdre; } set { SetValue(ref _numeroOrdre, value, "NumeroOrdre"); } }
         private bool _obligatoire;
         public bool Obligatoire { get { return _obligatoire; } set { SetValue(ref _obligatoire, value, "Obligatoire"); } }
         private bool _lectureSeule;
@@ -152,6 +154,7 @@ namespace dao
         {
             base.Load(modelBase);
             ModelRelPropriete model = (ModelRelPropriete)modelBase;
+            _numeroOrdre = model.NumeroOrdre;
             _obligatoire = model.Obligatoire;
             _lectureSeule = model.LectureSeule;
             _visible = model.Visible;

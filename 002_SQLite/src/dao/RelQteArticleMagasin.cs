@@ -75,6 +75,8 @@ namespace dao
         }
         private string _emplacement;
         public string Emplacement { get { return _emplacement; } set { SetValue(ref _emplacement, value, "Emplacement"); } }
+        private decimal _quantiteStock;
+        public decimal QuantiteStock { get { return _quantiteStock; } set { SetValue(ref _quantiteStock, value, "QuantiteStock"); } }
         private string _uniteGestionId;
         public string UniteGestionId => _uniteGestionId;
         private UniteGestion _uniteGestion;
@@ -117,6 +119,7 @@ namespace dao
             _articleId = model.ArticleId;
             _magasinId = model.MagasinId;
             _emplacement = model.Emplacement;
+            _quantiteStock = model.QuantiteStock;
             _uniteGestionId = model.UniteGestionId;
 
             _dateCreation = model.DateCreation;
