@@ -61,7 +61,7 @@ namespace dao
 				// on every read while the id is set.
 				if (_uniteGestionProposee == null && _uniteGestionProposeeId != null)
 				{
-					_uniteGestionProposee = (UniteGestion)DomainObjectFactory.GetObject(ObjectClassIndex.UNITEGESTION, _uniteGestionProposeeId);
+					_uniteGestionProposee = (UniteGestion)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.UNITEGESTION, _uniteGestionProposeeId);
 				}
 				return _uniteGestionProposee;
 			}
@@ -100,7 +100,7 @@ namespace dao
 		   get {
 				if (_familleArticle == null && _familleArticleId != null)
 				{
-					_familleArticle = (ElementPerspective)DomainObjectFactory.GetObject(ObjectClassIndex.ELEMENTPERSPECTIVE, _familleArticleId);
+					_familleArticle = (ElementPerspective)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ELEMENTPERSPECTIVE, _familleArticleId);
 				}
 				return _familleArticle;
 			}
@@ -189,7 +189,7 @@ namespace dao
 		   get {
 				if (_fabricant == null && _fabricantId != null)
 				{
-					_fabricant = (Etablissement)DomainObjectFactory.GetObject(ObjectClassIndex.ETABLISSEMENT, _fabricantId);
+					_fabricant = (Etablissement)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _fabricantId);
 				}
 				return _fabricant;
 			}
@@ -224,7 +224,7 @@ namespace dao
 		   get {
 				if (_typeArticle == null && _typeArticleId != null)
 				{
-					_typeArticle = (CodeLibelle)DomainObjectFactory.GetObject(ObjectClassIndex.CODELIBELLE, _typeArticleId);
+					_typeArticle = (CodeLibelle)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.CODELIBELLE, _typeArticleId);
 				}
 				return _typeArticle;
 			}

@@ -12,6 +12,9 @@ using evrenix.mobility.UIKit;
 using evrenix.mobility.Engine;
 using System.Text.RegularExpressions;
 
+using Dialogs = evrenix.mobility.UIKit.Dialogs;
+using Cultures = evrenix.mobility.Engine.Cultures;
+
 namespace dao
 {
     /// <summary>

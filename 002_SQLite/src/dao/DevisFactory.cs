@@ -9,6 +9,9 @@ using data;
 using engine;
 using tools;
 
+using Dialogs = evrenix.mobility.UIKit.Dialogs;
+using Cultures = evrenix.mobility.Engine.Cultures;
+
 namespace dao {
 /// <summary>
 /// Singleton factory for quotes; the private constructor keeps the single instance reachable only

@@ -26,6 +26,12 @@ namespace dao
             "LigneDevis", "LigneLivraisonAchat", "LivraisonAchat", "PropositionPreparation",
             "SousLigneDepense", "TacheIntervention" };
 
+        /// <summary>
+        /// Shape type names the subclasses use that ZenriVan.Data.ShapeType does not list.
+        /// </summary>
+        public const string COULEURPLANNING = "CouleurPlanning";
+        public const string INVENTAIRE = "Inventaire";
+
         protected string _id;
         protected string _uniqueId;
         protected string _libelle;

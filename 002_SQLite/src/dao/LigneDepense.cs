@@ -5,6 +5,8 @@ using core;
 using evrenix.mobility.Engine;
 
 
+using Cultures = evrenix.mobility.Engine.Cultures;
+
 namespace dao
 {	
 	//classe objet métier LigneDepense
@@ -127,7 +129,7 @@ namespace dao
 				// pattern.
 				if (_tauxHoraire == null && _tauxHoraireId != null)
 				{
-					_tauxHoraire = (TauxHoraire)DomainObjectFactory.GetObject(Statics.TAUXHORAIRE, _tauxHoraireId);
+					_tauxHoraire = (TauxHoraire)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.TAUXHORAIRE, _tauxHoraireId);
 				}
 				return _tauxHoraire;
 			}
@@ -143,14 +145,14 @@ namespace dao
 						_tauxHoraireId = value.GetUniqueId();
 						this.ModifiedProperty["TauxHoraireId"] = (object)value.GetUniqueId();
 						OnPropertyChange("TauxHoraireId", value.GetUniqueId());
-						this.SetValue<TauxHoraire>(ref _tauxHoraire, value, Statics.TAUXHORAIRE);
+						this.SetValue<TauxHoraire>(ref _tauxHoraire, value, ZenriVan.Data.ShapeType.TAUXHORAIRE);
 					}
 					else
 					{
 						_tauxHoraireId = null;
 						this.ModifiedProperty["TauxHoraireId"] = (object)null;
-						OnPropertyChange(Statics.TAUXHORAIRE, null);
-						this.SetValue<TauxHoraire>(ref _tauxHoraire, value, Statics.TAUXHORAIRE);
+						OnPropertyChange(ZenriVan.Data.ShapeType.TAUXHORAIRE, null);
+						this.SetValue<TauxHoraire>(ref _tauxHoraire, value, ZenriVan.Data.ShapeType.TAUXHORAIRE);
 					}
 				}
 			}
@@ -289,7 +291,7 @@ namespace dao
 			{
 				if (_imputationPersonne == null && _imputationPersonneId != null)
 				{
-					_imputationPersonne = (Personne)DomainObjectFactory.GetObject(Statics.PERSONNE, _imputationPersonneId);
+					_imputationPersonne = (Personne)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.PERSONNE, _imputationPersonneId);
 				}
 				return _imputationPersonne;
 			}
@@ -328,7 +330,7 @@ namespace dao
 			{
 				if (_ressource == null && _ressourceId != null)
 				{
-					_ressource = (Ressource)DomainObjectFactory.GetObject(Statics.RESSOURCE, _ressourceId);
+					_ressource = (Ressource)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.RESSOURCE, _ressourceId);
 				}
 				return _ressource;
 			}
@@ -341,14 +343,14 @@ namespace dao
 						_ressourceId = value.GetUniqueId();
 						this.ModifiedProperty["RessourceId"] = (object)value.GetUniqueId();
 						OnPropertyChange("RessourceId", value.GetUniqueId());
-						this.SetValue<Ressource>(ref _ressource, value, Statics.RESSOURCE);
+						this.SetValue<Ressource>(ref _ressource, value, ZenriVan.Data.ShapeType.RESSOURCE);
 					}
 					else
 					{
 						_ressourceId = null;
 						this.ModifiedProperty["RessourceId"] = (object)null;
-						OnPropertyChange(Statics.RESSOURCE, null);
-						this.SetValue<Ressource>(ref _ressource, value, Statics.RESSOURCE);
+						OnPropertyChange(ZenriVan.Data.ShapeType.RESSOURCE, null);
+						this.SetValue<Ressource>(ref _ressource, value, ZenriVan.Data.ShapeType.RESSOURCE);
 					}
 				}
 			}
@@ -367,7 +369,7 @@ namespace dao
 			{
 				if (_imputationIntervention == null && _imputationInterventionId != null)
 				{
-					_imputationIntervention = (Intervention)DomainObjectFactory.GetObject(Statics.INTERVENTION, _imputationInterventionId);
+					_imputationIntervention = (Intervention)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.INTERVENTION, _imputationInterventionId);
 				}
 				return _imputationIntervention;
 			}
@@ -406,7 +408,7 @@ namespace dao
 			{
 				if (_imputationActivite == null && _imputationActiviteId != null)
 				{
-					_imputationActivite = (Activite)DomainObjectFactory.GetObject(Statics.ACTIVITE, _imputationActiviteId);
+					_imputationActivite = (Activite)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ACTIVITE, _imputationActiviteId);
 				}
 				return _imputationActivite;
 			}
@@ -445,7 +447,7 @@ namespace dao
 			{
 				if (_imputationParc == null && _imputationParcId != null)
 				{
-					_imputationParc = (ElementParc)DomainObjectFactory.GetObject(Statics.ELEMENTPARC, _imputationParcId);
+					_imputationParc = (ElementParc)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ELEMENTPARC, _imputationParcId);
 				}
 				return _imputationParc;
 			}
@@ -484,7 +486,7 @@ namespace dao
 			{
 				if (_elementPaye == null && _elementPayeId != null)
 				{
-					_elementPaye = (ElementPaye)DomainObjectFactory.GetObject(Statics.ELEMENTPAYE, _elementPayeId);
+					_elementPaye = (ElementPaye)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ELEMENTPAYE, _elementPayeId);
 				}
 				return _elementPaye;
 			}
@@ -497,14 +499,14 @@ namespace dao
 						_elementPayeId = value.GetUniqueId();
 						this.ModifiedProperty["ElementPayeId"] = (object)value.GetUniqueId();
 						OnPropertyChange("ElementPayeId", value.GetUniqueId());
-						this.SetValue<ElementPaye>(ref _elementPaye, value, Statics.ELEMENTPAYE);
+						this.SetValue<ElementPaye>(ref _elementPaye, value, ZenriVan.Data.ShapeType.ELEMENTPAYE);
 					}
 					else
 					{
 						_elementPayeId = null;
 						this.ModifiedProperty["ElementPayeId"] = (object)null;
-						OnPropertyChange(Statics.ELEMENTPAYE, null);
-						this.SetValue<ElementPaye>(ref _elementPaye, value, Statics.ELEMENTPAYE);
+						OnPropertyChange(ZenriVan.Data.ShapeType.ELEMENTPAYE, null);
+						this.SetValue<ElementPaye>(ref _elementPaye, value, ZenriVan.Data.ShapeType.ELEMENTPAYE);
 					}
 				}
 			}
@@ -523,7 +525,7 @@ namespace dao
 			{
 				if (_sousLigneDepense == null && _sousLigneDepenseId != null)
 				{
-					_sousLigneDepense = (SousLigneDepense)DomainObjectFactory.GetObject(Statics.SOUSLIGNEDEPENSE, _sousLigneDepenseId);
+					_sousLigneDepense = (SousLigneDepense)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.SOUSLIGNEDEPENSE, _sousLigneDepenseId);
 				}
 				return _sousLigneDepense;
 			}
@@ -539,14 +541,14 @@ namespace dao
 						// nested object.
 						this.ModifiedProperty["SousLigneDepenseDB"] = (object)(data.ModelSousLigneDepense)value.Model;
 						OnPropertyChange("SousLigneDepenseDB", value.GetUniqueId());
-						this.SetValue<SousLigneDepense>(ref _sousLigneDepense, value, Statics.SOUSLIGNEDEPENSE);
+						this.SetValue<SousLigneDepense>(ref _sousLigneDepense, value, ZenriVan.Data.ShapeType.SOUSLIGNEDEPENSE);
 					}
 					else
 					{
 						_sousLigneDepenseId = null;
 						this.ModifiedProperty["SousLigneDepenseDB"] = (object)null;
-						OnPropertyChange(Statics.SOUSLIGNEDEPENSE, null);
-						this.SetValue<SousLigneDepense>(ref _sousLigneDepense, value, Statics.SOUSLIGNEDEPENSE);
+						OnPropertyChange(ZenriVan.Data.ShapeType.SOUSLIGNEDEPENSE, null);
+						this.SetValue<SousLigneDepense>(ref _sousLigneDepense, value, ZenriVan.Data.ShapeType.SOUSLIGNEDEPENSE);
 					}
 				}
 			}
@@ -565,7 +567,7 @@ namespace dao
 			{
 				if (_imputationAdresseItv == null && _imputationAdresseItvId != null)
 				{
-					_imputationAdresseItv = (Etablissement)DomainObjectFactory.GetObject(Statics.ETABLISSEMENT, _imputationAdresseItvId);
+					_imputationAdresseItv = (Etablissement)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _imputationAdresseItvId);
 				}
 				return _imputationAdresseItv;
 			}
@@ -604,7 +606,7 @@ namespace dao
 			{
 				if (_imputationSociete == null && _imputationSocieteId != null)
 				{
-					_imputationSociete = (Etablissement)DomainObjectFactory.GetObject(Statics.ETABLISSEMENT, _imputationSocieteId);
+					_imputationSociete = (Etablissement)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _imputationSocieteId);
 				}
 				return _imputationSociete;
 			}
@@ -643,7 +645,7 @@ namespace dao
 			{
 				if (_imputationEtablissement == null && _imputationEtablissementId != null)
 				{
-					_imputationEtablissement = (Etablissement)DomainObjectFactory.GetObject(Statics.ETABLISSEMENT, _imputationEtablissementId);
+					_imputationEtablissement = (Etablissement)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _imputationEtablissementId);
 				}
 				return _imputationEtablissement;
 			}
@@ -682,7 +684,7 @@ namespace dao
 			{
 				if (_imputationClient == null && _imputationClientId != null)
 				{
-					_imputationClient = (Etablissement)DomainObjectFactory.GetObject(Statics.ETABLISSEMENT, _imputationClientId);
+					_imputationClient = (Etablissement)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _imputationClientId);
 				}
 				return _imputationClient;
 			}
@@ -721,7 +723,7 @@ namespace dao
 			{
 				if (_typeMouvement == null && _typeMouvementId != null)
 				{
-					_typeMouvement = (CodeLibelle)DomainObjectFactory.GetObject(Statics.CODELIBELLE, _typeMouvementId);
+					_typeMouvement = (CodeLibelle)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.CODELIBELLE, _typeMouvementId);
 				}
 				return _typeMouvement;
 			}
@@ -760,7 +762,7 @@ namespace dao
 			{
 				if (_sensStock == null && _sensStockId != null)
 				{
-					_sensStock = (CodeLibelle)DomainObjectFactory.GetObject(Statics.CODELIBELLE, _sensStockId);
+					_sensStock = (CodeLibelle)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.CODELIBELLE, _sensStockId);
 				}
 				return _sensStock;
 			}
@@ -799,7 +801,7 @@ namespace dao
 			{
 				if (_typeAchatVente == null && _typeAchatVenteId != null)
 				{
-					_typeAchatVente = (CodeLibelle)DomainObjectFactory.GetObject(Statics.CODELIBELLE, _typeAchatVenteId);
+					_typeAchatVente = (CodeLibelle)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.CODELIBELLE, _typeAchatVenteId);
 				}
 				return _typeAchatVente;
 			}
@@ -838,7 +840,7 @@ namespace dao
 			{
 				if (_etat == null && _etatId != null)
 				{
-					_etat = (EtatPointage)DomainObjectFactory.GetObject(Statics.ETATPOINTAGE, _etatId);
+					_etat = (EtatPointage)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETATPOINTAGE, _etatId);
 				}
 				return _etat;
 			}
@@ -877,7 +879,7 @@ namespace dao
 			{
 				if (_imputationSectionBudgetaire == null && _imputationSectionBudgetaireId != null)
 				{
-					_imputationSectionBudgetaire = (SectionBudgetaire)DomainObjectFactory.GetObject(Statics.SECTIONBUDGETAIRE, _imputationSectionBudgetaireId);
+					_imputationSectionBudgetaire = (SectionBudgetaire)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.SECTIONBUDGETAIRE, _imputationSectionBudgetaireId);
 				}
 				return _imputationSectionBudgetaire;
 			}
@@ -916,7 +918,7 @@ namespace dao
 			{
 				if (_article == null && _articleId != null)
 				{
-					_article = (Article)DomainObjectFactory.GetObject(Statics.ARTICLE, _articleId);
+					_article = (Article)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ARTICLE, _articleId);
 				}
 				return _article;
 			}
@@ -929,14 +931,14 @@ namespace dao
 						_articleId = value.GetUniqueId();
 						this.ModifiedProperty["ArticleId"] = (object)value.GetUniqueId();
 						OnPropertyChange("ArticleId", value.GetUniqueId());
-						this.SetValue<Article>(ref _article, value, Statics.ARTICLE);
+						this.SetValue<Article>(ref _article, value, ZenriVan.Data.ShapeType.ARTICLE);
 					}
 					else
 					{
 						_articleId = null;
 						this.ModifiedProperty["ArticleId"] = (object)null;
-						OnPropertyChange(Statics.ARTICLE, null);
-						this.SetValue<Article>(ref _article, value, Statics.ARTICLE);
+						OnPropertyChange(ZenriVan.Data.ShapeType.ARTICLE, null);
+						this.SetValue<Article>(ref _article, value, ZenriVan.Data.ShapeType.ARTICLE);
 					}
 				}
 			}
@@ -955,7 +957,7 @@ namespace dao
 			{
 				if (_magasin == null && _magasinId != null)
 				{
-					_magasin = (Magasin)DomainObjectFactory.GetObject(Statics.MAGASIN, _magasinId);
+					_magasin = (Magasin)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.MAGASIN, _magasinId);
 				}
 				return _magasin;
 			}
@@ -968,14 +970,14 @@ namespace dao
 						_magasinId = value.GetUniqueId();
 						this.ModifiedProperty["MagasinId"] = (object)value.GetUniqueId();
 						OnPropertyChange("MagasinId", value.GetUniqueId());
-						this.SetValue<Magasin>(ref _magasin, value, Statics.MAGASIN);
+						this.SetValue<Magasin>(ref _magasin, value, ZenriVan.Data.ShapeType.MAGASIN);
 					}
 					else
 					{
 						_magasinId = null;
 						this.ModifiedProperty["MagasinId"] = (object)null;
-						OnPropertyChange(Statics.MAGASIN, null);
-						this.SetValue<Magasin>(ref _magasin, value, Statics.MAGASIN);
+						OnPropertyChange(ZenriVan.Data.ShapeType.MAGASIN, null);
+						this.SetValue<Magasin>(ref _magasin, value, ZenriVan.Data.ShapeType.MAGASIN);
 					}
 				}
 			}
@@ -994,7 +996,7 @@ namespace dao
 			{
 				if (_uniteAchatVente == null && _uniteAchatVenteId != null)
 				{
-					_uniteAchatVente = (UniteGestion)DomainObjectFactory.GetObject(Statics.UNITEGESTION, _uniteAchatVenteId);
+					_uniteAchatVente = (UniteGestion)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.UNITEGESTION, _uniteAchatVenteId);
 				}
 				return _uniteAchatVente;
 			}
@@ -1033,7 +1035,7 @@ namespace dao
 			{
 				if (_dSM == null && _dSMId != null)
 				{
-					_dSM = (DemandeSortieMagasin)DomainObjectFactory.GetObject(Statics.DEMANDESORTIEMAGASIN, _dSMId);
+					_dSM = (DemandeSortieMagasin)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.DEMANDESORTIEMAGASIN, _dSMId);
 				}
 				return _dSM;
 			}
@@ -1072,7 +1074,7 @@ namespace dao
 			{
 				if (_lot == null && _lotId != null)
 				{
-					_lot = (Lot)DomainObjectFactory.GetObject(Statics.LOT, _lotId);
+					_lot = (Lot)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.LOT, _lotId);
 				}
 				return _lot;
 			}
@@ -1085,14 +1087,14 @@ namespace dao
 						_lotId = value.GetUniqueId();
 						this.ModifiedProperty["LotId"] = (object)value.GetUniqueId();
 						OnPropertyChange("LotId", value.GetUniqueId());
-						this.SetValue<Lot>(ref _lot, value, Statics.LOT);
+						this.SetValue<Lot>(ref _lot, value, ZenriVan.Data.ShapeType.LOT);
 					}
 					else
 					{
 						_lotId = null;
 						this.ModifiedProperty["LotId"] = (object)null;
-						OnPropertyChange(Statics.LOT, null);
-						this.SetValue<Lot>(ref _lot, value, Statics.LOT);
+						OnPropertyChange(ZenriVan.Data.ShapeType.LOT, null);
+						this.SetValue<Lot>(ref _lot, value, ZenriVan.Data.ShapeType.LOT);
 					}
 				}
 			}

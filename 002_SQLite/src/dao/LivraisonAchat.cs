@@ -100,7 +100,7 @@ namespace dao
 				// return the cached object. With a null Id the result stays null.
 				if (_fournisseur == null && _fournisseurId != null)
 				{
-					_fournisseur = (Etablissement) DomainObjectFactory.GetObject(ZenriVan.ETABLISSEMENT, _fournisseurId);
+					_fournisseur = (Etablissement) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _fournisseurId);
 				}
 				return _fournisseur;
 			}
@@ -182,7 +182,7 @@ namespace dao
 			{
 				if (_receptionneur == null && _receptionneurId != null)
 				{
-					_receptionneur = (Personne) DomainObjectFactory.GetObject(ZenriVan.PERSONNE, _receptionneurId);
+					_receptionneur = (Personne) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.PERSONNE, _receptionneurId);
 				}
 				return _receptionneur;
 			}
@@ -221,7 +221,7 @@ namespace dao
 			{
 				if (_statut == null && _statutId != null)
 				{
-					_statut = (Statut) DomainObjectFactory.GetObject(ZenriVan.STATUT, _statutId);
+					_statut = (Statut) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.STATUT, _statutId);
 				}
 				return _statut;
 			}
@@ -234,16 +234,16 @@ namespace dao
 						_statutId = value.GetUniqueId();
 						ModifiedProperty["StatutId"] = value.GetUniqueId();
 						OnPropertyChange("StatutId", value.GetUniqueId());
-						// The change name is the ZenriVan.STATUT constant rather than a
+						// The change name is the ZenriVan.Data.ShapeType.STATUT constant rather than a
 						// literal, so anything listening for this change must match that constant.
-						SetValue<Statut>(ref _statut, value, ZenriVan.STATUT);
+						SetValue<Statut>(ref _statut, value, ZenriVan.Data.ShapeType.STATUT);
 					}
 					else
 					{
 						_statutId = null;
 						ModifiedProperty["StatutId"] = null;
-						OnPropertyChange(ZenriVan.STATUT, null);
-						SetValue<Statut>(ref _statut, value, ZenriVan.STATUT);
+						OnPropertyChange(ZenriVan.Data.ShapeType.STATUT, null);
+						SetValue<Statut>(ref _statut, value, ZenriVan.Data.ShapeType.STATUT);
 					}
 				}
 			}
@@ -262,7 +262,7 @@ namespace dao
 			{
 				if (_sousStatut == null && _sousStatutId != null)
 				{
-					_sousStatut = (SousStatut) DomainObjectFactory.GetObject(ZenriVan.SOUSSTATUT, _sousStatutId);
+					_sousStatut = (SousStatut) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.SOUSSTATUT, _sousStatutId);
 				}
 				return _sousStatut;
 			}
@@ -275,16 +275,16 @@ namespace dao
 						_sousStatutId = value.GetUniqueId();
 						ModifiedProperty["SousStatutId"] = value.GetUniqueId();
 						OnPropertyChange("SousStatutId", value.GetUniqueId());
-						// The change name is the ZenriVan.SOUSSTATUT constant, so listeners
+						// The change name is the ZenriVan.Data.ShapeType.SOUSSTATUT constant, so listeners
 						// must match that constant.
-						SetValue<SousStatut>(ref _sousStatut, value, ZenriVan.SOUSSTATUT);
+						SetValue<SousStatut>(ref _sousStatut, value, ZenriVan.Data.ShapeType.SOUSSTATUT);
 					}
 					else
 					{
 						_sousStatutId = null;
 						ModifiedProperty["SousStatutId"] = null;
-						OnPropertyChange(ZenriVan.SOUSSTATUT, null);
-						SetValue<SousStatut>(ref _sousStatut, value, ZenriVan.SOUSSTATUT);
+						OnPropertyChange(ZenriVan.Data.ShapeType.SOUSSTATUT, null);
+						SetValue<SousStatut>(ref _sousStatut, value, ZenriVan.Data.ShapeType.SOUSSTATUT);
 					}
 				}
 			}
@@ -336,7 +336,7 @@ namespace dao
 			{
 				if (_devise == null && _deviseId != null)
 				{
-					_devise = (Devise) DomainObjectFactory.GetObject(ZenriVan.DEVISE, _deviseId);
+					_devise = (Devise) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.DEVISE, _deviseId);
 				}
 				return _devise;
 			}
@@ -349,16 +349,16 @@ namespace dao
 						_deviseId = value.GetUniqueId();
 						ModifiedProperty["DeviseId"] = value.GetUniqueId();
 						OnPropertyChange("DeviseId", value.GetUniqueId());
-						// The change name is the ZenriVan.DEVISE constant, so listeners must
+						// The change name is the ZenriVan.Data.ShapeType.DEVISE constant, so listeners must
 						// match that constant.
-						SetValue<Devise>(ref _devise, value, ZenriVan.DEVISE);
+						SetValue<Devise>(ref _devise, value, ZenriVan.Data.ShapeType.DEVISE);
 					}
 					else
 					{
 						_deviseId = null;
 						ModifiedProperty["DeviseId"] = null;
-						OnPropertyChange(ZenriVan.DEVISE, null);
-						SetValue<Devise>(ref _devise, value, ZenriVan.DEVISE);
+						OnPropertyChange(ZenriVan.Data.ShapeType.DEVISE, null);
+						SetValue<Devise>(ref _devise, value, ZenriVan.Data.ShapeType.DEVISE);
 					}
 				}
 			}
@@ -381,7 +381,7 @@ namespace dao
 			{
 				if (_siteGestionnaire == null && _siteGestionnaireId != null)
 				{
-					_siteGestionnaire = (Etablissement) DomainObjectFactory.GetObject(ZenriVan.ETABLISSEMENT, _siteGestionnaireId);
+					_siteGestionnaire = (Etablissement) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _siteGestionnaireId);
 				}
 				return _siteGestionnaire;
 			}
@@ -454,7 +454,7 @@ namespace dao
 			{
 				if (_lIVAVALIDEE_Qui == null && _lIVAVALIDEE_QuiId != null)
 				{
-					_lIVAVALIDEE_Qui = (Personne) DomainObjectFactory.GetObject(ZenriVan.PERSONNE, _lIVAVALIDEE_QuiId);
+					_lIVAVALIDEE_Qui = (Personne) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.PERSONNE, _lIVAVALIDEE_QuiId);
 				}
 				return _lIVAVALIDEE_Qui;
 			}
@@ -507,7 +507,7 @@ namespace dao
 			{
 				if (_lIVACREEE_Qui == null && _lIVACREEE_QuiId != null)
 				{
-					_lIVACREEE_Qui = (Personne) DomainObjectFactory.GetObject(ZenriVan.PERSONNE, _lIVACREEE_QuiId);
+					_lIVACREEE_Qui = (Personne) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.PERSONNE, _lIVACREEE_QuiId);
 				}
 				return _lIVACREEE_Qui;
 			}
@@ -559,7 +559,7 @@ namespace dao
 			{
 				if (_lIVASOLDM_Qui == null && _lIVASOLDM_QuiId != null)
 				{
-					_lIVASOLDM_Qui = (Personne) DomainObjectFactory.GetObject(ZenriVan.PERSONNE, _lIVASOLDM_QuiId);
+					_lIVASOLDM_Qui = (Personne) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.PERSONNE, _lIVASOLDM_QuiId);
 				}
 				return _lIVASOLDM_Qui;
 			}
@@ -611,7 +611,7 @@ namespace dao
 			{
 				if (_lIVASOLDF_Qui == null && _lIVASOLDF_QuiId != null)
 				{
-					_lIVASOLDF_Qui = (Personne) DomainObjectFactory.GetObject(ZenriVan.PERSONNE, _lIVASOLDF_QuiId);
+					_lIVASOLDF_Qui = (Personne) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.PERSONNE, _lIVASOLDF_QuiId);
 				}
 				return _lIVASOLDF_Qui;
 			}

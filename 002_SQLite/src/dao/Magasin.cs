@@ -52,7 +52,7 @@ namespace dao
                 // The link is fetched only while nothing is cached and an id exists. With a null
                 // id this returns null and nothing is looked up.
                 if(_imputationEtablissement == null && _imputationEtablissementId != null){
-                    _imputationEtablissement = (Etablissement) DomainObjectFactory.GetObject(DomainObjects.ETABLISSEMENT, _imputationEtablissementId);
+                    _imputationEtablissement = (Etablissement) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _imputationEtablissementId);
                 }
                 return _imputationEtablissement;
             } set{
@@ -93,7 +93,7 @@ namespace dao
         public Etablissement LieuDeLivraison { 
             get{
                 if(_lieuDeLivraison == null && _lieuDeLivraisonId != null){
-                    _lieuDeLivraison = (Etablissement) DomainObjectFactory.GetObject(DomainObjects.ETABLISSEMENT, _lieuDeLivraisonId);
+                    _lieuDeLivraison = (Etablissement) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.ETABLISSEMENT, _lieuDeLivraisonId);
                 }
                 return _lieuDeLivraison;
             } set{

@@ -77,7 +77,7 @@ namespace dao
             get{
                 // The CodeLibelle lookup is made once, and only when an id is present.
                 if(_typeConsigne == null && _typeConsigneId != null){
-                    _typeConsigne = (CodeLibelle) DomainObjectFactory.GetObject(DomainObjects.CODELIBELLE, _typeConsigneId);
+                    _typeConsigne = (CodeLibelle) DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.CODELIBELLE, _typeConsigneId);
                 }
                 return _typeConsigne;
             } set{
@@ -144,7 +144,7 @@ namespace dao
                     // With no setting configured, Pose stays null. Callers must handle that case.
                     if (!String.IsNullOrEmpty(value))
                     {
-                        _naturePose = DataManager.Offline.GetObject<NatureReleve>(DomainObjects.NATURERELEVE, value);
+                        _naturePose = DataManager.Offline.GetObject<NatureReleve>(ZenriVan.Data.ShapeType.NATURERELEVE, value);
                     }
                 }
                 return _naturePose;
@@ -167,7 +167,7 @@ namespace dao
                     {
                         // The lookup goes through the offline data store. A null result leaves the
                         // cache empty, so the next access tries again.
-                        _natureDepose = DataManager.Offline.GetObject<NatureReleve>(DomainObjects.NATURERELEVE, value);
+                        _natureDepose = DataManager.Offline.GetObject<NatureReleve>(ZenriVan.Data.ShapeType.NATURERELEVE, value);
                     }
                 }
                 return _natureDepose;

@@ -155,7 +155,7 @@ namespace dao
                 // The id test keeps a cleared setting from triggering a lookup with a null id.
                 if (_roleTechPrincipal == null && _roleTechPrincipalId != null)
                 {
-                    _roleTechPrincipal = (CodeLibelle)DomainObjectFactory.GetObject(DomainType.CODELIBELLE, _roleTechPrincipalId);
+                    _roleTechPrincipal = (CodeLibelle)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.CODELIBELLE, _roleTechPrincipalId);
                 }
                 return _roleTechPrincipal;
             }
@@ -211,7 +211,7 @@ namespace dao
             {
                 if (_roleTechSuppleant == null && _roleTechSuppleantId != null)
                 {
-                    _roleTechSuppleant = (CodeLibelle)DomainObjectFactory.GetObject(DomainType.CODELIBELLE, _roleTechSuppleantId);
+                    _roleTechSuppleant = (CodeLibelle)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.CODELIBELLE, _roleTechSuppleantId);
                 }
                 return _roleTechSuppleant;
             }
@@ -250,7 +250,7 @@ namespace dao
             get { return _deviseDeBaseId; }
         }
         /// <summary>
-        /// Resolved as a Devise through DomainType.DEVISE; the cast throws if the factory returns
+        /// Resolved as a Devise through ZenriVan.Data.ShapeType.DEVISE; the cast throws if the factory returns
         /// another type for this id.
         /// </summary>
         public Devise DeviseDeBase
@@ -259,7 +259,7 @@ namespace dao
             {
                 if (_deviseDeBase == null && _deviseDeBaseId != null)
                 {
-                    _deviseDeBase = (Devise)DomainObjectFactory.GetObject(DomainType.DEVISE, _deviseDeBaseId);
+                    _deviseDeBase = (Devise)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.DEVISE, _deviseDeBaseId);
                 }
                 return _deviseDeBase;
             }
@@ -299,7 +299,7 @@ namespace dao
             get { return _sousStatutDIITVPlanifieeId; }
         }
         /// <summary>
-        /// Resolved through DomainType.SOUSSTATUT, the same type used for SousStatutDIITVCreee.
+        /// Resolved through ZenriVan.Data.ShapeType.SOUSSTATUT, the same type used for SousStatutDIITVCreee.
         /// </summary>
         public SousStatut SousStatutDIITVPlanifiee
         {
@@ -307,7 +307,7 @@ namespace dao
             {
                 if (_sousStatutDIITVPlanifiee == null && _sousStatutDIITVPlanifieeId != null)
                 {
-                    _sousStatutDIITVPlanifiee = (SousStatut)DomainObjectFactory.GetObject(DomainType.SOUSSTATUT, _sousStatutDIITVPlanifieeId);
+                    _sousStatutDIITVPlanifiee = (SousStatut)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.SOUSSTATUT, _sousStatutDIITVPlanifieeId);
                 }
                 return _sousStatutDIITVPlanifiee;
             }
@@ -348,7 +348,7 @@ namespace dao
             {
                 if (_sousStatutDIITVCreee == null && _sousStatutDIITVCreeeId != null)
                 {
-                    _sousStatutDIITVCreee = (SousStatut)DomainObjectFactory.GetObject(DomainType.SOUSSTATUT, _sousStatutDIITVCreeeId);
+                    _sousStatutDIITVCreee = (SousStatut)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.SOUSSTATUT, _sousStatutDIITVCreeeId);
                 }
                 return _sousStatutDIITVCreee;
             }
@@ -384,7 +384,7 @@ namespace dao
             get { return _statutCreationITVId; }
         }
         /// <summary>
-        /// Resolved through DomainType.STATUT, not SOUSSTATUT, so it takes a status, not a
+        /// Resolved through ZenriVan.Data.ShapeType.STATUT, not SOUSSTATUT, so it takes a status, not a
         /// sub-status.
         /// </summary>
         public Statut StatutCreationITV
@@ -393,7 +393,7 @@ namespace dao
             {
                 if (_statutCreationITV == null && _statutCreationITVId != null)
                 {
-                    _statutCreationITV = (Statut)DomainObjectFactory.GetObject(DomainType.STATUT, _statutCreationITVId);
+                    _statutCreationITV = (Statut)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.STATUT, _statutCreationITVId);
                 }
                 return _statutCreationITV;
             }
@@ -438,7 +438,7 @@ namespace dao
             {
                 if (_natureRelevePose == null && _natureRelevePoseId != null)
                 {
-                    _natureRelevePose = (NatureReleve)DomainObjectFactory.GetObject(DomainType.NATURERELEVE, _natureRelevePoseId);
+                    _natureRelevePose = (NatureReleve)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.NATURERELEVE, _natureRelevePoseId);
                 }
                 return _natureRelevePose;
             }
@@ -479,7 +479,7 @@ namespace dao
             {
                 if (_natureReleveDepose == null && _natureReleveDeposeId != null)
                 {
-                    _natureReleveDepose = (NatureReleve)DomainObjectFactory.GetObject(DomainType.NATURERELEVE, _natureReleveDeposeId);
+                    _natureReleveDepose = (NatureReleve)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.NATURERELEVE, _natureReleveDeposeId);
                 }
                 return _natureReleveDepose;
             }
@@ -520,7 +520,7 @@ namespace dao
             {
                 if (_natureReleveDefaut == null && _natureReleveDefautId != null)
                 {
-                    _natureReleveDefaut = (NatureReleve)DomainObjectFactory.GetObject(DomainType.NATURERELEVE, _natureReleveDefautId);
+                    _natureReleveDefaut = (NatureReleve)DomainObjectFactory.GetObject(ZenriVan.Data.ShapeType.NATURERELEVE, _natureReleveDefautId);
                 }
                 return _natureReleveDefaut;
             }

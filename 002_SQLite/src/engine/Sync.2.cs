@@ -18,6 +18,9 @@ using evrenix.mobility.Engine;
 
 #endregion
 
+using Dialogs = evrenix.mobility.UIKit.Dialogs;
+using Cultures = evrenix.mobility.Engine.Cultures;
+
 namespace engine
 {
     public partial class Sync

@@ -11,6 +11,8 @@ using SQLite;
 using tools;
 using static data.ModelContextState;
 
+using Cultures = evrenix.mobility.Engine.Cultures;
+
 namespace engine
 { 
     public partial class Sync
@@ -331,9 +333,9 @@ namespace engine
             DataManager.Offline.Append("Document", undocsReceived);
 
             // Si d'autres docs sont liées, on les resynchro.
-            if (shapeType != EShapeType.Document.ToString() && undocsIds.Count>0 && ids != null)
+            if (shapeType != ZenriVan.Data.ShapeType.DOCUMENT.ToString() && undocsIds.Count>0 && ids != null)
             {
-                RecupererDocumentFichier(EShapeType.Document.ToString(), undocsIds, lastSyncEntity);
+                RecupererDocumentFichier(ZenriVan.Data.ShapeType.DOCUMENT.ToString(), undocsIds, lastSyncEntity);
             }
 
             // Mettre à jour le manager de fichiers.
@@ -485,11 +487,11 @@ namespace engine
                 // list.
                 DataManager.AppData.SaveFiltre(filtrePanier);
                 filtres?.Add(filtrePanier);
-                SQLLocalManager.AppendSyncTrail(EShapeType.ElementParc.ToString(), codeSite, ESyncTrailName.Panier.ToString());
+                SQLLocalManager.AppendSyncTrail(ZenriVan.Data.ShapeType.ELEMENTPARC.ToString(), codeSite, ESyncTrailName.Panier.ToString());
             }
 
             // All results are written locally in a single append after the loop.
-            DataManager.Offline.Append(EShapeType.Intervention.ToString(), itvs);
+            DataManager.Offline.Append(ZenriVan.Data.ShapeType.INTERVENTION.ToString(), itvs);
         }
 
         public void RecupererHistorique(IEnumerable<string> codesParcs, List<string> idITVRecupComplete, List<Filtre> filtres)
@@ -522,10 +524,10 @@ namespace engine
                 DataManager.AppData.SaveFiltre(filtre);
                 if (filtres != null)
                     filtres.Add(filtre);
-                SQLLocalManager.AppendSyncTrail(EShapeType.ElementParc.ToString(), codeSite, ESyncTrailName.Historique.ToString());
+                SQLLocalManager.AppendSyncTrail(ZenriVan.Data.ShapeType.ELEMENTPARC.ToString(), codeSite, ESyncTrailName.Historique.ToString());
             }
 
-            DataManager.Offline.Append(EShapeType.Intervention.ToString(), itvs);
+            DataManager.Offline.Append(ZenriVan.Data.ShapeType.INTERVENTION.ToString(), itvs);
         }
         /// <summary>
         /// Récupérer les puits de la DI.
