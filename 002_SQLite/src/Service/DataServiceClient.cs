@@ -23,11 +23,11 @@ namespace Service
 
         public DataServiceClient() {}
 
-        public DataServiceClient( string endpointConfigurationName ) : base( endpointConfigurationName ) {}
+        public DataServiceClient( string endpointConfigurationName ) : base( new System.ServiceModel.BasicHttpBinding(), new System.ServiceModel.EndpointAddress( endpointConfigurationName ) ) {}
 
-        public DataServiceClient( string endpointConfigurationName, string remoteAddress ) : base( endpointConfigurationName, remoteAddress ) {}
+        public DataServiceClient( string endpointConfigurationName, string remoteAddress ) : base( new System.ServiceModel.BasicHttpBinding(), new System.ServiceModel.EndpointAddress( remoteAddress ) ) {}
 
-        public DataServiceClient( string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress ) : base( endpointConfigurationName, remoteAddress ) {}
+        public DataServiceClient( string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress ) : base( new System.ServiceModel.BasicHttpBinding(), remoteAddress ) {}
 
         public DataServiceClient( System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress ) : base( binding, remoteAddress ) {}
 

@@ -618,7 +618,7 @@ namespace Service
 
 			if (filtre.ShapeType == "LigneDepense")
             {
-                DataManager.Offline?.Append("SousLigneDepense", modelsTotal.Where(arg => ((ModelLigneDepense)arg).SousLigneDepenseDB != null).Select(o => ((ModelLigneDepense)o).SousLigneDepenseDB).ToList());
+                DataManager.Offline?.Append("SousLigneDepense", modelsTotal.Where(arg => ((ModelLigneDepense)arg).SousLigneDepenseDB != null).Select(o => (ModelBase)((ModelLigneDepense)o).SousLigneDepenseDB).ToList());
             }
             else if (filtre.ShapeType == "Article")
             {
@@ -790,7 +790,7 @@ namespace Service
 							if(obj != null)
 							{
 								// Transfert l'objet créé vers le offline
-								DataManager.Offline.Remove(creation.ShapeType, obj.Model);
+								DataManager.Offline.Remove(creation.ShapeType, new[] { obj.Model });
 								// Mise a jour de l'Id Available
 								obj.Id = newId;
                                 obj.NewId = null;
@@ -963,7 +963,7 @@ namespace Service
                     }
 				}
 				
-				var majs = objects.Where(x => x is ModificationState).Cast<ModificationState>().Except(creations);
+				var majs = objects.Where(x => x is ModificationState).Cast<ModificationState>().Except(creations.Cast<ModificationState>());
                 if (majs.Count() > 0)
 				{
 					result = InternalSaveObjects(majs);

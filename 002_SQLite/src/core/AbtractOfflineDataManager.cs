@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using dao;
 using data;
 using SQLite;
@@ -282,6 +283,11 @@ namespace core
             }
 
             return InternalGetObjects<T>(filtre, nb).ToList();
+        }
+
+        public List<DomainObject> GetObjects(data.Filtre filtre, int nb = -1)
+        {
+            return GetObjects<DomainObject>(filtre, nb);
         }
 
         /// <summary>

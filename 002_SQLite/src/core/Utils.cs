@@ -76,7 +76,7 @@ namespace core
 		/// </summary>
 		/// <param name="work">work</param>
 		/// <param name="onCompleted">action on main thread to do at the end of work</param>
-		void BackgroundWork(Action work, Action onCompleted);
+		void BackgroundWork(Action work, Action onCompleted = null);
 
 		/// <summary>
 		/// Native Background work
@@ -161,6 +161,11 @@ namespace core
 		/// Raised when the configuration has been saved, so listeners can reload their values.
 		/// </summary>
 		event EventHandler Saved;
+
+		/// <summary>
+		/// Every personalisation value by key (keys in lower case).
+		/// </summary>
+		IDictionary<string, string> Personnalisations { get; }
 
 		bool SetPersonnalisation(string key, string value);
 		string GetPersonnalisation(string key);

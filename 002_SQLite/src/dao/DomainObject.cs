@@ -314,11 +314,11 @@ namespace dao
             return manager.Save(this);
         }
 
-        public bool Delete()
+        public bool Delete(string operationType = "")
         {
             ToDelete = true;
             IDataManager manager = DataManager.Offline != null ? (IDataManager)DataManager.Offline : DataManager.Online;
-            return manager.Delete(this);
+            return manager.Delete(this, operationType);
         }
         #endregion
 

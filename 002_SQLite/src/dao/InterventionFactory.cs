@@ -2945,7 +2945,7 @@ namespace dao
                 readonly_ = true;
             }
 
-            if (!readonly_ && pointage?.SousLigneDepense?.Going.GetValueOrDefault() == true)
+            if (!readonly_ && pointage?.SousLigneDepense?.Going == true)
             {
                 readonly_ = true;
             }

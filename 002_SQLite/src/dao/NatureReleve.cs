@@ -1,4 +1,6 @@
 using System;
+using core;
+using data;
 
 namespace dao
 {

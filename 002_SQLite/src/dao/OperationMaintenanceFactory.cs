@@ -355,7 +355,7 @@ namespace dao
             }
 
             proprietesData = ((IDataManager)DataManager.Offline).GetObjects<DomainObject>(FiltreProprietes);
-            return HaveLocalData(GetLocalFiltre(FiltreProprietes.Name));
+            return DomainObjectFactory.HaveLocalData(DomainObjectFactory.GetLocalFiltre(FiltreProprietes.Name));
         }
         #endregion LoaderPropriete
     }

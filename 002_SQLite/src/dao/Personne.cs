@@ -670,7 +670,7 @@ namespace dao {
 					couleurPlanning.Site = engine.Sync.Engine.CurrentUser.Etablissement;
 					couleurPlanning.Libelle = Id;
 					couleurPlanning.Couleur = GenerateRandomColor();
-					couleurPlanning.TypeCouleur = CodeLibelleHelper.GetObject(SCodeClasse.CL_TYPE_COULEUR_PLANNING.Code, TypeCouleurPlanning.CodeRessource);
+					couleurPlanning.TypeCouleur = CodeLibelleHelper.GetObject(SCodeClasse.CL_TYPE_COULEUR_PLANNING.Code, Referentiel.CodeLibelles.TypeCouleurPlanning.CodeRessource);
 					couleurPlanning.Save();
 					
 					_couleur = Color.FromHex(couleurPlanning.Couleur);

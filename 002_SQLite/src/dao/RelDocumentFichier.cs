@@ -229,6 +229,11 @@ namespace dao
 		}
 
 		/// <summary>
+		/// Display state of the link on this device (kept when the link is copied); not stored.
+		/// </summary>
+		public int State { get; set; }
+
+		/// <summary>
 		/// Adds an upload operation when the link is new or its file was replaced. A new link reads
 		/// the file named by NomFichierLocal; a replaced file reads "in_" + the Fichier unique id +
 		/// the extension of its name. If the file is missing from UpdateDirectory, no operation is

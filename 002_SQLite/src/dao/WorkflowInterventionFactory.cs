@@ -311,7 +311,7 @@ namespace dao
                 else if (pointage.ImputationActivite != null && pointage.ImputationActivite.Absence)
                 {
                     // Absence
-                    pointage.Realiser(complet: true);
+                    pointage.Realiser(realise: true);
                     pointage.SousLigneDepense.Statut = Statuts.Pointage.ObjSP70Termine;
                     pointage.SousLigneDepense.Validation1 = true;
                 }
@@ -324,7 +324,7 @@ namespace dao
             }
             else
             {
-                pointage.Realiser(complet: true);
+                pointage.Realiser(realise: true);
                 pointage.SousLigneDepense.Statut = Statuts.Pointage.ObjSP70Termine;
                 pointage.SousLigneDepense.Validation1 = true;
             }
@@ -535,7 +535,7 @@ namespace dao
                 }
 
                 //calcul du trajet
-                var trajet = WorkflowIntervention.Instance.InitialiserTrajet(complet: false, startDate: debutTrajet);
+                var trajet = WorkflowIntervention.Instance.InitialiserTrajet(force: false, debutTrajet: debutTrajet);
 
                 WorkflowIntervention.Instance.Pointage.SousLigneDepense.Statut = Statuts.Pointage.ObjSP60SurSite;
                 WorkflowIntervention.Instance.Pointage.SousLigneDepense.SP60_Quand = DateTime.Now;
@@ -640,8 +640,8 @@ namespace dao
         /// <summary>
         /// StatAutomate V4 - Annuler, Mettre en attente, Arreter
         /// </summary>
-        public bool SP70Termine(EWorkflowAction action, string compteRendu, decimal qtePtgSuivant,
-            DateTime datePtgSuivant, Statut statutIntervention, SousStatut raisonAbandon, List<Tache> tachesAdministratives)
+        public bool SP70Termine(EWorkflowAction action, string compteRendu = null, decimal qtePtgSuivant = 0,
+            DateTime datePtgSuivant = default, Statut statutIntervention = null, SousStatut raisonAbandon = null, List<Tache> tachesAdministratives = null)
         {
             // Administrative tasks built below are saved together with the entry in PreparePull.
             var tachesInterventions = new List<TacheIntervention>();
@@ -651,7 +651,7 @@ namespace dao
             if (WorkflowIntervention.Instance.ActiviteSelectionnee != null && WorkflowIntervention.Instance.ActiviteSelectionnee.Absence)
             {
                 // Absences are closed as done with no status or job changes.
-                WorkflowIntervention.Instance.Pointage.Realiser(complet: true);
+                WorkflowIntervention.Instance.Pointage.Realiser(realise: true);
             }
             else
             {
@@ -675,7 +675,7 @@ namespace dao
                     {
                         var t = WorkflowIntervention.Instance.Activite.DebutTrajet;
                         // Travel still running is closed from its start up to now.
-                        trajet = WorkflowIntervention.Instance.InitialiserTrajet(complet: false, startDate: t);
+                        trajet = WorkflowIntervention.Instance.InitialiserTrajet(force: false, debutTrajet: t);
                     }
 
                     // Closing on site always clears the diagnostic flag. A Diagnostique action
@@ -716,7 +716,7 @@ namespace dao
                 else if (WorkflowIntervention.Instance.Pointage.SousLigneDepense.Statut.Code != Statuts.Pointage.CodeSP70Termine)
                 {
                     var t = WorkflowIntervention.Instance.Activite.DebutTrajet;
-                    trajet = WorkflowIntervention.Instance.InitialiserTrajet(complet: false, startDate: t);
+                    trajet = WorkflowIntervention.Instance.InitialiserTrajet(force: false, debutTrajet: t);
 
                     if (engine.Sync.Engine.GestionAcceptationPointage)
                     {
@@ -743,7 +743,7 @@ namespace dao
                         // The caller's list is changed: tasks already on the job are removed from
                         // it, so only new administrative tasks are created.
                         InterventionFactory.Factory.LoadTaches(string.Empty);
-                        foreach (var tacheExist in InterventionFactory.Factory.TachesData)
+                        foreach (TacheIntervention tacheExist in InterventionFactory.Factory.TachesData)
                         {
                             if (tacheExist.Tache != null && tachesAdministratives.Contains(tacheExist.Tache))
                             {

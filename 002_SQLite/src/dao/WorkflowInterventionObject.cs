@@ -185,7 +185,7 @@ namespace dao
                 else if (_pointage.SousLigneDepense != null)
                 {
 #if DEBUG
-                    System.Diagnostics.Debug.WriteLine(" ITV Travail Code=" + _pointage.Code + ", ImputationPersonne=" + _pointage.ImputationPersonneId + ", Statut=" + _pointage.SousLigneDepense.StatutId);
+                    System.Diagnostics.Debug.WriteLine(" ITV Travail Code=" + _pointage.Id + ", ImputationPersonne=" + _pointage.ImputationPersonneId + ", Statut=" + _pointage.SousLigneDepense.StatutId);
 #endif
                     _debutTrajet = _pointage.SousLigneDepense.SP50_Quand;
                     _debutIntervention = _pointage.SousLigneDepense.SP60_Quand;

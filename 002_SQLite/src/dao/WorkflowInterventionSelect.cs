@@ -137,7 +137,7 @@ namespace dao
                 else if (itv != null)
                 {
                     // Cas du depot ou présence d'une exception blocante
-                    if (itv != null && InterventionFactory.Factory.IsReadOnly(itv) != InterventionFactory.EExceptionRestriction.exAucune) return actions;
+                    if (itv != null && InterventionFactory.Factory.IsReadOnly(itv) != InterventionFactory.InterventionReadOnly.Not) return actions;
 
                     // On force le chargement des pointges si l'intervention est sélectionée
                     if (itv != null && InterventionFactory.Factory.PointagesData == null)

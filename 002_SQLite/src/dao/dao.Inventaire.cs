@@ -47,7 +47,7 @@ namespace dao
 				// The related object is fetched once and then cached. If the factory returns null,
 				// the fetch is tried again on the next read.
 				if (_imputationEtablissement == null && _imputationEtablissementId != null)
-				{ _imputationEtablissement = (dao.Etablissement) DomainObject.DomainObjectFactory.GetObject(Inventaire.ETABLISSEMENT,_imputationEtablissementId); }
+				{ _imputationEtablissement = (dao.Etablissement) DomainObjectFactory.GetObject(Inventaire.ETABLISSEMENT,_imputationEtablissementId); }
 				return _imputationEtablissement;
 			}
 			set {
@@ -76,7 +76,7 @@ namespace dao
 		{
 			get {
 				if (_statut == null && _statutId != null)
-				{ _statut = (dao.Statut) DomainObject.DomainObjectFactory.GetObject(Inventaire.STATUT,_statutId); }
+				{ _statut = (dao.Statut) DomainObjectFactory.GetObject(Inventaire.STATUT,_statutId); }
 				return _statut;
 			}
 			set {
@@ -102,7 +102,7 @@ namespace dao
 		{
 			get {
 				if (_sousStatut == null && _sousStatutId != null)
-				{ _sousStatut = (dao.SousStatut) DomainObject.DomainObjectFactory.GetObject(Inventaire.SOUSSTATUT,_sousStatutId); }
+				{ _sousStatut = (dao.SousStatut) DomainObjectFactory.GetObject(Inventaire.SOUSSTATUT,_sousStatutId); }
 				return _sousStatut;
 			}
 			set {
@@ -148,7 +148,7 @@ namespace dao
 		{
 			get {
 				if (_magasin == null && _magasinId != null)
-				{ _magasin = (dao.Magasin) DomainObject.DomainObjectFactory.GetObject(Inventaire.MAGASIN,_magasinId); }
+				{ _magasin = (dao.Magasin) DomainObjectFactory.GetObject(Inventaire.MAGASIN,_magasinId); }
 				return _magasin;
 			}
 			set {

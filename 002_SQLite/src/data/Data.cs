@@ -226,6 +226,7 @@ namespace data
 		// on est obligé d'avoir un class constraint pour T, new() (new impossible, comportement non défini), on ajoute un override dans chaque que l'on utilise T
 		List<T> GetObjects<T>(Filtre filtre, int nb=0) where T : DomainObject;
 		List<T> GetObjects<T>(string shapetype, int nb = 0) where T : DomainObject;
+		List<DomainObject> GetObjects(Filtre filtre, int nb = 0);
 		T GetObject<T>(string shapetype, string id) where T : DomainObject;
 		T GetObject<T>(Filtre filtre) where T : DomainObject;
 		/// <summary>
@@ -274,7 +275,7 @@ namespace data
 		List<string> NotExists(string shapeType, IEnumerable<string> ids);
 	}
 
-	public interface IOnlineDataManager : IDataManager
+	public interface IOnlineDataManager : IDataManager, IDataServiceBase
 	{
 		/// <summary>
 		/// Token sent with online requests. RefreshToken reports whether it could be renewed, and

@@ -301,7 +301,7 @@ namespace engine
         {
             var filtre = new Filtre("RelQteArticleMagasin",
                                     "articlesEnStock",
-                                    "articlesEnStock");
+                                    "articlesEnStock", null);
             // The store restriction applies only when the "AE22" check fails and the current user
             // has a default store. In every other case, stock is returned for all stores.
             if (!service.EvrenixServices.IsValid("AE22"))

@@ -361,7 +361,7 @@ namespace engine
         /// Loads by id only the records not already stored locally, then follows links for a few
         /// shape types (establishments, persons, activation contexts, meters).
         /// </summary>
-        private void RecupererDonnees(string shapeType, IEnumerable<string> ids, string step = "", string attribut = "IdentifiantId")
+        private void RecupererDonnees(string shapeType, IEnumerable<string> ids, string step = "", string attribute = "IdentifiantId")
         {
             // Null or empty id lists return at once without any request.
             if (ids == null)
@@ -379,7 +379,7 @@ namespace engine
                 // followed by the step translation, otherwise the generic label alone.
                 string libelle = string.IsNullOrEmpty(Trad.Localization($"synchro_{step}")) ? (string.IsNullOrEmpty(Trad.Localization(step)) ? Trad.synchro : Trad.synchro + "\n" + Trad.Localization(step)) : Trad.Localization($"synchro_{step}");
                 RaiseSynchroEvent(0, libelle.UpperFirstChar(), "", SynchroEventArgs.EState.OnGoing);
-                List<DomainObject> objs = GetObjectsByIds(shapeType, noExists, attribut, true, 200);
+                List<DomainObject> objs = GetObjectsByIds(shapeType, noExists, attribute, true, 200);
                 DataManager.Offline.Append(shapeType, objs);
                 if (objs.Count() > 0)
                 {

@@ -91,3 +91,14 @@ namespace tools
         }
     }
 }
+
+namespace tools
+{
+    public static class StringToolsExtensions
+    {
+        public static string ToSearchString(this string texte)
+        {
+            return Tools.ToSearchString(texte);
+        }
+    }
+}
