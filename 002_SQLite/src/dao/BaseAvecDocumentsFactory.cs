@@ -14,10 +14,6 @@ using engine.Rules;
 using System.IO;
 using evrenix.mobility.UIKit;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.UIKit.Components;
-using evrenix.mobility.UIKit.Tools;
-using evrenix.mobility.UIKit.Popups;
-using UIKit = evrenix.mobility.UIKit.Tools.UIKit;
 using evrenix.mobility.Engine.Cultures;
 
 namespace dao {

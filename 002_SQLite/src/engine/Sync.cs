@@ -18,7 +18,6 @@ using schema;
 using business;
 using Newtonsoft.Json;
 using ZenriVan;
-using evrenix.mobility.UIKit.Cartography;
 
 namespace engine
 {

@@ -6,7 +6,6 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.UIKit;
-using evrenix.mobility.UIKit.Events;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using System.Threading.Tasks;
 using evrenix.mobility.Engine;
 using evrenix.mobility.UIKit;
-using evrenix.mobility.UIKit.Enums;
 using dao; 
 using References;
 using Xamarin.Forms;

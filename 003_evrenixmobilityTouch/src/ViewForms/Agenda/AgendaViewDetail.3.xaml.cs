@@ -11,7 +11,7 @@ using evrenix.mobility.Touch.Extensions;
 namespace evrenix.mobility.Touch.ViewForms.Agenda
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class AgendaViewDetail : ContentPage, UIKit.IBasePage
+    public partial class AgendaViewDetail : ContentPage, IBasePage
     {
         public AgendaViewDetail()
         {

@@ -5,7 +5,6 @@ using evrenix.mobility.Engine.Fonctions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using evrenix.mobility.Touch.Fonctions.FonctionsPage;
-using evrenix.mobility.UIKit.FonctionsUIKit;
 using evrenix.mobility.Touch.ViewForms.Ecarts;
 
 namespace evrenix.mobility.Touch.ViewForms.Article

@@ -12,7 +12,6 @@ using evrenix.mobility.Touch.Class;
 using Rg.Plugins.Popup.Extensions;
 using evrenix.mobility.Touch.CustomControls.Popup;
 using evrenix.mobility.Touch.Interfaces;
-using evrenix.mobility.UIKit.Global;
 
 namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {

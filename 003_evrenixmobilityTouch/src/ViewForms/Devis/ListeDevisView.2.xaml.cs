@@ -11,7 +11,6 @@ using evrenix.mobility.Engine.Models;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.CustomControls.Popup;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.UIKit.Forms.ContentViews;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {

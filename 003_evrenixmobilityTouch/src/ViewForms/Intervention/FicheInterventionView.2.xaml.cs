@@ -18,8 +18,6 @@ using evrenix.mobility.Touch.ViewForms.General;
 using evrenix.mobility.Touch.ViewForms.Intervention.FormIntervention;
 using evrenix.mobility.Touch.ViewModels;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.UIKit.Popups;
-using evrenix.mobility.UIKit.Styles;
 using ExifLib;
 using IoT.Models.CapteurEtPoint;
 using Plugin.Media;

@@ -8,7 +8,6 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewForms.Components;
 using evrenix.mobility.Touch.ViewForms.Intervention.FormIntervention;
-using evrenix.mobility.UIKit.Toast;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,7 +2,6 @@ using AsyncAwaitBestPractices.MVVM;
 using evrenix.mobility.Engine.Interfaces;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.UIKit.Helpers;
 using ZenriVan;
 using ZenriVan.Extensions;
 using ZenriVan.Models;

@@ -8,7 +8,6 @@ using evrenix.mobility.Touch.Helpers.LanguageSpeach;
 using AsyncAwaitBestPractices.MVVM;
 using System.Runtime.CompilerServices;
 using evrenix.mobility.Touch.ViewForms.Parc.FormParc;
-using evrenix.mobility.UIKit.Popups;
 using evrenix.mobility.Touch.Code.Accounts;
 using Xamarin.Forms.PancakeView;
 using evrenix.mobility.Touch.Code.VehiculesCommerciaux.VehiculesCommerciaux;

@@ -8,8 +8,6 @@ using evrenix.mobility.Touch.Helpers.Scan;
 using evrenix.mobility.Touch.Services;
 using evrenix.mobility.Touch.ViewModels.Parcs;
 using evrenix.mobility.Touch.ViewModels.Parcs.Inventaire;
-using evrenix.mobility.UIKit.Helpers;
-using evrenix.mobility.UIKit.Managers;
 using evrenix.mobility.Touch.ViewModels.Parcs.Ordre;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

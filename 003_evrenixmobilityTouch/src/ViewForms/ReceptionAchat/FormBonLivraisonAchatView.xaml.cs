@@ -1,6 +1,5 @@
 using evrenix.mobility.Touch.Engine.Utils;
 using evrenix.mobility.Touch.ViewModels;
-using evrenix.mobility.UIKit.Entities.Globals;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -9,10 +9,6 @@ using evrenix.mobility.Touch.Tools;
 using evrenix.mobility.Touch.Tools.Converters;
 using evrenix.mobility.Touch.ViewModel;
 using evrenix.mobility.UIKit;
-using evrenix.mobility.UIKit.Enum;
-using evrenix.mobility.UIKit.EventArguments;
-using evrenix.mobility.UIKit.Media;
-using evrenix.mobility.UIKit.Modals;
 using Color = Xamarin.Forms.Color;
 using Thickness = Xamarin.Forms.Thickness;
 

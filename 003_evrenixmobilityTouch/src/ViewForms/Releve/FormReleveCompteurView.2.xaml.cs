@@ -6,7 +6,6 @@ using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Releve;
 using evrenix.mobility.UI.Controls;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.UIKit.ViewForms;
 using evrenix.mobility.Utilities.Models;
 using System;
 using System.Threading.Tasks;

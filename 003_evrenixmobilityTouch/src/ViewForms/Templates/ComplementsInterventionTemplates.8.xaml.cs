@@ -1,12 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.UIKit;
-using evrenix.mobility.UIKit.Extensions;
-using evrenix.mobility.UIKit.ValueConverters;
-using evrenix.mobility.UIKit.ViewModels;
-using evrenix.mobility.UIKit.Views;
-using evrenix.mobility.UIKit.Views.ContactIntervention;
-using evrenix.mobility.UIKit.DataTemplateSelectors;
 using Plugin.NFC;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates

@@ -26,7 +26,6 @@ using Syncfusion.SfBarcode.XForms;
 using tools;
 using evrenix.mobility.Engine;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.UIKit.ViewModels;
 using Xamarin.Forms;
 using System;
 using System.Collections.Generic;

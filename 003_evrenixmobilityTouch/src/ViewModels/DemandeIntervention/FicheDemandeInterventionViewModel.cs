@@ -424,7 +424,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
                     RefreshView();
                 },
                 null,
-                oui: Trad.oui, non: Trad.non);
+                yes: Trad.oui, no: Trad.non);
             });
 
             PickPictureCommand = new Command(() => PickPicture());

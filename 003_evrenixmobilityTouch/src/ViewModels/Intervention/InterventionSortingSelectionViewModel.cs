@@ -3,7 +3,6 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit;
 using core;
-using evrenix.mobility.UIKit.Helpers;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

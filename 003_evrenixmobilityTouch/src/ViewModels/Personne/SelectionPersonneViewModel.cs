@@ -10,7 +10,6 @@ using evrenix.mobility.Touch.Models;
 using evrenix.mobility.Touch.Pages;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.UIKit.Extensions;
 using ZenriVan;
 using core;
 using data;

@@ -334,7 +334,7 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
                 // Reloads without forcing a refresh; the server is only queried if the sync trail
                 // has expired.
                 LoadData();
-            }, noang: Trad.non, yesang: Trad.oui);
+            }, no: Trad.non, yes: Trad.oui);
         }
 
         public void RightsManagement()

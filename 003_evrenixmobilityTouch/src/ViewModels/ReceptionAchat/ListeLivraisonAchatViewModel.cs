@@ -21,7 +21,6 @@ using DateTime = System.DateTime;
 using evrenix.mobility.Touch.Cultures;
 using Xamarin.Essentials;
 using Syncfusion.SfAutoComplete.XForms;
-using evrenix.mobility.UIKit.Controls;
 
 namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
 {

@@ -4,7 +4,6 @@ using Xamarin.Essentials;
 using WinSpecific = Xamarin.Forms.PlatformConfiguration.WindowsSpecific;
 using System.Windows.Input;
 using System.Timers;
-using evrenix.mobility.UIKit.PullToRefreshLayout;
 using evrenix.mobility.Engine.Models;
 using evrenix.mobility.Engine.Data;
 using evrenix.mobility.Engine;

@@ -1,6 +1,5 @@
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.UIKit.Services;
 using System;
 using System.ComponentModel;
 using Xamarin.Forms;

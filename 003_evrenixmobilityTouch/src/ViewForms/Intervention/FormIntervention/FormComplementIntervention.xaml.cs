@@ -1,7 +1,6 @@
 using evrenix.mobility.Engine.Formulaire;
 using evrenix.mobility.Engine.Interventions.Service;
 using evrenix.mobility.Touch.ViewModels.Intervention;
-using evrenix.mobility.UIKit.Domain.ViewModel.Intervention;
 using ZenriVan;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;

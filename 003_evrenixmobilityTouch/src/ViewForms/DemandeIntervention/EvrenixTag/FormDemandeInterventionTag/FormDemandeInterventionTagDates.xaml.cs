@@ -6,7 +6,6 @@ using evrenix.mobility.Touch.Handler;
 using evrenix.mobility.Touch.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static evrenix.mobility.UIKit.UIConstants;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag.FormDemandeInterventionTag
 {
