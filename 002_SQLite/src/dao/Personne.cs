@@ -11,6 +11,7 @@ namespace dao {
     /// resolved on demand through DomainObjectFactory.
     /// </summary>
     public class Personne : DomainObject {
+        public const string ShapeKey = PERSONNE;
 
 	string _code;
 	string _nom;

@@ -9,6 +9,7 @@ namespace dao {
 	// Class: CodeLibelle
 	//
 	public class CodeLibelle : DomainObject {
+		public const string ShapeKey = CODELIBELLE;
 		private string _code;
 		///<summary>
 		///Code

@@ -276,6 +276,11 @@ namespace dao {
 		}
 		
 		/// <summary>
+		/// Marker carried over from the equipment instruction it was copied from; not stored.
+		/// </summary>
+		public int Flag { get; set; }
+
+		/// <summary>
 		/// Prepares the sync state. Objects marked for deletion get only what the base prepares.
 		/// </summary>
 		internal override void PrepareState(ref ModificationState state) {

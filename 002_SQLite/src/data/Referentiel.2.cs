@@ -692,6 +692,14 @@ public partial class Referentiel
             {
             }
 
+            public string CodeRessource
+            {
+                get
+                {
+                    return ("RESSOURCE");
+                }
+            }
+
             public string CodeJourFerie
             {
                 get

@@ -363,7 +363,7 @@ namespace engine
                     // run without reset, the stop event is raised instead.
                     if ((_reset) || (lastSyncEntity != null && lastSyncEntity != DateTime.MinValue))
                     {
-                        RecupererDocumentFichier("ElementParc", from: lastSyncEntity);
+                        RecupererDocumentFichier("ElementParc", null, lastSyncEntity);
                         SQLiteToolbox.Instance.WaitPendingTransaction();
                     }
                     else
@@ -433,7 +433,7 @@ namespace engine
                     numberOfRecordsPerRequest = 24000;
                 }
 
-                this.GetObjects(filtreProp, true, lastSyncEntity, new NotifyCaller { Message1 = core.StringExtensions.UpperFirstChar(Trad.synchro_complement_parc) }, useFieldForNotify: true, bDateAsTimeStamp: true, numberOfRecordsPerRequest: numberOfRecordsPerRequest);
+                this.GetObjects(filtreProp, true, lastSyncEntity, new NotifyCaller { Message1 = core.StringExtensions.UpperFirstChar(Trad.synchro_complement_parc) }, useFieldForNotify: true, bDateAsTimeStamp: true, taillePage: numberOfRecordsPerRequest);
 
             }
         }

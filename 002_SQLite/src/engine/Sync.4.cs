@@ -40,8 +40,8 @@ namespace engine
                 // Si c'est le panier on récupère toutes les fiches interventions, pas seulement celles de l'historique de l'utilisateur
                 var panierHistorique = filtre.Recapitulatif || filtre.Name?.Contains("puits")==true || filtre.Name?.Contains("historique") == true ? new List<string>() : itvsId;
                 SyncInterventionData(
-                    ids: itvsId,
-                    panierIds: panierHistorique, // Le panier historique n'est présenté que pour les interventions récentes
+                    idITVRecupComplete: itvsId,
+                    idITVRecupPanier: panierHistorique, // Le panier historique n'est présenté que pour les interventions récentes
                     avecDonneesParentes: avecDonneesParentes,
                     avecDonneesAssociees: avecDonneesAssociees);
             }

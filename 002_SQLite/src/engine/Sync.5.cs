@@ -193,7 +193,7 @@ namespace engine
 			if (AppManagerAccess.Manager.ApplicationName == "EVRENIXTouch" || AppManagerAccess.Manager.ApplicationName == "EVRENIXTouchDI")
 			{
 				Filtre proprieteDescFiltre = new Filtre("ProprieteDesc");
-				proprieteDescFiltre.AddFiltreAttribute("TypePropriete", null, TypePropriete.CodeId);
+				proprieteDescFiltre.AddFiltreAttribute("TypePropriete", null, Referentiel.CodeLibelles.TypePropriete.CodeId);
 				List<ProprieteDesc> proprietes = DataManager.Offline.GetObjects<ProprieteDesc>(proprieteDescFiltre);
 				if (proprietes.Count > 0)
 				{

@@ -494,7 +494,7 @@ namespace engine
             DataManager.Offline.Append(ZenriVan.Data.ShapeType.INTERVENTION.ToString(), itvs);
         }
 
-        public void RecupererHistorique(IEnumerable<string> codesParcs, List<string> idITVRecupComplete, List<Filtre> filtres)
+        public void RecupererHistorique(IEnumerable<string> codesParcs, List<string> idITVRecupComplete, List<Filtre> filtres = null)
         {
             List<DomainObject> itvs = new List<DomainObject>();
             RaiseSynchroEvent(0, StringExtensions.UpperFirstChar(Cultures.Trad.synchro_historique), "",

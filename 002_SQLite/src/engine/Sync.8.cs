@@ -180,7 +180,7 @@ namespace engine
         /// Récupère les objets d'un shapetype en fonction du filtre et de la date de dernière synchro
         /// Les pages sont récupérées en quatre lots en parallèle
         /// </summary>
-        private List<ModelBase> GetObjects(Filtre filtre, bool partiel, DateTime? dt = null, NotifyCaller notify = null, bool dbCommit = false, bool clearResultAfterCommit = true, int? taillePage = null)
+        private List<ModelBase> GetObjects(Filtre filtre, bool partiel, DateTime? dt = null, NotifyCaller notify = null, bool dbCommit = false, bool clearResultAfterCommit = true, int? taillePage = null, bool useFieldForNotify = false, bool bDateAsTimeStamp = false, bool recuperationFiltres = true)
         {
 
             // Progress is reported only when no background sync is running, or when this sync is

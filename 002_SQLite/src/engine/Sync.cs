@@ -128,7 +128,7 @@ namespace engine
 
         private bool _isPerforming = false;
         public bool IsBackgroundSynchronizationPerforming = false;
-        public void RaiseSynchroEvent(double step, string message1, string message2, SynchroEventArgs.EState state, bool monitoring = true, bool onlyMonitoring = false)
+        public void RaiseSynchroEvent(double step, string message1, string message2 = "", SynchroEventArgs.EState state = SynchroEventArgs.EState.OnGoing, bool monitoring = true, bool onlyMonitoring = false, bool showProgress = false, bool keepCurrentValue = false, bool allwaysNotify = false)
         {
             lastSynchroEvent = string.IsNullOrEmpty(message2) ? message1 : message1 + " / " + message2;
 
@@ -140,8 +140,8 @@ namespace engine
             // Events go to subscribers when notification is allowed and the call is not
             // monitoring-only. Authentication, stop, complete and culture-change states are always
             // sent, so the UI can leave a busy state even when notifications are off.
-            if (EvrenixServices.CanNotify && !onlyMonitoring || new SynchroEventArgs.EState[] { SynchroEventArgs.EState.FailAuthenticate, SynchroEventArgs.EState.Authenticate, SynchroEventArgs.EState.Stop, SynchroEventArgs.EState.Complete, SynchroEventArgs.EState.CultureChanged }.Contains(state))
-                SynchroStep?.Invoke(this, new SynchroEventArgs(_stepCount != -1 ? step : -1, message1, message2, state));
+            if ((EvrenixServices.CanNotify || allwaysNotify) && !onlyMonitoring || new SynchroEventArgs.EState[] { SynchroEventArgs.EState.FailAuthenticate, SynchroEventArgs.EState.Authenticate, SynchroEventArgs.EState.Stop, SynchroEventArgs.EState.Complete, SynchroEventArgs.EState.CultureChanged }.Contains(state))
+                SynchroStep?.Invoke(this, new SynchroEventArgs(_stepCount != -1 ? step : -1, message1, message2, state) { ShowProgress = showProgress, KeepCurrentValue = keepCurrentValue });
         }
         /// <summary>
         /// async void, so callers cannot await it and any exception escapes to the synchronization

@@ -24,8 +24,8 @@ namespace engine
         /// <param name="avecDonneesParentes">Charge les données parentes aux interventions</param>
         /// <param name="avecDonneesAssociees">Charge les données associées</param>
         /// <param name="lastSynchroOk">Date de dernière synnchronisation avec succès, utilisée pour compenser les montées d'heures côté serveur. Si non renseigné, il ne sera pas utilisé au niveau des filtres de GetObjects</param>
-        public void SyncInterventionData(List<string> idITVRecupComplete, List<string> idITVRecupPanier, bool avecDonneesParentes,
-                                         bool avecDonneesAssociees, DateTime lastSynchroOk = default(DateTime), bool donneesParcEtEtablissement = true)
+        public void SyncInterventionData(List<string> idITVRecupComplete, List<string> idITVRecupPanier, bool avecDonneesParentes = false,
+                                         bool avecDonneesAssociees = true, DateTime lastSynchroOk = default(DateTime), bool donneesParcEtEtablissement = true)
         {
             DateTime dtTimer = DateTime.Now;
 
@@ -218,7 +218,7 @@ namespace engine
                 //Qualifications associées aux interventions
                 if (EvrenixServices.ProductVersionEvrenix > 440)
                 {
-                    RecupererDonnees("RelCompetence", idITVRecupComplete, "", attribut: "Intervention");
+                    RecupererDonnees("RelCompetence", idITVRecupComplete, "", attribute: "Intervention");
                 }
                 //Documents associés aux interventions
                 RecupererDocumentFichier("Intervention", idITVRecupComplete);

@@ -28,12 +28,18 @@ namespace engine
             Error, Fail = Error
         }
 
-        public int Step { get; }
+        public double Step { get; }
         public string Message1 { get; }
         public string Message2 { get; }
         public EState State { get; }
 
-        public SynchroEventArgs(int step, string message1, string message2, EState state)
+        /// <summary>
+        /// The step asks for a progress display; KeepCurrentValue keeps the value shown so far.
+        /// </summary>
+        public bool ShowProgress { get; set; }
+        public bool KeepCurrentValue { get; set; }
+
+        public SynchroEventArgs(double step, string message1, string message2, EState state)
         {
             Step = step;
             Message1 = message1;
