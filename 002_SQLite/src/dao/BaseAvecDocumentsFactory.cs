@@ -13,10 +13,6 @@ using SQLite;
 using System.IO;
 using evrenix.mobility.UIKit;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.UIKit.Components;
-using evrenix.mobility.UIKit.Tools;
-using evrenix.mobility.UIKit.Popups;
-using UIKit = evrenix.mobility.UIKit.Tools.UIKit;
 using evrenix.mobility.Engine.Cultures;
 
 namespace dao {

@@ -16,7 +16,6 @@ using tools;
 using core;
 using Newtonsoft.Json;
 using ZenriVan;
-using evrenix.mobility.UIKit.Cartography;
 
 namespace engine
 {
