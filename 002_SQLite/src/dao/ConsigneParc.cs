@@ -10,6 +10,11 @@ namespace dao
     public class ConsigneParc : DomainObject
     {
         public ConsigneParc() : this("") { }
+
+        /// <summary>
+        /// Marker copied onto the intervention instruction built from this one; not stored.
+        /// </summary>
+        public int Flag { get; set; }
         public ConsigneParc(string id) : base(id) { }
         public ConsigneParc(ModelBase model) : base(model) { }
 
