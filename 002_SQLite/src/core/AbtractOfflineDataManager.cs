@@ -383,7 +383,7 @@ namespace core
 
                 // The first save of a new object sends a full snapshot. Later saves, while the
                 // creation is still pending, send only the changes.
-                if (o.ToCreate && !DataManager.AppData.GetSaveStates().OfType<ModificationState>().Any(x => x.Persistent?.Id == o.GetUniqueId()))
+                if (o.ToCreate && !DataManager.AppData.GetSaveStates().Values.OfType<ModificationState>().Any(x => x.Persistent?.Id == o.GetUniqueId()))
                 {
                     dic["UniqueId"] = o.GetUniqueId();
 
