@@ -1,5 +1,5 @@
 using System;
-using evrenix.mobility.Engine.data;
+using data;
 
 namespace SQLite
 {

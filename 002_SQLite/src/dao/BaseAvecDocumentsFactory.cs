@@ -6,18 +6,13 @@ using service;
 using data;
 using core;
 using tools;
-using engine.Sync;
-using data.Enums;
+using static engine.Sync;
+using static data.Enums;
 using engine;
 using SQLite;
-using engine.Rules;
 using System.IO;
 using evrenix.mobility.UIKit;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.UIKit.Components;
-using evrenix.mobility.UIKit.Tools;
-using evrenix.mobility.UIKit.Popups;
-using UIKit = evrenix.mobility.UIKit.Tools.UIKit;
 using evrenix.mobility.Engine.Cultures;
 
 namespace dao {

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
 using Microsoft.AppCenter.Crashes;
-using rest.data;
-using rest.helpers;
 using service;
 using tools;
-using static engine.Sync.Engine;
+using static engine.Sync;
 
 namespace dao
 {
@@ -39,8 +37,8 @@ namespace dao
 
                     // Filter on the valued properties of the current persistent operation, built
                     // once and reused on later reads.
-                    filtreProprietes.AddFiltreAttribute("Shapetype", shapeType: null, valueX: "OperationMaintenance");
-                    filtreProprietes.AddFiltreAttribute("Identifiant", shapeType: null, valueX: PersistentId + "!");
+                    filtreProprietes.AddFiltreAttribute("Shapetype", null, "OperationMaintenance");
+                    filtreProprietes.AddFiltreAttribute("Identifiant", null, PersistentId + "!");
                 }
                 return filtreProprietes;
             }
@@ -104,9 +102,9 @@ namespace dao
             // Récupération des documents de l'OM
             var filtreDocuments = new Filtre("RelDocumentFichier");
             // Only documents flagged for remote viewing are copied onto the work order.
-            filtreDocuments.AddFiltreAttribute("VuEnDeporte", valueX: true);
-            filtreDocuments.AddFiltreAttribute("Shapetype", shapeType: null, valueX: "OperationMaintenance");
-            filtreDocuments.AddFiltreAttribute("Identifiant", shapeType: null, valueX: om.GetUniqueId() + "!");
+            filtreDocuments.AddFiltreAttribute("VuEnDeporte", null, true);
+            filtreDocuments.AddFiltreAttribute("Shapetype", null, "OperationMaintenance");
+            filtreDocuments.AddFiltreAttribute("Identifiant", null, om.GetUniqueId() + "!");
             var relDocumentsFichier = ((IDataManager)DataManager.Offline).GetObjects<RelDocumentFichier>(filtreDocuments, 0);
 
 
@@ -357,7 +355,7 @@ namespace dao
             }
 
             proprietesData = ((IDataManager)DataManager.Offline).GetObjects<DomainObject>(FiltreProprietes);
-            return HaveLocalData(GetLocalFiltre(FiltreProprietes.Name));
+            return DomainObjectFactory.HaveLocalData(DomainObjectFactory.GetLocalFiltre(FiltreProprietes.Name));
         }
         #endregion LoaderPropriete
     }

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
-using engine = evrenix.mobility.Engine;
-using data = evrenix.mobility.Engine.Data;
-using tools = evrenix.mobility.Engine.Tools;
+using engine;
+using data;
+using tools;
 using dao;
 using System;
 using System.Linq;
 using evrenix.mobility.Engine.Cultures;
-using core = evrenix.mobility.Core;
-using service = evrenix.mobility.Engine.Services;
+using core;
+using service;
 
 namespace dao
 {
@@ -137,7 +137,7 @@ namespace dao
                 else if (itv != null)
                 {
                     // Cas du depot ou présence d'une exception blocante
-                    if (itv != null && InterventionFactory.Factory.IsReadOnly(itv) != InterventionFactory.EExceptionRestriction.exAucune) return actions;
+                    if (itv != null && InterventionFactory.Factory.IsReadOnly(itv) != InterventionFactory.InterventionReadOnly.Not) return actions;
 
                     // On force le chargement des pointges si l'intervention est sélectionée
                     if (itv != null && InterventionFactory.Factory.PointagesData == null)

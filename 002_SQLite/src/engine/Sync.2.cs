@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using dao;
 using data;
-using data.Enums;
+using static data.Enums;
 using engine;
 using core;
 using SQLite;
@@ -17,6 +17,9 @@ using evrenix.mobility.UIKit;
 using evrenix.mobility.Engine;
 
 #endregion
+
+using Dialogs = evrenix.mobility.UIKit.Dialogs;
+using Cultures = evrenix.mobility.Engine.Cultures;
 
 namespace engine
 {

@@ -1,7 +1,6 @@
-using evrenix.mobility.Engine.data;
-using evrenix.mobility.Engine.domain;
+using data;
 
-namespace evrenix.mobility.Engine.dao
+namespace dao
 {
 	//====================================
 	/// <summary>
