@@ -60,6 +60,7 @@ namespace AndroidHost
         TextWriter output;
         string shown;
         volatile bool printed;
+        volatile bool commanding;
         volatile bool finished;
 
         public Screen(Type activityType)
@@ -89,7 +90,7 @@ namespace AndroidHost
             OnMain(Start);
             Settle();
             OnMain(() => Show(true, false));
-            var watcher = new Timer(_ => { if (Looper.MainLooper.IsIdle) Looper.MainLooper.Post(() => Show(false, true)); }, null, 300, 300);
+            var watcher = new Timer(_ => { if (!commanding && Looper.MainLooper.IsIdle) Looper.MainLooper.Post(() => Show(false, true)); }, null, 300, 300);
 
             string line;
             while (!finished && (line = input.ReadLine()) != null)
@@ -101,11 +102,13 @@ namespace AndroidHost
                     break;
                 string reply = null;
                 printed = false;
+                commanding = true;
                 OnMain(() => reply = Execute(line));
                 if (reply != null)
                     lock (gate) output.WriteLine("> " + reply);
                 Settle();
                 OnMain(() => Show(!printed, false));
+                commanding = false;
             }
             watcher.Dispose();
             if (!finished)
