@@ -44,6 +44,7 @@ namespace evrenix.Tests.Engine
         public Dictionary<string, SaveState> States { get; } = new Dictionary<string, SaveState>();
         public List<Filtre> Filtres { get; } = new List<Filtre>();
         public Dictionary<string, string> Config { get; } = new Dictionary<string, string>();
+        public ModelContextState Context { get; set; } = new ModelContextState();
 
         public EngineFixture()
         {
@@ -75,6 +76,8 @@ namespace evrenix.Tests.Engine
                 ["RemoveSaveStates"] = a => { foreach (var s in (List<SaveState>)a[0]) States.Remove(s.Id); return null; },
                 ["GetFiltres"] = a => Filtres,
                 ["LoadSessions"] = a => new List<SessionUserState>(),
+                ["LoadContext"] = a => Context,
+                ["SaveContext"] = a => { Context = (ModelContextState)a[0]; return null; },
             }));
             service.EvrenixServices.SessionUser = new SessionUserState { User = "TECH1", Url = "http://127.0.0.1" };
             var local = new SQLLocalManager();

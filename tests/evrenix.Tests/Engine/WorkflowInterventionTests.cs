@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using dao;
+using data;
+using Xunit;
+
+namespace evrenix.Tests.Engine
+{
+    [Collection("Engine")]
+    public class WorkflowInterventionTests
+    {
+        private readonly EngineFixture _engine;
+
+        public WorkflowInterventionTests(EngineFixture engine)
+        {
+            _engine = engine;
+            DataManager.Offline.Append("Statut", new[] { "SP10", "SP40", "SP60", "SP70", "ITVENCOURS", "ITVTERMIN" }
+                .Select(code => (ModelBase)new ModelStatut { Id = code, UniqueId = code, Code = code, Libelle = code }).ToList());
+            DataManager.Offline.Append("Personne", new List<ModelBase> { new ModelPersonne { Id = "TECH1", UniqueId = "TECH1", Libelle = "Technicien" } });
+            DataManager.Offline.Append("Intervention", new List<ModelBase> { new ModelIntervention { Id = "ITV1", UniqueId = "ITV1", Libelle = "Fuite chaufferie" } });
+            var sousLigne = new ModelSousLigneDepense { Id = "SLD1", UniqueId = "SLD1", ImputationInterventionId = "ITV1", StatutId = "SP10" };
+            DataManager.Offline.Append("SousLigneDepense", new List<ModelBase> { sousLigne });
+            DataManager.Offline.Append("LigneDepense", new List<ModelBase> { new ModelLigneDepense { Id = "PTG1", UniqueId = "PTG1", ImputationInterventionId = "ITV1", SousLigneDepenseDB = sousLigne, ImputationPersonneId = "TECH1", DateAchatVente = DateTime.Today } });
+        }
+
+        private static string StatutPointage() => DomainObjectFactory.GetObject<SousLigneDepense>("SLD1").Statut?.Code;
+
+        [Fact]
+        public void Starting_then_finishing_an_intervention_moves_its_time_entry_through_the_statuses()
+        {
+            var factory = WorkflowInterventionFactory.Factory;
+            WorkflowIntervention.Instance.DefinirActivite(DomainObjectFactory.GetObject<LigneDepense>("PTG1"));
+
+            Assert.True(factory.SP60SurSite());
+            Assert.Equal("SP60", StatutPointage());
+            Assert.Equal(Referentiel.Statuts.Intervention.CodeEnCours, DomainObjectFactory.GetObject<Intervention>("ITV1").StatutId);
+
+            WorkflowIntervention.Instance.DefinirActivite(DomainObjectFactory.GetObject<LigneDepense>("PTG1"));
+            Assert.True(factory.SP70Termine(WorkflowInterventionFactory.EWorkflowAction.Fin));
+            Assert.Equal("SP70", StatutPointage());
+            Assert.Contains(_engine.States.Values.OfType<ModificationState>(), s => s.Identifiant == "SLD1");
+        }
+    
+        [Fact]
+        public void Pausing_an_intervention_closes_the_time_entry_and_makes_the_job_technical()
+        {
+            var factory = WorkflowInterventionFactory.Factory;
+            WorkflowIntervention.Instance.DefinirActivite(DomainObjectFactory.GetObject<LigneDepense>("PTG1"));
+            factory.SP60SurSite();
+
+            WorkflowIntervention.Instance.DefinirActivite(DomainObjectFactory.GetObject<LigneDepense>("PTG1"));
+            Assert.True(factory.SP70Termine(WorkflowInterventionFactory.EWorkflowAction.Pause));
+
+            Assert.Equal("SP70", StatutPointage());
+            var itv = _engine.States.Values.OfType<ModificationState>().Last(s => s.Identifiant == "ITV1");
+            Assert.Equal(Referentiel.CodeLibelles.TypeIntervention.ObjTechnique.Id, itv.ModifiedProperties["TypeInterventionId"]);
+        }
+    }
+}
