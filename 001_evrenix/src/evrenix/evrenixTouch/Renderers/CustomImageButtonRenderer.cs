@@ -3,7 +3,7 @@ using evrenix.mobility.Touch.CustomControls;
 using evrenix.evrenixTouch.Renderers;
 using Xamarin.Forms.Platform.Android;
 
-[assembly:Xamarin.Forms.ExportRenderer(typeof(ExtendedImageButton), typeof(CustomImageButtonRenderer))]
+[assembly:Xamarin.Forms.ExportRenderer(typeof(CustomImageButton), typeof(CustomImageButtonRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
 	public class CustomImageButtonRenderer : ImageButtonRenderer
