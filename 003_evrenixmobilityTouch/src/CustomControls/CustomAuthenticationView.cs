@@ -26,7 +26,7 @@ namespace evrenix.mobility.Touch.CustomControls
                 Url = ApiBaseUrl,
                 User = authentication.Identifier
             };
-            OpenSession?.Invoke(session, "SAML", authentication.Token, authentication.ExpirationDate, authentication.License);
+            OpenSession?.Invoke(session, authentication.Provider, authentication.Token, authentication.ExpirationDate, authentication.License);
         }
 
         public void OnLoggedOut(string url, EvrenixAuthentication authentication)
