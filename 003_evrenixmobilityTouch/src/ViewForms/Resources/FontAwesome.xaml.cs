@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Resources
 {
-    [XamlFilePath("ViewForms\\Resources\\FontAwesome.xaml")]
     public partial class FontAwesome : Xamarin.Forms.ResourceDictionary
     {
         public FontAwesome()
