@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 
 namespace evrenix.mobility.Touch.CustomControls
 {
