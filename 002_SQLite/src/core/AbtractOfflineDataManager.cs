@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using dao;
 using data;
 using SQLite;
@@ -284,6 +285,11 @@ namespace core
             return InternalGetObjects<T>(filtre, nb).ToList();
         }
 
+        public List<DomainObject> GetObjects(data.Filtre filtre, int nb = -1)
+        {
+            return GetObjects<DomainObject>(filtre, nb);
+        }
+
         /// <summary>
         /// Execute un appel a un web service, l'opération est horsLigne
         /// </summary>
@@ -377,7 +383,7 @@ namespace core
 
                 // The first save of a new object sends a full snapshot. Later saves, while the
                 // creation is still pending, send only the changes.
-                if (o.ToCreate && !DataManager.AppData.GetSaveStates().OfType<ModificationState>().Any(x => x.Persistent?.Id == o.GetUniqueId()))
+                if (o.ToCreate && !DataManager.AppData.GetSaveStates().Values.OfType<ModificationState>().Any(x => x.Persistent?.Id == o.GetUniqueId()))
                 {
                     dic["UniqueId"] = o.GetUniqueId();
 

@@ -11,6 +11,7 @@ namespace dao {
     /// resolved on demand through DomainObjectFactory.
     /// </summary>
     public class Personne : DomainObject {
+        public const string ShapeKey = PERSONNE;
 
 	string _code;
 	string _nom;
@@ -670,7 +671,7 @@ namespace dao {
 					couleurPlanning.Site = engine.Sync.Engine.CurrentUser.Etablissement;
 					couleurPlanning.Libelle = Id;
 					couleurPlanning.Couleur = GenerateRandomColor();
-					couleurPlanning.TypeCouleur = CodeLibelleHelper.GetObject(SCodeClasse.CL_TYPE_COULEUR_PLANNING.Code, TypeCouleurPlanning.CodeRessource);
+					couleurPlanning.TypeCouleur = CodeLibelleHelper.GetObject(SCodeClasse.CL_TYPE_COULEUR_PLANNING.Code, Referentiel.CodeLibelles.TypeCouleurPlanning.CodeRessource);
 					couleurPlanning.Save();
 					
 					_couleur = Color.FromHex(couleurPlanning.Couleur);

@@ -24,8 +24,8 @@ namespace engine
         /// <param name="avecDonneesParentes">Charge les données parentes aux interventions</param>
         /// <param name="avecDonneesAssociees">Charge les données associées</param>
         /// <param name="lastSynchroOk">Date de dernière synnchronisation avec succès, utilisée pour compenser les montées d'heures côté serveur. Si non renseigné, il ne sera pas utilisé au niveau des filtres de GetObjects</param>
-        public void SyncInterventionData(List<string> idITVRecupComplete, List<string> idITVRecupPanier, bool avecDonneesParentes,
-                                         bool avecDonneesAssociees, DateTime lastSynchroOk = default(DateTime), bool donneesParcEtEtablissement = true)
+        public void SyncInterventionData(List<string> idITVRecupComplete, List<string> idITVRecupPanier, bool avecDonneesParentes = false,
+                                         bool avecDonneesAssociees = true, DateTime lastSynchroOk = default(DateTime), bool donneesParcEtEtablissement = true)
         {
             DateTime dtTimer = DateTime.Now;
 
@@ -218,7 +218,7 @@ namespace engine
                 //Qualifications associées aux interventions
                 if (EvrenixServices.ProductVersionEvrenix > 440)
                 {
-                    RecupererDonnees("RelCompetence", idITVRecupComplete, "", attribut: "Intervention");
+                    RecupererDonnees("RelCompetence", idITVRecupComplete, "", attribute: "Intervention");
                 }
                 //Documents associés aux interventions
                 RecupererDocumentFichier("Intervention", idITVRecupComplete);
@@ -361,7 +361,7 @@ namespace engine
         /// Loads by id only the records not already stored locally, then follows links for a few
         /// shape types (establishments, persons, activation contexts, meters).
         /// </summary>
-        private void RecupererDonnees(string shapeType, IEnumerable<string> ids, string step = "", string attribut = "IdentifiantId")
+        private void RecupererDonnees(string shapeType, IEnumerable<string> ids, string step = "", string attribute = "IdentifiantId")
         {
             // Null or empty id lists return at once without any request.
             if (ids == null)
@@ -379,7 +379,7 @@ namespace engine
                 // followed by the step translation, otherwise the generic label alone.
                 string libelle = string.IsNullOrEmpty(Trad.Localization($"synchro_{step}")) ? (string.IsNullOrEmpty(Trad.Localization(step)) ? Trad.synchro : Trad.synchro + "\n" + Trad.Localization(step)) : Trad.Localization($"synchro_{step}");
                 RaiseSynchroEvent(0, libelle.UpperFirstChar(), "", SynchroEventArgs.EState.OnGoing);
-                List<DomainObject> objs = GetObjectsByIds(shapeType, noExists, attribut, true, 200);
+                List<DomainObject> objs = GetObjectsByIds(shapeType, noExists, attribute, true, 200);
                 DataManager.Offline.Append(shapeType, objs);
                 if (objs.Count() > 0)
                 {
