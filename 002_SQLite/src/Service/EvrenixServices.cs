@@ -10,7 +10,7 @@ using System.ServiceModel;
 using System.Net;
 using tools;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using evrenix.mobility.UIKit.Dialogs;
 
 namespace service
@@ -78,7 +78,7 @@ namespace service
             get
             {
                 // Connecting is allowed from a weak signal upwards.
-                return (AppManagerAccess.Manager.SignalStrenght() >= SignalStrength.Weak);
+                return (AppManagerAccess.Manager.SignalStrenght() >= ESignalStrength.Poor);
             }
         }
 

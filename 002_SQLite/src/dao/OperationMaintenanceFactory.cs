@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
 using Microsoft.AppCenter.Crashes;
-using rest.data;
-using rest.helpers;
 using service;
 using tools;
-using static engine.Sync.Engine;
+using static engine.Sync;
 
 namespace dao
 {

@@ -1,8 +1,7 @@
 using System;
-using evrenix.mobility.Engine.data;
-using evrenix.mobility.Engine.domain;
+using data;
 
-namespace evrenix.mobility.Engine.dao
+namespace dao
 {
 	//====================================
 	/// <summary>
