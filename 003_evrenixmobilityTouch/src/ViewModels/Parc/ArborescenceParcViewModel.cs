@@ -47,7 +47,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
         {
             if (this.Persistent == null || this.Persistent?.TypeElementParc == null) return;
 
-            ArboParc.ArboParcViewModel viewModel = new ArboParc.ArboParcViewModel();
+            ArboParcViewModel viewModel = new ArboParcViewModel();
             // The children list fuses pole heads only when the type code is neither the address
             // code nor the sur-address code.
             viewModel.Init(Persistent?.GetUniqueId(), codeTypeElementParcFusionTetePoteau: (Persistent?.TypeElementParc?.Code != data.Referentiel.CodeLibelles.TypeElementParc.CodeAdresse && Persistent?.TypeElementParc?.Code != data.Referentiel.CodeLibelles.TypeElementParc.CodeSurAdresse));
