@@ -10,7 +10,6 @@ using evrenix.mobility.Touch.Extensions;
 
 namespace evrenix.mobility.Touch.ViewForms.Agenda
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AgendaViewDetail : ContentPage, IBasePage
     {
         public AgendaViewDetail()

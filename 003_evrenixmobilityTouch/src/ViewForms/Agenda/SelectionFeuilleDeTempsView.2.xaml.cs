@@ -12,7 +12,6 @@ using static evrenix.mobility.Touch.ViewForms.Agenda.SyntheseAgendaView;
 
 namespace evrenix.mobility.Touch.ViewForms.Agenda
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionFeuilleDeTempsView : ContentPage, IBasePage
 	{
 		#region Attributs

@@ -9,7 +9,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Article {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheArticleView : ContentPage, IBasePage {
         /// <summary>
         /// Code-behind for the article detail page; the XAML is compiled at build time, so markup

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Article
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheArticleView : ContentPage, IBasePage
     {
         private DataTemplate CreateActionItemTemplate()

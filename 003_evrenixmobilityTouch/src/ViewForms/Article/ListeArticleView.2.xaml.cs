@@ -16,7 +16,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Article
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ListeArticleView : ContentPage, IBasePage
 	{
 		/// <summary>

@@ -20,7 +20,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Article
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionArticleView : ContentPage,IBasePage
     {
         /// <summary>

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeHistoriqueCompteurMesureView : ContentPage, IBasePage
     {
         private ListeHistoriqueCompteurMesureView page;

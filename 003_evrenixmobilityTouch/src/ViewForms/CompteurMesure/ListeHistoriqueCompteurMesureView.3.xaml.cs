@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeHistoriqueCompteurMesureView : ContentPage, IBasePage
     {
         /// <summary>

@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Dashboard
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardViewDetail : ContentPage, IBasePage
     {
         private static readonly double def_tuileWidth             = 160;

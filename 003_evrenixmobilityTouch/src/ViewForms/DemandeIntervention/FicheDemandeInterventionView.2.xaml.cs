@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheDemandeInterventionView : CustomTabbedPage, IBasePage
     {
         public FicheDemandeInterventionView(int demandeId, User user)

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheDemandeInterventionView : CustomControls.CustomTabbedPage, IBasePage
     {
         /// <summary>

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheDemandeInterventionView : CustomTabbedPage, IBasePage
     {
         /// <summary>

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheDevisView : CustomTabbedPage
     {
         private DataTemplate CreateHeaderTemplate()

@@ -12,17 +12,11 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormEmailsComplementairesView : ContentPage
     {
         private FormEmailsComplementairesView page;
         private CustomBorderedEntry email;
         private StackLayout sl_buttons;
-
-        public FormEmailsComplementairesView()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {

@@ -23,7 +23,6 @@ using evrenix.mobility.Touch.Extensions;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionCataloguePrixView : ContentPage, IBasePage
     {
         SelectionCataloguePrixViewModel vm;

@@ -37,7 +37,6 @@ using SizeF = System.Drawing.SizeF;
 
 namespace evrenix.mobility.Touch.ViewForms.Document
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeDocumentView : ContentPage, IBasePage
     {
         /// <summary>

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Document
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeDocumentView : ContentPage, IBasePage
     {
         /// <summary>

@@ -8,13 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Facturation
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeFacturationView : ContentPage
     {
-        public ListeFacturationView()
-        {
-            InitializeComponent();
-        }
 
         public void OnToggleFacturer(object sender, System.EventArgs e)
         {

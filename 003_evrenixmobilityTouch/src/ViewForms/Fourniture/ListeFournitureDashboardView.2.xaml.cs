@@ -18,7 +18,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Fourniture
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ListeFournitureDashboardView : ContentPage, IBasePage
 	{
 		public ListeFournitureDashboardView ()

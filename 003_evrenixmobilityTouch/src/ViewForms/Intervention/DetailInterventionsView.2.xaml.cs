@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DetailInterventionsView : ContentPage, IBasePage
     {
         public DetailInterventionsView()

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.CustomControls;
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheInterventionView : CustomTabbedPage, IBasePage
     {
 		public FicheInterventionView ()

@@ -14,7 +14,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheInterventionView : CustomTabbedPage, IBasePage
     {
         private DataTemplate CreateActionItemTemplate()

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormInterventionTypeNatureView : ContentView
     {
         /// <summary>

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GeolocalisationView : ContentPage
     {
         public GeolocalisationView()

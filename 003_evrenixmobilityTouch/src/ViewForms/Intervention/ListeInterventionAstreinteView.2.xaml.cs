@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeInterventionAstreinteView : ContentPage, IBasePage
     {
         public ListeInterventionAstreinteView() : base()

@@ -13,7 +13,6 @@ using SeaDoo.Controls;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeInterventionAstreinteView : ContentPage, IBasePage
     {
         private DataTemplate CreateMenuItemTemplate()

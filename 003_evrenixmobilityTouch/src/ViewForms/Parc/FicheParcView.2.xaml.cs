@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheParcView : CustomTabbedPage, IBasePage
     {
         /// <summary>

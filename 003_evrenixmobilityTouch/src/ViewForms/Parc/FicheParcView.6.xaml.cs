@@ -15,7 +15,6 @@ using evrenix.gestion.dotnet.DAO.dotnet.Entities;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheParcView : CustomTabbedPage, IBasePage
     {
         /// <summary>

@@ -17,7 +17,6 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
     /// <summary>
     /// Classe qui gère l'affichage d'une fiche parc.
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheParcView : CustomTabbedPage, IBasePage
     {
         /// <summary>

@@ -14,7 +14,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormDeplacementReparableView : ContentPage, IBasePage
     {
         /// <summary>

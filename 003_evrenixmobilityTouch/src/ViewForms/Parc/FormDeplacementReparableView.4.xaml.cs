@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormDeplacementReparableView : ContentPage, IBasePage
     {
         private ViewCell CreateReparableCell()

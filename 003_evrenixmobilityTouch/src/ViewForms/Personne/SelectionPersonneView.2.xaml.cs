@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Personne
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionPersonneView : ContentPage, IBasePage
     {
         private object FindResource(string key)

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Personne
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionPersonneView : ContentPage, Helpers.IBasePage
     {
         #region Constructeur

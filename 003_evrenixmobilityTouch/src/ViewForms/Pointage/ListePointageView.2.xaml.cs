@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Pointage
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListePointageView : ContentPage, IBasePage
     {
         /// <summary>

@@ -4,13 +4,8 @@ using evrenix.mobility.Touch.Extensions;
 
 namespace evrenix.mobility.Touch.ViewForms.Pointage
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListePointageView : ContentPage, IBasePage
     {
-        public ListePointageView()
-        {
-            InitializeComponent();
-        }
 
         private ViewCell CreateGroupHeaderCell()
         {

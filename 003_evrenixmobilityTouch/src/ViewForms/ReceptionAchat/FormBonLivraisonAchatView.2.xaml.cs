@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormBonLivraisonAchatView : ContentPage
     {
         public FormBonLivraisonAchatView()

@@ -6,13 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormBonLivraisonAchatView : ContentPage
     {
-        public FormBonLivraisonAchatView()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateActionTemplate()
         {

@@ -7,13 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeCommandeAchatView : ContentPage, IBasePage
     {
-        public ListeCommandeAchatView()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Keeps a line's tick in step with the received lines held by the view model. Handles both

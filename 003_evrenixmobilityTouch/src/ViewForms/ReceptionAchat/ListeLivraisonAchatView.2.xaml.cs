@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeLivraisonAchatView : ContentPage, IBasePage
     {
         /// <summary>

@@ -13,7 +13,6 @@ using evrenix.mobility.Touch.Services;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeLivraisonAchatView : ContentPage, IBasePage
     {
         /// <summary>

@@ -10,13 +10,8 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat;
 
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class ListeLivraisonAchatView : ContentPage, IBasePage
 {
-    public ListeLivraisonAchatView()
-    {
-        InitializeComponent();
-    }
 
     /// <summary>
     /// Looks in the page's own resources first, then falls back to the application resources; a key

@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeReceptionnerAchatView : ContentPage, IBasePage
     {
         #region CONSTRUCTEUR

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Releve
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormChangementCompteurView : ContentPage
     {
         private StackLayout DateOuverture;

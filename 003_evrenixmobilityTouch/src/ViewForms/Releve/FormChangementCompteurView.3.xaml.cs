@@ -4,20 +4,11 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Releve
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormChangementCompteurView : ContentPage
     {
         /// <summary>
         /// Settable property, not assigned or bound as BindingContext by this constructor.
         /// </summary>
         public FormChangementCompteurVM ViewModel { get; set; }
-        /// <summary>
-        /// InitializeComponent builds the XAML-defined controls; it must run before any named
-        /// element is touched.
-        /// </summary>
-        public FormChangementCompteurView()
-        {
-            InitializeComponent();
-        }
     }
 }

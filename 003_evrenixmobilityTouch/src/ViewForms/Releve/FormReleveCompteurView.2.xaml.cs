@@ -15,7 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Releve
 {
-   [XamlCompilation(XamlCompilationOptions.Compile)]
    public partial class FormReleveCompteurView : ContentPage
    {
       /// <summary>

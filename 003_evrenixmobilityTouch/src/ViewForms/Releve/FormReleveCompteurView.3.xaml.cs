@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Releve 
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormReleveCompteurView : ContentPage
 	{
 		FormReleveCompteurViewModel _viewModel => BindingContext as FormReleveCompteurViewModel;

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Releve
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormReleveLibreView : ContentPage, IBasePage
     {
         /// <summary>

@@ -19,7 +19,6 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
     /// <summary>
     /// Cette page affiche la liste des Tâches exercés par un adhérent, ces tâches peuvent être cochées si l'adhérent exerce la tâche ou non
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionTacheView : ContentPage, IBasePage
     {
         public SelectionTacheView ()

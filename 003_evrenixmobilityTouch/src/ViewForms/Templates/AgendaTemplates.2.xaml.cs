@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlFilePath("ViewForms\\Templates\\AgendaTemplates.xaml")]
     public partial class AgendaTemplates : ResourceDictionary
     {
         /// <summary>

@@ -8,13 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AgendaTemplates : ResourceDictionary
     {
-        public AgendaTemplates()
-        {
-            InitializeComponent();
-        }
 
         private sealed partial class PointageCellTemplate
         {

@@ -6,14 +6,8 @@ using Xamarin.Forms.Xaml;
 using static evrenix.mobility.Touch.DataBinding.ComplementsIntervention;
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlFilePath("ViewForms\\Templates\\ComplementsInterventionTemplates.xaml")]
     public partial class ComplementsInterventionTemplates : ResourceDictionary
     {
-        public ComplementsInterventionTemplates()
-        {
-            // Loads the XAML templates.
-            InitializeComponent();
-        }
         /// <summary>
         /// Raised with the complement that changed; handlers receive the changed item itself, and
         /// raising it with no subscribers would throw unless checked for null.

@@ -11,7 +11,6 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
 
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class DomainObjectTemplates: global::Xamarin.Forms.ResourceDictionary
 	{
 		/// <summary>

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeGeolocalisationTemplates : ResourceDictionary
     {
         /// <summary>

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeLigneDevisTemplates : ResourceDictionary
     {
         /// <summary>

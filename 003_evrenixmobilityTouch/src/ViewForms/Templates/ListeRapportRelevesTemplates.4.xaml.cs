@@ -29,7 +29,6 @@ using evrenix.mobility.Entities;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ListeRapportRelevesTemplates : ResourceDictionary
 	{
 		#region Constructor

@@ -9,7 +9,6 @@ using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeReceptionnerAchatTemplates : ResourceDictionary
     {
         /// <summary>

@@ -12,7 +12,6 @@ using evrenix.mobility.Touch.Views;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ProprieteDescTemplates : ResourceDictionary
 	{
 		public ProprieteDescTemplates () => InitializeComponent();

@@ -16,7 +16,6 @@ using Syncfusion.SfBusyIndicator.XForms;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProprieteDescTemplates : ResourceDictionary
     {
 

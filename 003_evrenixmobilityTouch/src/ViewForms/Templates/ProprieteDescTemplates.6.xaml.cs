@@ -10,7 +10,6 @@ using evrenix.mobility.Touch.Entities;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProprieteDescTemplates : ResourceDictionary
     {
         public ProprieteDescTemplates() : base()

@@ -35,7 +35,6 @@ using evrenix.mobility.Touch.UIForm;
 namespace evrenix.mobility.Touch.ViewForms.Achat.FormDemandeArticle
 
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class FormDemandeArticleLibelleMagasin : ContentView
 	{
 		/// <summary>

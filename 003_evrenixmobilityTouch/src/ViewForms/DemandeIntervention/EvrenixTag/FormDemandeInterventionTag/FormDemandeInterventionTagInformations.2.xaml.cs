@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag.FormDemandeInterventionTag
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormDemandeInterventionTagInformations : ContentView
     {
         /// <summary>
