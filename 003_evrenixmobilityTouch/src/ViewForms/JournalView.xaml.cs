@@ -1,7 +1,4 @@
 using evrenix.mobility.Engine;
-using evrenix.mobility.Engine.Entities;
-using evrenix.mobility.Engine.Entities.Type;
-using evrenix.mobility.Engine.Interfaces;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;

@@ -2,7 +2,6 @@ using SignaturePad.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using cons = core.Constant;
 using core;
 
 namespace evrenix.mobility.Touch.ViewForms

@@ -4,9 +4,7 @@ using evrenix.mobility.Touch.ViewForms;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels;
-using evrenix.mobility.Touch.Operations;
 using evrenix.mobility.UIKit.Animations;
-using evrenix.mobility.Touch.Controllers;
 using evrenix.mobility.Touch.Cultures;
 
 namespace evrenix.mobility.Touch.ViewForms

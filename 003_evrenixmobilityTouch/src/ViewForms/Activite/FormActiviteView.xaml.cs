@@ -1,17 +1,10 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.Touch.ViewModels.GestionActivites;
-using evrenix.mobility.Touch.TemplatesClasses;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.AdditionalInformations;
 using System.ComponentModel;
-using evrenix.mobility.DataLayer.PersistantClasse;
-using evrenix.mobility.Touch.TemplatesClasses.FormItems.ItemItems;
 using dao;
-using evrenix.mobility.Enumeration;
 using evrenix.mobility.Touch.ViewModels.Activite;
-using evrenix.mobility.Touch.ViewModels.Menu;
 
 namespace evrenix.mobility.Touch.ViewForms.Activite
 {

@@ -2,15 +2,10 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using evrenix.mobility.Touch.Services.Contracts;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewModels.Entiteitems;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Engine;
-using ZenriVan.Cellules;
-using evrenix.mobility.Touch.ViewModels.Interventions;
 using evrenix.mobility.Touch.ViewModels.Agenda;
-using evrenix.mobility.Touch.ViewModels.Menus;
 
 namespace evrenix.mobility.Touch.ViewForms.Agenda
 {

@@ -1,14 +1,8 @@
-using evrenix.mobility.Engine.Donnees.Agenda;
-using evrenix.mobility.Engine.Services.Agenda;
-using evrenix.mobility.Touch.BaseClasses;
-using evrenix.mobility.Touch.Configurations;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static evrenix.mobility.Touch.ViewForms.Agenda.ElementsAgendaView;
-using static evrenix.mobility.Touch.ViewForms.Agenda.SyntheseAgendaView;
 
 namespace evrenix.mobility.Touch.ViewForms.Agenda
 {

@@ -1,8 +1,5 @@
-using evrenix.mobility.Data;
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.Utils;
-using evrenix.mobility.Touch.ViewFormModels.Article;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,23 +1,12 @@
-using evrenix.mobility.Touch.ViewModels.Attachments;
 using evrenix.mobility.Touch.ViewModels.Article;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewModels.Documents;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Services.Documents;
-using evrenix.mobility.Touch.Services.Facades;
-using evrenix.mobility.Touch.Services.Menu;
-using evrenix.mobility.Touch.Services.Parameter;
-using evrenix.mobility.Touch.Services.Pupdom;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.Services;
-using evrenix.mobility.Touch.Controllers;
-using evrenix.mobility.Touch.Services.Facades.Documents;
 using ImageButton = Xamarin.Forms.ImageButton;
 using System.Resources;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Droids.Services.DownloaderManager;
 
 
 namespace evrenix.mobility.Touch.ViewForms.Article

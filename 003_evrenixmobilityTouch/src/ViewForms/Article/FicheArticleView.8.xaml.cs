@@ -2,7 +2,6 @@ using System.Windows.Input;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.Servicesapp;
 using evrenix.mobility.UIKit.Animations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

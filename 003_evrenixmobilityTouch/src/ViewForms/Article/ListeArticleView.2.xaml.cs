@@ -1,13 +1,6 @@
-using evrenix.mobility.Engine.Interfaces;
-using evrenix.mobility.Engine.ViewModels;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Custom;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Services.Navigation;
-using evrenix.mobility.Touch.ViewForms.Base;
-using evrenix.mobility.Touch.ViewForms.Base.TemplateDataClass;
-using evrenix.mobility.Touch.ViewForms.Commande;
 using evrenix.mobility.Touch.ViewForms.Components;
 using System.Collections.Generic;
 using Xamarin.Essentials;

@@ -1,11 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using evrenix.mobility.Touch.Fonctions;
-using evrenix.mobility.Engine.Fonctions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using evrenix.mobility.Touch.Fonctions.FonctionsPage;
-using evrenix.mobility.Touch.ViewForms.Ecarts;
 
 namespace evrenix.mobility.Touch.ViewForms.Article
 {

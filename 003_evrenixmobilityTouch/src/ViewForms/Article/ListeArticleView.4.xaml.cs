@@ -1,21 +1,14 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using SkiaSharp;
 using SignaturePad.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms.PancakeView;
-using evrenix.mobility.Interfaces.Services;
-using evrenix.mobility.Touch.Utils;
-using evrenix.mobility.Touch.Utilities;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xamarin.CommunityToolkit.Extensions;
-using Xamarin.CommunityToolkit.UI.Views.Options;
 using Xamarin.CommunityToolkit.UI.Views;
-using evrenix.mobility.Classes;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Article

@@ -1,8 +1,5 @@
-using cfg;
-using evrenix.mobility.Touch.CustomControls.solution;
 using evrenix.mobility.Touch.ViewForms.Components;
 using evrenix.mobility.Touch.ViewModels.Article;
-using evrenix.mobility.Touch.ViewModels.Demande;
 using core;
 using System;
 using Xamarin.Forms;

@@ -1,12 +1,6 @@
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Datas;
-using evrenix.mobility.Touch.DocuWare;
-using evrenix.mobility.Touch.Dto;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.PageBases;
-using evrenix.mobility.Touch.ParameterEnum;
-using evrenix.mobility.Touch.utils;
 using ZenriVan;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Extensions;

@@ -1,13 +1,10 @@
 using evrenix.mobility.Touch.CustomControls;
-using Syncfusion.XForms.AutoComplete;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.ViewModels.Article;
-using KeyValuePairMod;
-using evrenix.mobility.Engine.API;
 
 namespace evrenix.mobility.Touch.ViewForms.Article
 {

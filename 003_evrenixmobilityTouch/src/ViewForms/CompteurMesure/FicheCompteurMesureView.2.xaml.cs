@@ -1,24 +1,13 @@
 namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
-    using Syncfusion.XForms.ImageEditor;
     using System.Windows.Input;
     using Xamarin.CommunityToolkit.Extensions;
     using Xamarin.Essentials;
     using Xamarin.Forms;
     using Xamarin.Forms.PancakeView;
-    using evrenix.mobility.Touch.ALL_APP.Validation;
     using evrenix.mobility.Touch.CustomControls;
-    using evrenix.mobility.Touch.CustomNavigator;
     using evrenix.mobility.Touch.Cultures;
-    using evrenix.mobility.Touch.Views.ShareData;
-    using evrenix.mobility.Touch.Views.BARCODE;
-    using evrenix.mobility.Engine.Models.Equipement;
     using evrenix.mobility.UIKit.Animations;
-    using evrenix.mobility.Engine.Models.Alimentation.Tournees;
-    using evrenix.mobility.Touch.ALL_APP.StaticTools;
-    using evrenix.mobility.Engine.Models.Alimentation.CompteurMesure;
-    using evrenix.mobility.Touch.AppModel.InterventionPage;
-    using evrenix.mobility.Touch.AppModel.Consommation;
 
     public partial class FicheCompteurMesureView : ContentPage, IBasePage
     {

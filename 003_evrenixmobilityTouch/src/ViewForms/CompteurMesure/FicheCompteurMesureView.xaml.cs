@@ -1,9 +1,4 @@
-using evrenix.mobility.Evrenix.DataObjects.Sav;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Engine.GoogleDocument;
-using evrenix.mobility.Touch.Engine.OCR;
-using evrenix.mobility.Touch.Interface;
-using evrenix.mobility.Touch.ViewForms.Common;
 using evrenix.mobility.Touch.ViewModels.CompteurMesure;
 using System;
 using Xamarin.Forms;

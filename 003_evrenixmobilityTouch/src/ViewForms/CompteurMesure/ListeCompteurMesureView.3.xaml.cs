@@ -1,5 +1,3 @@
-using evrenix.mobility.Engine.iQuartzServices;
-using evrenix.mobility.Touch.Api.DTO.Models;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;

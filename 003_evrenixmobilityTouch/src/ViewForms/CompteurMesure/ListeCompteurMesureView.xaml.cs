@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.Engine.Enums;
 using Xamarin.Forms.PancakeView;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.ViewModels.CompteurMesure;

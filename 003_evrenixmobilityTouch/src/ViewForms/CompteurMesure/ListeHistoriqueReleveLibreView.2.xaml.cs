@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.Touch.ViewModelForMobile.CompteurRelever;
 using evrenix.mobility.Touch.Cultures;
 using Microsoft.AppCenter.Crashes;
 using System;

@@ -1,4 +1,3 @@
-using evrenix.mobility.Touch.Helper;
 using evrenix.mobility.Touch.ViewModels.CompteurMesure;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

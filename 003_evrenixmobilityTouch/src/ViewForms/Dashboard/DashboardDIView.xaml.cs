@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.Touch.ViewForms.Main;
 using evrenix.mobility.Touch;
 
 namespace evrenix.mobility.Touch.ViewForms.Dashboard

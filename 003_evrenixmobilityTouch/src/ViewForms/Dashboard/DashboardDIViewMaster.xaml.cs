@@ -1,4 +1,3 @@
-using evrenix.mobility.CTR.EvrenixBL;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.Cultures;

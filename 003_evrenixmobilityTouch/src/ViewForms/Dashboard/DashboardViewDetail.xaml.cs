@@ -8,8 +8,6 @@ using Xamarin.Forms.Xaml;
 
 using evrenix.mobility.Touch.ViewForms.Components;
 using evrenix.mobility.Touch.ViewModels.Dashboard;
-using evrenix.mobility.Touch.Helpers;
-using evrenix.mobility.Touch.ViewModels.Dashboard.Tuile;
 
 namespace evrenix.mobility.Touch.ViewForms.Dashboard
 {

@@ -1,6 +1,5 @@
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.FrameworkInterfaces;
 using evrenix.mobility.Touch.Models;
 using evrenix.mobility.Touch.ViewModels;
 using System;

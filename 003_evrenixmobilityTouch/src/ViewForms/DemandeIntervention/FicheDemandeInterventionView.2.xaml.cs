@@ -1,10 +1,7 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Structs.PreventPpe;
-using evrenix.mobility.Touch.Utils;
 using evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeIntervention;
 using evrenix.mobility.Touch.ViewModels;
 using evrenix.mobility.Touch.ViewModels.DemandeIntervention;
-using Syncfusion.SfMaps.XForms.Native;
 using System;
 using System.Linq;
 using Xamarin.Forms;

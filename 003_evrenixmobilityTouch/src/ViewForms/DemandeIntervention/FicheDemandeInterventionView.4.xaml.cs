@@ -1,6 +1,4 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.FlyoutPage;
-using evrenix.mobility.Touch.FlyoutPage.MenuFlyout;
 using SignaturePad.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,4 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.IkkoEvents;
 using evrenix.mobility.UIKit;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

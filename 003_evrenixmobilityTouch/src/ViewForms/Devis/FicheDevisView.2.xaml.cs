@@ -1,9 +1,4 @@
 using System.Runtime.CompilerServices;
-using evrenix.mobility.Touch.ViewModel.Devis;
-using evrenix.mobility.Touch.Attributes.ImageSourceAttributes;
-using evrenix.mobility.Engine.Services.Request;
-using evrenix.mobility.Touch.Utils;
-using evrenix.mobility.Engine.Attributes.View;
 using evrenix.mobility.Touch.CustomControls;
 using ZenriVan;
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Database;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewForms.Devis.FormDevis;
 using evrenix.mobility.UIKit.Animations;

@@ -1,5 +1,4 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Utils;
 using evrenix.mobility.Touch.ViewForms.Resources;
 using evrenix.mobility.Touch.ViewModels.Devis;
 using System;

@@ -1,10 +1,7 @@
-using evrenix.mobility.Engine.BusinessLogic;
-using evrenix.mobility.Engine.WebServiceProxy.GestonWS;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewFields;
 using evrenix.mobility.Touch.ViewModels.Devis;
 using System;
 using Xamarin.Forms;

@@ -2,14 +2,9 @@ using System.IO;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Resx;
 using evrenix.mobility.UIKit.Animations;
 using Microsoft.AppCenter.Analytics;
-using evrenix.data.sqlite.models;
-using evrenix.mobility.Engine.Factories;
-using evrenix.mobility.Engine.Models;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.CustomControls.Popup;
 using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis

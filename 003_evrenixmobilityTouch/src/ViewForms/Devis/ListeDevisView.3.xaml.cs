@@ -1,8 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using evrenix.mobility.Engine.Devis.DataStore.MssSql;
-using evrenix.mobility.Engine.Devis.ViewModels;
-using evrenix.mobility.Touch.ViewForms.Chantiers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

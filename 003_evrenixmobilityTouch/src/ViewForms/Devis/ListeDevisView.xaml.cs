@@ -1,16 +1,12 @@
-using evrenix.mobility.Engine.Communications;
-using evrenix.mobility.Engine.ViewModels.Devis;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.ViewModels.Devis;
 using evrenix.mobility.UIKit.Animations;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static evrenix.mobility.Engine.CommonObjects.Message;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {

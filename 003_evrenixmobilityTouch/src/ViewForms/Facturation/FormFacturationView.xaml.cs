@@ -1,13 +1,10 @@
 using evrenix.mobility.Touch.ViewModels.Facturation;
 using System;
 using System.Collections.Generic;
-using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static evrenix.mobility.Touch.AppConstants;
 using SignaturePad.Forms;
 using evrenix.mobility.Touch.Extensions;
-using ZenriVan.DocumentFacturation;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 

@@ -1,4 +1,3 @@
-using evrenix.mobility.Engine.DAO;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;

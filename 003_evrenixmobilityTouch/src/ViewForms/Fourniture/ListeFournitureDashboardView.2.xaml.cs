@@ -1,16 +1,4 @@
-using evrenix.mobility.Core.ObjectPartage.Evrenix.Logistique;
-using evrenix.mobility.Core.ObjectPartage.GestionRDV.Services.Messages;
-using evrenix.mobility.Core.Services;
-using evrenix.mobility.Touch.Resx;
-using evrenix.mobility.Touch.Utils.Popup;
-using evrenix.mobility.Touch.ViewFormRdv.FormsIntervention;
 using evrenix.mobility.Touch.ViewModels;
-using evrenix.mobility.Core.Enums.Evrenix.Fournitures;
-using evrenix.mobility.Core.ObjectPartage.Evrenix.Administratif;
-using evrenix.mobility.Core.ObjectPartage.Evrenix.Interventions;
-using evrenix.mobility.Core.ObjectPartage.RapportIntervention.Enums;
-using evrenix.mobility.Core.ObjectPartage.RapportIntervention.Interventions;
-using evrenix.mobility.Core.Tracability;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using Xamarin.Forms;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using evrenix.mobility.Touch.Views.ViewPresentation.Fournitures;
 using evrenix.mobility.Touch.Cultures;
 using Xamarin.CommunityToolkit.ObjectModel;
 using evrenix.mobility.Touch.CustomControls;

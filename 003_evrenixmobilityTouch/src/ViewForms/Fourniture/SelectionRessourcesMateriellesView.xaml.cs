@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.ViewModels.Caisse.Comptage;
 using evrenix.mobility.Touch.ViewModels.Fourniture;
-using ZenriVan.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

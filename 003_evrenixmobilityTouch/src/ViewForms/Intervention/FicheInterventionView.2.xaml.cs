@@ -1,28 +1,11 @@
 using core;
-using evrenix.mobility.Engine.Utils;
-using evrenix.mobility.IoT;
-using evrenix.mobility.Mobile.Model.Entites.Informations;
-using evrenix.mobility.Mobile.Model.Entites.Interventions;
-using evrenix.mobility.Mobile.Services.Formulaires;
-using evrenix.mobility.Mobile.Services.Intervention;
-using evrenix.mobility.Mobile.Services.ServiceSfe;
-using evrenix.mobility.Mobile.Utils;
-using evrenix.mobility.Mobile.Utils.Arguments;
-using evrenix.mobility.Mobile.ViewModels;
-using evrenix.mobility.Mobile.ViewModels.Intervention;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.ViewForms.Components.Cards;
-using evrenix.mobility.Touch.ViewForms.Emplacement;
-using evrenix.mobility.Touch.ViewForms.General;
 using evrenix.mobility.Touch.ViewForms.Intervention.FormIntervention;
 using evrenix.mobility.Touch.ViewModels;
 using evrenix.mobility.UIKit.Dialogs;
-using ExifLib;
-using IoT.Models.CapteurEtPoint;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using Syncfusion.Pdf.Security;
 using System;
 using System.Windows.Input;
 using Xamarin.Essentials;
@@ -30,7 +13,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing;
 using ZXing.Net.Mobile.Forms;
-using static View.SignatureView;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {

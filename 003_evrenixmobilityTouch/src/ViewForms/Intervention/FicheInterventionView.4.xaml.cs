@@ -1,9 +1,5 @@
 using evrenix.mobility.Engine;
-using evrenix.mobility.Engine.Ancillious;
-using evrenix.mobility.Engine.Models;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.CustomControls.MediaPlayer;
-using evrenix.mobility.Touch.CustomEventArgs;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewForms.Components;

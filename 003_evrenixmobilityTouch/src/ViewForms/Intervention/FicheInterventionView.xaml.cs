@@ -5,7 +5,6 @@ using Acr.UserDialogs;
 using core;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Utilities;
 using evrenix.mobility.Touch.ViewForms.Components;
 using evrenix.mobility.Touch.ViewForms.Resources;
 using evrenix.mobility.Touch.ViewModels.Intervention;

@@ -7,7 +7,6 @@ using dao;
 using evrenix.mobility.Touch.CustomControls.CustomBehaviors;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Intervention;
-using evrenix.mobility.Touch.Models.Intervention;
 using dotMorten.Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.DependencyServices;
-using evrenix.mobility.Touch.ViewForms.Interventions.ViewCell;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention

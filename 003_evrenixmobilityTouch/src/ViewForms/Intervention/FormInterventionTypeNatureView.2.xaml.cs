@@ -1,9 +1,4 @@
-using evrenix.mobility.Engine.CentralEvents.Action;
-using evrenix.mobility.Engine.Intervention.Model;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Events.Action;
-using evrenix.mobility.Touch.Pages.Flux.Intervention.Actions;
-using evrenix.mobility.Touch.ViewModels.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

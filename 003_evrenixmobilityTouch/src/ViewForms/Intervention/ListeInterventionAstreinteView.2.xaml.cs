@@ -1,12 +1,8 @@
 #pragma warning disable XFA001 // Consider marking event handler as 'protected'
 
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.CustomControls.Behaviors;
-using evrenix.mobility.Touch.Touch.ViewModels;
 using PancakeView = Xamarin.Forms.PancakeView.PancakeView;
-using evrenix.mobility.Touch.CustomCell;
 
-using evrenix.mobility.Engine.Enums;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using evrenix.mobility.Touch.Configs.Constants;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using Xamarin.Forms;

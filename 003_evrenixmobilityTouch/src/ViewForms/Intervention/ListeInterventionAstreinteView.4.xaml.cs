@@ -6,10 +6,7 @@ using evrenix.mobility.Touch.Cultures;
 using Xamarin.Forms.PancakeView;
 using dotMorten.Xamarin.Forms;
 using Syncfusion.SfPdfViewer.XForms;
-using evrenix.mobility.Touch.ViewForms.Commun;
  
-using evrenix.mobility.Touch.Controls;
-using SeaDoo.Controls;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {

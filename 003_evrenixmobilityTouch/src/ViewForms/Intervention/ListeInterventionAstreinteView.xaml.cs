@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Models.Affaire;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;

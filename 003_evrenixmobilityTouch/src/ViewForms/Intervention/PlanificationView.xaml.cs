@@ -1,9 +1,6 @@
 using System;
 using evrenix.mobility.Engine;
-using evrenix.mobility.Touch.FlowListeners;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.ViewModels.Intervention;
-using Syncfusion.SfAutoComplete.XForms;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,8 +1,5 @@
-using evrenix.mobility.Touch.Models.RFID;
-using evrenix.mobility.Touch.ViewForms.DetailInspection;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using Plugin.NFC;
-using Syncfusion.XForms.BusyIndicator;
 
 using System;
 using System.Threading.Tasks;

@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.Engine.ViewModel;
 using evrenix.mobility.Engine;
-using evrenix.mobility.Engine.Platform;
 using Plugin.NFC;
 using System.IO;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Engine.Configuration;
 using Xamarin.Forms.Internals;
-using evrenix.mobility.Engine.Sessions;
-using evrenix.mobility.Touch.Platform;
 
 namespace evrenix.mobility.Touch.ViewForms.Login
 {

@@ -1,10 +1,8 @@
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.ViewModels.Login;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.UIKit.Effects;
-using Evrenix;
 using System;
 using System.Linq;
 using Xamarin.Essentials;

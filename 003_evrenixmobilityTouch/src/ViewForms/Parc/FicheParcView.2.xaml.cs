@@ -1,14 +1,6 @@
-using evrenix.mobility.Touch.Controllers;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.FullTextSearch;
-using evrenix.mobility.Touch.Resources;
-using evrenix.mobility.Touch.Resources.Styles;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewForms.Contact.FormContact;
-using evrenix.mobility.Touch.ViewForms.Parc.ConsignePage;
-using evrenix.mobility.Touch.ViewForms.Parc.FicheParcTourneePage.FicheParcTourneeView;
 using evrenix.mobility.Touch.ViewForms.Parc.FormParc;
-using evrenix.mobility.Touch.ViewForms.Parc.OverView;
 using Microsoft.AppCenter.Analytics;
 using Newtonsoft.Json;
 using Xamarin.Forms;

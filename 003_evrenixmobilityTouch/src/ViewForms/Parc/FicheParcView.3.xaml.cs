@@ -1,30 +1,13 @@
 using evrenix.mobility.Touch.CustomControls;
 using Plugin.NFC;
 using Xamarin.Forms;
-using evrenix.mobility.Touch.AppLogic;
-using evrenix.mobility.Touch.Customs;
-using evrenix.mobility.Touch.DataTools.Parc;
-using evrenix.mobility.Touch.Helpers.LanguageSpeach;
 using AsyncAwaitBestPractices.MVVM;
 using System.Runtime.CompilerServices;
 using evrenix.mobility.Touch.ViewForms.Parc.FormParc;
-using evrenix.mobility.Touch.Code.Accounts;
 using Xamarin.Forms.PancakeView;
-using evrenix.mobility.Touch.Code.VehiculesCommerciaux.VehiculesCommerciaux;
-using evrenix.mobility.Touch.Resources.Static;
 using AsyncAwaitBestPractices;
 using Newtonsoft.Json;
-using evrenix.mobility.Touch.Code.Parc;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Helpers.LayoutHelpers.Buttons;
-using evrenix.mobility.Touch.Customs.Pickers;
-using evrenix.mobility.Touch.Views.ParentView;
-using evrenix.mobility.Touch.Code.VehiculesCommerciaux.VehiculeObject;
-using evrenix.mobility.Touch.Helpers.Calculs;
-using evrenix.mobility.Touch.Dataservice;
-using evrenix.mobility.Touch.Helpers.LogsEventNetwork;
-using TG = evrenix.mobility.Touch.Tools.Parc;
-using Tools = evrenix.mobility.Touch.Tools;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
 {

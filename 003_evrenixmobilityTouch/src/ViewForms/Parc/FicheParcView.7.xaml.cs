@@ -1,14 +1,6 @@
-using evrenix.mobility.Engine.Data;
-using evrenix.mobility.Engine.Data.Kanban;
-using evrenix.mobility.Engine.Parc;
-using evrenix.mobility.Engine.Rest;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Helpers.Scan;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewModels.Parcs;
-using evrenix.mobility.Touch.ViewModels.Parcs.Inventaire;
-using evrenix.mobility.Touch.ViewModels.Parcs.Ordre;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

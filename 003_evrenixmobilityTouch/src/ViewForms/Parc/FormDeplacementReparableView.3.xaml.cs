@@ -2,13 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using evrenix.mobility.Extensions;
-using evrenix.mobility.Models;
-using evrenix.mobility.Shares.Collections;
-using evrenix.mobility.Touch.ViewForms.Parc.Select;
-using evrenix.mobility.Touch.ViewForms.Parc.Turbo;
-using evrenix.mobility.Touch.ViewForms.Parc.View;
-using evrenix.mobility.Touch.ViewForms.Upload;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

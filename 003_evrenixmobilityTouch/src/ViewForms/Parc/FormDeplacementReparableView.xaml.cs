@@ -1,5 +1,3 @@
-using evrenix.mobility.Touch.PageManager;
-using evrenix.mobility.Touch.Services.Navigation;
 using evrenix.mobility.Touch.ViewModels.Parc;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,4 @@
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Resources;
-using evrenix.mobility.Touch.Services.Communications;
 using evrenix.mobility.Touch.ViewModels.Parc;
 using System;
 using Xamarin.CommunityToolkit.UI.Views;

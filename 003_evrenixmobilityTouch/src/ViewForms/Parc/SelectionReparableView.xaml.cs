@@ -1,6 +1,5 @@
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.ViewModels.Parc;
 using evrenix.mobility.Touch.CustomControls;
 using Xamarin.Forms;

@@ -1,6 +1,5 @@
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

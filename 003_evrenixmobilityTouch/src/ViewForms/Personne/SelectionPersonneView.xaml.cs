@@ -2,8 +2,6 @@ using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.UIKit.Animations;
-using Evrenix.Engine.DataEngine.Mobility;
-using Evrenix.Engine.DataEngine.SqlLite;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,9 +1,7 @@
 using Acr.UserDialogs;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Enums;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Interfaces;
 using evrenix.mobility.Touch.Models;
 using evrenix.mobility.UIKit.Animations;
 using Xamarin.Forms;

@@ -2,9 +2,7 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.ViewForms.Pointage;
-using evrenix.mobility.Touch.Resources;
 using evrenix.mobility.Touch.ViewModels.Pointage;
-using evrenix.mobility.Engine.Touch;
 using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Pointage

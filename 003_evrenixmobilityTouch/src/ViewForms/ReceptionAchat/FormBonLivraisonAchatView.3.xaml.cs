@@ -1,5 +1,4 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.ViewModels.PicklistVentes;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,10 +1,8 @@
-using evrenix.mobility.Touch.Engine.Utils;
 using evrenix.mobility.Touch.ViewModels;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using evrenix.mobility.Touch.ViewModels.Vente;
 
 using evrenix.mobility.Touch.CustomControls;
 using dao;

@@ -1,5 +1,3 @@
-using evrenix.mobility.Engine.Model.Tables;
-using evrenix.mobility.Engine.ViewModels;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;

@@ -1,6 +1,3 @@
-using evrenix.mobility.Engine.Services;
-using evrenix.mobility.Touch.CustomControls.PartialView;
-using evrenix.mobility.Touch.Resources;
 using evrenix.mobility.Touch.ViewModels;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using System;

@@ -3,7 +3,6 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewForms.VenteScan;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;

@@ -1,14 +1,7 @@
-using evrenix.mobility.Services;
-using evrenix.mobility.Services.Commun;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Images;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZenriVan;
-using evrenix.mobility.Touch.Enums;
-using evrenix.mobility.Touch.Commun;
-using evrenix.mobility.Touch.Resources.Strings;
-using evrenix.mobility.Touch.Tools;
 using evrenix.mobility.Touch.Services;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat

@@ -1,7 +1,5 @@
-using evrenix.mobility.Models;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Template;
 using evrenix.mobility.UIKit;
 using Rg.Plugins.Popup.Services;
 using System;

@@ -1,4 +1,3 @@
-using evrenix.mobility.Touch.Class.Base;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using System;
 using Xamarin.Forms;

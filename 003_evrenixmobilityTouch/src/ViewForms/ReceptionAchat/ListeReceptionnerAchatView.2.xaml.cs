@@ -1,11 +1,4 @@
-using evrenix.mobility.Engine.Interfaces;
-using evrenix.mobility.Engine.Structs;
-using Evrenix.Mobility.Shared.Objects;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Helpers;
-using Evrenix.Mobility.Shared.Container.Front;
-using Evrenix.Mobility.Shared.Holders;
-using Evrenix.Mobility.Shared.Holders.Attached;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

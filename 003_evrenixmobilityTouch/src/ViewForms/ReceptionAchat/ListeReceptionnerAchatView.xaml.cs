@@ -1,5 +1,4 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.ExtensionMethods;
 using evrenix.mobility.Touch.ViewModels;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using System;

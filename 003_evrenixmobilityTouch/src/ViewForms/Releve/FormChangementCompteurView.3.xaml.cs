@@ -1,4 +1,3 @@
-using evrenix.mobility.ViewModels.Releve;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

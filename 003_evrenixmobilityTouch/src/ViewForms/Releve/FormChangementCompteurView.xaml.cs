@@ -4,10 +4,6 @@ using Xamarin.Forms.Xaml;
 
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Resources.Styles;
-using evrenix.mobility.Touch.Tools;
-using evrenix.mobility.Touch.Tools.Converters;
-using evrenix.mobility.Touch.ViewModel;
 using evrenix.mobility.UIKit;
 using Color = Xamarin.Forms.Color;
 using Thickness = Xamarin.Forms.Thickness;

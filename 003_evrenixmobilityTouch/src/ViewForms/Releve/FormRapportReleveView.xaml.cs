@@ -1,11 +1,7 @@
 using dao;
-using gestion;
 using System;
-using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.Engine.Config;
-using evrenix.mobility.Touch.Utilities;
 using Xamarin.CommunityToolkit.UI.Views;
 using evrenix.mobility.Touch.ViewModels.Releve;
 

@@ -1,12 +1,7 @@
 using core;
-using evrenix.mobility.Engine.DataReferences;
-using evrenix.mobility.Engine.Helpers;
-using evrenix.mobility.Engine.Services;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Releve;
-using evrenix.mobility.UI.Controls;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.Utilities.Models;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;

@@ -11,7 +11,7 @@ using evrenix.mobility.Touch.CustomControls;
 using System.Collections.Generic;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
-using data.Referentiel;
+using static data.Referentiel;
 using System.Globalization;
 using tools;
 

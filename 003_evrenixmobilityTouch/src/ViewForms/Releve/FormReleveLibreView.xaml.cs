@@ -1,10 +1,7 @@
-using evrenix.mobility.Engine.Services;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Interfaces;
 using evrenix.mobility.Touch.ViewModels.Releve;
-using ZenriVan.Data.Referentiel;
-using Lottie.Forms;
+using static ZenriVan.Data.Referentiel;
 using Microsoft.AppCenter.Analytics;
 using Syncfusion.SfImageEditor.XForms;
 using System;
@@ -13,9 +10,6 @@ using System.ComponentModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static evrenix.mobility.Touch.Converters.Conditionnal_Converters;
-using static evrenix.mobility.Touch.Converters.Datetime_Converters;
-using static evrenix.mobility.Touch.Converters.Notnull_Converters;
 using static evrenix.mobility.Touch.Converters.Required_Converters;
 using TypePropriete = ZenriVan.Data.Referentiel.CodeLibelles.TypePropriete;
 

@@ -1,5 +1,4 @@
 using System;
-using evrenix.mobility.Engine.Model.Releve;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Releve;
 using ExifLibrary;

@@ -1,8 +1,6 @@
 using System;
-using evrenix.mobility.Models;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Models;
-using evrenix.mobility.Touch.Values;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;

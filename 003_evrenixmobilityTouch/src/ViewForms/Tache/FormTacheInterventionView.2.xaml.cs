@@ -1,7 +1,5 @@
-using evrenix.mobility.Domaine;
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.CustomControls;
-using MVVM.Touch.Popups;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

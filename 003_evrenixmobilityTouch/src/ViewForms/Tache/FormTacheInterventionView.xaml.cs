@@ -4,8 +4,6 @@ using AsyncAwaitBestPractices.MVVM;
 using evrenix.mobility.Touch.CustomControls;
 using core;
 using dao;
-using Syncfusion.SfAutoComplete.XForms;
-using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

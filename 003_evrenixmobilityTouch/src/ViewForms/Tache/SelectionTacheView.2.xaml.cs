@@ -1,16 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using evrenix.mobility.Engine.DbContexts;
-using evrenix.mobility.Engine.Helpers;
-using evrenix.mobility.Engine.Manager.Qualification;
-using evrenix.mobility.Engine.Manager.Referenciel;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Helpers;
-using evrenix.mobility.Touch.Components;
-using evrenix.mobility.Touch.Components.Tache;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Engine.Manager.Adherent;
 using System.Runtime.CompilerServices;
 using evrenix.mobility.Touch.Extensions;
 

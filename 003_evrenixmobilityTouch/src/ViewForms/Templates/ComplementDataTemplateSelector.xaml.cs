@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using data.Referentiel;
+using static data.Referentiel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

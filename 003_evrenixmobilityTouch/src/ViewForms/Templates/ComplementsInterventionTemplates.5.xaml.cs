@@ -1,9 +1,7 @@
-using evrenix.mobility.Touch.DataBinding;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static evrenix.mobility.Touch.DataBinding.ComplementsIntervention;
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ComplementsInterventionTemplates : ResourceDictionary

@@ -4,7 +4,7 @@ using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Complements;
 using core;
 using dao;
-using data.Referentiel;
+using static data.Referentiel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,5 @@
 using dao;
-using data.Referentiel;
+using static data.Referentiel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

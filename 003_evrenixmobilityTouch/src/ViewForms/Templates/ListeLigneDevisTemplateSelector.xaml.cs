@@ -1,6 +1,6 @@
 using core;
 using dao;
-using data.Referentiel;
+using static data.Referentiel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -4,7 +4,6 @@ using Xamarin.Forms.PancakeView;
 
 using uiKit = evrenix.mobility.UIKit;
 using moduleEngine = evrenix.mobility.Engine;
-using evrenix.mobility.Touch.Views;
 using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates

@@ -3,7 +3,6 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 using Xamarin.CommunityToolkit.Helpers;
-using Xamarin.CommunityToolkit.Converters;
 
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.ViewForms.Views;
 using evrenix.mobility.Touch.ViewModels;
 using Xamarin.CommunityToolkit.UI.Views;
 using ZenriVan;
@@ -16,16 +15,10 @@ using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
 using ZXing;
 using ZXing.Mobile;
-using ZXing.Mobile.Forms;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.SfImageEditor.XForms;
-using MicroMvvm;
-using evrenix.mobility.Touch.CustomControls.Popups;
-using evrenix.mobility.Touch.ViewForms.Popups;
 using System.Dynamic;
-using evrenix.mobility.Touch.Data.DataAccess;
 using Microsoft.AppCenter.Crashes;
-using evrenix.mobility.Entities;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {

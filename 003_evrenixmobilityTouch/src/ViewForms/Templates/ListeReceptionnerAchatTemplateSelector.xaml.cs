@@ -1,5 +1,5 @@
 using evrenix.mobility.Touch.Models;
-using data.Referentiel;
+using static data.Referentiel;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

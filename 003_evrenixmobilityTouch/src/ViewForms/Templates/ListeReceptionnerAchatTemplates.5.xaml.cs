@@ -3,8 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.CommunityToolkit.Extensions;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.ViewForms.Achat.RecepAchats;
-using evrenix.mobility.Touch.ViewForms.Achat.TiersAchats;
 using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 using evrenix.mobility.UIKit;
 
-using evrenix.mobility.Engine.Views;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {

@@ -1,6 +1,5 @@
 using System;
 using evrenix.mobility.Touch.Cultures;
-using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.Forms.Xaml;
 
 using System.Globalization;
@@ -8,7 +7,6 @@ using Xamarin.Forms;
 using System.ComponentModel;
 using evrenix.mobility.Touch.Converters;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Views;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {

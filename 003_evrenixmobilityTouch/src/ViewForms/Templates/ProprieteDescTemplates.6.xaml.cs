@@ -4,9 +4,7 @@ using evrenix.mobility.Touch.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.utilities;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Entities;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {

@@ -1,36 +1,10 @@
 using System;
-using Syncfusion.Pdf;
-using evrenix.mobility.Builder.Engine;
-using evrenix.mobility.Builder.Engine.Application.Upgrades;
-using evrenix.mobility.Builder.Engine.Components;
-using evrenix.mobility.Builder.Engine.Components.Adresse;
-using evrenix.mobility.Builder.Engine.Components.Elements;
-using evrenix.mobility.Builder.Engine.Components.Personnalisation.Personnalisation_Element;
-using evrenix.mobility.Builder.Engine.Components.Pilot;
-using evrenix.mobility.Builder.Engine.Debug;
-using evrenix.mobility.Builder.Engine.Html;
-using evrenix.mobility.Builder.Engine.Html.UI_HTML.Achat.FormDemandeArticle.SelectMagasin;
-using evrenix.mobility.Builder.Engine.Json;
-using evrenix.mobility.Builder.Engine.Json.ActiveTransmitter;
-using evrenix.mobility.Builder.Engine.Json.Documents;
-using evrenix.mobility.Builder.Engine.Manager.Peripheriques.Pilot.PilotAppareil;
-using evrenix.mobility.Touch.Utils_Toast;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.UIForm.Form.HeaderFooter;
-using evrenix.mobility.Touch.Utils;
-using evrenix.mobility.Builder.Engine.Manager.Pedagogie;
-using evrenix.mobility.Builder.Engine.Manager.Pedagogie.Tuto;
-using evrenix.mobility.Builder.Engine.Manager.Tactile;
-using evrenix.mobility.Builder.Engine.Session;
-using evrenix.mobility.Touch.Manager;
-using evrenix.mobility.Touch.Utils.Navigation;
-using evrenix.mobility.Touch.Utils_Ouverture_Doc.Download;
 using AsyncAwaitBestPractices;
 using evrenix.mobility.Engine;
-using evrenix.mobility.Touch.UIForm;
 
 namespace evrenix.mobility.Touch.ViewForms.Achat.FormDemandeArticle
 

@@ -3,7 +3,6 @@ using Xamarin.Essentials;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Achat;
 using dao;
-using dao.Achat;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Vm = evrenix.mobility.Touch.ViewModels;

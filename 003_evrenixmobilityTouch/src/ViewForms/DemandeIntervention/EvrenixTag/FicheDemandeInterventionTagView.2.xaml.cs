@@ -4,27 +4,16 @@ using Xamarin.Essentials;
 using WinSpecific = Xamarin.Forms.PlatformConfiguration.WindowsSpecific;
 using System.Windows.Input;
 using System.Timers;
-using evrenix.mobility.Engine.Models;
-using evrenix.mobility.Engine.Data;
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Engine.Metier.RoundManagement;
-using evrenix.mobility.Engine.Models.Doccredo;
 using evrenix.mobility.Touch.ViewForms;
-using evrenix.mobility.Engine.Service;
-using evrenix.mobility.Engine.Models.JSon;
-using evrenix.mobility.Engine.Metier.Authentification;
-using evrenix.mobility.Engine.Models.JSon.L3EM;
 using Plugin.Media.Abstractions;
 using Plugin.Media;
-using Xamarin.CommunityToolkit.Views;
 using SignaturePad.Forms;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.Cells;
 using evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag.FormDemandeInterventionTag;
 using Plugin.NFC;
-using Plugin.NFC.Extensions;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag
 {

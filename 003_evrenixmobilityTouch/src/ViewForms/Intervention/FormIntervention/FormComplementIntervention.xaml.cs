@@ -1,5 +1,3 @@
-using evrenix.mobility.Engine.Formulaire;
-using evrenix.mobility.Engine.Interventions.Service;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using ZenriVan;
 using Microsoft.AppCenter.Analytics;
@@ -9,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using tools;
-using tools.Messages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,8 +1,6 @@
 using core;
 
-using evrenix.mobility.engine;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using evrenix.mobility.UIKit;
 

@@ -1,8 +1,5 @@
 using evrenix.mobility.Touch.ViewModels.Parc.FormPieceDeRechange;
-using evrenix.mobility.Touch.ViewModels.Contact;
-using evrenix.mobility.Touch.ViewModels.Document.Modele;
 using evrenix.mobility.Touch.ViewModels.Parc;
-using Syncfusion.XForms.PopupLayout;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,7 +1,5 @@
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.ViewModels.Entreprise.PlanningEntreprise;
 using evrenix.mobility.Touch.ViewModels.Parc;
-using Syncfusion.Pdf;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,8 +1,6 @@
 using System.Resources;
 using evrenix.mobility.Engine;
-using evrenix.mobility.Engine.Models.EvrenixTagModels;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Handler;
 using evrenix.mobility.Touch.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
