@@ -2,14 +2,12 @@ using System.Windows.Input;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.Servicesapp;
 using evrenix.mobility.UIKit.Animations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Article
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheArticleView : ContentPage, IBasePage
     {
         private DataTemplate CreateActionItemTemplate()

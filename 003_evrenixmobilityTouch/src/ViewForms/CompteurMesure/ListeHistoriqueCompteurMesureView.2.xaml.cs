@@ -1,4 +1,3 @@
-using evrenix.mobility.engine;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
@@ -9,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeHistoriqueCompteurMesureView : ContentPage, IBasePage
     {
         private ListeHistoriqueCompteurMesureView page;

@@ -1,19 +1,14 @@
 #pragma warning disable XFA001 // Consider marking event handler as 'protected'
 
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.CustomControls.Behaviors;
-using evrenix.mobility.Touch.Touch.ViewModels;
 using PancakeView = Xamarin.Forms.PancakeView.PancakeView;
-using evrenix.mobility.Touch.CustomCell;
 
-using evrenix.mobility.Engine.Enums;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeInterventionAstreinteView : ContentPage, IBasePage
     {
         public ListeInterventionAstreinteView() : base()

@@ -1,12 +1,10 @@
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Personne
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionPersonneView : ContentPage, Helpers.IBasePage
     {
         #region Constructeur

@@ -1,6 +1,5 @@
 using System;
 using evrenix.mobility.Touch.Cultures;
-using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.Forms.Xaml;
 
 using System.Globalization;
@@ -8,11 +7,9 @@ using Xamarin.Forms;
 using System.ComponentModel;
 using evrenix.mobility.Touch.Converters;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Views;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ProprieteDescTemplates : ResourceDictionary
 	{
 		public ProprieteDescTemplates () => InitializeComponent();
