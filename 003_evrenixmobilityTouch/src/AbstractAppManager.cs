@@ -27,14 +27,12 @@ using Xamarin.Essentials;
 using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 using data;
-using data.Enums;
-using data.Referentiel.CodeLibelles;
+using static data.Enums;
 using dao;
 using engine;
 using service;
 using tools;
 using core;
-using Engine = engine.Sync.Engine;
 
 namespace evrenix.mobility.Touch
 {
@@ -512,7 +510,7 @@ namespace evrenix.mobility.Touch
 
         public virtual void Logout()
         {
-            Engine.RaiseSynchroEvent(-1, "", string.Empty, SynchroEventArgs.EState.EndSync, true, false);
+            engine.Sync.Engine.RaiseSynchroEvent(-1, "", string.Empty, SynchroEventArgs.EState.EndSync, true, false);
             try
             {
 
@@ -539,7 +537,7 @@ namespace evrenix.mobility.Touch
             }
             finally
             {
-                Engine.RaiseSynchroEvent(-1, string.Empty, string.Empty, SynchroEventArgs.EState.StopSync, true, false);
+                engine.Sync.Engine.RaiseSynchroEvent(-1, string.Empty, string.Empty, SynchroEventArgs.EState.StopSync, true, false);
             }
         }
 
@@ -591,7 +589,7 @@ namespace evrenix.mobility.Touch
         public void BackgroundAction(bool forceRefresh = false)
         {
 
-            if (EvrenixServices.CanConnect &&  !Engine.Running)
+            if (EvrenixServices.CanConnect &&  !engine.Sync.Engine.Running)
             {
                 if (!IsLocked())
                 {
@@ -639,7 +637,7 @@ namespace evrenix.mobility.Touch
             }
             else
             {
-                if (DataManager.AppData.GetSaveStates().Count > 0) Diagnostic.Log(Diagnostic.ELevelLog.Warning, "BackgroundAction", $"Synchro back non effectuée, Puissance signal (Average (3) requis) : {AppManagerAccess.Manager.SignalStrenght()} + Engine running : {Engine.Running}", null, true);
+                if (DataManager.AppData.GetSaveStates().Count > 0) Diagnostic.Log(Diagnostic.ELevelLog.Warning, "BackgroundAction", $"Synchro back non effectuée, Puissance signal (Average (3) requis) : {AppManagerAccess.Manager.SignalStrenght()} + Engine running : {engine.Sync.Engine.Running}", null, true);
 
             }
         }
@@ -689,7 +687,7 @@ namespace evrenix.mobility.Touch
                             break;
 
                         case "Synchronisation/SyncParc":
-                            AppManagerAccess.Manager.BackgroundWork(() => Engine.SyncParc(), null);
+                            AppManagerAccess.Manager.BackgroundWork(() => engine.Sync.Engine.SyncParc(), null);
                             break;
 
                         case "Home/Login":
@@ -725,7 +723,7 @@ namespace evrenix.mobility.Touch
                             {
                                 AppManagerAccess.Manager.Logout();
                             }
-                            Engine.Authenticate(url, "", "", user, pwd, true);
+                            engine.Sync.Engine.Authenticate(url, "", "", user, pwd, true);
                         }
 
                         return true;
@@ -747,14 +745,14 @@ namespace evrenix.mobility.Touch
                 if (property != null)
                     property.SetValue(notifObj, keyValuePair.Value, null);
             }
-            if (Engine.Running)
+            if (engine.Sync.Engine.Running)
             {
                 Task.Run(() =>
                 {
                     try
                     {
                         IDictionary<string, string> dr = (IDictionary<string, string>)Activator.CreateInstance(data.GetType(), new object[] { data });
-                        while (Engine.Running)
+                        while (engine.Sync.Engine.Running)
                         {
                             Thread.Sleep(10000);
                         }
@@ -810,7 +808,7 @@ namespace evrenix.mobility.Touch
 
                             if (parc != null)
                             {
-                                AppManagerAccess.Manager.BackgroundWork(() => Engine.SyncElementParc(parc), null);
+                                AppManagerAccess.Manager.BackgroundWork(() => engine.Sync.Engine.SyncElementParc(parc), null);
                                 notifObj.Route = "ElementParc/" + parc.Id;
                                 notifObj.Message = $"{Trad.notification_parc.UpperFirstChar()} {parc.Appellation}";
                             }
@@ -830,7 +828,7 @@ namespace evrenix.mobility.Touch
                             {
                                 foreach (var filtreR in filtres)
                                 {
-                                    Engine.SyncFiltre(filtreR);
+                                    engine.Sync.Engine.SyncFiltre(filtreR);
                                 }
                                 ((ViewModelBase)App.CurrentPage.BindingContext).RefreshPageCommand.Execute(null);
                             }
@@ -907,7 +905,7 @@ namespace evrenix.mobility.Touch
                 }
                 else if (notifObj.Type == "InvalidateDelete")
                 {
-                    AppManagerAccess.Manager.BackgroundWork(() => Engine.SyncDeleteHistoryTrace(true, false, null, notifObj.ShapeType.Split('_')), null);
+                    AppManagerAccess.Manager.BackgroundWork(() => engine.Sync.Engine.SyncDeleteHistoryTrace(true, false, null, notifObj.ShapeType.Split('_')), null);
                 }
 
                 return !String.IsNullOrEmpty(notifObj.Type);
@@ -1009,19 +1007,19 @@ namespace evrenix.mobility.Touch
                {
                    if (filtre.ShapeType == "LigneDepense")
                    {
-                       Engine.SyncPointages(filtre, true, avecDonneesAssociees);
+                       engine.Sync.Engine.SyncPointages(filtre, true, avecDonneesAssociees);
                    }
                    else if (filtre.ShapeType == "Intervention")
                    {
-                       Engine.SyncInterventions(filtre, true, avecDonneesAssociees, true);
+                       engine.Sync.Engine.SyncInterventions(filtre, true, avecDonneesAssociees, true);
                    }
                    else if (filtre.ShapeType == "DemandeIntervention")
                    {
-                       Engine.SyncDemandesInterventions(filtre, true, avecDonneesAssociees);
+                       engine.Sync.Engine.SyncDemandesInterventions(filtre, true, avecDonneesAssociees);
                    }
                    else
                    {
-                       Engine.SyncFiltre(filtre);
+                       engine.Sync.Engine.SyncFiltre(filtre);
                    }
                }, true, true);
             }

@@ -1,6 +1,5 @@
 using core;
 using dao;
-using engine.Behavior;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 
-using ZenriVan.Data.Referentiel;
+using static ZenriVan.Data.Referentiel;
 
 using evrenix.mobility.Touch.Cultures;
 
@@ -17,14 +17,13 @@ namespace evrenix.mobility.Touch
 
 	using core;
 
-	using core.Controls.ViewForms;
 
 	using dao;
 
-	using data.Referentiel.CodeLibelles;
+	using static data.Referentiel;
 
 	using engine;
-	using engine.Sync;
+	using static engine.Sync;
 
 	using Plugin.Media.Abstractions;
 
@@ -34,7 +33,6 @@ namespace evrenix.mobility.Touch
 	using Syncfusion.Drawing;
 	using Syncfusion.Pdf;
 
-	using tools.Net;
 
 	using ViewForms.Resources;
 

@@ -3,20 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using core;
 using dao;
-using data.Referentiel;
-using data.Referentiel.Statuts;
-using engine.Sync;
+using static data.Referentiel;
+using static engine.Sync;
 using Newtonsoft.Json;
 using tools;
 using evrenix.mobility.Touch.ViewForms.Resources;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Parc;
-using evrenix.mobility.Touch.ViewForms.Resources.Images;
 using Xamarin.Forms;
-using evrenix.mobility.Touch.service;
 using EvrenixSyncEngine = engine.Sync;
-using StatutsPointage = data.Referentiel.Statuts.Pointage;
-using TypeElementPaye = data.Referentiel.CodeLibelles.TypeElementPaye;
 
 namespace evrenix.mobility.Touch
 {
@@ -420,7 +415,7 @@ namespace evrenix.mobility.Touch
                 if(Pointage == null)
                     return Colors.White.ToHex();
 
-                else if(Pointage.Realise || (Pointage.SousLigneDepense != null && Pointage.SousLigneDepense.StatutId == StatutsPointage.CodeSP70Termine))
+                else if(Pointage.Realise || (Pointage.SousLigneDepense != null && Pointage.SousLigneDepense.StatutId == data.Referentiel.Statuts.Pointage.CodeSP70Termine))
                 {
                     return Colors.Statuts.BgPointageRealise.ToHex(); ; 
                 }
@@ -430,7 +425,7 @@ namespace evrenix.mobility.Touch
                     {
                         // Accepted, on the way and on site share one highlight colour; any other
                         // status stays white.
-                        if (Pointage.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP40Accepte || Pointage.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP50EnTrajet || Pointage.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP60SurSite)
+                        if (Pointage.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP40Accepte || Pointage.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP50EnTrajet || Pointage.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP60SurSite)
                         {
                             return Colors.Statuts.BgPointageAccepte.ToHex(); ;
                         }
@@ -452,7 +447,7 @@ namespace evrenix.mobility.Touch
                 if(Pointage == null)
                     return "";
 
-                else if(Pointage.Realise || (Pointage.SousLigneDepense != null && Pointage.SousLigneDepense.StatutId == StatutsPointage.CodeSP70Termine))
+                else if(Pointage.Realise || (Pointage.SousLigneDepense != null && Pointage.SousLigneDepense.StatutId == data.Referentiel.Statuts.Pointage.CodeSP70Termine))
                 {
                     return Cultures.Trad.realise.UpperFirstChar();
                 }
@@ -460,12 +455,12 @@ namespace evrenix.mobility.Touch
                 {
                     if (Pointage.SousLigneDepense?.Statut != null)
                     {
-                        if(Pointage.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP40Accepte)
+                        if(Pointage.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP40Accepte)
                         {
                             return Pointage.SousLigneDepense.Statut.Libelle;
                         }
                         else
-                        if (Pointage.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP50EnTrajet || Pointage.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP60SurSite)
+                        if (Pointage.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP50EnTrajet || Pointage.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP60SurSite)
                         {
                             return Pointage.SousLigneDepense.Statut.Libelle;
                         }
@@ -637,8 +632,8 @@ namespace evrenix.mobility.Touch
                 this.SubTitle = ptg.ImputationIntervention?.Libelle ?? "";
                 // Special and on-call hours show a duration; other pay items show the amount, or
                 // else the quantity with a "u" suffix.
-                if (ptg.ElementPaye.TypeElementPaye.Code == TypeElementPaye.CodeHeureSpeciale ||
-                    ptg.ElementPaye.TypeElementPaye.Code == TypeElementPaye.CodeHeureAstreinte)
+                if (ptg.ElementPaye.TypeElementPaye.Code == data.Referentiel.CodeLibelles.TypeElementPaye.CodeHeureSpeciale ||
+                    ptg.ElementPaye.TypeElementPaye.Code == data.Referentiel.CodeLibelles.TypeElementPaye.CodeHeureAstreinte)
                 {
                     this.State = (int)StateImage.CheckedElementPaye;
                     this.Horaire = ptg.QuantiteAchatVente.DurationToString();
@@ -764,7 +759,7 @@ namespace evrenix.mobility.Touch
             if (ptg.SousLigneDepense?.Statut != null)
             {
                 var couleur = RecupererCouleurIntervention(ptg.ImputationIntervention?.Statut?.CouleurFond);
-                if (ptg.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP40Accepte || ptg.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP50EnTrajet || ptg.SousLigneDepense.Statut.Code == StatutsPointage.CodeSP60SurSite)
+                if (ptg.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP40Accepte || ptg.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP50EnTrajet || ptg.SousLigneDepense.Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP60SurSite)
                 {
                     // With no intervention colour, the accepted highlight colour is used instead
                     // of the default jade.

@@ -2,8 +2,8 @@ using System;
 using evrenix.mobility.Touch.Cultures;
 using core;
 using dao;
-using data.Referentiel;
-using engine.Sync;
+using static data.Referentiel;
+using static engine.Sync;
 
 namespace evrenix.mobility.Touch
 {

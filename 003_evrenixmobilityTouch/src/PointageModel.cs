@@ -1,6 +1,5 @@
 using System;
 using core;
-using evrenix.mobility.Touch.Resources;
 using dao;
 using data;
 using Newtonsoft.Json;

@@ -1,5 +1,5 @@
 using dao;
-using data.Referentiel;
+using static data.Referentiel;
 using Newtonsoft.Json;
 using System.ComponentModel;
 

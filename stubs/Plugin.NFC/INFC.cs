@@ -8,6 +8,8 @@ namespace Plugin.NFC
         bool IsAvailable { get; }
         bool IsEnabled { get; }
         event TagInfoReceivedEventHandler OnMessageReceived;
+        void StartListening();
+        void StopListening();
     }
 
     public interface ITagInfo

@@ -59,7 +59,26 @@ namespace core
         /// <summary>
         /// Indique si le fichier est un document type Microsoft Excel
         /// </summary>
-        Tableur
+        Tableur,
+
+        /// <summary>
+        /// Lien (URL), fichier audio, fichier binaire quelconque
+        /// </summary>
+        Url,
+        Audio,
+        Binary,
+
+        /// <summary>
+        /// Comment ouvrir le fichier : par l'application la plus proche de son type, par un
+        /// intent dédié, par son extension ou par l'explorateur interne
+        /// </summary>
+        FromClosestOfFileType,
+        FromCustomIntent,
+        FromFileExtension,
+        FromInternalExplorer,
+
+        PDF = Pdf,
+        Word = Document
     }
 
 }

@@ -107,7 +107,18 @@ namespace data
 			/// </summary>
 			Aucun,
 			Technicien,
-			Client
+			Client,
+			/// <summary>
+			/// The modes are added up as they are captured (ModeCaptured |= mode): Both is the two
+			/// signers; the other names are the spellings the app uses. VISUALISATION opens a signed
+			/// report with nothing left to sign.
+			/// </summary>
+			Both = Technicien | Client,
+			RIEN = Aucun,
+			INTERVENANT = Technicien,
+			CLIENT = Client,
+			NORMAL = Aucun,
+			VISUALISATION = Both
 		}
 
 		/// <summary>

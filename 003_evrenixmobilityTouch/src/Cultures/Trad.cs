@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Resources;
-using evrenix.mobility.core;
 
 namespace evrenix.mobility.Touch.Cultures
 {

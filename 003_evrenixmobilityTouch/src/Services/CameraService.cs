@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using evrenix.mobility.Core;
 using Acr.UserDialogs;
 
 namespace evrenix.mobility.Touch.Services

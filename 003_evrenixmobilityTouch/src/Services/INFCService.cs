@@ -1,7 +1,6 @@
 using core;
 using Plugin.NFC;
 using Xamarin.Forms;
-using OpenContext = evrenix.mobility.Touch.Common.OpenContext;
 
 namespace evrenix.mobility.Touch.Services
 {

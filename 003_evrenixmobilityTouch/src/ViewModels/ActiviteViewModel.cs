@@ -10,7 +10,7 @@ namespace evrenix.mobility.Touch.ViewModels
 	/// <summary>
 	/// Class de ViewModel generique pour Activite.
 	/// </summary>
-	public class ActiviteViewModel : EntityViewModel<Activite>
+	public class ActiviteViewModel : EntityViewModel<dao.Activite>
 	{
 		/// <summary>
 		/// Starts with an empty settings object, so CheckMandatory can run before the customer's
@@ -92,7 +92,7 @@ namespace evrenix.mobility.Touch.ViewModels
 		/// </summary>
 		public string Libelle { get => _libelle; set => SetProperty(ref _libelle, value); }
 
-		public override Task Init(Activite dao)
+		public override Task Init(dao.Activite dao)
 		{
 			return base.Init(dao);
 		}

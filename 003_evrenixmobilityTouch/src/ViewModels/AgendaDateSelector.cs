@@ -1,13 +1,10 @@
 using System;
 using evrenix.mobility.Touch.ViewModels.Common;
-using evrenix.mobility.Touch.Helpers;
-using evrenix.core;
 using tools;
 using dao;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.Dialogs;
 
 namespace evrenix.mobility.Touch.ViewModels
 {

@@ -3,16 +3,10 @@ using System;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.ViewModels.Common;
 using System.ComponentModel.DataAnnotations;
-using evrenix.mobility.Touch.Helpers;
-using evrenix.core;
 using Xamarin.Forms;
-using evrenix.mobility.Touch.Modules.Dialogs;
 using tools;
 using evrenix.mobility.Touch.Services;
 using Rg.Plugins.Popup.Services;
-using evrenix.mobility.Touch.Dialogs;
-using evrenix.mobility.Touch.Pages;
-using evrenix.mobility.Touch.InfoPopups;
 using Xamarin.Essentials;
 
 namespace evrenix.mobility.Touch.ViewModels

@@ -10,7 +10,7 @@ namespace evrenix.mobility.Touch.ViewModels
 	/// <summary>
 	/// Class de ViewModel generique pour Article.
 	/// </summary>
-	public class ArticleViewModel : EntityViewModel<Article>
+	public class ArticleViewModel : EntityViewModel<dao.Article>
 	{
 		/// <summary>
 		/// Starts with an empty settings object, so CheckMandatory can run before the customer's
@@ -188,7 +188,7 @@ namespace evrenix.mobility.Touch.ViewModels
 		/// </summary>
 		public string Libelle { get => _libelle; set => SetProperty(ref _libelle, value); }
 
-		public override Task Init(Article dao)
+		public override Task Init(dao.Article dao)
 		{
 			return base.Init(dao);
 		}

@@ -3,16 +3,10 @@ using System;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.ViewModels.Common;
 using System.ComponentModel.DataAnnotations;
-using evrenix.mobility.Touch.Helpers;
-using evrenix.core;
 using Xamarin.Forms;
-using evrenix.mobility.Touch.Modules.Dialogs;
 using tools;
 using evrenix.mobility.Touch.Services;
 using Rg.Plugins.Popup.Services;
-using evrenix.mobility.Touch.Dialogs;
-using evrenix.mobility.Touch.Pages;
-using evrenix.mobility.Touch.InfoPopups;
 using Xamarin.Essentials;
 
 namespace evrenix.mobility.Touch.ViewModels
@@ -21,7 +15,7 @@ namespace evrenix.mobility.Touch.ViewModels
     /// Edit form for a CodeLibelle. It mirrors the record's fields and checks the ones its
     /// Personnalisation marks as required. The parent is held as an id plus a display label.
     /// </summary>
-    public class CodeLibelleViewModel : EntityViewModel<CodeLibelle>
+    public class CodeLibelleViewModel : EntityViewModel<dao.CodeLibelle>
     {
         public PersonnalisationCodeLibelle Personnalisation { get => _personnalisation; set => SetProperty(ref _personnalisation, value); }
         PersonnalisationCodeLibelle _personnalisation = new PersonnalisationCodeLibelle();
@@ -50,7 +44,7 @@ namespace evrenix.mobility.Touch.ViewModels
         public string Libelle { get => _libelle; set => SetProperty(ref _libelle, value); }
         #endregion
 
-        public override Task Init(CodeLibelle dao)
+        public override Task Init(dao.CodeLibelle dao)
         {
             return base.Init(dao);
         }

@@ -1,18 +1,13 @@
 namespace evrenix.mobility.Touch.ViewModels
 {
     using dao;
-    using dao.business;
-    using dao.business.achats;
     using System;
     using System.Threading.Tasks;
     using Xamarin.Forms;
     using evrenix.mobility.Touch.ViewModels.Common;
-    using evrenix.mobility.Targets;
     using System.Windows.Input;
     using AsyncAwaitBestPractices;
     using AsyncAwaitBestPractices.MVVM;
-    using evrenix.mobility.Touch.Views.Selections;
-    using evrenix.mobility.Touch.Constants;
     using Xamarin.CommunityToolkit.Extensions;
 
     /// <summary>

@@ -4,10 +4,8 @@ using System.Threading.Tasks;
 using evrenix.mobility.Engine;
 using evrenix.mobility.UIKit;
 using dao; 
-using References;
 using Xamarin.Forms;
 using evrenix.mobility.Touch.ViewModels.Common;
-using evrenix.mobility.Touch.Controls.Parameters;
 using AsyncAwaitBestPractices.MVVM;
 
 namespace evrenix.mobility.Touch.ViewModels

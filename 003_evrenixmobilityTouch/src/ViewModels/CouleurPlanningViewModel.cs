@@ -1,6 +1,5 @@
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.Utilities;
 using System;
 using System.Threading.Tasks;
 using dao;

@@ -9,7 +9,7 @@ namespace evrenix.mobility.Touch.ViewModels
     /// Holds each referenced record as an id and label pair. Only the id is sent back to the quote
     /// and checked as mandatory.
     /// </summary>
-    public class DevisViewModel : EntityViewModel<Devis>
+    public class DevisViewModel : EntityViewModel<dao.Devis>
     {		
         /// <summary>
         /// Must stay non-null because CheckMandatory reads every entry without a check.
@@ -153,7 +153,7 @@ namespace evrenix.mobility.Touch.ViewModels
         #region Accesseurs
         #region Méthodes
 
-        public override Task Init(Devis dao)
+        public override Task Init(dao.Devis dao)
         {
             return base.Init(dao);
         }

@@ -9,7 +9,7 @@ namespace evrenix.mobility.Touch.ViewModels
 	/// Mirrors a Document for editing. Personnalisation decides which fields CheckMandatory
 	/// demands.
 	/// </summary>
-	public class DocumentViewModel : EntityViewModel<Document>
+	public class DocumentViewModel : EntityViewModel<dao.Document>
 	{
 		private PersonnalisationDocument _personnalisation = new PersonnalisationDocument();
 		private string _note;
@@ -75,7 +75,7 @@ namespace evrenix.mobility.Touch.ViewModels
 			set => SetProperty(ref _libelle,value);
 		}
 	
-		public override Task Init(Document dao)
+		public override Task Init(dao.Document dao)
 		{
 			return base.Init(dao);
 		}

@@ -20,11 +20,9 @@ using AsyncAwaitBestPractices.MVVM;
 
 
 
-using evrenix.mobility.Touch.Helpers;
 
 
 
-using evrenix.mobility.Touch.Properties;
 
 
 
@@ -40,11 +38,9 @@ using dao;
 
 
 
-using Service.Context;
 
 
 
-using Service.Session;
 
 
 

@@ -5,14 +5,9 @@ using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.ViewModels.Common;
 using AsyncAwaitBestPractices.MVVM;
 using Xamarin.Essentials;
-using evrenix.mobility.Touch.Resources;
 using evrenix.mobility.Touch;
-using DevExpress.Mobile.DataGrid;
 using Acr.UserDialogs;
-using Lottie.Forms;
-using Syncfusion.XForms.Pickers;
 using Xamarin.Forms;
-using Touch.Composants;
 
 namespace evrenix.mobility.Touch.ViewModels
 {

@@ -9,7 +9,7 @@ namespace evrenix.mobility.Touch.ViewModels
     /// <summary>
     /// Class représentant le viewModel de l'entité <see cref="Etablissement"/>
     /// </summary>
-    public class EtablissementViewModel : EntityViewModel<Etablissement>
+    public class EtablissementViewModel : EntityViewModel<dao.Etablissement>
     {
         #region Personnalisation
         #region Propriété Personnalisation
@@ -475,7 +475,7 @@ namespace evrenix.mobility.Touch.ViewModels
         /// Initialise le viewModel
         /// </summary>
         /// <param name="dao">dao <see cref="Etablissement"/></param>
-        public override Task Init(Etablissement dao)
+        public override Task Init(dao.Etablissement dao)
         {
             return base.Init(dao);
         }

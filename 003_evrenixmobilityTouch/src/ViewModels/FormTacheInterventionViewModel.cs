@@ -20,7 +20,7 @@ namespace evrenix.mobility.Touch.ViewModels
     /// </summary>
     public class FormTacheInterventionViewModel : TacheInterventionViewModel
     {
-        public Intervention ParentObject
+        public dao.Intervention ParentObject
         {
             get => _parentObject;
             set => SetProperty(ref _parentObject, value);
@@ -32,7 +32,7 @@ namespace evrenix.mobility.Touch.ViewModels
             set => SetProperty(ref _statutDataSource, value);
         }
 
-        public ObservableCollectionFast<CodeLibelle> CauseNonRealisationDataSource
+        public ObservableCollectionFast<dao.CodeLibelle> CauseNonRealisationDataSource
         {
             get => _causeNonRealisationDataSource;
             set => SetProperty(ref _causeNonRealisationDataSource, value);
@@ -142,10 +142,10 @@ namespace evrenix.mobility.Touch.ViewModels
 
         public ICommand NextCommand { get; private set; }
 
-        private Intervention _parentObject = null;
+        private dao.Intervention _parentObject = null;
         private string _defaultStatut = string.Empty;
         private ObservableCollectionFast<ModelItem> _statutDataSource = new ObservableCollectionFast<ModelItem>();
-        private ObservableCollectionFast<CodeLibelle> _causeNonRealisationDataSource = new ObservableCollectionFast<CodeLibelle>();
+        private ObservableCollectionFast<dao.CodeLibelle> _causeNonRealisationDataSource = new ObservableCollectionFast<CodeLibelle>();
         private int _statutTacheInterventionIndex = -1;
         private int _causeNonRealisationIndex = -1;
         private bool _persoLoaded = false;
@@ -163,7 +163,7 @@ namespace evrenix.mobility.Touch.ViewModels
         /// Runs on the first load and again for each previous or next task. A null task creates a
         /// new one and switches to creation mode, which also marks the form as modified.
         /// </summary>
-        public Task Init(TacheIntervention tacheIntervention, Intervention parentObject = null)
+        public Task Init(TacheIntervention tacheIntervention, dao.Intervention parentObject = null)
         {
             ParentObject = parentObject;
 

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewModels.DTO;
 
 namespace evrenix.mobility.Touch.ViewModels
 {
@@ -14,7 +13,7 @@ namespace evrenix.mobility.Touch.ViewModels
     /// labels and values, BindToEntity writes them back, and CheckMandatory tests them against the
     /// required flags in Personnalisation.
     /// </summary>
-    public class LigneDepenseViewModel : EntityViewModel<LigneDepense>
+    public class LigneDepenseViewModel : EntityViewModel<dao.LigneDepense>
     {
 		/// <summary>
 		/// CheckMandatory reads this object and every field setting on it without a null check. It
@@ -213,7 +212,7 @@ namespace evrenix.mobility.Touch.ViewModels
 		private string _libelle;
 		
 
-        public override Task Init(LigneDepense dao)
+        public override Task Init(dao.LigneDepense dao)
         {
             return base.Init(dao);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.ViewModels.Common;
 using dao;
 

@@ -9,16 +9,14 @@ using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using core;
 using dao;
-using data.Enums;
-using engine.Sync;
+using static data.Enums;
+using static engine.Sync;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using tools;
-using tools.Enums;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using static evrenix.mobility.UIKit.Dialogs.Toast;
-using static tools.EvrenixObjects;
 using static tools.Diagnostic;
 using static tools.Tools;
 using File = tools.Tools.File;
@@ -33,9 +31,9 @@ namespace evrenix.mobility.Touch.ViewModels
 		private string _defaultNomSignataire { get; set; }
 		private string _nomSignataire = string.Empty;
 
-		public Intervention Intervention { get; set; }
+		public dao.Intervention Intervention { get; set; }
 		public RapportReleveModel RapportReleve { get; set; }
-		public Devis Devis { get; set; }
+		public dao.Devis Devis { get; set; }
 
 		public bool IsRapportDevis => Devis != null;
 

@@ -4,7 +4,7 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
-using engine.Sync;
+using static engine.Sync;
 using tools;
 
 namespace evrenix.mobility.Touch.ViewModels

@@ -11,7 +11,7 @@ namespace evrenix.mobility.Touch.ViewModels
 	/// profile, group, service article) comes as a pair: an id that is edited and written back, and
 	/// a Libelle that is only for display.
 	/// </summary>
-	public class PersonneViewModel : EntityViewModel<Personne>
+	public class PersonneViewModel : EntityViewModel<dao.Personne>
 	{
 		//Représente les élèments de validation de la vue
 		PersonnalisationPersonne _personnalisation = new PersonnalisationPersonne();
@@ -328,7 +328,7 @@ namespace evrenix.mobility.Touch.ViewModels
         /// <summary>
         /// Initialise le ViewModel avec l'objet du domaine métier
         /// </summary>
-        public override Task Init(Personne dao)
+        public override Task Init(dao.Personne dao)
         {
             // Appel du parent
             return base.Init(dao);

@@ -11,7 +11,7 @@ using System.Windows.Input;
 using tools;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using data.Referentiel;
+using static data.Referentiel;
 
 namespace evrenix.mobility.Touch.ViewModels
 {

@@ -14,9 +14,8 @@ using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using core;
 using data;
-using data.Referentiel;
-using engine.Device.FileSystem;
-using engine.Sync;
+using static data.Referentiel;
+using static engine.Sync;
 using Xamarin.Forms;
 using evrenix.mobility.Touch.ViewForms.Intervention;
 using evrenix.mobility.Touch.ViewForms.Etablissement;
@@ -27,6 +26,7 @@ using evrenix.mobility.Touch.ViewModels.Parc;
 
 namespace evrenix.mobility.Touch.ViewModels.Achat
 {
+    using Article = dao.Article;
     public class FormDemandeAchatViewModel : DemandeAchatViewModel
     {
         public bool IsDA { get; private set; } = true;

@@ -1,26 +1,18 @@
 using dao;
-using dao.Criterion;
 using data;
 using AsyncAwaitBestPractices.MVVM;
 using Newtonsoft.Json;
 using Plugin.Media;
 using core;
 using engine;
-using evrenix.mobility.Engine.Interfaces;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.ServiceWebSyncMobile.Interface;
-using evrenix.mobility.Touch.Services.Interfaces;
 using evrenix.mobility.Touch.ViewForms;
 using evrenix.mobility.Touch.ViewForms.Achat;
-using evrenix.mobility.Touch.ViewForms.Common;
-using evrenix.mobility.Touch.ViewForms.Depense;
 using evrenix.mobility.Touch.ViewForms.Document;
 using evrenix.mobility.Touch.ViewForms.Intervention;
 using evrenix.mobility.Touch.ViewModels.Common;
-using evrenix.mobility.Touch.ViewModels.DynamicForm;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using evrenix.mobility.Touch.ViewModels.Parc;
-using evrenix.mobility.Touch.Views.DynamicForm;
 using service;
 using Syncfusion.SfBarcode.XForms;
 using tools;
@@ -38,6 +30,7 @@ using System.Windows.Input;
 
 namespace evrenix.mobility.Touch.ViewModels.Achat
 {
+    using Article = dao.Article;
   public class FormDemandeSortieMagasinViewModel : DemandeSortieMagasinViewModel
   {
     #region =================== Proprietes

@@ -6,20 +6,20 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using AsyncAwaitBestPractices.MVVM;
 using core;
-using core.Maybe;
-using core.Maybe.Linq;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using tools;
 using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Achat
 {
+    using Intervention = dao.Intervention;
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Form for one expense line on a work order. Selection indexes of -1 mean nothing is chosen;
     /// Submit copies the chosen Id back only when an index is 0 or more.

@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using AsyncAwaitBestPractices.MVVM;
 using core;
-using core.Maybe;
-using core.Maybe.Linq;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewForms.Achat;
@@ -14,12 +12,13 @@ using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using tools;
 using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Achat
 {
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Form that returns stock from an earlier issue line. The quantity is capped at what was
     /// issued minus what was already returned.

@@ -14,12 +14,13 @@ using core;
 using dao;
 using data;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using tools;
-using static evrenix.mobility.Touch.ViewModels.ModelForm.BaseFormViewModel;
 
 namespace evrenix.mobility.Touch.ViewModels.Achat
 {
+    using Article = dao.Article;
+    using LigneDepense = dao.LigneDepense;
     using Intervention = dao.Intervention;
 
     public class FormSortieStockViewModel : LigneDepenseViewModel

@@ -12,23 +12,21 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewModels.Personne;
 using evrenix.mobility.Touch.ViewForms.Personne;
-using evrenix.mobility.Touch.ViewForms.Common;
-using evrenix.mobility.Touch.ViewModels.Trajet;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using evrenix.mobility.UIKit.Dialogs;
 using core;
 using evrenix.mobility.Touch.ViewModels.LigneDepense;
 using dao;
 using dotMorten.Xamarin.Forms;
-using engine.Sync;
+using static engine.Sync;
 using service;
 using tools;
 
 
 namespace evrenix.mobility.Touch.ViewModels.Activite
 {
-    public class FormActiviteViewModel : LigneDepenseViewModel
+    public class FormActiviteViewModel : LigneDepense.LigneDepenseViewModel
     {
         private bool _persoLoaded = false;
         private bool _hasModification = false;

@@ -2,9 +2,9 @@ using AsyncAwaitBestPractices.MVVM;
 using core;
 using dao;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using service;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
@@ -28,6 +28,7 @@ using evrenix.mobility.Touch.Models;
 
 namespace evrenix.mobility.Touch.ViewModels.Article
 {
+    using Intervention = dao.Intervention;
     /// <summary>
     /// View model for the article sheet: image, code and label, stock per store with the repairable
     /// items stored under each store, catalogue and client prices, and the contextual menu of stock

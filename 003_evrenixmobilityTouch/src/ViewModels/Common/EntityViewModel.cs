@@ -1,4 +1,8 @@
 using System.Threading.Tasks;
+using dao;
+using evrenix.mobility.Touch.Cultures;
+using evrenix.mobility.UIKit.Dialogs;
+using core;
 
 namespace evrenix.mobility.Touch.ViewModels.Common
 {
@@ -29,6 +33,18 @@ namespace evrenix.mobility.Touch.ViewModels.Common
 
         public virtual void BindToEntity()
         {
+        }
+
+        /// <summary>
+        /// Deletes the object (its save state is queued for the next sync); when notifyUser, a
+        /// failed delete is told with a toast. The form models override it to refuse first.
+        /// </summary>
+        public virtual Task<bool> Delete(DomainObject objToDeleted, bool notifyUser = true)
+        {
+            bool deleted = objToDeleted != null && objToDeleted.Delete();
+            if (!deleted && notifyUser)
+                Toast.Show(Toast.EBadge.Error, Trad.erreur_enregistrement.UpperFirstChar());
+            return Task.FromResult(deleted);
         }
     }
 }

@@ -1,23 +1,11 @@
-using evrenix.mobility.Touch.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Dynamic;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.Models.OrchestratorSSO;
-using evrenix.mobility.Touch.Views.Modal;
 using System.Windows.Input;
 using Xamarin.Forms;
-using evrenix.mobility.Engine.Common;
-using evrenix.mobility.Touch.Utilities;
-using evrenix.mobility.Touch.Interfaces.Common;
-using evrenix.mobility.Engine.Exceptions;
-using evrenix.mobility.Engine.Database;
-using SkiaSharp.Views.Forms;
-using evrenix.mobility.Touch.Resources.StringResources;
-using evrenix.mobility.Touch.Behaviors;
-using evrenix.mobility.Touch.Controls.Popups;
 using SignaturePad.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Common

@@ -1,4 +1,3 @@
-using evrenix.mobility.Engine.Model;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using Evrenix.Models.Data.PersonnalisationModel;
 
 namespace evrenix.mobility.Touch.ViewModels.Common
 {
@@ -49,7 +48,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         /// Looks up each field by its exact, case-sensitive name in persos. The first match wins,
         /// and a missing name passes null to the constructor. persos must not be null.
         /// </summary>
-        public override void Load(System.Collections.Generic.List<Evrenix.Models.Data.PersonnalisationModel.PersonnalisationModel> persos)
+        public override void Load(System.Collections.Generic.List<PersonnalisationModel> persos)
         {
             // Runs first, so ReadOnly below is read after the base has loaded.
             base.Load(persos);

@@ -1,6 +1,4 @@
 using evrenix.mobility.Engine;
-using evrenix.mobility.Engine.Models;
-using evrenix.mobility.Engine.ViewModels.Common;
 using evrenix.mobility.Touch.ViewModels.Common;
 using System.Collections.Generic;
 using System.Linq;

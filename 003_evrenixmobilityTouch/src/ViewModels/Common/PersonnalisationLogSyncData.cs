@@ -1,5 +1,4 @@
 using System.Linq;
-using Evrenix.Models.Data.PersonnalisationModel;
 
 namespace evrenix.mobility.Touch.ViewModels.Common
 {
@@ -80,7 +79,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         /// against a literal name, so renaming a C# property here does not change the key it looks
         /// for. persos must not be null.
         /// </summary>
-        public override void Load(System.Collections.Generic.List<Evrenix.Models.Data.PersonnalisationModel.PersonnalisationModel> persos)
+        public override void Load(System.Collections.Generic.List<PersonnalisationModel> persos)
         {
             // Runs before the lookups, so ReadOnly is read only after the base load.
             base.Load(persos);

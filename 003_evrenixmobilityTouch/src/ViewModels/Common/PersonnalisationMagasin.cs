@@ -47,7 +47,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
 
 		#endregion
 
-		public override void Load(System.Collections.Generic.List<Engine.API.Models.PersonnalisationModel> persos)
+		public override void Load(System.Collections.Generic.List<PersonnalisationModel> persos)
         {
             // The base call comes first because ReadOnly is read after it for every field.
             base.Load(persos);

@@ -60,7 +60,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
 
 		#endregion
 
-		public override void Load(List<Engine.API.Models.PersonnalisationModel> persos)
+		public override void Load(List<PersonnalisationModel> persos)
         {
             // Must run before the lookups, because every entry below takes ReadOnly as it stands
             // after this call.

@@ -1,4 +1,3 @@
-using evrenix.mobility.Engine.Models;
 using System.Collections.Generic;
 using System.Linq;
 

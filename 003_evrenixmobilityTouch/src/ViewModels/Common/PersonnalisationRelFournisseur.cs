@@ -1,5 +1,3 @@
-using evrenix.mobility.Ecran;
-using evrenix.mobility.Model;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,3 @@
-using evrenix.mobility.Touch.Views.Common;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
@@ -60,7 +59,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         /// persos must not be null. With duplicate names the first entry wins. Renaming a property
         /// renames its nameof key, so entries stored under the old name stop matching.
         /// </summary>
-        public override void Load(List<Models.PersonnalisationModel> persos)
+        public override void Load(List<PersonnalisationModel> persos)
         {
             // Runs before ReadOnly is read below.
             base.Load(persos);

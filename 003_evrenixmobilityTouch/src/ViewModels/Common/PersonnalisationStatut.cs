@@ -1,4 +1,3 @@
-using evrenix.mobility.Touch.Views.Common;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
@@ -81,7 +80,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         /// per name wins, and a field with no entry gets a null perso. Renaming a property changes
         /// its nameof key and leaves its stored entries unmatched.
         /// </summary>
-        public override void Load(List<Models.PersonnalisationModel> persos)
+        public override void Load(List<PersonnalisationModel> persos)
         {
             // The base load goes first, and every field below reads ReadOnly afterwards.
             base.Load(persos);

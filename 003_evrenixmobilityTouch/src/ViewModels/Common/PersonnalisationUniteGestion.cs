@@ -1,8 +1,4 @@
-using evrenix.dao.Touch.mobility.evrenix.dao;
 using evrenix.mobility.Engine;
-using evrenix.mobility.Touch.UIModel.Common;
-using evrenix.mobility.Touch.Views.Common;
-using ZenriVan.DataFactory.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

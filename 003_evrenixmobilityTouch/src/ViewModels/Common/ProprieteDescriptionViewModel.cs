@@ -1,5 +1,5 @@
 using dao;
-using data.Referentiel;
+using static data.Referentiel;
 
 namespace evrenix.mobility.Touch.ViewModels.Common;
 

@@ -21,12 +21,13 @@ using tools;
 using Xamarin.Essentials;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using Microsoft.AppCenter.Crashes;
-using evrenix.mobility.Touch.ViewForms.PoP;
 using evrenix.mobility.Touch.ViewModels.Achat;
 using evrenix.mobility.Touch.Cultures;
 
 namespace evrenix.mobility.Touch.ViewModels.Common
 {
+    using Article = dao.Article;
+    using CompteurMesure = dao.CompteurMesure;
     public abstract class ViewModelBase : PropertyNotifiable
     {
         private readonly NetworkHandler networkHandler;
@@ -847,6 +848,86 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         public virtual void NotifyStep(string message1 = "", string message2 = "")
         {
             this.SyncEventMessage = string.IsNullOrEmpty(message2) ? message1 : message1 + "\n" + message2;
+        }
+
+        /// <summary>
+        /// Field rules of a form, read from the personalisation (keys in lower case): the key
+        /// "shapeType.Field.attribute" (or "operation.Field.attribute" when an operation is given),
+        /// attribute being visible, readonly, required, backcolor or forecolor, sets that attribute
+        /// of the field. A value may name the form's values as ${Field}; a flag is "true", "false"
+        /// or a test "left=right" / "left!=right" on them.
+        /// </summary>
+        protected List<PersonnalisationModel> LoadPersonnalisation(string shapeType, IDictionary<string, string> form, string operation = "")
+        {
+            List<PersonnalisationModel> personnalisation = new List<PersonnalisationModel>();
+            string prefix = (string.IsNullOrEmpty(operation) ? shapeType : operation).ToLower() + ".";
+            foreach (KeyValuePair<string, string> rule in ConfigurationManagerAccess.Manager.Personnalisations.Where(p => p.Key.ToLower().StartsWith(prefix)).ToList())
+            {
+                string[] parts = rule.Key.Substring(prefix.Length).Split('.');
+                if (parts.Length != 2) continue;
+                string field = form?.Keys.FirstOrDefault(k => k.ToLower() == parts[0].ToLower()) ?? parts[0];
+                PersonnalisationModel model = GetPersonnalisationField(personnalisation, field);
+                string value = rule.Value ?? string.Empty;
+                if (form != null)
+                    foreach (KeyValuePair<string, string> v in form)
+                        value = value.Replace("${" + v.Key + "}", v.Value ?? string.Empty);
+                switch (parts[1].ToLower())
+                {
+                    case "visible": model.Visible = TestPersonnalisation(value); break;
+                    case "readonly": model.ReadOnly = TestPersonnalisation(value); break;
+                    case "required": model.Required = TestPersonnalisation(value); break;
+                    case "backcolor": model.BackColor = value; break;
+                    case "forecolor": model.ForeColor = value; break;
+                }
+            }
+            ProcessPersonnalisation(personnalisation, false, form);
+            return personnalisation;
+        }
+
+        /// <summary>
+        /// Applied to the rules LoadPersonnalisation read; a read-only model makes every field
+        /// read-only. Forms override it to add their own locks.
+        /// </summary>
+        protected virtual void ProcessPersonnalisation(List<PersonnalisationModel> personnalisation, bool modelReadonly, IDictionary<string, string> form)
+        {
+            if (modelReadonly)
+                personnalisation.ForEach(p => p.ReadOnly = true);
+        }
+
+        /// <summary>
+        /// Gives the named fields the attributes the model sets (those left null stay as they are).
+        /// </summary>
+        protected void ProcessFields(List<PersonnalisationModel> personnalisation, PersonnalisationModel values, params string[] fields)
+        {
+            foreach (string field in fields)
+            {
+                PersonnalisationModel model = GetPersonnalisationField(personnalisation, field);
+                if (values.Visible.HasValue) model.Visible = values.Visible;
+                if (values.ReadOnly.HasValue) model.ReadOnly = values.ReadOnly;
+                if (values.Required.HasValue) model.Required = values.Required;
+                if (!string.IsNullOrEmpty(values.BackColor)) model.BackColor = values.BackColor;
+                if (!string.IsNullOrEmpty(values.ForeColor)) model.ForeColor = values.ForeColor;
+            }
+        }
+
+        private static PersonnalisationModel GetPersonnalisationField(List<PersonnalisationModel> personnalisation, string field)
+        {
+            PersonnalisationModel model = personnalisation.FirstOrDefault(p => string.Equals(p.Property, field, StringComparison.OrdinalIgnoreCase));
+            if (model == null)
+            {
+                model = new PersonnalisationModel { Property = field };
+                personnalisation.Add(model);
+            }
+            return model;
+        }
+
+        private static bool TestPersonnalisation(string value)
+        {
+            int i = value.IndexOf("!=", StringComparison.Ordinal);
+            if (i >= 0) return value.Substring(0, i).Trim() != value.Substring(i + 2).Trim();
+            i = value.IndexOf('=');
+            if (i >= 0) return value.Substring(0, i).Trim() == value.Substring(i + 1).Trim();
+            return value.Trim().ToLower() == "true";
         }
     }
 }

@@ -8,7 +8,7 @@ using evrenix.mobility.Touch.ViewModels.Intervention;
 using dao;
 using data;
 using Xamarin.Forms;
-using data.Referentiel;
+using static data.Referentiel;
 using System.ComponentModel;
 
 namespace evrenix.mobility.Touch.ViewModels.Complements

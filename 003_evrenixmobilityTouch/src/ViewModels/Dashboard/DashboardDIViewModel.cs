@@ -15,7 +15,7 @@ using evrenix.mobility.UIKit.Dialogs;
 using core;
 using dao;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using service;
 using SQLite;
 using Xamarin.Forms;

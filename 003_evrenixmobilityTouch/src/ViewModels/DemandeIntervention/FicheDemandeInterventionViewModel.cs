@@ -21,7 +21,7 @@ using evrenix.mobility.Touch.ViewModels.Parc;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using Plugin.Media.Abstractions;
 using service;
 using tools;

@@ -24,7 +24,7 @@ using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using Plugin.Media.Abstractions;
 using Xamarin.Essentials;
-using data.Enums;
+using static data.Enums;
 using evrenix.mobility.Touch.ViewModels.Document;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewForms.Devis;
@@ -33,6 +33,7 @@ using evrenix.mobility.Touch.ViewModels.Devis.FormDevis;
 
 namespace evrenix.mobility.Touch.ViewModels.Devis
 {
+    using CodeLibelle = dao.CodeLibelle;
     using Devis = dao.Devis;
     using Document = dao.Document;
     using Intervention = dao.Intervention;

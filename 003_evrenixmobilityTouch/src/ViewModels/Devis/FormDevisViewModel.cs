@@ -2,7 +2,7 @@ using AsyncAwaitBestPractices.MVVM;
 using dao;
 using core;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using service;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using data;
-using system.collections;
 using dao;
 using engine;
 using service;
@@ -14,7 +13,6 @@ using core;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using tools;
-using dao.XML.Devis;
 using Microsoft.AppCenter.Analytics;
 using evrenix.mobility.UIKit.Dialogs;
 using evrenix.mobility.Touch.Cultures;

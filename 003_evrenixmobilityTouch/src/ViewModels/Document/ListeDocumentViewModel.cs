@@ -16,20 +16,17 @@ using AsyncAwaitBestPractices.MVVM;
 
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Pages.Document;
 using evrenix.mobility.Touch.ViewModels.Common;
-using evrenix.mobility.Common.Touch.Config;
 using core;
 
 using dao;
 
-using engine.Sync;
+using static engine.Sync;
 using Plugin.Media.Abstractions;
 using service;
 using ZXing.QrCode.Internal;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using App;
 using data;
 
 #endregion

@@ -12,7 +12,7 @@ using evrenix.mobility.Touch.ViewModels.Common;
 using dao;
 
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 
 using tools;
 

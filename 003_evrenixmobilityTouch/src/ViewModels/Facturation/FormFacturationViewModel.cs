@@ -9,7 +9,7 @@ using evrenix.mobility.UIKit.Dialogs;
 using dao;
 
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 
 using tools;
 

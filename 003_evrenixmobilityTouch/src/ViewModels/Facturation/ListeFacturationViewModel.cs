@@ -15,9 +15,9 @@ using evrenix.mobility.UIKit.Dialogs;
 using dao;
 
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 
-using engine.Sync;
+using static engine.Sync;
 
 using service;
 

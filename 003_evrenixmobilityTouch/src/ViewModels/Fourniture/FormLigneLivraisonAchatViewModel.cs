@@ -1,14 +1,11 @@
 using core;
-using evrenix.mobility.engine.Localisation;
-using evrenix.mobility.engine.Sync;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using data.Referentiel;
-using engine.Sync;
+using static data.Referentiel;
+using static engine.Sync;
 using service;
-using service.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,6 +19,7 @@ using tools;
 
 namespace evrenix.mobility.Touch.ViewModels.Fourniture
 {
+    using Intervention = dao.Intervention;
     /// <summary>
     /// Edit form for one goods-received line against a purchase order line. Submit attaches the
     /// line to a delivery note, saves its photos, and can offer to close the note.

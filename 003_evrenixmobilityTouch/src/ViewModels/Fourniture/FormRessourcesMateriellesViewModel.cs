@@ -1,17 +1,16 @@
 using System.Windows.Input;
 using Xamarin.Forms;
 using dao;
-using evrenix.mobility.engine.Localisation;
 using tools;
 using evrenix.mobility.Touch.Cultures;
 using System;
 using System.Reflection;
 using System.Threading.Tasks;
-using engine.Sync;
+using static engine.Sync;
 using evrenix.mobility.UIKit.Dialogs;
 using evrenix.mobility.Touch.ViewModels.LigneDepense;
 using core;
-using data.Referentiel;
+using static data.Referentiel;
 using data;
 
 namespace evrenix.mobility.Touch.ViewModels.Fourniture

@@ -1,7 +1,6 @@
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
-using evrenix.mobility.Touch.Views.Global;
 using core;
 using dao;
 using data;

@@ -19,7 +19,6 @@ using engine;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 
-using static data.Referentiel.CodeLibelles;
 
 namespace evrenix.mobility.Touch.ViewModels.Fourniture
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using dao;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention{
+    using Personne = dao.Personne;
 	/// <summary>
 	/// Settings carried by one time-entry workflow action; Valid starts true, and Action and State
 	/// say which workflow step the rest applies to.

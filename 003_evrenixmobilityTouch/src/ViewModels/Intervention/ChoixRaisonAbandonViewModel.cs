@@ -2,7 +2,7 @@ using core;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using dao;
-using engine.Sync;
+using static engine.Sync;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,15 +1,14 @@
 using core;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.Models;
 using evrenix.mobility.Touch.ViewForms.Releve;
 using evrenix.mobility.Touch.ViewForms.Resources;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewModels.Releve;
 using dao;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using System;
 using System.Windows.Input;
 using Xamarin.Essentials;

@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Validations;
 using evrenix.mobility.Touch.ViewForms.Achat.FormSortieStock;
 using evrenix.mobility.Touch.ViewForms.Agenda;
 using evrenix.mobility.Touch.ViewForms.Article;
@@ -19,7 +18,6 @@ using evrenix.mobility.Touch.ViewModels.Agenda;
 using evrenix.mobility.Touch.ViewModels.Article;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewModels.Document;
-using evrenix.mobility.Touch.ViewModels.Intervention.ListeConsigne;
 using evrenix.mobility.Touch.ViewModels.Parc;
 using evrenix.mobility.Touch.ViewModels.Pointage;
 using core;
@@ -33,24 +31,23 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using AsyncAwaitBestPractices.MVVM;
 using Acr.UserDialogs;
-using evrenix.mobility.Touch.Helpers;
 using System.Windows.Input;
 using evrenix.mobility.Touch.ViewForms.Releve;
 using evrenix.mobility.Touch.ViewForms.Fourniture;
 using evrenix.mobility.Touch.ViewModels.Fourniture;
 using evrenix.mobility.Touch.ViewForms.Facturation;
 using evrenix.mobility.Touch.ViewModels.Facturation;
-using evrenix.mobility.Touch.ViewForms.OperationMaintenance;
 using evrenix.mobility.Touch.ViewForms.Document;
 using Syncfusion.Pdf;
 using System.Text.RegularExpressions;
 using evrenix.mobility.Touch.ViewModels.Releve;
-using evrenix.mobility.Touch.ViewForms.Common;
 using Microsoft.AppCenter.Crashes;
 using evrenix.mobility.UIKit.Dialogs;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using CodeLibelle = dao.CodeLibelle;
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Work-order sheet screen. It drives the status buttons, the add and photo menus, the tabs for
     /// supplies, time entries, GPS positions, documents and readings, and the repairable-item

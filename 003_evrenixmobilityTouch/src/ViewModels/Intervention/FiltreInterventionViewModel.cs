@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Input;
 using core;
-using evrenix.mobility.Plugin.RestManager;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using dao;
 using data;
-using data.Referentiel.Statuts;
 using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention

@@ -1,5 +1,4 @@
 using data;
-using data.Referentiel.CodeLibelles;
 using core;
 using System;
 using System.Threading.Tasks;

@@ -3,26 +3,23 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewForms.Intervention;
 using dao;
 using data;
-using engine.Sync;
+using static engine.Sync;
 using service;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using static data.Referentiel.Automate;
 using property = core.ConfigurationManagerAccess;
 
-using CodeCategories = data.Referentiel.CodeLibelles.Intervention.Categories;
-using CodeNatures = data.Referentiel.CodeLibelles.Intervention.Natures;
-using AdresseFactory = dao.AdresseFactory;
 using core;
-using data.Referentiel;
+using static data.Referentiel;
 using Microsoft.AppCenter.Crashes;
 using evrenix.mobility.Touch.ViewForms.Intervention.FormIntervention;
 using evrenix.mobility.Touch.ViewForms.Parc;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Static helpers that open, create and drive work orders, keeping the shared factory
     /// Persistent slots in step with the order on screen.

@@ -14,19 +14,19 @@ using Plugin.Media.Abstractions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.CommunityToolkit.Extensions;
-using engine.Sync;
+using static engine.Sync;
 using service;
 using tools;
 using System.IO;
 using evrenix.mobility.Touch.Services;
 using Acr.UserDialogs;
-using data.Enums;
-using dao.base_entities;
-using tools.android;
+using static data.Enums;
 using dotMorten.Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using Article = dao.Article;
+    using LigneDepense = dao.LigneDepense;
     public class InterventionViewModel : evrenix.mobility.Touch.ViewModels.InterventionViewModel
     {
         private PointageModel _pointageAssocie = null;

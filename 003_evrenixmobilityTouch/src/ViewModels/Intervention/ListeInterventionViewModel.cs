@@ -20,7 +20,6 @@ using Xamarin.Forms.Xaml;
 using data;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewForms;
-using evrenix.mobility.Touch.Comparers;
 using evrenix.mobility.Touch.Cultures;
 using Xamarin.Essentials;
 using dao;

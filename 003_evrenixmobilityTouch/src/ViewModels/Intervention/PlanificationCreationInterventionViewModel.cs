@@ -2,7 +2,7 @@ using core;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using engine.Sync;
+using static engine.Sync;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,9 +1,9 @@
 using engine;
-using engine.Sync;
-using evrenix.core;
-using evrenix.dao;
-using evrenix.data;
-using evrenix.tools;
+using core;
+using dao;
+using data;
+using tools;
+using static engine.Sync;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -139,7 +139,7 @@ namespace evrenix.mobility.Touch.ViewModels.LigneDepense
                 listIntervenants.Sort();
                 foreach (dao.Personne item in listIntervenants)
                 {
-                    ListIntervenants.Add(new evrenix.core.ModelItem(item)
+                    ListIntervenants.Add(new core.ModelItem(item)
                     {
                         Tag = item.GetUniqueId(),
                         Title = item.NomComplet,

@@ -1,6 +1,5 @@
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
-using SkiaSharp;
 using Syncfusion.SfMaps.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

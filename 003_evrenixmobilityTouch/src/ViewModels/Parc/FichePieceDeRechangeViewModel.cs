@@ -13,13 +13,13 @@ using evrenix.mobility.Touch.Services;
 using evrenix.mobility.UIKit.Dialogs;
 using evrenix.mobility.Touch.Models;
 using System.Collections.Generic;
-using ViewModels.FormManager;
 using System.Threading.Tasks;
 using System.Reflection;
-using data.Referentiel;
+using static data.Referentiel;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc
 {
+    using Article = dao.Article;
     /// <summary>
     /// Detail view model for a spare part: shows its article and edits installed quantity,
     /// criticality and note.

@@ -7,9 +7,9 @@ using evrenix.mobility.Touch.ViewModels.Intervention;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 using service;
 using System;
 using System.Collections.Generic;
@@ -23,6 +23,7 @@ using static evrenix.mobility.Touch.ViewModels.Common.ViewModelBase;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc
 {
+    using CodeLibelle = dao.CodeLibelle;
     /// <summary>
     /// Form for moving repairable parts to a destination. One ModelDeplacement row per selected
     /// part, and each row carries its own destination.

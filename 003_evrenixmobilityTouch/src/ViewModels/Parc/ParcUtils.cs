@@ -18,7 +18,6 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using data;
-using data.Referentiel.CodeLibelles;
 using service;
 using tools;
 

@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using core;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.ViewForms.Common;
 using evrenix.mobility.Touch.ViewForms.Parc;
 using evrenix.mobility.Touch.ViewModels.Common;
 using data;

@@ -1,6 +1,4 @@
 using core;
-using core.Connectivity;
-using core.Mapping;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
-using GeoCoordinate = core.Mapping.GeoCoordinate;
 using Contact = dao.Personne;
 using dao;
 using tools;

@@ -1,5 +1,4 @@
 using core;
-using core.Connectivity;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -7,14 +7,13 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Models;
-using evrenix.mobility.Touch.Pages;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using ZenriVan;
 using core;
 using data;
 using dao;
-using engine.Sync;
+using static engine.Sync;
 using tools;
 using Xamarin.Forms;
 

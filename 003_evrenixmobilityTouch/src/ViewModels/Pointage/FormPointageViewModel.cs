@@ -3,17 +3,16 @@ using core;
 using dao;
 
 using data;
-using data.Enums;
-using data.Referentiel;
+using static data.Enums;
+using static data.Referentiel;
 
 using engine;
-using engine.Sync;
+using static engine.Sync;
 
 using service;
 
 using tools;
 
-using service.DaoEntity;
 
 using System;
 using System.Collections.Generic;

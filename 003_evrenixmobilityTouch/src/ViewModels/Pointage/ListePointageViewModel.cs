@@ -3,8 +3,8 @@ using evrenix.mobility.UIKit.Dialogs;
 using core;
 using dao;
 using data;
-using data.Enums;
-using data.Referentiel;
+using static data.Enums;
+using static data.Referentiel;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewForms.Pointage;
 using evrenix.mobility.Touch.ViewForms.Resources;
@@ -17,7 +17,6 @@ using System.Collections.Generic;
 using System.Linq;
 using tools;
 using Xamarin.Forms;
-using static core.ConfigurationManager;
 using Toast = evrenix.mobility.UIKit.Dialogs.Toast;
 using static tools.EvrenixUtils;
 using System.Threading.Tasks;
@@ -25,6 +24,8 @@ using Xamarin.Essentials;
 
 namespace evrenix.mobility.Touch.ViewModels.Pointage
 {
+    using Intervention = dao.Intervention;
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Lists the time entries of the current work order, grouped by technician name, with a status
     /// label and colour per entry and a long-press action sheet whose options depend on rights.

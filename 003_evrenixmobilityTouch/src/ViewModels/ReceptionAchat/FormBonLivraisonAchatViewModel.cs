@@ -6,11 +6,8 @@ using evrenix.mobility.Touch.ViewForms.ReceptionAchat;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using engine.Sync;
-using gateway.Front;
-using gateway.FrontCommandBase;
+using static engine.Sync;
 using Plugin.Media.Abstractions;
-using Syncfusion.XForms.ComboBox;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -25,6 +22,8 @@ using static evrenix.mobility.UIKit.Dialogs.Toast;
 
 namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
 {
+    using Etablissement = dao.Etablissement;
+    using Personne = dao.Personne;
     public class FormBonLivraisonAchatViewModel : LivraisonAchatViewModel
     {
         #region PROPERTIES

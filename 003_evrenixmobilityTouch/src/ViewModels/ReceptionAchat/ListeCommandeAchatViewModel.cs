@@ -5,7 +5,7 @@ using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using data.Enums;
+using static data.Enums;
 using engine;
 using service;
 using SQLite;
@@ -23,6 +23,7 @@ using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
 {
+    using Etablissement = dao.Etablissement;
     public class ListeCommandeAchatViewModel : ViewModelBase
     {
 

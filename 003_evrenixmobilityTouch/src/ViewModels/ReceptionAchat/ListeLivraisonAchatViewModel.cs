@@ -20,7 +20,6 @@ using Trad = evrenix.mobility.Touch.Cultures.Trad;
 using DateTime = System.DateTime;
 using evrenix.mobility.Touch.Cultures;
 using Xamarin.Essentials;
-using Syncfusion.SfAutoComplete.XForms;
 
 namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
 {

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using evrenix.mobility.Services;
 using dao;
 
 namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat

@@ -15,10 +15,12 @@ using core;
 using StringExtensions = core.StringExtensions;
 using System;
 using engine;
-using engine.Sync;
+using static engine.Sync;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {
+    using CodeLibelle = dao.CodeLibelle;
+    using Intervention = dao.Intervention;
     /// <summary>
     /// Edit form for a meter-reading report. Saving validates required fields, persists the report
     /// and, under a licence, seeds one reading per applicable reading type.

@@ -13,14 +13,14 @@ using evrenix.mobility.Touch.ViewModels.CompteurMesure;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using data.ModelDataFactory;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {
+    using CompteurMesure = dao.CompteurMesure;
     public class FormReleveCompteurViewModel : ReleveViewModel
     {
         #region Fields

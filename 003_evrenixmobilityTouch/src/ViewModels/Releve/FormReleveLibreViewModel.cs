@@ -1,6 +1,5 @@
 using core;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Views;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
@@ -20,6 +19,7 @@ using Device = Xamarin.Forms.Device;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {
+    using CodeLibelle = dao.CodeLibelle;
     public class FormReleveLibreViewModel : ReleveViewModel
     {
         public static readonly string KEY_LIEULIBRE = "UndefinedLieu_key";

@@ -1,10 +1,8 @@
-using dao.Database;
 using Plugin.Media.Abstractions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Touch.LocalObjects;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {

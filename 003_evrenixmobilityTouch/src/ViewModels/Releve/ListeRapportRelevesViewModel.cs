@@ -1,7 +1,7 @@
 using core;
 using dao;
 using data;
-using data.Enums;
+using static data.Enums;
 using service;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewForms;
@@ -26,6 +26,9 @@ using Acr.UserDialogs;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {
+    using CodeLibelle = dao.CodeLibelle;
+    using CompteurMesure = dao.CompteurMesure;
+    using Intervention = dao.Intervention;
     public class ListeRapportRelevesViewModel : ViewModelBase
     {
         

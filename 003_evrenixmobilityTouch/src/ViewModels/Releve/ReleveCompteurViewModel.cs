@@ -7,7 +7,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 
 using dao;
-using data.Referentiel.CodeLibelles;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 

@@ -15,6 +15,8 @@ using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Selections
 {
+    using CodeLibelle = dao.CodeLibelle;
+    using Intervention = dao.Intervention;
     /// <summary>
     /// Adds catalogue tasks (Tache) to an intervention. Several can be checked at once, and the
     /// list can be filtered by task type and by text.

@@ -18,7 +18,6 @@ using AsyncAwaitBestPractices;
 using AsyncAwaitBestPractices.MVVM;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Models;
-using evrenix.mobility.Touch.Utils;
 using evrenix.mobility.Touch.ViewForms.Resources;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewModels.Document;

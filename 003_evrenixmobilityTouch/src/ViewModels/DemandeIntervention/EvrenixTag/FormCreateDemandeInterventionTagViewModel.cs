@@ -13,13 +13,11 @@ using data;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewModels.Complements;
 using core;
-using evrenix.mobility.Touch.ViewModels.Audit;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.DemandeIntervention;
 using evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag;
 using evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag.FormDemandeInterventionTag;
 using evrenix.mobility.Touch.ViewForms.Parc;
-using data.Referentiel.CodeLibelles;
 using System.Windows.Input;
 using Xamarin.Forms;
 using evrenix.mobility.Touch.ViewModels.Parc;
@@ -28,6 +26,7 @@ using engine;
 
 namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.EvrenixTag
 {
+    using CodeLibelle = dao.CodeLibelle;
     public class FormCreateDemandeInterventionTagViewModel : FormDemandeInterventionTag.FormDemandeInterventionTagViewModel
     {
         private bool _isSubmitting = false;

@@ -1,7 +1,6 @@
 using core;
 using dao;
 using data;
-using data.Referentiel.CodeLibelles;
 using System;
 using System.Collections.Generic;
 using System.Linq;

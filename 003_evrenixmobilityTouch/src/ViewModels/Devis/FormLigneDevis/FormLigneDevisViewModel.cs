@@ -19,25 +19,16 @@ using evrenix.mobility.Touch.ViewForms.Parc;
 using evrenix.mobility.Touch.ViewModels.Common;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using data.Referentiel;
-using ZenriVan.Data.Referentiel;
-using evrenix.mobility.Touch.ViewModels.Vente.ObjV;
-using ZenriVan.Data.Persistent.Vente.ObjV;
+using static data.Referentiel;
+using static ZenriVan.Data.Referentiel;
 
 namespace evrenix.mobility.Touch.ViewModels.Devis.FormLigneDevis
 {
     using System.ComponentModel;
     using System.Net.WebSockets;
     using System.Reflection;
-    using core.Localize;
-    using ZenriVan.Data.Persistent.Vente;
-    using ZenriVan.Data.Persistent.Vente.ObjV;
     using evrenix.mobility.Touch.ViewModels.Common;
-    using evrenix.mobility.Touch.ViewModels.Vente;
-    using evrenix.mobility.Touch.ViewModels.Vente.ObjV;
-    using data.Referentiel;
-    using data.Technique.NomFamille;
-    using dao.ViewObject;
+    using static data.Referentiel;
     using data;
 
     /// <summary>

@@ -4,17 +4,15 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.ViewModels.Filter;
 using dao;
 using data;
 using core;
 using Xamarin.Essentials;
-using Utils = evrenix.mobility.Touch.Utils.Utils;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewModels.Complements;
 using evrenix.mobility.UIKit.Dialogs;
 using Xamarin.Forms;
-using CodeLibelles = data.Referentiel.CodeLibelles;
+using static data.Referentiel;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc {
 

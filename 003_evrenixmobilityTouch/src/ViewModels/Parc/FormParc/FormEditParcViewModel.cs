@@ -3,7 +3,7 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Complements;
 using evrenix.mobility.UIKit.Dialogs;
 using AsyncAwaitBestPractices.MVVM;
-using ZenriVan.Data.Referentiel;
+using static ZenriVan.Data.Referentiel;
 using dao;
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 using static evrenix.mobility.UIKit.Dialogs.Toast;
-using static ZenriVan.Data.Referentiel.CodeLibelles;
+using static data.Referentiel;
 using core;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc

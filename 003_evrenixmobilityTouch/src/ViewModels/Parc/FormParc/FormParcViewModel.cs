@@ -12,7 +12,6 @@ using data;
 using engine;
 using Plugin.NFC;
 using Rg.Plugins.Popup.Extensions;
-using syncdata;
 using System;
 using System.Collections.Generic;
 using System.Linq;

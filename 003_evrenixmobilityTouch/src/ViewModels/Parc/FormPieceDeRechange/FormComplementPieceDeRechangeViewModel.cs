@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using AsyncAwaitBestPractices.MVVM;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Utils;
 using evrenix.mobility.Touch.ViewModels.Common;
 using dao;
 using data;
@@ -13,7 +12,7 @@ using evrenix.mobility.Touch.ViewModels.Complements;
 using Xamarin.Forms;
 using Device = Xamarin.Forms.Device;
 using evrenix.mobility.UIKit.Dialogs;
-using CodeLibelles = data.Referentiel.CodeLibelles;
+using static data.Referentiel;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc.FormPieceDeRechange {
     /// <summary>

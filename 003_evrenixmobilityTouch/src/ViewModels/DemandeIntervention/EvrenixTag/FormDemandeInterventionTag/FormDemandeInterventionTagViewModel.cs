@@ -22,7 +22,6 @@ using evrenix.mobility.UIKit.Dialogs;
 using Acr.UserDialogs;
 using tools;
 using service;
-using SkiaSharp;
 using evrenix.mobility.Touch.ViewModels.Complements;
 using System.Text.RegularExpressions;
 using evrenix.mobility.Touch.ViewModels.CodeLibelle;

@@ -5,15 +5,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using AsyncAwaitBestPractices.MVVM;
 using dao;
-using dao.Complements;
 using service;
 using Xamarin.Forms;
 using evrenix.mobility.UIKit.Dialogs;
 using evrenix.mobility.Touch.ViewModels.Complements;
 using System.Windows.Input;
 using System.Runtime.CompilerServices;
-using data.Dyn.Optimized;
-using data.Referentiel;
+using static data.Referentiel;
 using data;
 using core;
 
