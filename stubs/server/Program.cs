@@ -266,7 +266,7 @@ namespace BinarySyncServer
                         if (!res.Resultat) return res;
                     }
                 }
-                return new EvrenixServiceResult { Resultat = true, ValeurRetour = string.Join("|", ids) };
+                return new EvrenixServiceResult { Resultat = true, ValeurRetour = string.Join(";", ids) };
             }
         }
 
