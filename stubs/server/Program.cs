@@ -331,8 +331,36 @@ namespace BinarySyncServer
                 case "operation.fichier.majMobilite":
                     return new EvrenixServiceResult { Resultat = true, ValeurRetour = FichiersModifies(Param(parametres, "remoteFiles")) };
                 default:
+                    if (persistent is ModelRelDocumentFichier rel && Param(parametres, "fichier") is string contenu)
+                        return StoreFile(user, rel, contenu, Param(parametres, "nomFichier"));
                     return new EvrenixServiceResult { Resultat = true };
             }
+        }
+
+        /// <summary>
+        /// A document's file sent with its save (base64 "fichier", "nomFichier"): kept in files/
+        /// under a new Fichier, which the saved link then points to.
+        /// </summary>
+        EvrenixServiceResult StoreFile(string user, ModelRelDocumentFichier rel, string contenu, string nom)
+        {
+            byte[] bytes;
+            try { bytes = Convert.FromBase64String(contenu); }
+            catch (FormatException) { return new EvrenixServiceResult { Resultat = false, MessageRetour = "Contenu du fichier illisible" }; }
+            var fichier = _store.Find("Fichier", rel.FichierId) as ModelFichier;
+            if (fichier == null)
+            {
+                fichier = new ModelFichier { Id = _store.NewId("Fichier"), Actif = true, DateCreation = DateTime.Now, UserCreationId = user };
+                rel.FichierId = fichier.Id;
+                _store.Put("RelDocumentFichier", rel);
+            }
+            fichier.Nom = string.IsNullOrEmpty(nom) ? fichier.Nom : nom;
+            fichier.Libelle = fichier.Nom;
+            fichier.DateModif = DateTime.Now;
+            fichier.UserModifId = user;
+            Directory.CreateDirectory(Path.Combine(_store.Folder, "files"));
+            File.WriteAllBytes(Path.Combine(_store.Folder, "files", fichier.Id), bytes);
+            _store.Put("Fichier", fichier);
+            return new EvrenixServiceResult { Resultat = true };
         }
 
         static string Param(Dictionary<string, string> parametres, string nom)
