@@ -1,6 +1,5 @@
 using evrenix.mobility.UIKit.Dialogs;
 using data;
-using provider;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +11,9 @@ using tools;
 using evrenix.mobility.UIKit;
 using evrenix.mobility.Engine;
 using System.Text.RegularExpressions;
+
+using Dialogs = evrenix.mobility.UIKit.Dialogs;
+using Cultures = evrenix.mobility.Engine.Cultures;
 
 namespace dao
 {

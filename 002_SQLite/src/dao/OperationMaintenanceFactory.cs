@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using engine;
 using Microsoft.AppCenter.Crashes;
-using rest.data;
-using rest.helpers;
 using service;
 using tools;
-using static engine.Sync.Engine;
+using static engine.Sync;
 
 namespace dao
 {
@@ -357,7 +355,7 @@ namespace dao
             }
 
             proprietesData = ((IDataManager)DataManager.Offline).GetObjects<DomainObject>(FiltreProprietes);
-            return HaveLocalData(GetLocalFiltre(FiltreProprietes.Name));
+            return DomainObjectFactory.HaveLocalData(DomainObjectFactory.GetLocalFiltre(FiltreProprietes.Name));
         }
         #endregion LoaderPropriete
     }

@@ -1,15 +1,9 @@
 using data;
 using System;
 using Xamarin.Forms;
-using ZenriVan.Data.Referentiel.CodeLibelles;
 using System.Linq;
-using engine.Sync;
-using ERP;
-using res;
+using static engine.Sync;
 using ZenriVan;
-using ZenriVan.Enums;
-using ZenriVan.Models;
-using ERP.FileMobility;
 using dao;
 namespace dao {
     /// <summary>
@@ -676,7 +670,7 @@ namespace dao {
 					couleurPlanning.Site = engine.Sync.Engine.CurrentUser.Etablissement;
 					couleurPlanning.Libelle = Id;
 					couleurPlanning.Couleur = GenerateRandomColor();
-					couleurPlanning.TypeCouleur = CodeLibelleHelper.GetObject(SCodeClasse.CL_TYPE_COULEUR_PLANNING.Code, TypeCouleurPlanning.CodeRessource);
+					couleurPlanning.TypeCouleur = CodeLibelleHelper.GetObject(SCodeClasse.CL_TYPE_COULEUR_PLANNING.Code, Referentiel.CodeLibelles.TypeCouleurPlanning.CodeRessource);
 					couleurPlanning.Save();
 					
 					_couleur = Color.FromHex(couleurPlanning.Couleur);

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using tools = evrenix.mobility.Engine.Tools;
-using data = evrenix.mobility.Engine.Data;
-using engine = evrenix.mobility.Engine;
+using tools;
+using data;
+using engine;
 using dao;
-using core = evrenix.mobility.Core;
-using service = evrenix.mobility.Engine.Services;
+using core;
+using service;
 using evrenix.mobility.UIKit.Dialogs;
 using evrenix.mobility.Engine.Cultures;
 
@@ -185,7 +185,7 @@ namespace dao
                 else if (_pointage.SousLigneDepense != null)
                 {
 #if DEBUG
-                    System.Diagnostics.Debug.WriteLine(" ITV Travail Code=" + _pointage.Code + ", ImputationPersonne=" + _pointage.ImputationPersonneId + ", Statut=" + _pointage.SousLigneDepense.StatutId);
+                    System.Diagnostics.Debug.WriteLine(" ITV Travail Code=" + _pointage.Id + ", ImputationPersonne=" + _pointage.ImputationPersonneId + ", Statut=" + _pointage.SousLigneDepense.StatutId);
 #endif
                     _debutTrajet = _pointage.SousLigneDepense.SP50_Quand;
                     _debutIntervention = _pointage.SousLigneDepense.SP60_Quand;

@@ -14,11 +14,8 @@ using service;
 using data;
 using tools;
 using core;
-using schema;
-using business;
 using Newtonsoft.Json;
 using ZenriVan;
-using evrenix.mobility.UIKit.Cartography;
 
 namespace engine
 {
