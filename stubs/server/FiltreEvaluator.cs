@@ -6,7 +6,8 @@
 // '!' must match exactly, otherwise it matches the start of the value; '%' is a wildcard; "()"
 // means no value. A reference to a code (stored "CLASSE#CODE") also matches its code part. A date
 // in Value means "from that date on"; InfValue/SupValue bound the value (a midnight SupValue takes
-// its whole day). Without an Actif attribute only active models are returned.
+// its whole day). Without an Actif attribute only active models are returned; an attribute naming
+// a property the model lacks matches nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -194,9 +195,10 @@ namespace BinarySyncServer
             var prop = Property(type, nom);
             if (prop == null)
             {
-                if (c.Value != null || c.InfValue != null || c.SupValue != null)
-                    Console.WriteLine($"Filtre {type.Name}: attribut inconnu {c.Nom}, ignoré");
-                return null;
+                // A condition on a property the model doesn't have: no stored model meets it.
+                if (string.IsNullOrEmpty(c.Value) && string.IsNullOrEmpty(c.InfValue) && string.IsNullOrEmpty(c.SupValue)) return null;
+                Console.WriteLine($"Filtre {type.Name}: attribut inconnu {c.Nom}");
+                return m => c.Reverse;
             }
             string value = Resolve(c.Value), inf = Resolve(c.InfValue), sup = Resolve(c.SupValue);
             if (string.IsNullOrEmpty(value) && string.IsNullOrEmpty(inf) && string.IsNullOrEmpty(sup)) return null;

@@ -17,7 +17,7 @@ namespace BinarySyncServer
             if (properties == null) return;
             foreach (var p in properties.Properties())
             {
-                if (p.Name == "Id") continue;
+                if (p.Name == "Id" || p.Name == "UniqueId") continue;
                 PropertyInfo prop = FiltreEvaluator.Property(model.GetType(), p.Name);
                 if (prop == null || !prop.CanWrite)
                 {

@@ -15,8 +15,13 @@ namespace data
 		[DataMember]
 		public string Libelle { get; set; }
 
+		/// <summary>
+		/// The key the local caches file a record under; a record that was given none (a filter,
+		/// a record read from the server) goes under its Id, as DomainObject.GetUniqueId does.
+		/// </summary>
 		[DataMember]
-		public string UniqueId { get; set; }
+		public string UniqueId { get { return _uniqueId ?? Id; } set { _uniqueId = value; } }
+		private string _uniqueId;
 
 		[DataMember]
 		public string UserCreationId { get; set; }

@@ -40,6 +40,8 @@ namespace evrenix.Tests.Server
 			AppManagerAccess.Manager = DeviceApp.Create(DeviceFolder);
 			ConfigurationManagerAccess.Manager = DeviceConfiguration.Create();
 			if (data.DataManager.Online == null) data.DataManager.SetOnlineDataManager(new Service.ServiceDataManager());
+			if (data.DataManager.Offline == null) data.DataManager.SetOfflineDataManager(new SQLite.SQLLocalManager());
+			if (data.DataManager.AppData == null) data.DataManager.SetAppDataManager(new CacheAppDataManager(new DeviceFiles()));
 		}
 
 		static string SeedFolder()
@@ -96,6 +98,20 @@ namespace evrenix.Tests.Server
 					}
 				case "DeserializeObject":
 					return new BinaryFormatter().Deserialize(new MemoryStream((byte[])args[0]));
+				case "CloseServices":
+					// As the app's AbstractAppManager does before a sign-in.
+					service.EvrenixServices.ResetResources();
+					service.EvrenixServices.Licence = null;
+					service.EvrenixServices.DateExpirationToken = DateTime.UtcNow.AddHours(1);
+					service.EvrenixServices.PublicKey = null;
+					data.DataManager.Online.InitProx();
+					return null;
+				case "BackgroundWork":
+				case "NativeBackgroundWork":
+				case "ServiceWork":
+					((Action)args[0])?.Invoke();
+					((Action)args[1])?.Invoke();
+					return null;
 			}
 			if (method.Name.StartsWith("get_") && method.ReturnType == typeof(string) && method.Name.EndsWith("Directory"))
 			{
@@ -104,6 +120,24 @@ namespace evrenix.Tests.Server
 				return dir;
 			}
 			return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+		}
+	}
+
+	/// <summary>The device's files (sessions, save states, context), BinaryFormatter as on the device.</summary>
+	public class DeviceFiles : AbstractFileOfflineDataManager
+	{
+		protected override T getObjectsFromFiles<T>(string filename)
+		{
+			if (!File.Exists(filename)) return new T();
+			using (Stream s = File.OpenRead(filename))
+				return (T)new BinaryFormatter().Deserialize(s);
+		}
+
+		protected override void objectsFoFile(object models, string fileName)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+			using (Stream s = File.Create(fileName))
+				new BinaryFormatter().Serialize(s, models);
 		}
 	}
 

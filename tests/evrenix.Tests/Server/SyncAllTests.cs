@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using dao;
+using data;
+using engine;
+using Xunit;
+
+namespace evrenix.Tests.Server
+{
+	/// <summary>Sign-in and full sync as the app runs them (Sync.Engine), against the replacement server.</summary>
+	[Collection("Server")]
+	public class SyncAllTests
+	{
+		readonly ServerFixture _server;
+
+		public SyncAllTests(ServerFixture server)
+		{
+			_server = server;
+		}
+
+		[Fact]
+		public void SyncAll_FillsTheLocalStoreThenSendsAnOfflineChange()
+		{
+			Assert.True(Sync.Engine.Authenticate(_server.Url, null, null, "TECH1", "tech1", false));
+			Assert.Equal("Martin", Sync.Engine.CurrentUser.Nom);
+
+			Sync.Engine.SyncAll(true);
+
+			var itv = DataManager.Offline.GetObject<Intervention>("Intervention", "ITV1");
+			Assert.Equal("Chaudière en panne", itv.Libelle);
+			Assert.NotNull(DataManager.Offline.GetObject<ElementParc>("ElementParc", "PARC2"));
+			Assert.Null(DataManager.Offline.GetObject<Intervention>("Intervention", "ITV3"));
+
+			itv.DescriptifCompteRendu = "Brûleur remplacé";
+			itv.Save();
+			Sync.Engine.SyncAll();
+
+			Assert.Contains("Brûleur remplacé", _server.ReadData("Intervention.json"));
+			Assert.Empty(DataManager.AppData.GetSaveStates());
+		}
+	}
+}
