@@ -7,7 +7,7 @@ using Xunit;
 
 namespace evrenix.Tests.Server
 {
-	/// <summary>Sign-in and full sync as the app runs them (Sync.Engine), against the replacement server.</summary>
+	/// <summary>A full sync as the app runs it (Sync.Engine), against the replacement server.</summary>
 	[Collection("Server")]
 	public class SyncAllTests
 	{
@@ -22,7 +22,6 @@ namespace evrenix.Tests.Server
 		public void SyncAll_FillsTheLocalStoreThenSendsAnOfflineChange()
 		{
 			Assert.True(Sync.Engine.Authenticate(_server.Url, null, null, "TECH1", "tech1", false));
-			Assert.Equal("Martin", Sync.Engine.CurrentUser.Nom);
 
 			Sync.Engine.SyncAll(true);
 

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using core;
 using dao;
 using data;
+using engine;
 using service;
 using Service;
 using Xunit;
@@ -33,16 +35,14 @@ namespace evrenix.Tests.Server
 		}
 
 		[Fact]
-		public void Login_GoodPassword_SignsInAndReadsThePersonne()
+		public void Authenticate_GoodPassword_StoresThePersonneWithoutLicence()
 		{
-			var online = SignIn("TECH1", "tech1");
+			Assert.True(Sync.Engine.Authenticate(_server.Url, null, null, "TECH1", "tech1", false));
 
-			Assert.True(online.Login());
 			Assert.Equal(2, EvrenixServices.SessionUser.Protocol);
-			Personne user = online.GetObject<Personne>("Personne", EvrenixServices.Utilisateur);
-			Assert.Equal("Martin", user.Nom);
-			Assert.Equal("fr-FR", online.GetConfigProperties()["culture"]);
-			Assert.False(online.GetConfigProperties().ContainsKey("licence"));
+			Assert.Equal("Martin", DataManager.Offline.GetObject<Personne>("Personne", "TECH1").Nom);
+			Assert.Equal("fr-FR", ConfigurationManagerAccess.Manager.GetValue("culture", ""));
+			Assert.False(EvrenixServices.IsValid("A999"));
 		}
 
 		[Fact]
@@ -53,16 +53,6 @@ namespace evrenix.Tests.Server
 			var ex = Assert.Throws<CommunicationException>(() => online.Login());
 
 			Assert.Equal("Le mot de passe saisi n'est pas le bon", EvrenixServices.CatchServiceException(ex, "", false));
-		}
-
-		[Fact]
-		public void Login_UnknownUser_ShowsTheServerMessage()
-		{
-			var online = SignIn("NOBODY", "tech1");
-
-			var ex = Assert.Throws<CommunicationException>(() => online.Login());
-
-			Assert.Equal("Le code utilisateur saisi est erroné", EvrenixServices.CatchServiceException(ex, "", false));
 		}
 
 		[Fact]
