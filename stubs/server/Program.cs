@@ -247,7 +247,6 @@ namespace BinarySyncServer
                     {
                         model = (ModelBase)Activator.CreateInstance(DataStore.ModelType(shape));
                         model.Id = _store.NewId(shape);
-                        model.Actif = true;
                         model.DateCreation = now;
                         model.UserCreationId = user;
                         ids.Add(model.Id);
@@ -257,6 +256,8 @@ namespace BinarySyncServer
                         model = _store.Find(shape, id);
                     }
                     ModelProperties.Apply(model, s["ModifiedProperties"] as JObject);
+                    // A record is created active, whatever the client's new object held.
+                    if (string.IsNullOrEmpty(id)) model.Actif = true;
                     model.DateModif = now;
                     model.UserModifId = user;
                     _store.Put(shape, model);

@@ -37,5 +37,25 @@ namespace evrenix.Tests.Server
 			Assert.Contains("Brûleur remplacé", _server.ReadData("Intervention.json"));
 			Assert.Empty(DataManager.AppData.GetSaveStates());
 		}
+
+		[Fact]
+		public void SyncAll_AnObjectCreatedOfflineTakesTheServersId()
+		{
+			Assert.True(Sync.Engine.Authenticate(_server.Url, null, null, "TECH1", "tech1", false));
+			var pointage = DomainObjectFactory.NewObject<LigneDepense>();
+			pointage.DateAchatVente = new DateTime(2026, 12, 14, 8, 0, 0);
+			pointage.QuantiteAchatVente = 1.5m;
+			pointage.Save();
+			string localId = pointage.GetUniqueId();
+
+			Sync.Engine.SyncAll();
+
+			Assert.StartsWith("LIGNEDEPENSE-", pointage.Id);
+			Assert.Null(DataManager.Offline.GetObject<LigneDepense>("LigneDepense", localId));
+			var stored = DataManager.Offline.GetObject<LigneDepense>("LigneDepense", pointage.Id);
+			Assert.Equal(1.5m, stored.QuantiteAchatVente);
+			Assert.True(stored.Actif);
+			Assert.Contains("\"Id\": \"" + pointage.Id + "\"", _server.ReadData("LigneDepense.json"));
+		}
 	}
 }
