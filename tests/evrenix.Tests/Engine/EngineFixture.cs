@@ -34,17 +34,16 @@ namespace evrenix.Tests.Engine
     }
 
     /// <summary>
-    /// The engine on a temporary SQLite file: SQLLocalManager as the offline store, an in-memory
-    /// AppData keeping the pending save states. The data managers can be set once per process, so
-    /// every engine test shares this fixture.
+    /// The engine on a temporary SQLite file: SQLLocalManager as the offline store, AppData as the
+    /// app wires it (CacheAppDataManager over files, as LocalManager keeps them) holding the
+    /// pending save states. The data managers can be set once per process, so every engine test
+    /// shares this fixture.
     /// </summary>
     public class EngineFixture : IDisposable
     {
         public string Directory { get; } = Path.Combine(Path.GetTempPath(), "engine-tests-" + Guid.NewGuid().ToString("N"));
-        public Dictionary<string, SaveState> States { get; } = new Dictionary<string, SaveState>();
-        public List<Filtre> Filtres { get; } = new List<Filtre>();
+        public Dictionary<string, SaveState> States => DataManager.AppData.GetSaveStates();
         public Dictionary<string, string> Config { get; } = new Dictionary<string, string>();
-        public ModelContextState Context { get; set; } = new ModelContextState();
 
         public EngineFixture()
         {
@@ -69,16 +68,7 @@ namespace evrenix.Tests.Engine
                 ["GetDecimalPersonnalisation"] = a => a[1],
                 ["GetEnumValue"] = a => a[1],
             });
-            DataManager.SetAppDataManager(Double.Create<IAppDataManager>(new Dictionary<string, Func<object[], object>>
-            {
-                ["SaveState"] = a => { var s = (SaveState)a[0]; States[s.Id] = s; return null; },
-                ["GetSaveStates"] = a => new Dictionary<string, SaveState>(States),
-                ["RemoveSaveStates"] = a => { foreach (var s in (List<SaveState>)a[0]) States.Remove(s.Id); return null; },
-                ["GetFiltres"] = a => Filtres,
-                ["LoadSessions"] = a => new List<SessionUserState>(),
-                ["LoadContext"] = a => Context,
-                ["SaveContext"] = a => { Context = (ModelContextState)a[0]; return null; },
-            }));
+            DataManager.SetAppDataManager(new CacheAppDataManager(new DeviceFiles()));
             service.EvrenixServices.SessionUser = new SessionUserState { User = "TECH1", Url = "http://127.0.0.1" };
             var local = new SQLLocalManager();
             local.ResetCache();
@@ -89,6 +79,24 @@ namespace evrenix.Tests.Engine
         {
             SQLiteToolbox.Instance.CloseSQLiteConnection(true);
             try { System.IO.Directory.Delete(Directory, true); } catch (IOException) { }
+        }
+    }
+
+    /// <summary>The app's state files (sessions, save states, context), BinaryFormatter as LocalManager writes them.</summary>
+    public class DeviceFiles : AbstractFileOfflineDataManager
+    {
+        protected override T getObjectsFromFiles<T>(string filename)
+        {
+            if (!File.Exists(filename)) return new T();
+            using (Stream s = File.OpenRead(filename))
+                return (T)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(s);
+        }
+
+        protected override void objectsFoFile(object models, string fileName)
+        {
+            System.IO.Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+            using (Stream s = File.Create(fileName))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(s, models);
         }
     }
 

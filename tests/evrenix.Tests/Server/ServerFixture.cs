@@ -15,6 +15,8 @@ namespace evrenix.Tests.Server
 	/// The replacement server started in-process on a loopback port, with a copy of the seed
 	/// folder, and the device services the engine reads (IApp, configuration) as the app wires
 	/// them: BinaryFormatter for DeserializeObject, a good signal, folders under the temp folder.
+	/// The data managers are the engine tests' (set once per process); the device is swapped in
+	/// for the class and the engine tests' one put back after it.
 	/// </summary>
 	public class ServerFixture : IDisposable
 	{
@@ -22,6 +24,10 @@ namespace evrenix.Tests.Server
 		public string Url { get; }
 		public string DataFolder { get; }
 		public string DeviceFolder { get; }
+
+		readonly IApp _previousApp = AppManagerAccess.Manager;
+		readonly IConfigurationManager _previousConfiguration = ConfigurationManagerAccess.Manager;
+		readonly data.SessionUserState _previousSession = service.EvrenixServices.SessionUser;
 
 		public ServerFixture()
 		{
@@ -40,8 +46,6 @@ namespace evrenix.Tests.Server
 			AppManagerAccess.Manager = DeviceApp.Create(DeviceFolder);
 			ConfigurationManagerAccess.Manager = DeviceConfiguration.Create();
 			if (data.DataManager.Online == null) data.DataManager.SetOnlineDataManager(new Service.ServiceDataManager());
-			if (data.DataManager.Offline == null) data.DataManager.SetOfflineDataManager(new SQLite.SQLLocalManager());
-			if (data.DataManager.AppData == null) data.DataManager.SetAppDataManager(new CacheAppDataManager(new DeviceFiles()));
 		}
 
 		static string SeedFolder()
@@ -60,12 +64,12 @@ namespace evrenix.Tests.Server
 		public void Dispose()
 		{
 			App.StopAsync().GetAwaiter().GetResult();
+			AppManagerAccess.Manager = _previousApp;
+			ConfigurationManagerAccess.Manager = _previousConfiguration;
+			service.EvrenixServices.SessionUser = _previousSession;
+			// Back to the engine tests' SQLite file.
+			data.DataManager.Offline.ResetCache();
 		}
-	}
-
-	[CollectionDefinition("Server")]
-	public class ServerCollection : ICollectionFixture<ServerFixture>
-	{
 	}
 
 	/// <summary>The device side of IApp the engine's sync client and stores read.</summary>
@@ -120,24 +124,6 @@ namespace evrenix.Tests.Server
 				return dir;
 			}
 			return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
-		}
-	}
-
-	/// <summary>The device's files (sessions, save states, context), BinaryFormatter as on the device.</summary>
-	public class DeviceFiles : AbstractFileOfflineDataManager
-	{
-		protected override T getObjectsFromFiles<T>(string filename)
-		{
-			if (!File.Exists(filename)) return new T();
-			using (Stream s = File.OpenRead(filename))
-				return (T)new BinaryFormatter().Deserialize(s);
-		}
-
-		protected override void objectsFoFile(object models, string fileName)
-		{
-			Directory.CreateDirectory(Path.GetDirectoryName(fileName));
-			using (Stream s = File.Create(fileName))
-				new BinaryFormatter().Serialize(s, models);
 		}
 	}
 

@@ -8,8 +8,8 @@ using Xunit;
 namespace evrenix.Tests.Server
 {
 	/// <summary>A full sync as the app runs it (Sync.Engine), against the replacement server.</summary>
-	[Collection("Server")]
-	public class SyncAllTests
+	[Collection("Engine")]
+	public class SyncAllTests : IClassFixture<ServerFixture>
 	{
 		readonly ServerFixture _server;
 

@@ -16,8 +16,8 @@ namespace evrenix.Tests.Server
 	/// The engine's own sync client (ServiceDataManager over EvrenixApiSyncClient) against the
 	/// replacement server.
 	/// </summary>
-	[Collection("Server")]
-	public class SyncServerTests
+	[Collection("Engine")]
+	public class SyncServerTests : IClassFixture<ServerFixture>
 	{
 		readonly ServerFixture _server;
 
