@@ -43,7 +43,11 @@ namespace BinarySyncServer
         {
             protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
             {
-                return base.CreateProperties(type, MemberSerialization.OptOut).Where(p => p.Writable && p.Readable).ToList();
+                var props = base.CreateProperties(type, MemberSerialization.OptOut).Where(p => p.Writable && p.Readable).ToList();
+                // UniqueId reads as the Id when the record has none of its own.
+                foreach (var p in props.Where(p => p.PropertyName == "UniqueId" && typeof(ModelBase).IsAssignableFrom(type)))
+                    p.ShouldSerialize = o => ((ModelBase)o).UniqueId != ((ModelBase)o).Id;
+                return props;
             }
         }
 
