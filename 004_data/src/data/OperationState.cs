@@ -56,7 +56,7 @@ namespace data
 
         /// <summary>
         /// Adds a plain parameter; dates go in the sortable "s" form and numbers in the invariant
-        /// culture, as in the modified properties. A stored object is sent as "ShapeType.Id".
+        /// culture, as in the modified properties, file contents in base64. A stored object is sent as "ShapeType.Id".
         /// </summary>
         public OperationParametre AddParametre(string nom, object value, string formatter = null)
         {
@@ -68,6 +68,8 @@ namespace data
                 val = null;
             else if (value is DateTime)
                 val = ((DateTime)value).ToString("s");
+            else if (value is byte[])
+                val = Convert.ToBase64String((byte[])value);
             else if (value is bool)
                 val = ((bool)value) ? "true" : "false";
             else
