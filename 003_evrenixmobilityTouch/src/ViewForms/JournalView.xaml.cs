@@ -88,5 +88,9 @@ namespace evrenix.mobility.Touch.ViewForms
 
             return stackparentlayout;
         }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

@@ -250,5 +250,9 @@ namespace evrenix.mobility.Touch.ViewForms
         }
 
         #endregion
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

@@ -160,5 +160,9 @@ namespace evrenix.mobility.Touch.ViewForms.Agenda
                 return value;
             return Application.Current.Resources[key];
         }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

@@ -20,6 +20,7 @@ namespace evrenix.mobility.Touch.ViewForms.Agenda
             return (T)Application.Current.Resources[key];
         }
 
+#if CSHARP_INITIALIZECOMPONENT // built from SelectionFeuilleDeTempsView.xaml, whose names (_listView, OnChecked) the code uses
         /// <summary>
         /// Builds the view in code; save starts disabled and button row hidden, offset 40 and
         /// transparent.
@@ -242,6 +243,11 @@ namespace evrenix.mobility.Touch.ViewForms.Agenda
             rootLayout.Children.Add(loaderLayout);
 
             Content = rootLayout;
+        }
+#endif
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
         }
     }
 }

@@ -237,5 +237,9 @@ namespace evrenix.mobility.Touch.ViewForms.Article
 				return value;
 			return Application.Current.Resources[key];
 		}
+	    public void ApplyOnAppearing()
+	    {
+	        OnAppearing();
+	    }
 	}
 }

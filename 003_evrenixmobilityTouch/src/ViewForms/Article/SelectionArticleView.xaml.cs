@@ -77,5 +77,9 @@ namespace evrenix.mobility.Touch.ViewForms.Article
                 viewModel.OnActiveFiltersView();
             }
         }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

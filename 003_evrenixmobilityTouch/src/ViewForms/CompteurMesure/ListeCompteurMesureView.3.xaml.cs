@@ -12,9 +12,8 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
     public partial class ListeCompteurMesureView : ContentPage, IBasePage
     {
-        public ListeCompteurMesureView()
+        private void InitialiserPiece3()
         {
-            InitializeComponent();
 
             // InitData is called without await; it only builds the item template and does nothing
             // asynchronous, so the template is in place before the constructor returns.

@@ -17,6 +17,7 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
         public ListeCompteurMesureView()
         {
             InitializeComponent();
+            InitialiserPiece3();
         }
 
 

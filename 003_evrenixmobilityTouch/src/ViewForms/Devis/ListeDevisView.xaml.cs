@@ -295,5 +295,9 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         {
             return ((IMarkupExtension<FileImageSource>)new FileImageExtension { Path = path }).ProvideValue(null);
         }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

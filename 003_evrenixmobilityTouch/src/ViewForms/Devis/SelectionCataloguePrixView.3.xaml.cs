@@ -23,9 +23,8 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
     {
         SelectionCataloguePrixViewModel vm;
 
-        public SelectionCataloguePrixView()
+        private void InitialiserPiece3()
         {
-            InitializeComponent();
             vm = new SelectionCataloguePrixViewModel(Navigation);
             BindingContext = vm;
             // Camera results arrive as SearchData. A null payload is ignored so the command never

@@ -18,6 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         public SelectionCataloguePrixView()
         {
             InitializeComponent();
+            InitialiserPiece3();
         }
 
         private void InitializeComponent()
@@ -262,6 +263,10 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         private static FileImageSource FileImage(string path)
         {
             return ((IMarkupExtension<FileImageSource>)new FileImageExtension { Path = path }).ProvideValue(null);
+        }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
         }
     }
 }

@@ -8,10 +8,8 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
 {
 	public partial class ListeFournitureDashboardView : ContentPage, IBasePage
 	{
-		public ListeFournitureDashboardView ()
+		private void InitialiserPiece2()
 		{
-			InitializeComponent ();
-
             // An empty back-button title on pages pushed from here shows only the arrow.
             NavigationPage.SetBackButtonTitle(this, "");
         }

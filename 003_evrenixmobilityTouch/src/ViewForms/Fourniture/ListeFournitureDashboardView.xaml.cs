@@ -42,6 +42,7 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
         public ListeFournitureDashboardView(FourniturePresentation fourniturePresentation)
         {
             InitializeComponent();
+            InitialiserPiece2();
 
             this._presentation = fourniturePresentation;
 
@@ -217,5 +218,9 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
         }
 
         #endregion
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

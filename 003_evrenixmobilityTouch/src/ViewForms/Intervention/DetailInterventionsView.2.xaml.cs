@@ -6,9 +6,8 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
     public partial class DetailInterventionsView : ContentPage, IBasePage
     {
-        public DetailInterventionsView()
+        private void InitialiserPiece2()
         {
-            InitializeComponent();
             // The XAML sets Title to a culture key, so this must run after InitializeComponent,
             // which replaces the key with its translated text.
             this.Title = $"{CultureManager.GetValue("CONs_00019")} de {CultureManager.GetValue(this.Title)}";

@@ -12,10 +12,6 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
   {
     public DetailInterventionsViewModel CurrentViewModel { get; set; }
     private bool firstAppearing = true;
-    public DetailInterventionsView()
-    {
-      InitializeComponent();
-    }
 
     public DetailInterventionsView(DetailInterventionsViewModel vm = null)
     {

@@ -7,10 +7,6 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
     public partial class FicheInterventionView : CustomTabbedPage, IBasePage
     {
-		public FicheInterventionView ()
-		{
-			InitializeComponent ();
-		}
 
 		/// <summary>
 		/// Looks the key up in the page's own resources first, then falls back to the application

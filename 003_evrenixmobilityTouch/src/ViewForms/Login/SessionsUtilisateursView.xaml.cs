@@ -262,5 +262,9 @@ namespace evrenix.mobility.Touch.ViewForms.Login
             root.Children.Add(activSession);
             this.Content = root;
         }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

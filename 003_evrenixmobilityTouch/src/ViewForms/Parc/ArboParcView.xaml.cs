@@ -154,5 +154,9 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
                 return cell;
             });
         }
+	    public void ApplyOnAppearing()
+	    {
+	        OnAppearing();
+	    }
 	}
 }

@@ -264,10 +264,8 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
         /// changes are only handled while the page is visible and the handler is never attached
         /// twice. CurrentElement must be a ParcElementOptionsViewModel, or the cast throws.
         /// </summary>
-        protected override async void OnAppearing()
+        private void AbonnerSelectionElement()
         {
-            base.OnAppearing();
-
             if (BindingContext is FicheParcViewModel viewModel && viewModel.CurrentElement != null)
             {
                 ((ParcElementOptionsViewModel)viewModel.CurrentElement).SelectionChanged += Handle_ParcElementSelectionChanged;

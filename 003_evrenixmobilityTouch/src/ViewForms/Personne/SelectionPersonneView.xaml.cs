@@ -336,5 +336,9 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             // Path alone is enough here.
             return ((IMarkupExtension<FileImageSource>)new FileImageExtension { Path = path }).ProvideValue(null);
         }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

@@ -10,9 +10,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
     public partial class FormBonLivraisonAchatView : ContentPage
     {
-        public FormBonLivraisonAchatView()
+        private void InitialiserPiece2()
         {
-            InitializeComponent();
             var dt = new DataTemplate(() => {
                 var customStacklayout = new CustomTappedStackLayout();
                 // The page's own resources are checked before the application's, so a page style

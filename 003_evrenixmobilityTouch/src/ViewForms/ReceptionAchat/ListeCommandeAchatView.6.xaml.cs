@@ -11,51 +11,6 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
     {
 
         /// <summary>
-        /// Keeps a line's tick in step with the received lines held by the view model. Handles both
-        /// user taps and the programmatic IsChecked writes made below, so it can run again for the
-        /// same checkbox.
-        /// </summary>
-        private void OrderLineCheckBox_CheckedChanged(object sender, CheckedChangedEventArgs e)
-        {
-            var checkbox = (sender as CustomCheckbox);
-            var viewModel = (BindingContext as ListeCommandeAchatViewModel);
-            // orderLine is read before its null check further down. When the checkbox has no
-            // OrderLineReceptionAchatViewModel context, the condition above dereferences it first.
-            var orderLine = (checkbox.BindingContext as OrderLineReceptionAchatViewModel);
-            // Reached for an editable line, or a read-only one that is selected, whose article
-            // already has a received line. The tick is cleared and quantity entry opens for that
-            // line instead of ticking it directly.
-            if ((!checkbox.IsReadOnly || orderLine.IsSelected) && (viewModel != null) && viewModel.FilteredSelectedReceptionLines.Any(rl => rl.OrderLine.ArticleId == orderLine.OrderLine.ArticleId))
-            {
-                orderLine.IsSelected = false;
-                viewModel.SaisirQuantiteCommand.Execute(orderLine);
-            }
-
-            // For a read-only line the tick only mirrors the received data. Whatever the user
-            // tapped, it is set back to what the view model holds.
-            if (checkbox.IsReadOnly && orderLine != null)
-            {
-                // Matches on both the article and the line Id, because several lines can share one
-                // ArticleId.
-                var orderLineRI = viewModel.FilteredSelectedReceptionLines.Where(rl =>
-                    rl.OrderLine.ArticleId == orderLine.OrderLine.ArticleId && rl.OrderLine.Id == orderLine.Id);
-                // Shown as ticked when the received quantity equals the ordered QuantiteCom, or
-                // when the matching received line carries the same QuantiteCom. For example, 5
-                // received against 5 ordered is ticked, and 3 against 5 is not.
-                if (orderLineRI.Any() && (orderLineRI.First().Quantity == orderLine.Order.QuantiteCom || orderLineRI.First().Order.QuantiteCom == orderLine.Order.QuantiteCom))
-                {
-                    // Writing IsChecked raises CheckedChanged again and pushes the value back to
-                    // IsSelected through the two-way binding.
-                    checkbox.IsChecked = true;
-                }
-                else
-                {
-                    checkbox.IsChecked = false;
-                }
-            }
-        }
-
-        /// <summary>
         /// Looks in the page's own resources first, then in the application-wide dictionary. The
         /// indexer throws KeyNotFoundException when a key is in neither.
         /// </summary>

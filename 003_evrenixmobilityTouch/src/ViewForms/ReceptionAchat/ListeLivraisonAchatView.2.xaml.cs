@@ -18,9 +18,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         /// </summary>
         BaseSearchViewModel vm;
 
-        public ListeLivraisonAchatView()
+        private void InitialiserPiece2()
         {
-            InitializeComponent();
 
             vm = (BaseSearchViewModel)BindingContext;
             vm.Page = page;
@@ -281,10 +280,6 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         private async void OnBack(object sender, System.EventArgs e)
         {
            await Navigation.PopAsync(App.DEFAULT_ANIMATED);
-        }        
-
-        private void Search_TextChanged(object sender, TextChangedEventArgs e)
-        {
         }
 
         protected override void OnSizeAllocated(double width, double height)

@@ -12,9 +12,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         /// Page constructor: loads the XAML layout, then replaces the navigation bar's default
         /// title with the custom bar.
         /// </summary>
-        public ListeLivraisonAchatView()
+        private void InitialiserPiece3()
         {
-            InitializeComponent();
 
             // Title must already be set when this runs, so it relies on InitializeComponent having
             // applied the XAML title first; swapping these lines would pass an unset title to the

@@ -16,6 +16,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         public ListeLivraisonAchatView()
         {
             InitializeComponent();
+            InitialiserPiece2();
+            InitialiserPiece3();
         }
 
         protected override void OnBindingContextChanged()

@@ -11,9 +11,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         /// <summary>
         /// Compiled XAML wires named elements and event handlers in InitializeComponent.
         /// </summary>
-        public ListeReceptionnerAchatView()
+        private void InitialiserPiece2()
         {
-            InitializeComponent();
             // Hides the system back arrow, as the XAML also does; the title view supplies its own
             // back button bound to BackCommand, so enabling this would show two.
             NavigationPage.SetHasBackButton(this, false);

@@ -17,6 +17,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         public ListeReceptionnerAchatView()
         {
             InitializeComponent();
+            InitialiserPiece2();
         }
 
         protected override void OnBindingContextChanged()

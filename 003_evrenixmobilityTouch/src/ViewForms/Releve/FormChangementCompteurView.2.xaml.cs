@@ -17,9 +17,8 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
         /// </summary>
         private StackLayout sl_buttons;
 
-        public FormChangementCompteurView()
+        private void InitialiserPiece2()
         {
-			InitializeComponent();
 			// The back button is hidden, so leaving the page goes through BackCommand.
 			NavigationPage.SetHasBackButton(this, false);
 		}

@@ -12,13 +12,6 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
 {
    public partial class FormReleveCompteurView : ContentPage
    {
-      /// <summary>
-      /// Constructor of the meter reading page
-      /// </summary>
-      public FormReleveCompteurView()
-      {
-         InitializeComponent();
-      }
 
       /// <summary>
       /// Check is valid form before completion

@@ -9,8 +9,8 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
 	{
 		FormReleveCompteurViewModel _viewModel => BindingContext as FormReleveCompteurViewModel;
 
-		public FormReleveCompteurView ()
-        {
+		private void InitialiserPiece3()
+		{
 			// Experimental flags must be set before InitializeComponent, since the compiled XAML
 			// may create a CarouselView or IndicatorView that needs them.
 			Device.SetFlags(new[] { "CarouselView_Experimental", "IndicatorView_Experimental" });

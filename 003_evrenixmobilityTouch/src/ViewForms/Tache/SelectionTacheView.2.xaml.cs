@@ -13,9 +13,8 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
     /// </summary>
     public partial class SelectionTacheView : ContentPage, IBasePage
     {
-        public SelectionTacheView ()
-		{
-			InitializeComponent ();
+        private void InitialiserPiece2()
+        {
 
 			ListViewTache.ItemTemplate = new DataTemplate(CreateTacheCell);
 

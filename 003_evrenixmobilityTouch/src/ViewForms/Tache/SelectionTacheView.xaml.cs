@@ -18,6 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
         public SelectionTacheView()
         {
             InitializeComponent();
+            InitialiserPiece2();
         }
 
         protected override void OnBindingContextChanged()

@@ -13,14 +13,5 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
 	public partial class DomainObjectTemplates: global::Xamarin.Forms.ResourceDictionary
 	{
-		/// <summary>
-		/// The XAML is compiled at build time, so markup errors surface when building rather than
-		/// at this constructor.
-		/// </summary>
-		public DomainObjectTemplates() {
-			// Loads the templates declared in the paired XAML into this dictionary; without this
-			// call the dictionary stays empty and template lookups by key fail.
-			this.InitializeComponent();
-		}
 	}
 }

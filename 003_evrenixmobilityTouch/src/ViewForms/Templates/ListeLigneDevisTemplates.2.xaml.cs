@@ -10,7 +10,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ListeLigneDevisTemplates : ResourceDictionary
     {
-        public ListeLigneDevisTemplates()
+        private void InitialiserPiece2()
         {
             // Registers the row template under the key "linker"; every style, colour and converter
             // looked up with this[...] must already be in this dictionary, or the lookup throws

@@ -6,14 +6,5 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ListeLigneDevisTemplates : ResourceDictionary
     {
-        /// <summary>
-        /// Code-behind for a merged dictionary; the row template lives in the XAML under key
-        /// listeFilleDataTemplate.
-        /// </summary>
-        public ListeLigneDevisTemplates()
-        {
-            // Without this call the XAML resources, including the row template, are never loaded.
-            InitializeComponent();
-        }
     }
 }

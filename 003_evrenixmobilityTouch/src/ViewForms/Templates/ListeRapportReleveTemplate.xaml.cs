@@ -13,9 +13,8 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         /// "ListeRelevesTemplate"; it must run after InitializeComponent so that entry is added on
         /// top of whatever the XAML part declares.
         /// </summary>
-        public ListeRapportRelevesTemplates()
+        private void InitialiserPiece()
         {
-            InitializeComponent();
             {
                 // The factory runs once per realised cell, so every view below is new for each row
                 // and none of them is shared between readings.

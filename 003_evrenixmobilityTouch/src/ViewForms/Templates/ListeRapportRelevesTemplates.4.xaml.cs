@@ -24,13 +24,6 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
 	public partial class ListeRapportRelevesTemplates : ResourceDictionary
 	{
-		#region Constructor
-		public ListeRapportRelevesTemplates()
-		{
-			InitializeComponent();
-		}
-		#endregion
-
 		#region Releve template
 		/// <summary>
 		/// Looks in this dictionary first, then in the application resources, so a local key

@@ -11,6 +11,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         {
             // Fills this dictionary with the keyed XAML templates; without it, key lookups fail.
             InitializeComponent();
+            InitialiserPiece();
         }
 
 

@@ -12,7 +12,6 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
 	public partial class ProprieteDescTemplates : ResourceDictionary
 	{
-		public ProprieteDescTemplates () => InitializeComponent();
 
         /// <summary>
         /// Looks in this dictionary first and falls back to the application resources; a key found

@@ -7,7 +7,8 @@ using evrenix.mobility.Touch.Cultures;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates {
 	public partial class ProprieteDescTemplates : ResourceDictionary {
-        public ProprieteDescTemplates() {
+        private void InitialiserPiece4()
+        {
             TemplateLabel = new DataTemplate(() => {
                 // Create the views
                 var sl = new StackLayout {

@@ -10,10 +10,6 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ProprieteDescTemplates : ResourceDictionary
     {
-        public ProprieteDescTemplates() : base()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Looks in this dictionary first and falls back to the application resources. A key found

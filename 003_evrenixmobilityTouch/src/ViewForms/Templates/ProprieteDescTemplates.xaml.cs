@@ -10,6 +10,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         public ProprieteDescTemplates()
         {
             InitializeComponent();
+            InitialiserPiece4();
         }
 
         /// <summary>

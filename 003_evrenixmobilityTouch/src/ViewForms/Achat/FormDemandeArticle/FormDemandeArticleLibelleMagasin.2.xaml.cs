@@ -453,19 +453,5 @@ namespace evrenix.mobility.Touch.ViewForms.Achat.FormDemandeArticle
             frame.Content = LibelleLayout;
             Content = frame;
         }
-
-        void OnLibelleChanged(object sender, TextChangedEventArgs e)
-        {
-            var entry = (Entry)sender;
-
-            entry.Text.ToUpper();
-
-        }
-
-
-        private void Designation_TextChanged(object sender, TextChangedEventArgs e)
-        {
-            var editor = (Editor)sender;
-        }
     }
 }

@@ -325,5 +325,9 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag
                 return Application.Current.Resources[key];
             }
         }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }
