@@ -12,7 +12,7 @@ using Xamarin.CommunityToolkit.UI.Views;
 namespace evrenix.mobility.Touch.ViewForms
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class QRCodePopupView : Popup
+    public partial class QRCodePopupView : Xamarin.CommunityToolkit.UI.Views.Popup
     {
         /// <summary>
         /// Minimum popup size. The popup only grows past this, never shrinks below it.

@@ -71,18 +71,5 @@ namespace evrenix.mobility.Touch.ViewForms.Article
                 return frame;
             });
         }
-
-        /// <summary>
-        /// Looks up the page's own resources first, then the application's, so a key defined on
-        /// this page overrides an application-wide one. Returns null when neither holds the key.
-        /// </summary>
-        private object FindTemplateResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value;
-            return null;
-        }
     }
 }

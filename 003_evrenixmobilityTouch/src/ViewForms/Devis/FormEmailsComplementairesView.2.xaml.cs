@@ -348,16 +348,5 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
             trigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = false });
             return trigger;
         }
-
-        /// <summary>
-        /// Return both runs AddNewEmailCommand through the binding and raises Completed; this then
-        /// selects the whole text so the next typing replaces it. A null Text gives a selection
-        /// length of 0.
-        /// </summary>
-        private void email_Completed(object sender, EventArgs e)
-        {
-            email.CursorPosition = 0;
-            email.SelectionLength = email.Text?.Length ?? 0;
-        }
     }
 }

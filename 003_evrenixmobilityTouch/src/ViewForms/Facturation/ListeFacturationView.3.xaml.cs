@@ -10,27 +10,6 @@ namespace evrenix.mobility.Touch.ViewForms.Facturation
     public partial class ListeFacturationView : ContentPage
     {
 
-        public void OnToggleFacturer(object sender, System.EventArgs e)
-        {
-
-            // Only the "to be billed" stack in the template wires this handler, so the sender is
-            // always that stack.
-            var stackLayout = (CustomTappedStackLayout)sender;
-
-            // Taps on a row whose context is not a FactureDetail are ignored.
-            if (stackLayout.BindingContext is FactureDetail tache)
-            {
-                // Children[1] is the checkbox only because the label is added to this stack before
-                // the checkbox; reordering those adds breaks the cast and makes checkbox null.
-                var checkbox = stackLayout.Children[1] as CheckBox;
-                // Flips the box from the item's current IsAFacturer; the two-way IsChecked binding
-                // then writes the new value back to the item, so the tap and a direct tick stay in
-                // step.
-                checkbox.IsChecked = !tache.IsAFacturer;
-                
-            }
-        }
-
         /// <summary>
         /// Page resources take precedence over application resources for the same key; a key found
         /// in neither throws from the application dictionary.

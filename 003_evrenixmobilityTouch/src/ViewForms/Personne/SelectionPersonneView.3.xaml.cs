@@ -34,27 +34,6 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             }
         }
 
-        #endregion
-
-        #region Templates
-
-        private object FindResource(string key)
-        {
-            // Page resources are checked before application resources, so a key defined on the
-            // page overrides the application-wide one. A missing key returns null.
-            if (Resources != null && Resources.TryGetValue(key, out object value))
-            {
-                return value;
-            }
-
-            if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            return null;
-        }
-
         private DataTemplate CreateServiceTemplate()
         {
             return new DataTemplate(() =>

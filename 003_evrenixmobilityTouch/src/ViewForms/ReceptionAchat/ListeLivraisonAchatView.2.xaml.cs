@@ -293,11 +293,6 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
             SearchZone.HeightRequest = heightSearch;
             SearchZone.Padding = new Thickness(0, -heightSearch, 0, 0);
         }
-
-        private void OnVisibleSearch(object sender, System.EventArgs e)
-        {
-            search.Focus();
-        }
         #endregion
     }
 }

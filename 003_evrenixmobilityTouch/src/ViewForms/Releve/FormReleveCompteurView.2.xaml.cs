@@ -16,7 +16,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
       /// <summary>
       /// Check is valid form before completion
       /// </summary>
-      protected async override Task<bool> IsValidBeforeCompleteForm()
+      protected async Task<bool> IsValidBeforeCompleteForm()
       {
          // Anomalie obligatoire quand le compteur n'a pas de valeur lue
          if (_currentViewModel.IsCompteur

@@ -10,8 +10,7 @@ using System.ComponentModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static evrenix.mobility.Touch.Converters.Required_Converters;
-using TypePropriete = ZenriVan.Data.Referentiel.CodeLibelles.TypePropriete;
+using evrenix.mobility.Touch.Converters.Required_Converters;
 
 namespace evrenix.mobility.Touch.ViewForms.Releve
 {
@@ -21,6 +20,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormReleveLibreView : ContentPage, IBasePage
     {
+        private static data.Referentiel.CCodeLibelle.CTypePropriete TypePropriete => data.Referentiel.CodeLibelles.TypePropriete;
         // Ce qui permet d'être sûr que le ViewModel existe
         FormReleveLibreViewModel _currentViewModel = new FormReleveLibreViewModel();
 

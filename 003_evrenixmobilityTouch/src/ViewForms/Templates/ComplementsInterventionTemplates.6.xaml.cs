@@ -5,17 +5,6 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ComplementsInterventionTemplates : ResourceDictionary
     {
-        /// <summary>
-        /// Looks in this dictionary first, then in the application resources. The application
-        /// indexer throws KeyNotFoundException when neither has the key. Callers cast the result,
-        /// so a resource of another type throws InvalidCastException.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
-        }
 
         /// <summary>
         /// Builds the card for one decimal field. All bindings resolve against the card's

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates {
-    [XamlFilePath ("ViewForms\\Templates\\ListeGeolocalisationTemplates.xaml")]
     public partial class ListeGeolocalisationTemplates : ResourceDictionary {
         private sealed partial class GeolocalisationItemTemplate {
             /// <summary>

@@ -11,17 +11,6 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     public partial class ProprieteDescTemplates : ResourceDictionary
     {
 
-        /// <summary>
-        /// Looks in this dictionary first and falls back to the application resources. A key found
-        /// in neither throws from the application indexer.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
-        }
-
         private View LoadDecimalTemplate()
         {
             var container = new StackLayout
