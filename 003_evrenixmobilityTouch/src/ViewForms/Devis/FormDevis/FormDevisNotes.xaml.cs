@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using evrenix.mobility.Touch.ViewModels.Devis;
+
+namespace evrenix.mobility.Touch.ViewForms.Devis.FormDevis
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FormDevisNotes : ContentView
+    {
+        public FormDevisNotes(FormDevisViewModel vm)
+        {
+            InitializeComponent();
+        }
+    }
+}
