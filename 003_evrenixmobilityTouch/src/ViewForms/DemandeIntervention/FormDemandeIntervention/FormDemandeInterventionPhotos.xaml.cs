@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeIntervention;
+
+namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeIntervention
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FormDemandeInterventionPhotos : ContentView
+    {
+        public FormDemandeInterventionPhotos(FormCreateDemandeInterventionViewModel vm)
+        {
+            InitializeComponent();
+            BindingContext = vm;
+        }
+    }
+}
