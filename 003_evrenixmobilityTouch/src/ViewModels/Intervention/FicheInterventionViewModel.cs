@@ -12,6 +12,7 @@ using evrenix.mobility.Touch.ViewForms.Agenda;
 using evrenix.mobility.Touch.ViewForms.Article;
 using evrenix.mobility.Touch.ViewForms.Intervention;
 using evrenix.mobility.Touch.ViewForms.Intervention.Modals;
+using evrenix.mobility.Touch.ViewForms.OperationMaintenance;
 using evrenix.mobility.Touch.ViewForms.Parc;
 using evrenix.mobility.Touch.ViewForms.Pointage;
 using evrenix.mobility.Touch.ViewModels.Achat;

@@ -1,0 +1,19 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace evrenix.mobility.Touch.ViewForms.OperationMaintenance
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SelectionOperationMaintenanceView : ContentPage, IBasePage
+    {
+        public SelectionOperationMaintenanceView()
+        {
+            InitializeComponent();
+        }
+
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
+    }
+}
