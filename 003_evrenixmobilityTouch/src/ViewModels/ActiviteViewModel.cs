@@ -123,8 +123,8 @@ namespace evrenix.mobility.Touch.ViewModels
 				// Labels are never written back. Each linked record is fetched again from its id
 				// through DomainObjectFactory, so only the id fields decide what the record points
 				// to.
-				Entity.TypeActivite = DomainObjectFactory.GetObject<CodeLibelle>(TypeActivite);
-				Entity.Site = DomainObjectFactory.GetObject<Etablissement>(Site);
+				Entity.TypeActivite = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeActivite);
+				Entity.Site = DomainObjectFactory.GetObject<dao.Etablissement>(Site);
 				Entity.Couleur = DomainObjectFactory.GetObject<CouleurPlanning>(Couleur);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;

@@ -246,8 +246,8 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.SuiviParLot = SuiviParLot;
 				Entity.SitesUtilisateurs = SitesUtilisateurs;
 				Entity.Stocke = Stocke;
-				Entity.Fabricant = DomainObjectFactory.GetObject<Etablissement>(Fabricant);
-				Entity.TypeArticle = DomainObjectFactory.GetObject<CodeLibelle>(TypeArticle);
+				Entity.Fabricant = DomainObjectFactory.GetObject<dao.Etablissement>(Fabricant);
+				Entity.TypeArticle = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeArticle);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 			}

@@ -81,7 +81,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.Note = Note;
                 // The parent is rebuilt from the id alone. Changing Parent without updating
                 // ParentLibelle leaves the label showing the old parent.
-                Entity.Parent = DomainObjectFactory.GetObject<CodeLibelle>(Parent);
+                Entity.Parent = DomainObjectFactory.GetObject<dao.CodeLibelle>(Parent);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;
             }

@@ -492,21 +492,21 @@ namespace evrenix.mobility.Touch.ViewModels
 				// The type argument has to match what each Entity property holds. Incoterm is read
 				// as CodeLibelle, and SiteGestionnaire, AdresseLivraison and Client are read as
 				// Etablissement rather than a type of their own.
-				Entity.ResponsableAffaire = DomainObjectFactory.GetObject<Personne>(ResponsableAffaire); 
-				Entity.InterlocuteurTechnique = DomainObjectFactory.GetObject<Personne>(InterlocuteurTechnique); 
-				Entity.InterlocuteurAchat = DomainObjectFactory.GetObject<Personne>(InterlocuteurAchat); 
-				Entity.Commercial = DomainObjectFactory.GetObject<Personne>(Commercial); 
+				Entity.ResponsableAffaire = DomainObjectFactory.GetObject<dao.Personne>(ResponsableAffaire); 
+				Entity.InterlocuteurTechnique = DomainObjectFactory.GetObject<dao.Personne>(InterlocuteurTechnique); 
+				Entity.InterlocuteurAchat = DomainObjectFactory.GetObject<dao.Personne>(InterlocuteurAchat); 
+				Entity.Commercial = DomainObjectFactory.GetObject<dao.Personne>(Commercial); 
 				Entity.Devise = DomainObjectFactory.GetObject<Devise>(Devise); 
-				Entity.Incoterm = DomainObjectFactory.GetObject<CodeLibelle>(Incoterm); 
+				Entity.Incoterm = DomainObjectFactory.GetObject<dao.CodeLibelle>(Incoterm); 
 				Entity.ConditionsPaiement = DomainObjectFactory.GetObject<ConditionPaiement>(ConditionsPaiement); 
-				Entity.SiteGestionnaire = DomainObjectFactory.GetObject<Etablissement>(SiteGestionnaire); 
-				Entity.AdresseLivraison = DomainObjectFactory.GetObject<Etablissement>(AdresseLivraison); 
-				Entity.Client = DomainObjectFactory.GetObject<Etablissement>(Client); 
-				Entity.CMDVCREEE_Qui = DomainObjectFactory.GetObject<Personne>(CMDVCREEE_Qui); 
-				Entity.CMDVARE_Qui = DomainObjectFactory.GetObject<Personne>(CMDVARE_Qui); 
-				Entity.CMDVENCOUR_Qui = DomainObjectFactory.GetObject<Personne>(CMDVENCOUR_Qui); 
-				Entity.CMDVSM_Qui = DomainObjectFactory.GetObject<Personne>(CMDVSM_Qui); 
-				Entity.CMDVSR_Qui = DomainObjectFactory.GetObject<Personne>(CMDVSR_Qui);
+				Entity.SiteGestionnaire = DomainObjectFactory.GetObject<dao.Etablissement>(SiteGestionnaire); 
+				Entity.AdresseLivraison = DomainObjectFactory.GetObject<dao.Etablissement>(AdresseLivraison); 
+				Entity.Client = DomainObjectFactory.GetObject<dao.Etablissement>(Client); 
+				Entity.CMDVCREEE_Qui = DomainObjectFactory.GetObject<dao.Personne>(CMDVCREEE_Qui); 
+				Entity.CMDVARE_Qui = DomainObjectFactory.GetObject<dao.Personne>(CMDVARE_Qui); 
+				Entity.CMDVENCOUR_Qui = DomainObjectFactory.GetObject<dao.Personne>(CMDVENCOUR_Qui); 
+				Entity.CMDVSM_Qui = DomainObjectFactory.GetObject<dao.Personne>(CMDVSM_Qui); 
+				Entity.CMDVSR_Qui = DomainObjectFactory.GetObject<dao.Personne>(CMDVSR_Qui);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 			}

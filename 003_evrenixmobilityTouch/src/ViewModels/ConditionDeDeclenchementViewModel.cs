@@ -554,15 +554,15 @@ namespace evrenix.mobility.Touch.ViewModels
 				// Each reference is rebuilt from its id through DomainObjectFactory. The *Libelle
 				// properties are never written back, so the id is the only thing that decides what
 				// is saved.
-				this.Entity.Cible = dao.DomainObjectFactory.GetObject<OperationMaintenance>(Cible);
-				this.Entity.Combientieme = dao.DomainObjectFactory.GetObject<CodeLibelle>(Combientieme);
-				this.Entity.CompteurMesure = dao.DomainObjectFactory.GetObject<CompteurMesure>(CompteurMesure);
+				this.Entity.Cible = dao.DomainObjectFactory.GetObject<dao.OperationMaintenance>(Cible);
+				this.Entity.Combientieme = dao.DomainObjectFactory.GetObject<dao.CodeLibelle>(Combientieme);
+				this.Entity.CompteurMesure = dao.DomainObjectFactory.GetObject<dao.CompteurMesure>(CompteurMesure);
 				// The template condition has the same type as the entity being edited.
 				this.Entity.ConditionModele = dao.DomainObjectFactory.GetObject<ConditionDeDeclenchement>(ConditionModele);
-				this.Entity.JourDeSemaine = dao.DomainObjectFactory.GetObject<CodeLibelle>(JourDeSemaine);
-				this.Entity.Mois = dao.DomainObjectFactory.GetObject<CodeLibelle>(Mois);
-				this.Entity.TypeConditionDeclenchement = dao.DomainObjectFactory.GetObject<CodeLibelle>(TypeConditionDeclenchement);
-				this.Entity.UniteCalendaire = dao.DomainObjectFactory.GetObject<CodeLibelle>(UniteCalendaire);
+				this.Entity.JourDeSemaine = dao.DomainObjectFactory.GetObject<dao.CodeLibelle>(JourDeSemaine);
+				this.Entity.Mois = dao.DomainObjectFactory.GetObject<dao.CodeLibelle>(Mois);
+				this.Entity.TypeConditionDeclenchement = dao.DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeConditionDeclenchement);
+				this.Entity.UniteCalendaire = dao.DomainObjectFactory.GetObject<dao.CodeLibelle>(UniteCalendaire);
 				this.Entity.DateDerniereSynchro = DateDerniereSynchro;
 				this.Entity.Libelle = Libelle;
 			}

@@ -142,9 +142,9 @@ namespace evrenix.mobility.Touch.ViewModels
                 // Only the id properties are written back, each turned into a reference through
                 // DomainObjectFactory. The label properties are display values and are never
                 // saved.
-                Entity.Operation = DomainObjectFactory.GetObject<OperationMaintenance>(Operation);
+                Entity.Operation = DomainObjectFactory.GetObject<dao.OperationMaintenance>(Operation);
                 Entity.Note = Note;
-                Entity.TypeConsigne = DomainObjectFactory.GetObject<CodeLibelle>(TypeConsigne);
+                Entity.TypeConsigne = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeConsigne);
                 Entity.Perspective = DomainObjectFactory.GetObject<ElementPerspective>(Perspective);
                 Entity.Pictogramme = Pictogramme;
                 Entity.Consigne = DomainObjectFactory.GetObject<Consigne>(Consigne);

@@ -143,7 +143,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 // are never written back.
                 Entity.Parc = DomainObjectFactory.GetObject<ElementParc>(this.Parc);
                 Entity.Note = Note;
-                Entity.TypeConsigne = DomainObjectFactory.GetObject<CodeLibelle>(TypeConsigne);
+                Entity.TypeConsigne = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeConsigne);
                 Entity.CodeSite = CodeSite;
                 Entity.Consigne = DomainObjectFactory.GetObject<Consigne>(Consigne);
                 Entity.Pictogramme = Pictogramme;

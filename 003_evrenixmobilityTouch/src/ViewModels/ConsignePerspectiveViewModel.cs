@@ -126,7 +126,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.Note = Note;
                 // Each link is looked up again from its edited id. The labels shown on screen are
                 // not written back.
-                Entity.TypeConsigne = DomainObjectFactory.GetObject<CodeLibelle>(TypeConsigne);
+                Entity.TypeConsigne = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeConsigne);
                 Entity.Perspective = DomainObjectFactory.GetObject<ElementPerspective>(Perspective);
                 Entity.Pictogramme = Pictogramme;
                 Entity.Consigne = DomainObjectFactory.GetObject<Consigne>(Consigne);

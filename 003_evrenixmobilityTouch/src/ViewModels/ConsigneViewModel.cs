@@ -88,7 +88,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.Note = Note;
                 // The type link is rebuilt from the edited id. TypeConsigneLibelle is not written
                 // back.
-                Entity.TypeConsigne = DomainObjectFactory.GetObject<CodeLibelle>(TypeConsigne);
+                Entity.TypeConsigne = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeConsigne);
                 Entity.Pictogramme = Pictogramme;
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;

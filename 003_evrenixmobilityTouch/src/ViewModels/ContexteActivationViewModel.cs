@@ -139,8 +139,8 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.ConsignePerspective = DomainObjectFactory.GetObject<ConsignePerspective>(ConsignePerspective);
                 // The activation type and the alerted entity are both code/label pairs, looked up
                 // by id in the same way.
-                Entity.TypeActivationConsigne = DomainObjectFactory.GetObject<CodeLibelle>(TypeActivationConsigne);
-                Entity.EntiteAlerteeConsigne = DomainObjectFactory.GetObject<CodeLibelle>(EntiteAlerteeConsigne);
+                Entity.TypeActivationConsigne = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeActivationConsigne);
+                Entity.EntiteAlerteeConsigne = DomainObjectFactory.GetObject<dao.CodeLibelle>(EntiteAlerteeConsigne);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;
             }

@@ -111,8 +111,8 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.Couleur = Couleur;
 				// Only the id strings are written back, turned into the type and site objects by
 				// DomainObjectFactory; the two label properties are never copied to the entity.
-				Entity.TypeCouleur = DomainObjectFactory.GetObject<CodeLibelle>(TypeCouleur);
-				Entity.Site = DomainObjectFactory.GetObject<Etablissement>(Site);
+				Entity.TypeCouleur = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeCouleur);
+				Entity.Site = DomainObjectFactory.GetObject<dao.Etablissement>(Site);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 			}

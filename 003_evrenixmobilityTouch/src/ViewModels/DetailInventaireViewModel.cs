@@ -181,7 +181,7 @@ namespace evrenix.mobility.Touch.ViewModels
 		{
 			if (Entity != null) 
 			{
-		      	Entity.Article = DomainObjectFactory.GetObject<Article>(Article);
+		      	Entity.Article = DomainObjectFactory.GetObject<dao.Article>(Article);
 	            Entity.Emplacement = Emplacement;
 	            Entity.QuantiteStock = QuantiteStock;
 	            Entity.QuantiteReelle = QuantiteReelle;

@@ -237,22 +237,22 @@ namespace evrenix.mobility.Touch.ViewModels
                 // Each reference is rebuilt from its id through DomainObjectFactory. The Libelle
                 // display fields are never written back, so editing only a label does not change
                 // the quote.
-                Entity.Client = DomainObjectFactory.GetObject<Etablissement>(Client);
+                Entity.Client = DomainObjectFactory.GetObject<dao.Etablissement>(Client);
                 // CauseRefus, ModeReglement, Incoterm, TypeDevis and ServiceEquipeVendeur all
                 // resolve to CodeLibelle, so only the id tells them apart.
-                Entity.CauseRefus = DomainObjectFactory.GetObject<CodeLibelle>(CauseRefus);
+                Entity.CauseRefus = DomainObjectFactory.GetObject<dao.CodeLibelle>(CauseRefus);
                 Entity.ConditionsPaiement = DomainObjectFactory.GetObject<ConditionPaiement>(ConditionsPaiement);
-                Entity.ModeReglement = DomainObjectFactory.GetObject<CodeLibelle>(ModeReglement);
-                Entity.Incoterm = DomainObjectFactory.GetObject<CodeLibelle>(Incoterm);
+                Entity.ModeReglement = DomainObjectFactory.GetObject<dao.CodeLibelle>(ModeReglement);
+                Entity.Incoterm = DomainObjectFactory.GetObject<dao.CodeLibelle>(Incoterm);
                 Entity.Devise = DomainObjectFactory.GetObject<Devise>(Devise);
-                Entity.Opportunite = DomainObjectFactory.GetObject<SectionBudgetaire>(Opportunite);
-                Entity.TypeDevis = DomainObjectFactory.GetObject<CodeLibelle>(TypeDevis);
+                Entity.Opportunite = DomainObjectFactory.GetObject<dao.SectionBudgetaire>(Opportunite);
+                Entity.TypeDevis = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeDevis);
                 Entity.Statut = DomainObjectFactory.GetObject<Statut>(Statut);
                 Entity.SousStatut = DomainObjectFactory.GetObject<SousStatut>(SousStatut);
                 // Interlocuteur and Vendeur both resolve to Personne.
-                Entity.Interlocuteur = DomainObjectFactory.GetObject<Personne>(Interlocuteur);
-                Entity.Vendeur = DomainObjectFactory.GetObject<Personne>(Vendeur);
-                Entity.ServiceEquipeVendeur = DomainObjectFactory.GetObject<CodeLibelle>(ServiceEquipeVendeur);
+                Entity.Interlocuteur = DomainObjectFactory.GetObject<dao.Personne>(Interlocuteur);
+                Entity.Vendeur = DomainObjectFactory.GetObject<dao.Personne>(Vendeur);
+                Entity.ServiceEquipeVendeur = DomainObjectFactory.GetObject<dao.CodeLibelle>(ServiceEquipeVendeur);
                 Entity.Indice = Indice;
                 Entity.RefExterne = RefExterne;
                 // This value comes from the entity in BindToView. If the view never changes it,

@@ -111,7 +111,7 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.DateMaJ = DateMaJ;
 				// The screen holds the type only as its id, so the object is rebuilt from that id
 				// here.
-				Entity.TypeDocument = DomainObjectFactory.GetObject<CodeLibelle>(TypeDocument);
+				Entity.TypeDocument = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeDocument);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 				

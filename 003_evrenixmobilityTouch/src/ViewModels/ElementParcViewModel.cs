@@ -634,22 +634,22 @@ namespace evrenix.mobility.Touch.ViewModels
 			// Linked objects are rebuilt from the id properties only. The labels paired with those
 			// ids are never written back, so changing a label without its id leaves the record's
 			// link unchanged.
-			Entity.TypeElementParc = DomainObjectFactory.GetObject<CodeLibelle>( TypeElementParc ); 
+			Entity.TypeElementParc = DomainObjectFactory.GetObject<dao.CodeLibelle>( TypeElementParc ); 
 			Entity.TechPreferentiel = TechPreferentiel;
-			Entity.Article = DomainObjectFactory.GetObject<Article>( this.Article ); 
+			Entity.Article = DomainObjectFactory.GetObject<dao.Article>( this.Article ); 
 			Entity.SurTechPreferentiel = SurTechPreferentiel;
 			Entity.CodeParc = CodeParc;
 			// Adresse, CentreProfit, Fabricant and Fournisseur all resolve to Etablissement, so
 			// their ids refer to the same kind of record.
-			Entity.Adresse = DomainObjectFactory.GetObject<Etablissement>( Adresse ); 
+			Entity.Adresse = DomainObjectFactory.GetObject<dao.Etablissement>( Adresse ); 
 			Entity.Niveau = Niveau;
-			Entity.OrdonnancementFils = DomainObjectFactory.GetObject<CodeLibelle>( OrdonnancementFils ); 
-			Entity.Criticite = DomainObjectFactory.GetObject<CodeLibelle>( Criticite ); 
-			Entity.EtatInventaire = DomainObjectFactory.GetObject<CodeLibelle>( EtatInventaire ); 
-			Entity.CentreProfit = DomainObjectFactory.GetObject<Etablissement>( CentreProfit ); 
+			Entity.OrdonnancementFils = DomainObjectFactory.GetObject<dao.CodeLibelle>( OrdonnancementFils ); 
+			Entity.Criticite = DomainObjectFactory.GetObject<dao.CodeLibelle>( Criticite ); 
+			Entity.EtatInventaire = DomainObjectFactory.GetObject<dao.CodeLibelle>( EtatInventaire ); 
+			Entity.CentreProfit = DomainObjectFactory.GetObject<dao.Etablissement>( CentreProfit ); 
 			Entity.ContratMaintenance = DomainObjectFactory.GetObject<Contrat>( ContratMaintenance ); 
-			Entity.PersonneResponsable = DomainObjectFactory.GetObject<Personne>( PersonneResponsable ); 
-			Entity.SectionBudgetaireProposee = DomainObjectFactory.GetObject<SectionBudgetaire>( SectionBudgetaireProposee ); 
+			Entity.PersonneResponsable = DomainObjectFactory.GetObject<dao.Personne>( PersonneResponsable ); 
+			Entity.SectionBudgetaireProposee = DomainObjectFactory.GetObject<dao.SectionBudgetaire>( SectionBudgetaireProposee ); 
 			Entity.TauxMarche = TauxMarche;
 			Entity.DateTauxMarche = DateTauxMarche;
 			// The parent is rebuilt as an ElementParc, the same type as this record.
@@ -668,8 +668,8 @@ namespace evrenix.mobility.Touch.ViewModels
 			Entity.NumeroImmo = NumeroImmo;
 			Entity.RefExterne = RefExterne;
 			Entity.ReferenceFabricant = ReferenceFabricant;
-			Entity.Fabricant = DomainObjectFactory.GetObject<Etablissement>( Fabricant ); 
-			Entity.Fournisseur = DomainObjectFactory.GetObject<Etablissement>( Fournisseur ); 
+			Entity.Fabricant = DomainObjectFactory.GetObject<dao.Etablissement>( Fabricant ); 
+			Entity.Fournisseur = DomainObjectFactory.GetObject<dao.Etablissement>( Fournisseur ); 
 			Entity.Image = Image;
 			Entity.ImagePath = ImagePath;
 			Entity.PerspectiveLocalisation = DomainObjectFactory.GetObject<ElementPerspective>( PerspectiveLocalisation ); 

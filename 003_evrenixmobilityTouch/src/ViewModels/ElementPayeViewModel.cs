@@ -168,9 +168,9 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.InterventionObligatoire = InterventionObligatoire;
                 // Only the ids are written back; each reference object is rebuilt from its id, and
                 // the *Libelle display properties are never copied to the entity.
-                Entity.ModeSaisieMontant = DomainObjectFactory.GetObject<CodeLibelle>(ModeSaisieMontant);
-                Entity.TypeElementPaye = DomainObjectFactory.GetObject<CodeLibelle>(TypeElementPaye);
-                Entity.TypeAchatVente = DomainObjectFactory.GetObject<CodeLibelle>(TypeAchatVente);
+                Entity.ModeSaisieMontant = DomainObjectFactory.GetObject<dao.CodeLibelle>(ModeSaisieMontant);
+                Entity.TypeElementPaye = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeElementPaye);
+                Entity.TypeAchatVente = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeAchatVente);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;
             }

@@ -118,7 +118,7 @@ namespace evrenix.mobility.Touch.ViewModels
 				// The parent and type are rebuilt from their ids alone, so PereLibelle and
 				// TypePerspectiveLibelle never reach the record.
 				Entity.Pere = DomainObjectFactory.GetObject<ElementPerspective>(Pere);
-				Entity.TypePerspective = DomainObjectFactory.GetObject<CodeLibelle>(TypePerspective);
+				Entity.TypePerspective = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypePerspective);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 			}

@@ -594,7 +594,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 // whatever the returned object carries. The generic type must match the entity
                 // property. CodeLibelle is used here for the country, and also for the NAF code,
                 // the payment modes and the currency.
-                Entity.Pays = DomainObjectFactory.GetObject<CodeLibelle>(Pays);
+                Entity.Pays = DomainObjectFactory.GetObject<dao.CodeLibelle>(Pays);
                 Entity.Telephone = Telephone;
                 Entity.Fax = Fax;
                 Entity.Latitude = Latitude;
@@ -603,7 +603,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.QteStockHeuresTeleAssistance = QteStockHeuresTeleAssistance;
                 // The five establishment links (client, company, main, group and billing address)
                 // all resolve to Etablissement.
-                Entity.EtablissementClient = DomainObjectFactory.GetObject<Etablissement>(EtablissementClient);
+                Entity.EtablissementClient = DomainObjectFactory.GetObject<dao.Etablissement>(EtablissementClient);
                 Entity.AdresseLivraisonIntervention = AdresseLivraisonIntervention;
                 Entity.AdresseFacturation = AdresseFacturation;
                 Entity.Client = Client;
@@ -614,11 +614,11 @@ namespace evrenix.mobility.Touch.ViewModels
                 // The entity gets the same array instance as the view model, as in BindToView.
                 Entity.Logo = Logo;
                 // This is the only reference resolved as Article.
-                Entity.ArticleMainOeuvre = DomainObjectFactory.GetObject<Article>(ArticleMainOeuvre);
-                Entity.EtablissementSociete = DomainObjectFactory.GetObject<Etablissement>(EtablissementSociete);
-                Entity.EtablissementPrincipal = DomainObjectFactory.GetObject<Etablissement>(EtablissementPrincipal);
-                Entity.EtablissementGroupe = DomainObjectFactory.GetObject<Etablissement>(EtablissementGroupe);
-                Entity.AdresseFacturationClient = DomainObjectFactory.GetObject<Etablissement>(AdresseFacturationClient);
+                Entity.ArticleMainOeuvre = DomainObjectFactory.GetObject<dao.Article>(ArticleMainOeuvre);
+                Entity.EtablissementSociete = DomainObjectFactory.GetObject<dao.Etablissement>(EtablissementSociete);
+                Entity.EtablissementPrincipal = DomainObjectFactory.GetObject<dao.Etablissement>(EtablissementPrincipal);
+                Entity.EtablissementGroupe = DomainObjectFactory.GetObject<dao.Etablissement>(EtablissementGroupe);
+                Entity.AdresseFacturationClient = DomainObjectFactory.GetObject<dao.Etablissement>(AdresseFacturationClient);
                 Entity.ImputDirecteSectionAutorisee = ImputDirecteSectionAutorisee;
                 Entity.ADIArticleStockeAutorise = ADIArticleStockeAutorise;
                 Entity.ImputationDirecteParcAutorisee = ImputationDirecteParcAutorisee;
@@ -626,7 +626,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.NumeroEtablissement = NumeroEtablissement;
                 Entity.NumeroIntraComm = NumeroIntraComm;
                 Entity.NumeroSociete = NumeroSociete;
-                Entity.CodeNAF = DomainObjectFactory.GetObject<CodeLibelle>(CodeNAF);
+                Entity.CodeNAF = DomainObjectFactory.GetObject<dao.CodeLibelle>(CodeNAF);
                 Entity.RefExterne = RefExterne;
                 // The four payment conditions resolve to ConditionPaiement, not to CodeLibelle
                 // like the payment modes below.
@@ -634,13 +634,13 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.ConditionsPaiementClient = DomainObjectFactory.GetObject<ConditionPaiement>(ConditionsPaiementClient);
                 Entity.ConditionsPaiementFour = DomainObjectFactory.GetObject<ConditionPaiement>(ConditionsPaiementFour);
                 Entity.ConditionsPaiementGest = DomainObjectFactory.GetObject<ConditionPaiement>(ConditionsPaiementGest);
-                Entity.ModeReglementAchat = DomainObjectFactory.GetObject<CodeLibelle>(ModeReglementAchat);
-                Entity.ModeReglementClient = DomainObjectFactory.GetObject<CodeLibelle>(ModeReglementClient);
-                Entity.ModeReglementFournisseur = DomainObjectFactory.GetObject<CodeLibelle>(ModeReglementFournisseur);
-                Entity.ModeReglementGestionnaire = DomainObjectFactory.GetObject<CodeLibelle>(ModeReglementGestionnaire);
+                Entity.ModeReglementAchat = DomainObjectFactory.GetObject<dao.CodeLibelle>(ModeReglementAchat);
+                Entity.ModeReglementClient = DomainObjectFactory.GetObject<dao.CodeLibelle>(ModeReglementClient);
+                Entity.ModeReglementFournisseur = DomainObjectFactory.GetObject<dao.CodeLibelle>(ModeReglementFournisseur);
+                Entity.ModeReglementGestionnaire = DomainObjectFactory.GetObject<dao.CodeLibelle>(ModeReglementGestionnaire);
                 // This is the only reference resolved as SectionBudgetaire.
-                Entity.SectionBudgetaireRegul = DomainObjectFactory.GetObject<SectionBudgetaire>(SectionBudgetaireRegul);
-                Entity.DeviseFournisseur = DomainObjectFactory.GetObject<CodeLibelle>(DeviseFournisseur);
+                Entity.SectionBudgetaireRegul = DomainObjectFactory.GetObject<dao.SectionBudgetaire>(SectionBudgetaireRegul);
+                Entity.DeviseFournisseur = DomainObjectFactory.GetObject<dao.CodeLibelle>(DeviseFournisseur);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 // Libelle is the record's own label and is copied both ways, unlike the XxxLibelle
                 // display labels, which only flow to the view.

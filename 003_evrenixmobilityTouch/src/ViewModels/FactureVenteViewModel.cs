@@ -344,8 +344,8 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.MontantTTC = MontantTTC;
                 Entity.Note = Note;
                 Entity.Avoir = Avoir;
-                Entity.ModeReglement = DomainObjectFactory.GetObject<CodeLibelle>(ModeReglement);
-                Entity.Client = DomainObjectFactory.GetObject<Etablissement>(Client);
+                Entity.ModeReglement = DomainObjectFactory.GetObject<dao.CodeLibelle>(ModeReglement);
+                Entity.Client = DomainObjectFactory.GetObject<dao.Etablissement>(Client);
                 Entity.RefExterne = RefExterne;
                 Entity.DateTransfert = DateTransfert;
                 Entity.DateDerniereSynchro = DateDerniereSynchro;

@@ -145,7 +145,7 @@ namespace evrenix.mobility.Touch.ViewModels
         private dao.Intervention _parentObject = null;
         private string _defaultStatut = string.Empty;
         private ObservableCollectionFast<ModelItem> _statutDataSource = new ObservableCollectionFast<ModelItem>();
-        private ObservableCollectionFast<dao.CodeLibelle> _causeNonRealisationDataSource = new ObservableCollectionFast<CodeLibelle>();
+        private ObservableCollectionFast<dao.CodeLibelle> _causeNonRealisationDataSource = new ObservableCollectionFast<dao.CodeLibelle>();
         private int _statutTacheInterventionIndex = -1;
         private int _causeNonRealisationIndex = -1;
         private bool _persoLoaded = false;
@@ -267,10 +267,10 @@ namespace evrenix.mobility.Touch.ViewModels
         {
             await Task.Run(() =>
             {
-                var lstCauseNonRealisation = new List<CodeLibelle>();
+                var lstCauseNonRealisation = new List<dao.CodeLibelle>();
                 int index = -1;
                 var source = engine.Sync.GetCodesLibelle(SCodeClasse.CL_NON_REALIS_TACHE);
-                foreach (CodeLibelle causeNonRealisation in source)
+                foreach (dao.CodeLibelle causeNonRealisation in source)
                 {
                     lstCauseNonRealisation.Add(causeNonRealisation);
                     // The saved cause is matched by Id to preselect it; if there is no match, the
@@ -284,7 +284,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 {
                     Personnalisation.CauseNonRealisation.ReadOnly = true;
                 }
-                CauseNonRealisationDataSource = new ObservableCollectionFast<CodeLibelle>(lstCauseNonRealisation);
+                CauseNonRealisationDataSource = new ObservableCollectionFast<dao.CodeLibelle>(lstCauseNonRealisation);
                 CauseNonRealisationIndex = index;
             });
         }

@@ -226,9 +226,9 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.ConsigneProchainReleve = ConsigneProchainReleve;
 				Entity.MatriculeAppareil = MatriculeAppareil;
 				Entity.Lieu = Lieu;
-				Entity.Intervention = DomainObjectFactory.GetObject<Intervention>(Intervention);
+				Entity.Intervention = DomainObjectFactory.GetObject<dao.Intervention>(Intervention);
 				Entity.Rapport = DomainObjectFactory.GetObject<RapportReleve>(Rapport);
-				Entity.CompteurMesure = DomainObjectFactory.GetObject<CompteurMesure>(CompteurMesure);
+				Entity.CompteurMesure = DomainObjectFactory.GetObject<dao.CompteurMesure>(CompteurMesure);
 				Entity.ProprieteDesc = DomainObjectFactory.GetObject<ProprieteDesc>(ProprieteDesc);
 				Entity.NatureReleve = DomainObjectFactory.GetObject<NatureReleve>(NatureReleve);
 				Entity.AnomalieReleve = DomainObjectFactory.GetObject<AnomalieReleve>(AnomalieReleve);

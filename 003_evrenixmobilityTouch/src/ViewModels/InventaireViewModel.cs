@@ -113,7 +113,7 @@ namespace evrenix.mobility.Touch.ViewModels
 			{
 				// References are rebuilt from the ids held here. The label properties are
 				// display-only and are never written back.
-				Entity.ImputationEtablissement = DomainObjectFactory.GetObject<Etablissement>(ImputationEtablissement);
+				Entity.ImputationEtablissement = DomainObjectFactory.GetObject<dao.Etablissement>(ImputationEtablissement);
 				Entity.Statut = DomainObjectFactory.GetObject<Statut>(Statut);
 				Entity.SousStatut = DomainObjectFactory.GetObject<SousStatut>(SousStatut);
 				Entity.Description = Description;

@@ -310,28 +310,28 @@ namespace evrenix.mobility.Touch.ViewModels
                 this.Entity.Regularisee = this.Regularisee;
                 this.Entity.FigeeDate = this.FigeeDate;
                 this.Entity.FigeePersonne = this.FigeePersonne;
-				this.Entity.ImputationPersonne = DomainObjectFactory.GetObject<Personne>(this.ImputationPersonne);
+				this.Entity.ImputationPersonne = DomainObjectFactory.GetObject<dao.Personne>(this.ImputationPersonne);
 				this.Entity.Ressource = DomainObjectFactory.GetObject<Ressource>(this.Ressource);
-				this.Entity.ImputationIntervention = DomainObjectFactory.GetObject<Intervention>(this.ImputationIntervention);
-				this.Entity.ImputationActivite = DomainObjectFactory.GetObject<Activite>(this.ImputationActivite);
+				this.Entity.ImputationIntervention = DomainObjectFactory.GetObject<dao.Intervention>(this.ImputationIntervention);
+				this.Entity.ImputationActivite = DomainObjectFactory.GetObject<dao.Activite>(this.ImputationActivite);
 				this.Entity.ImputationParc = DomainObjectFactory.GetObject<ElementParc>(this.ImputationParc);
 				this.Entity.ElementPaye = DomainObjectFactory.GetObject<ElementPaye>(this.ElementPaye);
 				// ImputationAdresseItv, ImputationSociete, ImputationEtablissement and
 				// ImputationClient are all resolved as Etablissement, so each of their ids is
 				// looked up as an Etablissement.
-				this.Entity.ImputationAdresseItv = DomainObjectFactory.GetObject<Etablissement>(this.ImputationAdresseItv);
-				this.Entity.ImputationSociete = DomainObjectFactory.GetObject<Etablissement>(this.ImputationSociete);
-				this.Entity.ImputationEtablissement = DomainObjectFactory.GetObject<Etablissement>(this.ImputationEtablissement);
-				this.Entity.ImputationClient = DomainObjectFactory.GetObject<Etablissement>(this.ImputationClient);
+				this.Entity.ImputationAdresseItv = DomainObjectFactory.GetObject<dao.Etablissement>(this.ImputationAdresseItv);
+				this.Entity.ImputationSociete = DomainObjectFactory.GetObject<dao.Etablissement>(this.ImputationSociete);
+				this.Entity.ImputationEtablissement = DomainObjectFactory.GetObject<dao.Etablissement>(this.ImputationEtablissement);
+				this.Entity.ImputationClient = DomainObjectFactory.GetObject<dao.Etablissement>(this.ImputationClient);
 				// TypeMouvement, SensStock and TypeAchatVente all resolve to CodeLibelle, so the
 				// requested type does not tell them apart; only the id does.
-				this.Entity.TypeMouvement = DomainObjectFactory.GetObject<CodeLibelle>(this.TypeMouvement);
-				this.Entity.SensStock = DomainObjectFactory.GetObject<CodeLibelle>(this.SensStock);
-				this.Entity.TypeAchatVente = DomainObjectFactory.GetObject<CodeLibelle>(this.TypeAchatVente);
+				this.Entity.TypeMouvement = DomainObjectFactory.GetObject<dao.CodeLibelle>(this.TypeMouvement);
+				this.Entity.SensStock = DomainObjectFactory.GetObject<dao.CodeLibelle>(this.SensStock);
+				this.Entity.TypeAchatVente = DomainObjectFactory.GetObject<dao.CodeLibelle>(this.TypeAchatVente);
 				// Etat is resolved as EtatPointage, not as CodeLibelle like the three lines above.
 				this.Entity.Etat = DomainObjectFactory.GetObject<EtatPointage>(this.Etat);
-				this.Entity.ImputationSectionBudgetaire = DomainObjectFactory.GetObject<SectionBudgetaire>(this.ImputationSectionBudgetaire);
-				this.Entity.Article = DomainObjectFactory.GetObject<Article>(this.Article);
+				this.Entity.ImputationSectionBudgetaire = DomainObjectFactory.GetObject<dao.SectionBudgetaire>(this.ImputationSectionBudgetaire);
+				this.Entity.Article = DomainObjectFactory.GetObject<dao.Article>(this.Article);
 				this.Entity.Magasin = DomainObjectFactory.GetObject<Magasin>(this.Magasin);
 				this.Entity.UniteAchatVente = DomainObjectFactory.GetObject<UniteGestion>(this.UniteAchatVente);
 				this.Entity.DSM = DomainObjectFactory.GetObject<DemandeSortieMagasin>(this.DSM);

@@ -154,25 +154,25 @@ namespace evrenix.mobility.Touch.ViewModels
             {
 				// Links are rebuilt from the screen ids through DomainObjectFactory. The label
 				// properties are never written back, so any change made to them is lost.
-				Entity.Fournisseur = DomainObjectFactory.GetObject<Etablissement>(Fournisseur);
+				Entity.Fournisseur = DomainObjectFactory.GetObject<dao.Etablissement>(Fournisseur);
 				Entity.ReferenceBL = ReferenceBL;
 				Entity.DateLivraison = DateLivraison;
 				Entity.Note = Note;
-				Entity.Receptionneur = DomainObjectFactory.GetObject<Personne>(Receptionneur);
+				Entity.Receptionneur = DomainObjectFactory.GetObject<dao.Personne>(Receptionneur);
 				Entity.Statut = DomainObjectFactory.GetObject<Statut>(Statut);
 				Entity.SousStatut = DomainObjectFactory.GetObject<SousStatut>(SousStatut);
 				Entity.Retour = Retour;
 				Entity.RefExterne = RefExterne;
 				Entity.DateTransfert = DateTransfert;
 				Entity.Devise = DomainObjectFactory.GetObject<Devise>(Devise);
-				Entity.SiteGestionnaire = DomainObjectFactory.GetObject<Etablissement>(SiteGestionnaire);
+				Entity.SiteGestionnaire = DomainObjectFactory.GetObject<dao.Etablissement>(SiteGestionnaire);
 				Entity.Montant = Montant;
 				Entity.MontantDevise = MontantDevise;
 				Entity.TauxDevise = TauxDevise;
-				Entity.LIVAVALIDEE_Qui = DomainObjectFactory.GetObject<Personne>(LIVAVALIDEE_Qui);
-				Entity.LIVACREEE_Qui = DomainObjectFactory.GetObject<Personne>(LIVACREEE_Qui);
-				Entity.LIVASOLDM_Qui = DomainObjectFactory.GetObject<Personne>(LIVASOLDM_Qui);
-				Entity.LIVASOLDF_Qui = DomainObjectFactory.GetObject<Personne>(LIVASOLDF_Qui);
+				Entity.LIVAVALIDEE_Qui = DomainObjectFactory.GetObject<dao.Personne>(LIVAVALIDEE_Qui);
+				Entity.LIVACREEE_Qui = DomainObjectFactory.GetObject<dao.Personne>(LIVACREEE_Qui);
+				Entity.LIVASOLDM_Qui = DomainObjectFactory.GetObject<dao.Personne>(LIVASOLDM_Qui);
+				Entity.LIVASOLDF_Qui = DomainObjectFactory.GetObject<dao.Personne>(LIVASOLDF_Qui);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
             }

@@ -180,13 +180,13 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.RefExterne = RefExterne;
 				Entity.DateTransfert = DateTransfert;
 				Entity.Devise = DomainObjectFactory.GetObject<Devise>(Devise);
-				Entity.SiteGestionnaire = DomainObjectFactory.GetObject<Etablissement>(SiteGestionnaire);
+				Entity.SiteGestionnaire = DomainObjectFactory.GetObject<dao.Etablissement>(SiteGestionnaire);
 				Entity.Montant = Montant;
 				Entity.MontantDevise = MontantDevise;
 				Entity.TauxDevise = TauxDevise;
-				Entity.LIVVVALIDEE_Qui = DomainObjectFactory.GetObject<Personne>(LIVVVALIDEE_Qui);
-				Entity.LIVVCREEE_Qui = DomainObjectFactory.GetObject<Personne>(LIVVCREEE_Qui);
-				Entity.LIVVSOLDM_Qui = DomainObjectFactory.GetObject<Personne>(LIVVSOLDM_Qui);
+				Entity.LIVVVALIDEE_Qui = DomainObjectFactory.GetObject<dao.Personne>(LIVVVALIDEE_Qui);
+				Entity.LIVVCREEE_Qui = DomainObjectFactory.GetObject<dao.Personne>(LIVVCREEE_Qui);
+				Entity.LIVVSOLDM_Qui = DomainObjectFactory.GetObject<dao.Personne>(LIVVSOLDM_Qui);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 			}

@@ -75,8 +75,8 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.Code = Code;
 				// Only the ids go back, turned into Etablissement objects. The labels stay
 				// display-only.
-				Entity.ImputationEtablissement = DomainObjectFactory.GetObject<Etablissement>(ImputationEtablissement);
-				Entity.LieuDeLivraison = DomainObjectFactory.GetObject<Etablissement>(LieuDeLivraison);
+				Entity.ImputationEtablissement = DomainObjectFactory.GetObject<dao.Etablissement>(ImputationEtablissement);
+				Entity.LieuDeLivraison = DomainObjectFactory.GetObject<dao.Etablissement>(LieuDeLivraison);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
             }

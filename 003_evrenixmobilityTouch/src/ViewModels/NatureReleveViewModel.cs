@@ -79,7 +79,7 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.ReleveObligatoire = ReleveObligatoire;
 				Entity.DuplicationRapport = DuplicationRapport;
 				// Only the id goes back, as a CodeLibelle. The label is not written.
-				Entity.TypeConsigne = DomainObjectFactory.GetObject<CodeLibelle>(TypeConsigne);
+				Entity.TypeConsigne = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeConsigne);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
             }

@@ -121,9 +121,9 @@ namespace evrenix.mobility.Touch.ViewModels
 
 			// Each cast yields null unless the entity has that type. LoadPDF tries them in the
 			// order intervention, reading report, quote.
-			Intervention = entity as Intervention;
+			Intervention = entity as dao.Intervention;
 			RapportReleve = entity as RapportReleveModel;
-			Devis = entity as Devis;
+			Devis = entity as dao.Devis;
 
 			FilePath = copyTemplatePath;
 			FileName = fileName;

@@ -144,8 +144,8 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.ADIArticleStockeAutorise = this.ADIArticleStockeAutorise;
 				// Related objects are rebuilt from the ID properties only. The label properties
 				// are never written back, so changing a label alone has no effect on the entity.
-				Entity.RoleTechPrincipal = DomainObjectFactory.GetObject<CodeLibelle>(RoleTechPrincipal);
-				Entity.RoleTechSuppleant = DomainObjectFactory.GetObject<CodeLibelle>(RoleTechSuppleant);
+				Entity.RoleTechPrincipal = DomainObjectFactory.GetObject<dao.CodeLibelle>(RoleTechPrincipal);
+				Entity.RoleTechSuppleant = DomainObjectFactory.GetObject<dao.CodeLibelle>(RoleTechSuppleant);
 				Entity.DeviseDeBase = DomainObjectFactory.GetObject<Devise>(DeviseDeBase);
 				Entity.SousStatutDIITVPlanifiee = DomainObjectFactory.GetObject<SousStatut>(SousStatutDIITVPlanifiee);
 				Entity.SousStatutDIITVCreee = DomainObjectFactory.GetObject<SousStatut>(SousStatutDIITVCreee);

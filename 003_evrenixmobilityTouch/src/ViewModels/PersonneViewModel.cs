@@ -408,21 +408,21 @@ namespace evrenix.mobility.Touch.ViewModels
                 // never read here, so changing only a label has no effect on the entity. The id
                 // that BindToView reads (CiviliteId) comes from the entity, while this line
                 // assigns the Civilite object.
-                Entity.Civilite = DomainObjectFactory.GetObject<CodeLibelle>(Civilite);
+                Entity.Civilite = DomainObjectFactory.GetObject<dao.CodeLibelle>(Civilite);
                 Entity.Email = Email;
                 Entity.TelephonePortable = TelephonePortable;
                 Entity.TelephoneBureau = TelephoneBureau;
                 Entity.TelephoneDomicile = TelephoneDomicile;
                 Entity.Utilisateur = Utilisateur;
                 Entity.Ressource = Ressource;
-                Entity.Etablissement = DomainObjectFactory.GetObject<Etablissement>(Etablissement);
+                Entity.Etablissement = DomainObjectFactory.GetObject<dao.Etablissement>(Etablissement);
                 Entity.MagasinDefaut = DomainObjectFactory.GetObject<Magasin>(MagasinDefaut);
-                Entity.ServiceEquipePreferentiel = DomainObjectFactory.GetObject<CodeLibelle>(ServiceEquipePreferentiel);
+                Entity.ServiceEquipePreferentiel = DomainObjectFactory.GetObject<dao.CodeLibelle>(ServiceEquipePreferentiel);
                 Entity.ZoneAstreintePreferentiel = DomainObjectFactory.GetObject<ZoneAstreinte>(ZoneAstreintePreferentiel);
                 Entity.TauxHoraire = DomainObjectFactory.GetObject<TauxHoraire>(TauxHoraire);
-                Entity.Profil = DomainObjectFactory.GetObject<CodeLibelle>(Profil);
-                Entity.GroupeUtilisateur = DomainObjectFactory.GetObject<CodeLibelle>(GroupeUtilisateur);
-                Entity.ArticlePrestation = DomainObjectFactory.GetObject<Article>(ArticlePrestation);
+                Entity.Profil = DomainObjectFactory.GetObject<dao.CodeLibelle>(Profil);
+                Entity.GroupeUtilisateur = DomainObjectFactory.GetObject<dao.CodeLibelle>(GroupeUtilisateur);
+                Entity.ArticlePrestation = DomainObjectFactory.GetObject<dao.Article>(ArticlePrestation);
                 Entity.FonctionCode = FonctionCode;
                 Entity.Adresse1 = Adresse1;
                 Entity.Adresse2 = Adresse2;

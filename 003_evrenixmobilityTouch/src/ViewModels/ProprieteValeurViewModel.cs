@@ -131,8 +131,8 @@ namespace evrenix.mobility.Touch.ViewModels
 				// Label properties are never written back, so editing them has no effect on
 				// Entity.
 				Entity.Description = DomainObjectFactory.GetObject<ProprieteDesc>(Description);
-				Entity.TypeElementParc = DomainObjectFactory.GetObject<CodeLibelle>(TypeElementParc);
-				Entity.Entite = DomainObjectFactory.GetObject<CodeLibelle>(Entite);
+				Entity.TypeElementParc = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeElementParc);
+				Entity.Entite = DomainObjectFactory.GetObject<dao.CodeLibelle>(Entite);
 				Entity.ElementPerspective = DomainObjectFactory.GetObject<ElementPerspective>(ElementPerspective);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;

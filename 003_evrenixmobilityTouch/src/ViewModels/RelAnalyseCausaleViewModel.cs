@@ -167,11 +167,11 @@ namespace evrenix.mobility.Touch.ViewModels
 		{
 			if (Entity != null) 
 			{
-		      	Entity.DemandeIntervention = DomainObjectFactory.GetObject<DemandeIntervention>(DemandeIntervention);
-	            Entity.Intervention = DomainObjectFactory.GetObject<Intervention>(Intervention);
-	            Entity.Symptome = DomainObjectFactory.GetObject<CodeLibelle>(Symptome);
-	            Entity.Cause = DomainObjectFactory.GetObject<CodeLibelle>(Cause);
-	            Entity.Remede = DomainObjectFactory.GetObject<CodeLibelle>(Remede);
+		      	Entity.DemandeIntervention = DomainObjectFactory.GetObject<dao.DemandeIntervention>(DemandeIntervention);
+	            Entity.Intervention = DomainObjectFactory.GetObject<dao.Intervention>(Intervention);
+	            Entity.Symptome = DomainObjectFactory.GetObject<dao.CodeLibelle>(Symptome);
+	            Entity.Cause = DomainObjectFactory.GetObject<dao.CodeLibelle>(Cause);
+	            Entity.Remede = DomainObjectFactory.GetObject<dao.CodeLibelle>(Remede);
 	            Entity.DateDerniereSynchro = DateDerniereSynchro;
 	            Entity.Libelle = Libelle;
 			}

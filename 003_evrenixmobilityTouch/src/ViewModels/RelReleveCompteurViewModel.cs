@@ -179,9 +179,9 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.ReleveObligatoire = ReleveObligatoire;
                 // Only the ids are written back. Each reference is rebuilt from its id through
                 // DomainObjectFactory, and the label properties never reach the entity.
-                Entity.Compteur = DomainObjectFactory.GetObject<CompteurMesure>(Compteur);
+                Entity.Compteur = DomainObjectFactory.GetObject<dao.CompteurMesure>(Compteur);
                 Entity.NatureReleve = DomainObjectFactory.GetObject<NatureReleve>(NatureReleve);
-                Entity.Operation = DomainObjectFactory.GetObject<OperationMaintenance>(Operation);
+                Entity.Operation = DomainObjectFactory.GetObject<dao.OperationMaintenance>(Operation);
                 Entity.ProprieteDesc = DomainObjectFactory.GetObject<ProprieteDesc>(ProprieteDesc);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;

@@ -66,7 +66,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.Terme = DomainObjectFactory.GetObject<Terme>(Terme);
                 // Entite resolves to a CodeLibelle and Terme to a Terme; EntiteLibelle and
                 // TermeLibelle are display-only and are not written back.
-                Entity.Entite = DomainObjectFactory.GetObject<CodeLibelle>(Entite);
+                Entity.Entite = DomainObjectFactory.GetObject<dao.CodeLibelle>(Entite);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;
             }

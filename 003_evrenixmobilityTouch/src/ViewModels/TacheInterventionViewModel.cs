@@ -106,16 +106,16 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.NumeroOrdre = NumeroOrdre;
                 Entity.Note = Note;
                 Entity.CompteRendu = CompteRendu;
-                Entity.TypeTache = DomainObjectFactory.GetObject<CodeLibelle>(TypeTache);
+                Entity.TypeTache = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeTache);
                 Entity.Tache = DomainObjectFactory.GetObject<Tache>(Tache);
                 Entity.Statut = DomainObjectFactory.GetObject<Statut>(Statut);
                 Entity.SousStatut = DomainObjectFactory.GetObject<SousStatut>(SousStatut);
                 // Administrative is copied both ways but has no test in CheckMandatory, as a bool
                 // has no empty state.
                 Entity.Administrative = Administrative;
-                Entity.Intervention = DomainObjectFactory.GetObject<Intervention>(Intervention);
+                Entity.Intervention = DomainObjectFactory.GetObject<dao.Intervention>(Intervention);
                 Entity.DescriptifCompteRendu = DescriptifCompteRendu;
-                Entity.CauseNonRealisation = DomainObjectFactory.GetObject<CodeLibelle>(CauseNonRealisation);
+                Entity.CauseNonRealisation = DomainObjectFactory.GetObject<dao.CodeLibelle>(CauseNonRealisation);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;
             }

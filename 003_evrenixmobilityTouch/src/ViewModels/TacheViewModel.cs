@@ -57,7 +57,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.Note = Note;
                 // The link is rebuilt from the id alone through DomainObjectFactory;
                 // TypeTacheLibelle is display-only and is not written back.
-                Entity.TypeTache = DomainObjectFactory.GetObject<CodeLibelle>(TypeTache);
+                Entity.TypeTache = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeTache);
                 Entity.NumeroOrdre = NumeroOrdre;
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;

@@ -102,7 +102,7 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.Astreinte = Astreinte;
 				// The service item is rebuilt from its id alone; ArticlePrestationLibelle is for
 				// display and never written back.
-				Entity.ArticlePrestation = DomainObjectFactory.GetObject<Article>(ArticlePrestation);
+				Entity.ArticlePrestation = DomainObjectFactory.GetObject<dao.Article>(ArticlePrestation);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 			}

@@ -69,7 +69,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.LectureSeule = LectureSeule;
                 // Site is rebuilt as an Etablissement from its id; SiteLibelle is display-only and
                 // is not written back.
-                Entity.Site = DomainObjectFactory.GetObject<Etablissement>(Site);
+                Entity.Site = DomainObjectFactory.GetObject<dao.Etablissement>(Site);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;
             }

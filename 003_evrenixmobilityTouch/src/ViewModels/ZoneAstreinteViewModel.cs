@@ -57,7 +57,7 @@ namespace evrenix.mobility.Touch.ViewModels
                 Entity.Note = Note;
                 // The site is rebuilt from its id. SiteLibelle is for display only and is never
                 // written back.
-                Entity.Site = DomainObjectFactory.GetObject<Etablissement>(Site);
+                Entity.Site = DomainObjectFactory.GetObject<dao.Etablissement>(Site);
                 Entity.DateDerniereSynchro = DateDerniereSynchro;
                 Entity.Libelle = Libelle;
             }

@@ -26,6 +26,9 @@ using evrenix.mobility.Touch.ViewModels.Parc;
 
 namespace evrenix.mobility.Touch.ViewModels.Achat
 {
+    using Etablissement = dao.Etablissement;
+    using Intervention = dao.Intervention;
+    using LigneDepense = dao.LigneDepense;
     using Article = dao.Article;
     public class FormDemandeAchatViewModel : DemandeAchatViewModel
     {

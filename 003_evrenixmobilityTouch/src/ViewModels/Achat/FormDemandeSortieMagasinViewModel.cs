@@ -30,6 +30,7 @@ using System.Windows.Input;
 
 namespace evrenix.mobility.Touch.ViewModels.Achat
 {
+    using LigneDepense = dao.LigneDepense;
     using Article = dao.Article;
   public class FormDemandeSortieMagasinViewModel : DemandeSortieMagasinViewModel
   {

@@ -26,6 +26,7 @@ using tools;
 
 namespace evrenix.mobility.Touch.ViewModels.Activite
 {
+    using Intervention = dao.Intervention;
     public class FormActiviteViewModel : LigneDepense.LigneDepenseViewModel
     {
         private bool _persoLoaded = false;
@@ -510,6 +511,7 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
 
 namespace evrenix.mobility.Touch.ViewModels.Activite
 {
+    using Intervention = dao.Intervention;
     [SelectionModal]
     public class SelectionActiviteViewModel : SelectionViewModel
     {

@@ -31,6 +31,7 @@ using static evrenix.mobility.Touch.ViewModels.Common.ViewModelBase;
 
 namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
 {
+    using CodeLibelle = dao.CodeLibelle;
     public class FicheDemandeInterventionViewModel : DemandeInterventionViewModel
     {
         public DemandeInterventionViewModel DemandeInterventionViewModel { get; set; }

@@ -33,6 +33,8 @@ using evrenix.mobility.Touch.ViewModels.Devis.FormDevis;
 
 namespace evrenix.mobility.Touch.ViewModels.Devis
 {
+    using Article = dao.Article;
+    using Personne = dao.Personne;
     using CodeLibelle = dao.CodeLibelle;
     using Devis = dao.Devis;
     using Document = dao.Document;

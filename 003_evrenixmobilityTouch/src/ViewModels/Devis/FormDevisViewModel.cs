@@ -20,6 +20,8 @@ using System.Reflection;
 
 namespace evrenix.mobility.Touch.ViewModels.Devis
 {
+    using Etablissement = dao.Etablissement;
+    using Intervention = dao.Intervention;
     /// <summary>
     /// Form for creating or editing a quote. In creation mode, a new quote is numbered from the
     /// per-user counter, and after saving the page is replaced by the quote's detail page.
@@ -368,7 +370,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
 
         private dao.Devis New(dao.Intervention intervention)
         {
-			Parc parc = intervention.Parc;
+			dao.Parc parc = intervention.Parc;
 
 			dao.Devis dev = DevisFactory.Factory.New(parc);
 

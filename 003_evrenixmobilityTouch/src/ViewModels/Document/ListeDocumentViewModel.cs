@@ -33,6 +33,10 @@ using data;
 
 namespace evrenix.mobility.Touch.ViewModels.Document
 {
+    using Article = dao.Article;
+    using DemandeIntervention = dao.DemandeIntervention;
+    using Devis = dao.Devis;
+    using Intervention = dao.Intervention;
     public partial class ListeDocumentViewModel : ViewModelBase, IPageRefreshable
     {
         /// <summary>

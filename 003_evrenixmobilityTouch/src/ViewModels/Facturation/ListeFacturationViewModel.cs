@@ -30,6 +30,7 @@ using Page = Xamarin.Forms.Page;
 
 namespace evrenix.mobility.Touch.ViewModels.Facturation
 {
+    using Intervention = dao.Intervention;
     public class ListeFacturationViewModel : ViewModelBase
     {
         public ObservableCollectionFast<PropositionPreparationModel> ArticlesAFacturer { get; set; } = new ObservableCollectionFast<PropositionPreparationModel>();

@@ -19,6 +19,7 @@ using tools;
 
 namespace evrenix.mobility.Touch.ViewModels.Fourniture
 {
+    using Personne = dao.Personne;
     using Intervention = dao.Intervention;
     /// <summary>
     /// Edit form for one goods-received line against a purchase order line. Submit attaches the

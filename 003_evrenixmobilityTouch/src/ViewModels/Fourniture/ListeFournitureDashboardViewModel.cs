@@ -14,6 +14,8 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 namespace evrenix.mobility.Touch.ViewModels.Fourniture
 {
+    using Intervention = dao.Intervention;
+    using LigneDepense = dao.LigneDepense;
     public class ListeFournitureDashboardViewModel : ViewModelBase
     {
         List<FournitureListe> _fournituresDataSource;

@@ -22,6 +22,7 @@ using Xamarin.Essentials;
 
 namespace evrenix.mobility.Touch.ViewModels.Fourniture
 {
+    using LigneDepense = dao.LigneDepense;
     public class ListeFournitureViewModel : ViewModelBase
     {
         #region Propriétés

@@ -47,6 +47,7 @@ using evrenix.mobility.UIKit.Dialogs;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using Etablissement = dao.Etablissement;
     using CodeLibelle = dao.CodeLibelle;
     using LigneDepense = dao.LigneDepense;
     /// <summary>

@@ -19,6 +19,8 @@ using evrenix.mobility.Touch.ViewForms.Parc;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using DemandeIntervention = dao.DemandeIntervention;
+    using OperationMaintenance = dao.OperationMaintenance;
     using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Static helpers that open, create and drive work orders, keeping the shared factory

@@ -25,6 +25,7 @@ using dotMorten.Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using Document = dao.Document;
     using Article = dao.Article;
     using LigneDepense = dao.LigneDepense;
     public class InterventionViewModel : evrenix.mobility.Touch.ViewModels.InterventionViewModel

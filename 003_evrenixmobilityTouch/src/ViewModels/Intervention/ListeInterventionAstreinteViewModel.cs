@@ -13,6 +13,7 @@ using tools;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// View model for on-call interventions, shown as one ListAstreinte group per on-call zone.
     /// </summary>

@@ -26,6 +26,7 @@ using dao;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using LigneDepense = dao.LigneDepense;
 	public class ListeInterventionViewModel : ViewModelBase
 	{
 		private static readonly TimeSpan LOD_TIMEOUT = TimeSpan.FromSeconds(5);

@@ -15,6 +15,7 @@ using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Planning screen for creating a time entry against an existing work order, rather than
     /// replanning through an InterventionViewModel; the base receives null, so its

@@ -15,6 +15,7 @@ using tools;
 
 namespace evrenix.mobility.Touch.ViewModels.Map
 {
+    using Intervention = dao.Intervention;
     /// <summary>
     /// Drives the map page: at most NB_MAX_MARKERS job markers, a current-position marker at index
     /// 0, a preview carousel and four optional action callbacks.

@@ -23,6 +23,7 @@ using tools;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc
 {
+    using Personne = dao.Personne;
     public static class ParcUtils
     {
         public static async Task<bool> MarcheArret(ElementParc parc, DateTime dateHeure)

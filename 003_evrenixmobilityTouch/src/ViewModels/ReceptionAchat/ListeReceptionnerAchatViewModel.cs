@@ -27,6 +27,7 @@ using System.Windows.Input;
 
 namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
 {
+    using Etablissement = dao.Etablissement;
     public class ListeReceptionnerAchatViewModel : ViewModelBase
     {
         #region Constant

@@ -20,6 +20,7 @@ using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {
+    using Intervention = dao.Intervention;
     using CompteurMesure = dao.CompteurMesure;
     public class FormReleveCompteurViewModel : ReleveViewModel
     {

@@ -26,6 +26,7 @@ using Acr.UserDialogs;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {
+    using Document = dao.Document;
     using CodeLibelle = dao.CodeLibelle;
     using CompteurMesure = dao.CompteurMesure;
     using Intervention = dao.Intervention;

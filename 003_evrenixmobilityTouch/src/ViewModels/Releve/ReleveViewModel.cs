@@ -26,6 +26,7 @@ using System.Reflection;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {
+    using CompteurMesure = dao.CompteurMesure;
     /// <summary>
     /// View model for one reading of a round. It keeps the split date and time pickers in step with
     /// DateHeure, builds the anomaly and nature choices, and finds the next reading still pending.

@@ -29,6 +29,7 @@ using System.Windows.Input;
 
 namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.EvrenixTag
 {
+    using CodeLibelle = dao.CodeLibelle;
     using DemandeIntervention = dao.DemandeIntervention;
     using Intervention = dao.Intervention;
 

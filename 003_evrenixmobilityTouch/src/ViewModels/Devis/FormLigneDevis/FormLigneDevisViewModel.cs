@@ -24,6 +24,8 @@ using static ZenriVan.Data.Referentiel;
 
 namespace evrenix.mobility.Touch.ViewModels.Devis.FormLigneDevis
 {
+    using Article = dao.Article;
+    using CodeLibelle = dao.CodeLibelle;
     using System.ComponentModel;
     using System.Net.WebSockets;
     using System.Reflection;

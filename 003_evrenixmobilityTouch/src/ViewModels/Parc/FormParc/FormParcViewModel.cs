@@ -25,6 +25,9 @@ using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc
 {
+    using Article = dao.Article;
+    using CodeLibelle = dao.CodeLibelle;
+    using Etablissement = dao.Etablissement;
     public class FormParcViewModel : ElementParcViewModel
     {
         private bool _complementsLoading;
