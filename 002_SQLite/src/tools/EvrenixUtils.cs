@@ -51,7 +51,7 @@ namespace tools
         /// <summary>
         /// A quantity of hours (1.5) as a duration (1:30).
         /// </summary>
-        public static TimeSpan DecimalToTime(decimal heures)
+        public static TimeSpan DecimalToTime(this decimal heures)
         {
             return TimeSpan.FromMinutes((double)Math.Round(heures * 60, 0));
         }
@@ -59,7 +59,7 @@ namespace tools
         /// <summary>
         /// A duration as a quantity of hours, to the minute.
         /// </summary>
-        public static decimal TimeToDecimal(TimeSpan duree)
+        public static decimal TimeToDecimal(this TimeSpan duree)
         {
             return Math.Round((decimal)Math.Round(duree.TotalMinutes) / 60m, 4);
         }
@@ -74,7 +74,7 @@ namespace tools
             return IsEmpty(date) ? string.Empty : DateToString(date.Value);
         }
 
-        public static string TimeToString(TimeSpan heure)
+        public static string TimeToString(this TimeSpan heure)
         {
             return heure.ToString(@"hh\:mm", CurrentCulture);
         }
@@ -90,7 +90,7 @@ namespace tools
             }
         }
 
-        public static string DateTimeToString(DateTime? date, ModeDateString mode = ModeDateString.DATETIME)
+        public static string DateTimeToString(this DateTime? date, ModeDateString mode = ModeDateString.DATETIME)
         {
             return IsEmpty(date) ? string.Empty : DateTimeToString(date.Value, mode);
         }
@@ -98,14 +98,14 @@ namespace tools
         /// <summary>
         /// A duration as hours and minutes, for example 1h05 or 26h00.
         /// </summary>
-        public static string DurationToString(TimeSpan duree)
+        public static string DurationToString(this TimeSpan duree)
         {
             string signe = duree < TimeSpan.Zero ? "-" : string.Empty;
             duree = duree.Duration();
             return signe + ((int)duree.TotalHours).ToString(CultureInfo.InvariantCulture) + "h" + duree.Minutes.ToString("00", CultureInfo.InvariantCulture);
         }
 
-        public static string DurationToString(decimal heures)
+        public static string DurationToString(this decimal heures)
         {
             return DurationToString(DecimalToTime(heures));
         }
@@ -113,12 +113,14 @@ namespace tools
 
         #region Nombres
         /// <summary>
-        /// A decimal with the given number of digits; with trimZeros the trailing zeros go.
+        /// A decimal with the given number of digits; with trimZeros the trailing zeros go, down to
+        /// nbDecimalesMin digits.
         /// </summary>
-        public static string DecimalTostring(decimal valeur, int nbDecimales = 2, bool trimZeros = false)
+        public static string DecimalTostring(this decimal valeur, int nbDecimales = 2, bool trimZeros = false, int nbDecimalesMin = 0)
         {
             if (nbDecimales < 0) nbDecimales = 0;
-            string format = trimZeros ? "0." + new string('#', nbDecimales) : "N" + nbDecimales;
+            nbDecimalesMin = Math.Min(Math.Max(nbDecimalesMin, 0), nbDecimales);
+            string format = trimZeros ? "0." + new string('0', nbDecimalesMin) + new string('#', nbDecimales - nbDecimalesMin) : "N" + nbDecimales;
             if (trimZeros && nbDecimales == 0) format = "0";
             return Math.Round(valeur, nbDecimales).ToString(format, CurrentCulture);
         }
@@ -264,6 +266,55 @@ namespace tools
             return nomOriginal && !string.IsNullOrEmpty(nom) ? Tools.GetValideFileName(nom) : "in_" + fichier.Id + Path.GetExtension(nom);
         }
 
+        /// <summary>
+        /// Local name of a document's file, where the synchronisation puts it (SyncFile).
+        /// </summary>
+        public static string GetDocumentFilename(RelDocumentFichier document)
+        {
+            return GetDocumentFilename(document?.Fichier, false);
+        }
+
+        /// <summary>
+        /// How the app opens a file, from its extension.
+        /// </summary>
+        public static EApplicationContentType GetApplicationContentType(string fichier)
+        {
+            switch (Path.GetExtension(fichier ?? string.Empty).ToLowerInvariant())
+            {
+                case ".png": case ".bmp": case ".jpg": case ".jpeg": case ".gif": return EApplicationContentType.Image;
+                case ".pdf": return EApplicationContentType.Pdf;
+                case ".htm": case ".html": return EApplicationContentType.Html;
+                case ".gpx": case ".gps": case ".mao": return EApplicationContentType.Maps;
+                case ".txt": case ".xml": case ".log": case ".csv": return EApplicationContentType.Text;
+                case ".doc": case ".docx": case ".dotx": case ".odt": case ".rtf": return EApplicationContentType.Document;
+                case ".xls": case ".xlsx": case ".ods": return EApplicationContentType.Tableur;
+                case ".mp3": case ".wav": case ".m4a": case ".ogg": case ".aac": case ".3gp": return EApplicationContentType.Audio;
+                case ".url": return EApplicationContentType.Url;
+                default: return EApplicationContentType.Unknown;
+            }
+        }
+
+        /// <summary>
+        /// Report templates (Word .dotx) embedded in the app's assembly, one per culture, and the
+        /// name each is written under before merging: read by reflection as
+        /// ASSEMBLYPATH_MODELE_RAPPORT_{kind}_{culture} and FILENAME_MODELE_RAPPORT_{kind}_{culture}.
+        /// </summary>
+        public static readonly string ASSEMBLYPATH_MODELE_RAPPORT_INTERVENTION_FR = "evrenix.mobility.Touch.Resources.ModeleRapportIntervention_FR.dotx";
+        public static readonly string ASSEMBLYPATH_MODELE_RAPPORT_DEVIS_FR = "evrenix.mobility.Touch.Resources.ModeleRapportDevis_FR.dotx";
+        public static readonly string ASSEMBLYPATH_MODELE_RAPPORT_RELEVES_FR = "evrenix.mobility.Touch.Resources.ModeleRapportReleves_FR.dotx";
+        public static readonly string FILENAME_MODELE_RAPPORT_INTERVENTION_FR = "ModeleRapportIntervention_FR.dotx";
+        public static readonly string FILENAME_MODELE_RAPPORT_DEVIS_FR = "ModeleRapportDevis_FR.dotx";
+        public static readonly string FILENAME_MODELE_RAPPORT_RELEVES_FR = "ModeleRapportReleves_FR.dotx";
+
+        /// <summary>
+        /// The culture of the device when a report template exists for it, else French.
+        /// </summary>
+        public static string DotxCultureAvailable()
+        {
+            string code = CurrentCulture.TwoLetterISOLanguageName.ToUpperInvariant();
+            return typeof(EvrenixUtils).GetField("ASSEMBLYPATH_MODELE_RAPPORT_INTERVENTION_" + code) != null ? code : "FR";
+        }
+
         public static byte[] GetEmbeddedResourceBytes(Assembly assembly, string resourceName)
         {
             using (Stream stream = assembly.GetManifestResourceStream(resourceName))
@@ -285,6 +336,24 @@ namespace tools
         public static Enums.ENiveauModifRapport GetNiveauModifRapport()
         {
             return ConfigurationManagerAccess.Manager.GetEnumValue("option.rapport.niveauModification", Enums.ENiveauModifRapport.utilisateur);
+        }
+
+        /// <summary>
+        /// The base currency of the parameters stored on the device (null before the first sync).
+        /// </summary>
+        public static Devise GetDeviseDeBase()
+        {
+            return DataManager.Offline.GetObject<Parametre>(new Filtre("Parametre"))?.DeviseDeBase;
+        }
+
+        /// <summary>
+        /// True when a wireless interface of the device is up.
+        /// </summary>
+        public static bool IsWifiEnabled()
+        {
+            return System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Any(n =>
+                n.NetworkInterfaceType == System.Net.NetworkInformation.NetworkInterfaceType.Wireless80211
+                && n.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up);
         }
     }
 }

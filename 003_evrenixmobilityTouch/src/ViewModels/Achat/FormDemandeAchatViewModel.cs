@@ -289,7 +289,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             demandeAchat.ImputationEtablissement = intervention?.Adresse;
             demandeAchat.Article = article;
             demandeAchat.DateAchatVente = DateTime.MinValue;
-            demandeAchat.ImputationPersonne = Engine.CurrentUser;
+            demandeAchat.ImputationPersonne = engine.Sync.Engine.CurrentUser;
             demandeAchat.QuantiteAchatVente = 1;
             demandeAchat.Stock = stock;
             // The unit comes from the stock's management unit when a stock was found, else from

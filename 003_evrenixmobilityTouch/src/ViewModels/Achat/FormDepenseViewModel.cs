@@ -234,7 +234,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 // The save date and the person become the current time and the current user code,
                 // overwriting the values set in Create.
                 DateAchatVente = DateTime.Now;
-                ImputationPersonne = Engine.CurrentUserCode;
+                ImputationPersonne = engine.Sync.Engine.CurrentUserCode;
                 BindToEntity();
                 // Set after BindToEntity so the fraction wins over the percentage copied by
                 // binding.
@@ -303,7 +303,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             currentDepense.ImputationEtablissement = currentDepense.ImputationParc?.CentreProfit;
             currentDepense.Realise = true;
             currentDepense.DateAchatVente = EvrenixUtils.RoundDateTime(DateTime.Now);
-            currentDepense.ImputationPersonne = Engine.CurrentUser;
+            currentDepense.ImputationPersonne = engine.Sync.Engine.CurrentUser;
             // New lines start at quantity 1 with an empty label, and Libelle is required, so the
             // user must enter a label before saving.
             currentDepense.QuantiteAchatVente = decimal.One;
