@@ -32,6 +32,7 @@ using static data.Enums;
 using dao;
 using engine;
 using service;
+using System.Web;
 using tools;
 using core;
 

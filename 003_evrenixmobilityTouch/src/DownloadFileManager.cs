@@ -200,7 +200,7 @@ namespace evrenix.mobility.Touch
                         // The context is reloaded and filtered by id so the purge is saved against
                         // the latest stored state, not the copy edited above.
                         context = DataManager.AppData.LoadContext();
-                        context.RemoteFiles.RemoveAll(obj => files.Exists(x => x.Id == obj.FileId));
+                        context.RemoteFiles.RemoveAll(obj => files.Exists(x => x.FileId == obj.FileId));
                         DataManager.AppData.SaveContext(context);
                     }
                 }

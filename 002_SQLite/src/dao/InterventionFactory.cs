@@ -34,7 +34,11 @@ namespace dao
             QRCodeRequired,
             Closed,
             Sign,
-            StatusNotAllow
+            StatusNotAllow,
+            // The spellings the app uses for Not.
+            None = Not,
+            NONE = Not,
+            NotReadOnly = Not
         }
 
         public class SectionATrier : IComparable

@@ -32,6 +32,7 @@ namespace tools
         public static CultureInfo CurrentCulture
         {
             get { return CultureInfo.CurrentCulture; }
+            set { CultureInfo.CurrentCulture = value; }
         }
 
         #region Dates et durées

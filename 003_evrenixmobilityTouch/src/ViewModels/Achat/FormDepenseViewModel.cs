@@ -125,7 +125,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             // Existing lines open read-only; only creation mode is editable, and a read-only
             // intervention locks the form even in creation mode.
             Personnalisation.ReadOnly = !_creationMode;
-            if ((Entity.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != false))
+            if ((Entity.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
             {
                 Personnalisation.ReadOnly = true;
             }
@@ -271,7 +271,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 var depense = objToDeleted as LigneDepense;
                 // Lines on a read-only intervention cannot be deleted; other objects go straight
                 // to the base delete.
-                if ((depense?.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(depense.ImputationIntervention) != false))
+                if ((depense?.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(depense.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
                 {
                     Toast.Show(Toast.EBadge.Warning, Trad.intervention_readonly.UpperFirstChar());
                     return false;

@@ -96,7 +96,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             // it is chosen only through the selection page.
             Personnalisation.ReadOnly = !_creationMode;
 
-            if ((Entity.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != false))
+            if ((Entity.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
             {
                 Personnalisation.ReadOnly = true;
             }

@@ -54,7 +54,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
         public virtual Task Init(dao.LigneDepense ligneDepense = null)
         {
             Title = Trad.ressource_materielle.UpperFirstChar();
-            if (ligneDepense?.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(ligneDepense.ImputationIntervention) != EReasonReadOnly.NotReadOnly)
+            if (ligneDepense?.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(ligneDepense.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not)
             {
                 Readonly = true;
             }
