@@ -60,5 +60,9 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure {
         public void ApplyOnAppearing() {
             OnAppearing();
         }
+        private void OnListItemTapped(object sender, ItemTappedEventArgs e) {
+            // The history is read-only: a tapped reading is only deselected.
+            ((ListView)sender).SelectedItem = null;
+        }
     }
 }

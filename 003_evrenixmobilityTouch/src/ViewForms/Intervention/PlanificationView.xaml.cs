@@ -38,5 +38,10 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
             // returned task is not awaited.
             Navigation.PopModalAsync();
         }
+        private void OnSaveBtnClick(object sender, EventArgs e)
+        {
+            if (currentViewModel?.SubmitCommand != null && currentViewModel.SubmitCommand.CanExecute(null))
+                currentViewModel.SubmitCommand.Execute(null);
+        }
     }
 }
