@@ -18,9 +18,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         /// </summary>
         BaseSearchViewModel vm;
 
-        public ListeLivraisonAchatView()
+        private void InitialiserPiece2()
         {
-            InitializeComponent();
 
             vm = (BaseSearchViewModel)BindingContext;
             vm.Page = page;
@@ -281,10 +280,6 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         private async void OnBack(object sender, System.EventArgs e)
         {
            await Navigation.PopAsync(App.DEFAULT_ANIMATED);
-        }        
-
-        private void Search_TextChanged(object sender, TextChangedEventArgs e)
-        {
         }
 
         protected override void OnSizeAllocated(double width, double height)
@@ -297,11 +292,6 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
             var heightSearch = search.Height * 50 / 100;//On remonte 50% de la hauteur du SearchBar
             SearchZone.HeightRequest = heightSearch;
             SearchZone.Padding = new Thickness(0, -heightSearch, 0, 0);
-        }
-
-        private void OnVisibleSearch(object sender, System.EventArgs e)
-        {
-            search.Focus();
         }
         #endregion
     }

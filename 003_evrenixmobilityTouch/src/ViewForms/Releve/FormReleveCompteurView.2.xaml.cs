@@ -12,18 +12,11 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
 {
    public partial class FormReleveCompteurView : ContentPage
    {
-      /// <summary>
-      /// Constructor of the meter reading page
-      /// </summary>
-      public FormReleveCompteurView()
-      {
-         InitializeComponent();
-      }
 
       /// <summary>
       /// Check is valid form before completion
       /// </summary>
-      protected async override Task<bool> IsValidBeforeCompleteForm()
+      protected async Task<bool> IsValidBeforeCompleteForm()
       {
          // Anomalie obligatoire quand le compteur n'a pas de valeur lue
          if (_currentViewModel.IsCompteur
