@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Tache
 {
-    [XamlFilePath ("ViewForms\\Tache\\FormTacheInterventionView.xaml")]
     [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class FormTacheInterventionView : ContentPage, IBasePage
     {

@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlFilePath("ViewForms\\Templates\\ComplementsInterventionTemplates.xaml")]
     public partial class ComplementsInterventionTemplates : ResourceDictionary
     {
         public ComplementsInterventionTemplates()

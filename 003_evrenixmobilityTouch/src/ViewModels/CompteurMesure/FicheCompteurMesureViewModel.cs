@@ -1,7 +1,6 @@
 using AsyncAwaitBestPractices.MVVM;
 using core;
 using dao;
-using data.ModelDataFactory;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewForms.CompteurMesure;
