@@ -670,6 +670,14 @@ namespace dao
         public bool SignatureClient { get { return _signatureClient; } set { SetValue(ref _signatureClient, value, "SignatureClient"); } }
         private bool _signatureIntervenant;
         public bool SignatureIntervenant { get { return _signatureIntervenant; } set { SetValue(ref _signatureIntervenant, value, "SignatureIntervenant"); } }
+        private bool _aLire;
+        public bool ALire { get { return _aLire; } set { SetValue(ref _aLire, value, "ALire"); } }
+        private DateTime _dateRemiseEnService;
+        public DateTime DateRemiseEnService { get { return _dateRemiseEnService; } set { SetValue(ref _dateRemiseEnService, value, "DateRemiseEnService"); } }
+        private decimal _dureeReparation;
+        public decimal DureeReparation { get { return _dureeReparation; } set { SetValue(ref _dureeReparation, value, "DureeReparation"); } }
+        private string _interlocuteur;
+        public string Interlocuteur { get { return _interlocuteur; } set { SetValue(ref _interlocuteur, value, "Interlocuteur"); } }
 
         /// <summary>
         /// Shape type name, as filters on interventions are built with it.
@@ -792,6 +800,10 @@ namespace dao
             _commentaireInterne = model.CommentaireInterne;
             _signatureClient = model.SignatureClient;
             _signatureIntervenant = model.SignatureIntervenant;
+            _aLire = model.ALire;
+            _dateRemiseEnService = model.DateRemiseEnService;
+            _dureeReparation = model.DureeReparation;
+            _interlocuteur = model.Interlocuteur;
 
             _dateCreation = model.DateCreation;
             _dateModif = model.DateModif;

@@ -15,17 +15,21 @@ namespace evrenix.mobility.Touch.ViewModels
         #region Attributes
 
         private PersonnalisationIntervention _personnalisation = new PersonnalisationIntervention();
+        private bool _aLire;
         private string _commentaireInterne;
         private DateTime _dateButee;
         private DateTime _dateHeureAppel;
         private DateTime _dateOuverture;
+        private DateTime _dateRemiseEnService;
         private DateTime _debutPrevu;
         private string _demandeurLibelle;
         private string _demandeur;
         private string _descriptifCompteRendu;
         private string _descriptifDemande;
         private decimal _dureeArret;
+        private decimal _dureeReparation;
         private DateTime _finPrevu;
+        private string _interlocuteur;
         private string _libelle;
         private string _natureTechniqueLibelle;
         private string _natureTechnique;
@@ -48,6 +52,12 @@ namespace evrenix.mobility.Touch.ViewModels
             get => _personnalisation;
             set => SetProperty(ref _personnalisation, value);
         }
+        public bool ALire
+        {
+            get => _aLire;
+            set => SetProperty(ref _aLire, value);
+        }
+
         public string CommentaireInterne
         {
             get => _commentaireInterne;
@@ -70,6 +80,12 @@ namespace evrenix.mobility.Touch.ViewModels
         {
             get => _dateOuverture;
             set => SetProperty(ref _dateOuverture, value);
+        }
+
+        public DateTime DateRemiseEnService
+        {
+            get => _dateRemiseEnService;
+            set => SetProperty(ref _dateRemiseEnService, value);
         }
 
         public DateTime DebutPrevu
@@ -108,10 +124,22 @@ namespace evrenix.mobility.Touch.ViewModels
             set => SetProperty(ref _dureeArret, value);
         }
 
+        public decimal DureeReparation
+        {
+            get => _dureeReparation;
+            set => SetProperty(ref _dureeReparation, value);
+        }
+
         public DateTime FinPrevu
         {
             get => _finPrevu;
             set => SetProperty(ref _finPrevu, value);
+        }
+
+        public string Interlocuteur
+        {
+            get => _interlocuteur;
+            set => SetProperty(ref _interlocuteur, value);
         }
 
         public string Libelle
@@ -199,17 +227,21 @@ namespace evrenix.mobility.Touch.ViewModels
         {
             if (Entity != null)
             {
+                ALire = Entity.ALire;
                 CommentaireInterne = Entity.CommentaireInterne;
                 DateButee = Entity.DateButee;
                 DateHeureAppel = Entity.DateHeureAppel;
                 DateOuverture = Entity.DateOuverture;
+                DateRemiseEnService = Entity.DateRemiseEnService;
                 DebutPrevu = Entity.DebutPrevu;
                 DemandeurLibelle = Entity.Demandeur?.Libelle ?? "";
                 Demandeur = Entity.DemandeurId;
                 DescriptifCompteRendu = Entity.DescriptifCompteRendu;
                 DescriptifDemande = Entity.DescriptifDemande;
                 DureeArret = Entity.DureeArret;
+                DureeReparation = Entity.DureeReparation;
                 FinPrevu = Entity.FinPrevu;
+                Interlocuteur = Entity.Interlocuteur;
                 Libelle = Entity.Libelle;
                 NatureTechniqueLibelle = Entity.NatureTechnique?.Libelle ?? "";
                 NatureTechnique = Entity.NatureTechniqueId;
@@ -230,16 +262,20 @@ namespace evrenix.mobility.Touch.ViewModels
         {
             if (Entity != null)
             {
+                Entity.ALire = ALire;
                 Entity.CommentaireInterne = CommentaireInterne;
                 Entity.DateButee = DateButee;
                 Entity.DateHeureAppel = DateHeureAppel;
                 Entity.DateOuverture = DateOuverture;
+                Entity.DateRemiseEnService = DateRemiseEnService;
                 Entity.DebutPrevu = DebutPrevu;
                 Entity.Demandeur = (dao.Personne)DomainObjectFactory.GetObject<dao.Personne>(Demandeur);
                 Entity.DescriptifCompteRendu = DescriptifCompteRendu;
                 Entity.DescriptifDemande = DescriptifDemande;
                 Entity.DureeArret = DureeArret;
+                Entity.DureeReparation = DureeReparation;
                 Entity.FinPrevu = FinPrevu;
+                Entity.Interlocuteur = Interlocuteur;
                 Entity.Libelle = Libelle;
                 Entity.NatureTechnique = (dao.CodeLibelle)DomainObjectFactory.GetObject<dao.CodeLibelle>(NatureTechnique);
                 Entity.Parc = (dao.ElementParc)DomainObjectFactory.GetObject<dao.ElementParc>(Parc);
@@ -264,6 +300,8 @@ namespace evrenix.mobility.Touch.ViewModels
                 return false;
             if (Personnalisation.DateOuverture.Required && DateOuverture.Year < 1902)
                 return false;
+            if (Personnalisation.DateRemiseEnService.Required && DateRemiseEnService.Year < 1902)
+                return false;
             if (Personnalisation.DebutPrevu.Required && DebutPrevu.Year < 1902)
                 return false;
             if (Personnalisation.Demandeur.Required && string.IsNullOrEmpty(Demandeur))
@@ -274,7 +312,11 @@ namespace evrenix.mobility.Touch.ViewModels
                 return false;
             if (Personnalisation.DureeArret.Required && DureeArret <= 0)
                 return false;
+            if (Personnalisation.DureeReparation.Required && DureeReparation <= 0)
+                return false;
             if (Personnalisation.FinPrevu.Required && FinPrevu.Year < 1902)
+                return false;
+            if (Personnalisation.Interlocuteur.Required && string.IsNullOrEmpty(Interlocuteur))
                 return false;
             if (Personnalisation.Libelle.Required && string.IsNullOrEmpty(Libelle))
                 return false;
