@@ -5,13 +5,9 @@ using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Engine;
-using static evrenix.mobility.Touch.Enums.AppEnums;
-using evrenix.mobility.Touch.Input;
 using Acr.UserDialogs;
 using evrenix.mobility.Touch.ViewModels;
 using Plugin.NFC;
-using evrenix.mobility.UIFeature;
-using evrenix.mobility.Touch.Localization;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
 using Xamarin.Forms.PancakeView;
@@ -254,5 +250,9 @@ namespace evrenix.mobility.Touch.ViewForms
         }
 
         #endregion
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace evrenix.mobility.Touch.ViewModels
 	/// Mirrors a Document for editing. Personnalisation decides which fields CheckMandatory
 	/// demands.
 	/// </summary>
-	public class DocumentViewModel : EntityViewModel<Document>
+	public class DocumentViewModel : EntityViewModel<dao.Document>
 	{
 		private PersonnalisationDocument _personnalisation = new PersonnalisationDocument();
 		private string _note;
@@ -75,7 +75,7 @@ namespace evrenix.mobility.Touch.ViewModels
 			set => SetProperty(ref _libelle,value);
 		}
 	
-		public override Task Init(Document dao)
+		public override Task Init(dao.Document dao)
 		{
 			return base.Init(dao);
 		}
@@ -111,7 +111,7 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.DateMaJ = DateMaJ;
 				// The screen holds the type only as its id, so the object is rebuilt from that id
 				// here.
-				Entity.TypeDocument = DomainObjectFactory.GetObject<CodeLibelle>(TypeDocument);
+				Entity.TypeDocument = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeDocument);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 				

@@ -5,14 +5,9 @@ using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.ViewModels.Common;
 using AsyncAwaitBestPractices.MVVM;
 using Xamarin.Essentials;
-using evrenix.mobility.Touch.Resources;
 using evrenix.mobility.Touch;
-using DevExpress.Mobile.DataGrid;
 using Acr.UserDialogs;
-using Lottie.Forms;
-using Syncfusion.XForms.Pickers;
 using Xamarin.Forms;
-using Touch.Composants;
 
 namespace evrenix.mobility.Touch.ViewModels
 {
@@ -123,7 +118,7 @@ namespace evrenix.mobility.Touch.ViewModels
 				// The parent and type are rebuilt from their ids alone, so PereLibelle and
 				// TypePerspectiveLibelle never reach the record.
 				Entity.Pere = DomainObjectFactory.GetObject<ElementPerspective>(Pere);
-				Entity.TypePerspective = DomainObjectFactory.GetObject<CodeLibelle>(TypePerspective);
+				Entity.TypePerspective = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypePerspective);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
 			}

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.ViewModels.Common;
 using dao;
 
@@ -80,7 +79,7 @@ namespace evrenix.mobility.Touch.ViewModels
 				Entity.ReleveObligatoire = ReleveObligatoire;
 				Entity.DuplicationRapport = DuplicationRapport;
 				// Only the id goes back, as a CodeLibelle. The label is not written.
-				Entity.TypeConsigne = DomainObjectFactory.GetObject<CodeLibelle>(TypeConsigne);
+				Entity.TypeConsigne = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeConsigne);
 				Entity.DateDerniereSynchro = DateDerniereSynchro;
 				Entity.Libelle = Libelle;
             }

@@ -2,14 +2,12 @@ using System.Windows.Input;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.Servicesapp;
 using evrenix.mobility.UIKit.Animations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Article
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheArticleView : ContentPage, IBasePage
     {
         private DataTemplate CreateActionItemTemplate()
@@ -72,19 +70,6 @@ namespace evrenix.mobility.Touch.ViewForms.Article
                 frame.Content = row;
                 return frame;
             });
-        }
-
-        /// <summary>
-        /// Looks up the page's own resources first, then the application's, so a key defined on
-        /// this page overrides an application-wide one. Returns null when neither holds the key.
-        /// </summary>
-        private object FindTemplateResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value;
-            return null;
         }
     }
 }

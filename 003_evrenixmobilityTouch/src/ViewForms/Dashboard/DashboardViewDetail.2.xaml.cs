@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Dashboard
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardViewDetail : ContentPage, IBasePage
     {
         private static readonly double def_tuileWidth             = 160;
@@ -109,90 +108,6 @@ namespace evrenix.mobility.Touch.ViewForms.Dashboard
                 nb++;
             }
             return texteBuilder.ToString();
-        }
-
-        /// <summary>
-        /// async void because this is an event handler; awaited work resumes here and UI changes
-        /// are pushed to the main thread.
-        /// </summary>
-        private async void CurrentViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == "BookMarksDataSource")
-            {
-                // A null source is ignored; an empty one collapses the row.
-                if (_currentViewModel.BookMarksDataSource == null)
-                    return;
-                MainThread.BeginInvokeOnMainThread(UpdateFavorisRowBackground);
-            }
-            else if (e.PropertyName == "AstreintesEnCours")
-            {
-                // When no zone is active, the label keeps its previous text and visibility.
-                if (_currentViewModel.AvecAstreinteEnCours)
-                {
-                    // The text is built off the UI thread and then applied on the main thread.
-                    var astreinteTexte = await Task.Run(() => BuildAstreinteMessage());
-                    MainThread.BeginInvokeOnMainThread(() =>
-                    {
-                        astreinteLabel.FormattedText = astreinteTexte;
-                        astreinteLabel.IsVisible = true;
-                    });
-                }
-            }
-            else if (e.PropertyName == "TuilesCollection")
-            {
-                // Item2 gives the configured order; the query is deferred and enumerated again in
-                // the Except below.
-                var tuiles = _currentViewModel.TuilesCollection.OrderBy(x => x.Item2);
-                // The allowed list is rebuilt from scratch so it keeps that order for the grid
-                // layout.
-                _allowedTuilesList.Clear();
-                foreach (var tuile in tuiles)
-                {
-                    // Ids with no matching named view on the page are skipped.
-                    if (FindByName(tuile.Item1) is View view)
-                    {
-                        _allowedTuilesList.Add(view);
-                        view.IsEnabled = true;
-                        view.IsVisible = true;
-                    }
-                }
-                // Every known tile id that is not allowed is disabled and hidden, so removing a
-                // tile hides it.
-                foreach (var nom in DashboardViewModel.TUILES_IDS.Except(tuiles.Select(x => x.Item1)))
-                {
-                    if (FindByName(nom) is View view)
-                    {
-                        view.IsEnabled = false;
-                        view.IsVisible = false;
-                    }
-                }
-                // Runs after both loops so the grids are laid out from the final allowed list.
-                ChangeGridsLayouts();
-            }
-            else if (e.PropertyName == "ShortcutsCollection")
-            {
-                var shortcuts = _currentViewModel.ShortcutsCollection.OrderBy(x => x.Item2);
-                _allowedShortcutsList.Clear();
-                foreach (var shortcut in shortcuts)
-                {
-                    if (FindByName(shortcut.Item1) is View view)
-                    {
-                        _allowedShortcutsList.Add(view);
-                        view.IsEnabled = true;
-                        view.IsVisible = true;
-                    }
-                }
-                // Same rule as for tiles: known shortcut ids not allowed are disabled and hidden.
-                foreach (var nom in DashboardViewModel.SHORTCUTS_IDS.Except(shortcuts.Select(x => x.Item1)))
-                {
-                    if (FindByName(nom) is View view)
-                    {
-                        view.IsEnabled = false;
-                        view.IsVisible = false;
-                    }
-                }
-                ChangeGridsLayouts();
-            }
         }
     }
 }

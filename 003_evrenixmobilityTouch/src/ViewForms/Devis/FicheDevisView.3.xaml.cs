@@ -1,5 +1,4 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Database;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewForms.Devis.FormDevis;
 using evrenix.mobility.UIKit.Animations;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheDevisView : CustomTabbedPage
     {
         /// <summary>

@@ -1,14 +1,10 @@
 using System;
 using System.Threading.Tasks;
-using evrenix.mobility.Engine.Devis.DataStore.MssSql;
-using evrenix.mobility.Engine.Devis.ViewModels;
-using evrenix.mobility.Touch.ViewForms.Chantiers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeDevisView : ContentPage, IBasePage
     {
         /// <summary>

@@ -3,14 +3,10 @@ using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Engine;
-using static evrenix.mobility.Touch.Enums.AppEnums;
-using evrenix.mobility.Touch.Input;
 using Acr.UserDialogs;
 using evrenix.mobility.Touch.ViewModels.Devis;
 using Plugin.NFC;
 using System.ComponentModel;
-using evrenix.mobility.UIFeature;
-using evrenix.mobility.Touch.Localization;
 using evrenix.mobility.Touch.Cultures;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
@@ -23,14 +19,12 @@ using evrenix.mobility.Touch.Extensions;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionCataloguePrixView : ContentPage, IBasePage
     {
         SelectionCataloguePrixViewModel vm;
 
-        public SelectionCataloguePrixView()
+        private void InitialiserPiece3()
         {
-            InitializeComponent();
             vm = new SelectionCataloguePrixViewModel(Navigation);
             BindingContext = vm;
             // Camera results arrive as SearchData. A null payload is ignored so the command never

@@ -1,43 +1,27 @@
 using System.Collections.Generic;
-using Syncfusion.SfAutoComplete.XForms;
 using System.Linq;
-using evrenix.mobility.Touch.Models.DataDetails.XAML_Traduite;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.DomainDataManagement;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Helpers;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Models.DataDetails;
 using evrenix.mobility.UIKit.Animations;
 using Plugin.Media;
 using ZenriVan;
 using evrenix.mobility.Engine;
-using Evrenix.mobility.Engine;
-using Evrenix.mobility.Engine.FichiersAPI;
-using evrenix.mobility.Engine.FichiersAPI;
 using Newtonsoft.Json;
-using Syncfusion.DocIO;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Runtime.CompilerServices;
-using evrenix.mobility.Touch.CustomControls.Popups;
-using evrenix.mobility.Touch.Models.Popup;
-using evrenix.mobility.Touch.ViewForms.Popups;
-using Syncfusion.DocIO.DLS;
-using Syncfusion.DocIORenderer;
 using Syncfusion.SfImageEditor.XForms;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
-using Font = Syncfusion.Drawing.Font;
 using Point = System.Drawing.Point;
 using RectangleF = System.Drawing.RectangleF;
 using SizeF = System.Drawing.SizeF;
 
 namespace evrenix.mobility.Touch.ViewForms.Document
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeDocumentView : ContentPage, IBasePage
     {
         /// <summary>

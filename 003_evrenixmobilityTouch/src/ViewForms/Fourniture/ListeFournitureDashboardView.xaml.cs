@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using evrenix.mobility.Touch.Views.ViewPresentation.Fournitures;
 using evrenix.mobility.Touch.Cultures;
 using Xamarin.CommunityToolkit.ObjectModel;
 using evrenix.mobility.Touch.CustomControls;
@@ -43,6 +42,7 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
         public ListeFournitureDashboardView(FourniturePresentation fourniturePresentation)
         {
             InitializeComponent();
+            InitialiserPiece2();
 
             this._presentation = fourniturePresentation;
 
@@ -218,5 +218,9 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
         }
 
         #endregion
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
+        }
     }
 }

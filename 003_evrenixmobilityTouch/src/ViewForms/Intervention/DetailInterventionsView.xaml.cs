@@ -2,11 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PancakeView;
-using evrenix.mobility.Engine.CustomControls;
-using evrenix.mobility.Engine.Models;
-using evrenix.mobility.Engine.ViewModels.Touch;
-using evrenix.mobility.Engine.ViewModels.Touch.Intervention;
-using evrenix.mobility.Touch.Behaviors;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Cultures;
@@ -19,6 +14,7 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
 		public DetailInterventionsView ()
 		{
 			InitializeComponent ();
+			InitialiserPiece2();
 
            
             // The factory runs once per realised row, so each row gets its own view tree and

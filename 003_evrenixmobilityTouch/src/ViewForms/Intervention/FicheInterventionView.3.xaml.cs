@@ -5,13 +5,8 @@ using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.CustomControls;
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheInterventionView : CustomTabbedPage, IBasePage
     {
-		public FicheInterventionView ()
-		{
-			InitializeComponent ();
-		}
 
 		/// <summary>
 		/// Looks the key up in the page's own resources first, then falls back to the application

@@ -1,15 +1,9 @@
-using evrenix.mobility.Engine.CentralEvents.Action;
-using evrenix.mobility.Engine.Intervention.Model;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Events.Action;
-using evrenix.mobility.Touch.Pages.Flux.Intervention.Actions;
-using evrenix.mobility.Touch.ViewModels.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormInterventionTypeNatureView : ContentView
     {
         /// <summary>

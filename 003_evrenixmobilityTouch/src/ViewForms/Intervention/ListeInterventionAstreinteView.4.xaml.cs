@@ -6,14 +6,10 @@ using evrenix.mobility.Touch.Cultures;
 using Xamarin.Forms.PancakeView;
 using dotMorten.Xamarin.Forms;
 using Syncfusion.SfPdfViewer.XForms;
-using evrenix.mobility.Touch.ViewForms.Commun;
  
-using evrenix.mobility.Touch.Controls;
-using SeaDoo.Controls;
 
 namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeInterventionAstreinteView : ContentPage, IBasePage
     {
         private DataTemplate CreateMenuItemTemplate()

@@ -1,12 +1,10 @@
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Personne
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionPersonneView : ContentPage, Helpers.IBasePage
     {
         #region Constructeur
@@ -34,27 +32,6 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             {
                 (BindingContext as SelectionPersonneViewModel).OnAppearing();
             }
-        }
-
-        #endregion
-
-        #region Templates
-
-        private object FindResource(string key)
-        {
-            // Page resources are checked before application resources, so a key defined on the
-            // page overrides the application-wide one. A missing key returns null.
-            if (Resources != null && Resources.TryGetValue(key, out object value))
-            {
-                return value;
-            }
-
-            if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            return null;
         }
 
         private DataTemplate CreateServiceTemplate()

@@ -2,8 +2,6 @@ using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.UIKit.Animations;
-using Evrenix.Engine.DataEngine.Mobility;
-using Evrenix.Engine.DataEngine.SqlLite;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -337,6 +335,10 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             // Calls the XAML image extension directly; a null service provider is passed because
             // Path alone is enough here.
             return ((IMarkupExtension<FileImageSource>)new FileImageExtension { Path = path }).ProvideValue(null);
+        }
+        public void ApplyOnAppearing()
+        {
+            OnAppearing();
         }
     }
 }

@@ -8,12 +8,10 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormBonLivraisonAchatView : ContentPage
     {
-        public FormBonLivraisonAchatView()
+        private void InitialiserPiece2()
         {
-            InitializeComponent();
             var dt = new DataTemplate(() => {
                 var customStacklayout = new CustomTappedStackLayout();
                 // The page's own resources are checked before the application's, so a page style

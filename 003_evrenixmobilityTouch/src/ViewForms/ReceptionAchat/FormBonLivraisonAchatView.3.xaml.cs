@@ -1,18 +1,12 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.ViewModels.PicklistVentes;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormBonLivraisonAchatView : ContentPage
     {
-        public FormBonLivraisonAchatView()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateActionTemplate()
         {

@@ -1,5 +1,3 @@
-using evrenix.mobility.Engine.Model.Tables;
-using evrenix.mobility.Engine.ViewModels;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
@@ -11,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeCommandeAchatView : ContentPage, IBasePage
     {
         private StackLayout page;

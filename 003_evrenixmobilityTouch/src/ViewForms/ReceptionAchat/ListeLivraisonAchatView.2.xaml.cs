@@ -3,7 +3,6 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewForms.VenteScan;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
@@ -11,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeLivraisonAchatView : ContentPage, IBasePage
     {
         /// <summary>
@@ -20,9 +18,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         /// </summary>
         BaseSearchViewModel vm;
 
-        public ListeLivraisonAchatView()
+        private void InitialiserPiece2()
         {
-            InitializeComponent();
 
             vm = (BaseSearchViewModel)BindingContext;
             vm.Page = page;
@@ -283,10 +280,6 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         private async void OnBack(object sender, System.EventArgs e)
         {
            await Navigation.PopAsync(App.DEFAULT_ANIMATED);
-        }        
-
-        private void Search_TextChanged(object sender, TextChangedEventArgs e)
-        {
         }
 
         protected override void OnSizeAllocated(double width, double height)
@@ -299,11 +292,6 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
             var heightSearch = search.Height * 50 / 100;//On remonte 50% de la hauteur du SearchBar
             SearchZone.HeightRequest = heightSearch;
             SearchZone.Padding = new Thickness(0, -heightSearch, 0, 0);
-        }
-
-        private void OnVisibleSearch(object sender, System.EventArgs e)
-        {
-            search.Focus();
         }
         #endregion
     }

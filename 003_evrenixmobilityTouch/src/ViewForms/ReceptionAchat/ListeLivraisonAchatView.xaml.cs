@@ -1,4 +1,3 @@
-using evrenix.mobility.Touch.Class.Base;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using System;
 using Xamarin.Forms;
@@ -17,6 +16,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         public ListeLivraisonAchatView()
         {
             InitializeComponent();
+            InitialiserPiece2();
+            InitialiserPiece3();
         }
 
         protected override void OnBindingContextChanged()

@@ -1,27 +1,18 @@
-using evrenix.mobility.Engine.Interfaces;
-using evrenix.mobility.Engine.Structs;
-using Evrenix.Mobility.Shared.Objects;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Helpers;
-using Evrenix.Mobility.Shared.Container.Front;
-using Evrenix.Mobility.Shared.Holders;
-using Evrenix.Mobility.Shared.Holders.Attached;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeReceptionnerAchatView : ContentPage, IBasePage
     {
         #region CONSTRUCTEUR
         /// <summary>
         /// Compiled XAML wires named elements and event handlers in InitializeComponent.
         /// </summary>
-        public ListeReceptionnerAchatView()
+        private void InitialiserPiece2()
         {
-            InitializeComponent();
             // Hides the system back arrow, as the XAML also does; the title view supplies its own
             // back button bound to BackCommand, so enabling this would show two.
             NavigationPage.SetHasBackButton(this, false);

@@ -4,10 +4,6 @@ using Xamarin.Forms.Xaml;
 
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Resources.Styles;
-using evrenix.mobility.Touch.Tools;
-using evrenix.mobility.Touch.Tools.Converters;
-using evrenix.mobility.Touch.ViewModel;
 using evrenix.mobility.UIKit;
 using Color = Xamarin.Forms.Color;
 using Thickness = Xamarin.Forms.Thickness;
@@ -22,6 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
             // Builds the page from its compiled XAML and assigns the named elements, so any code
             // that touches the date area, time picker or buttons must follow this call.
             InitializeComponent();
+            InitialiserPiece2();
         }
     }
 }

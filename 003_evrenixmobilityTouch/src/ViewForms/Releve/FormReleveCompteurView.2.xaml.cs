@@ -1,12 +1,7 @@
 using core;
-using evrenix.mobility.Engine.DataReferences;
-using evrenix.mobility.Engine.Helpers;
-using evrenix.mobility.Engine.Services;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Releve;
-using evrenix.mobility.UI.Controls;
 using evrenix.mobility.UIKit.Dialogs;
-using evrenix.mobility.Utilities.Models;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -15,21 +10,13 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Releve
 {
-   [XamlCompilation(XamlCompilationOptions.Compile)]
    public partial class FormReleveCompteurView : ContentPage
    {
-      /// <summary>
-      /// Constructor of the meter reading page
-      /// </summary>
-      public FormReleveCompteurView()
-      {
-         InitializeComponent();
-      }
 
       /// <summary>
       /// Check is valid form before completion
       /// </summary>
-      protected async override Task<bool> IsValidBeforeCompleteForm()
+      protected async Task<bool> IsValidBeforeCompleteForm()
       {
          // Anomalie obligatoire quand le compteur n'a pas de valeur lue
          if (_currentViewModel.IsCompteur

@@ -4,14 +4,13 @@ using Xamarin.Forms.PancakeView;
 
 using uiKit = evrenix.mobility.UIKit;
 using moduleEngine = evrenix.mobility.Engine;
-using evrenix.mobility.Touch.Views;
 using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ListeLigneDevisTemplates : ResourceDictionary
     {
-        public ListeLigneDevisTemplates()
+        private void InitialiserPiece2()
         {
             // Registers the row template under the key "linker"; every style, colour and converter
             // looked up with this[...] must already be in this dictionary, or the lookup throws

@@ -1,6 +1,5 @@
 using System;
 using evrenix.mobility.Touch.Cultures;
-using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.Forms.Xaml;
 
 using System.Globalization;
@@ -8,14 +7,11 @@ using Xamarin.Forms;
 using System.ComponentModel;
 using evrenix.mobility.Touch.Converters;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Views;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ProprieteDescTemplates : ResourceDictionary
 	{
-		public ProprieteDescTemplates () => InitializeComponent();
 
         /// <summary>
         /// Looks in this dictionary first and falls back to the application resources; a key found
@@ -139,136 +135,6 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
             container.Children.Add(pickersGrid);
 
             return container;
-        }
-
-        private void OnModificationDate(object sender, PropertyChangedEventArgs e)
-        {
-            // Only DatePicker instances are handled; any other sender is ignored.
-            var datePicker = (sender as Xamarin.CommunityToolkit.UI.Views.DatePicker);
-
-            if (datePicker == null)
-            {
-                return;
-            }
-
-            switch (e.PropertyName)
-            {
-                case nameof(Xamarin.CommunityToolkit.UI.Views.DatePicker.Date):
-                    {
-                        if (datePicker.Date.HasValue)
-                        {
-                            // RepeatableDateProprieteDescriptif is tested before
-                            // DateProprieteDescriptif; if one derives from the other, switching
-                            // the order would make the general branch catch both.
-                            if (datePicker.BindingContext is RepeatableDateProprieteDescriptif repeatableDateProprieteDescriptif)
-                            {
-                                repeatableDateProprieteDescriptif.ValeurDate.ValeurDate = datePicker.Date.Value;
-                                // The stored time is taken from the picked date itself, so a date
-                                // with no time part records "00:00" and overwrites a time chosen
-                                // earlier.
-                                repeatableDateProprieteDescriptif.ValeurDate.ValeurHeure = datePicker.Date.Value.ToString("HH:mm", CultureInfo.InvariantCulture);
-                                repeatableDateProprieteDescriptif.ValeurDate.HasValue = true;
-                            }
-                            else if (datePicker.BindingContext is DateProprieteDescriptif dateProprieteDescriptif)
-                            {
-                                dateProprieteDescriptif.ValeurDate.ValeurDate = datePicker.Date.Value;
-                                dateProprieteDescriptif.ValeurDate.ValeurHeure = datePicker.Date.Value.ToString("HH:mm", CultureInfo.InvariantCulture);
-                                dateProprieteDescriptif.ValeurDate.HasValue = true;
-                            }
-                        }
-                        else
-                        {
-                            // When the date is cleared, the time and HasValue are cleared too, so
-                            // the field never keeps a time without a date.
-                            if (datePicker.BindingContext is RepeatableDateProprieteDescriptif repeatableDateProprieteDescriptif)
-                            {
-                                repeatableDateProprieteDescriptif.ValeurDate.ValeurDate = null;
-                                repeatableDateProprieteDescriptif.ValeurDate.ValeurHeure = null;
-                                repeatableDateProprieteDescriptif.ValeurDate.HasValue = false;
-                            }
-                            else if (datePicker.BindingContext is DateProprieteDescriptif dateProprieteDescriptif)
-                            {
-                                dateProprieteDescriptif.ValeurDate.ValeurDate = null;
-                                dateProprieteDescriptif.ValeurDate.ValeurHeure = null;
-                                dateProprieteDescriptif.ValeurDate.HasValue = false;
-                            }
-                        }
-
-                        // The tab is resized only when the main page is a TouchEvrenixTemplate
-                        // with an object under edit; the resize is queued on the main thread so it
-                        // runs after the value change finishes.
-                        var parentToUpdate = (Application.Current.MainPage as Presentation.TouchEvrenixTemplate)?.CurrentObjectEditable;
-                        if (parentToUpdate != null)
-                            Application.Current.MainPage.Dispatcher.BeginInvokeOnMainThread(() => ((Presentation.TouchEvrenixTemplate)parentToUpdate).ResizeTab());
-                    }
-                    break;
-            }
-
-        }
-
-        private void OnModificationTime(object sender, PropertyChangedEventArgs e)
-        {
-            var timePicker = (sender as TimePicker);
-
-            if (timePicker == null)
-            {
-                return;
-            }
-
-            switch (e.PropertyName)
-            {
-                case nameof(TimePicker.Time):
-                    {
-                        // TimeSpan is a value type, so the null test always passes; only midnight
-                        // (00:00) counts as empty here, so picking 00:00 clears the stored date
-                        // and time instead of saving midnight.
-                        if (timePicker.Time != null && timePicker.Time != TimeSpan.Zero)
-                        {
-                            if (timePicker.BindingContext is RepeatableDateProprieteDescriptif repeatableDateProprieteDescriptif)
-                            {
-                                // The escaped colon is required because custom TimeSpan formats
-                                // treat ':' as a literal only when escaped; hh is the hours part,
-                                // so 9h05 gives "09:05".
-                                repeatableDateProprieteDescriptif.ValeurDate.ValeurHeure = timePicker.Time.ToString(@"hh\:mm");
-                                // Choosing a time resets the stored date to today's date,
-                                // replacing any date already picked; ValeurHeure carries the
-                                // chosen time, ValeurDate only the day.
-                                repeatableDateProprieteDescriptif.ValeurDate.ValeurDate = DateTime.Now.Date;
-                                repeatableDateProprieteDescriptif.ValeurDate.HasValue = true;
-                            }
-                            else if (timePicker.BindingContext is DateProprieteDescriptif dateProprieteDescriptif)
-                            {
-                                dateProprieteDescriptif.ValeurDate.ValeurHeure = timePicker.Time.ToString(@"hh\:mm");
-                                dateProprieteDescriptif.ValeurDate.ValeurDate = DateTime.Now.Date;
-                                dateProprieteDescriptif.ValeurDate.HasValue = true;
-
-                            }
-                        }
-                        else
-                        {
-                            // Clearing the time (or choosing 00:00) also removes the date, the
-                            // same as clearing the date picker does.
-                            if (timePicker.BindingContext is RepeatableDateProprieteDescriptif repeatableDateProprieteDescriptif)
-                            {
-                                repeatableDateProprieteDescriptif.ValeurDate.ValeurHeure = null;
-                                repeatableDateProprieteDescriptif.ValeurDate.ValeurDate = null;
-                                repeatableDateProprieteDescriptif.ValeurDate.HasValue = false;
-                            }
-                            else if (timePicker.BindingContext is DateProprieteDescriptif dateProprieteDescriptif)
-                            {
-                                dateProprieteDescriptif.ValeurDate.ValeurHeure = null;
-                                dateProprieteDescriptif.ValeurDate.ValeurDate = null;
-                                dateProprieteDescriptif.ValeurDate.HasValue = false;
-                            }
-                        }
-                        var parentToUpdate = (Application.Current.MainPage as Presentation.TouchEvrenixTemplate)?.CurrentObjectEditable;
-                        if (parentToUpdate != null)
-                            Application.Current.MainPage.Dispatcher.BeginInvokeOnMainThread(() => ((Presentation.TouchEvrenixTemplate)parentToUpdate).ResizeTab());
-                    }
-                    break;
-
-            }
-
         }
 
 	}

@@ -4,30 +4,12 @@ using evrenix.mobility.Touch.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using evrenix.mobility.utilities;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.Entities;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProprieteDescTemplates : ResourceDictionary
     {
-        public ProprieteDescTemplates() : base()
-        {
-            InitializeComponent();
-        }
-
-        /// <summary>
-        /// Looks in this dictionary first and falls back to the application resources. A key found
-        /// in neither throws from the application indexer.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
-        }
 
         private View LoadDecimalTemplate()
         {

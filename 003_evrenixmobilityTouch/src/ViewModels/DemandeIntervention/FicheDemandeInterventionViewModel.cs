@@ -21,7 +21,7 @@ using evrenix.mobility.Touch.ViewModels.Parc;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using Plugin.Media.Abstractions;
 using service;
 using tools;
@@ -31,6 +31,7 @@ using static evrenix.mobility.Touch.ViewModels.Common.ViewModelBase;
 
 namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
 {
+    using CodeLibelle = dao.CodeLibelle;
     public class FicheDemandeInterventionViewModel : DemandeInterventionViewModel
     {
         public DemandeInterventionViewModel DemandeInterventionViewModel { get; set; }

@@ -16,26 +16,27 @@ using AsyncAwaitBestPractices.MVVM;
 
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.Pages.Document;
 using evrenix.mobility.Touch.ViewModels.Common;
-using evrenix.mobility.Common.Touch.Config;
 using core;
 
 using dao;
 
-using engine.Sync;
+using static engine.Sync;
 using Plugin.Media.Abstractions;
 using service;
 using ZXing.QrCode.Internal;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using App;
 using data;
 
 #endregion
 
 namespace evrenix.mobility.Touch.ViewModels.Document
 {
+    using Article = dao.Article;
+    using DemandeIntervention = dao.DemandeIntervention;
+    using Devis = dao.Devis;
+    using Intervention = dao.Intervention;
     public partial class ListeDocumentViewModel : ViewModelBase, IPageRefreshable
     {
         /// <summary>

@@ -15,9 +15,9 @@ using evrenix.mobility.UIKit.Dialogs;
 using dao;
 
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 
-using engine.Sync;
+using static engine.Sync;
 
 using service;
 
@@ -30,6 +30,7 @@ using Page = Xamarin.Forms.Page;
 
 namespace evrenix.mobility.Touch.ViewModels.Facturation
 {
+    using Intervention = dao.Intervention;
     public class ListeFacturationViewModel : ViewModelBase
     {
         public ObservableCollectionFast<PropositionPreparationModel> ArticlesAFacturer { get; set; } = new ObservableCollectionFast<PropositionPreparationModel>();

@@ -1,7 +1,6 @@
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
-using evrenix.mobility.Touch.Views.Global;
 using core;
 using dao;
 using data;
@@ -15,6 +14,8 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 namespace evrenix.mobility.Touch.ViewModels.Fourniture
 {
+    using Intervention = dao.Intervention;
+    using LigneDepense = dao.LigneDepense;
     public class ListeFournitureDashboardViewModel : ViewModelBase
     {
         List<FournitureListe> _fournituresDataSource;

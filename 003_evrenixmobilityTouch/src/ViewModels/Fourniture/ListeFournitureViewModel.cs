@@ -19,10 +19,10 @@ using engine;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 
-using static data.Referentiel.CodeLibelles;
 
 namespace evrenix.mobility.Touch.ViewModels.Fourniture
 {
+    using LigneDepense = dao.LigneDepense;
     public class ListeFournitureViewModel : ViewModelBase
     {
         #region Propriétés

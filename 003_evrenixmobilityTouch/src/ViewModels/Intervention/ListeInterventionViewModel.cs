@@ -20,13 +20,13 @@ using Xamarin.Forms.Xaml;
 using data;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewForms;
-using evrenix.mobility.Touch.Comparers;
 using evrenix.mobility.Touch.Cultures;
 using Xamarin.Essentials;
 using dao;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using LigneDepense = dao.LigneDepense;
 	public class ListeInterventionViewModel : ViewModelBase
 	{
 		private static readonly TimeSpan LOD_TIMEOUT = TimeSpan.FromSeconds(5);

@@ -2,7 +2,7 @@ using core;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using engine.Sync;
+using static engine.Sync;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -15,6 +15,7 @@ using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Planning screen for creating a time entry against an existing work order, rather than
     /// replanning through an InterventionViewModel; the base receives null, so its

@@ -6,18 +6,16 @@ using Xamarin.Forms;
 using evrenix.mobility.Touch.ViewModels.Common;
 using Xamarin.Essentials;
 using System.Windows.Input;
-using evrenix.mobility.Touch.Views.Map;
 using System.Threading.Tasks;
 using dao;
 using evrenix.mobility.Touch.Cultures;
-using Rg.Plugins.Popup.Enums;
-using evrenix.mobility.Touch.Extentions;
 using core;
 using data;
 using tools;
 
 namespace evrenix.mobility.Touch.ViewModels.Map
 {
+    using Intervention = dao.Intervention;
     /// <summary>
     /// Drives the map page: at most NB_MAX_MARKERS job markers, a current-position marker at index
     /// 0, a preview carousel and four optional action callbacks.

@@ -18,12 +18,12 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using data;
-using data.Referentiel.CodeLibelles;
 using service;
 using tools;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc
 {
+    using Personne = dao.Personne;
     public static class ParcUtils
     {
         public static async Task<bool> MarcheArret(ElementParc parc, DateTime dateHeure)

@@ -6,8 +6,8 @@ using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using core;
 using dao;
-using engine.Filtres;
-using engine.Sync;
+using static engine.Filtres;
+using static engine.Sync;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using data;
@@ -27,6 +27,7 @@ using System.Windows.Input;
 
 namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
 {
+    using Etablissement = dao.Etablissement;
     public class ListeReceptionnerAchatViewModel : ViewModelBase
     {
         #region Constant

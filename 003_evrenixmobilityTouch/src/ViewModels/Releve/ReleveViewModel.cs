@@ -10,23 +10,23 @@ using evrenix.mobility.Touch.ViewForms;
 using evrenix.mobility.Touch.ViewForms.Releve;
 using evrenix.mobility.Touch.ViewModels;
 using evrenix.mobility.Touch.ViewModels.Common;
-using evrenix.mobility.Touch.ViewModels.Personnalisation;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
-using data.Referentiel;
+using static data.Referentiel;
 using tools;
 using Xamarin.Forms;
 using static evrenix.mobility.Touch.ViewModels.Common.ViewModelBase;
 using static core.ConfigurationManagerAccess;
 using static core.StringExtensions;
-using PersonnalisationModel = evrenix.mobility.Touch.ViewModels.PersonnalisationModel;
+using PersonnalisationModel = evrenix.mobility.Touch.PersonnalisationModel;
 using System.Linq;
 using Xamarin.Essentials;
 using System.Reflection;
 
 namespace evrenix.mobility.Touch.ViewModels.Releve
 {
+    using CompteurMesure = dao.CompteurMesure;
     /// <summary>
     /// View model for one reading of a round. It keeps the split date and time pickers in step with
     /// DateHeure, builds the anomaly and nature choices, and finds the next reading still pending.

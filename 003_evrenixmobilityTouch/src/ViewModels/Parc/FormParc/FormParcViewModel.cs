@@ -12,7 +12,6 @@ using data;
 using engine;
 using Plugin.NFC;
 using Rg.Plugins.Popup.Extensions;
-using syncdata;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +25,9 @@ using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc
 {
+    using Article = dao.Article;
+    using CodeLibelle = dao.CodeLibelle;
+    using Etablissement = dao.Etablissement;
     public class FormParcViewModel : ElementParcViewModel
     {
         private bool _complementsLoading;
