@@ -11,6 +11,7 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
 {
     public partial class FicheDemandeInterventionView : CustomTabbedPage, IBasePage
     {
+#if DEMANDE_USER // another variant's constructor: User, RecapFicheDI, LogStart and FicheDemandeInterventionViewModel(int, User, page) stand nowhere in the tree
         public FicheDemandeInterventionView(int demandeId, User user)
         {
             try
@@ -31,6 +32,7 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
                 LogError(ex);
             }
         }
+#endif
 
         protected override async void OnPropertyChanged(string propertyName = null)
         {
@@ -83,6 +85,11 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
                 // escape this async void handler.
                 LogError(ex);
             }
+        }
+
+        private void LogError(Exception ex, [System.Runtime.CompilerServices.CallerMemberName] string methode = null)
+        {
+            tools.Diagnostic.Log(tools.Diagnostic.ELevelLog.Error, methode, ex.Message, ex);
         }
     }
 }

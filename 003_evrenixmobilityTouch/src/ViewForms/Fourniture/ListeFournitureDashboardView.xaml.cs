@@ -8,6 +8,7 @@ using evrenix.mobility.Touch.Cultures;
 using Xamarin.CommunityToolkit.ObjectModel;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
+using evrenix.mobility.Touch.ViewModels.Fourniture;
 
 namespace evrenix.mobility.Touch.ViewForms.Fourniture
 {
@@ -20,7 +21,7 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
         /// May be null when the parameterless constructor is used, in which case every binding on
         /// the page resolves to nothing.
         /// </summary>
-        private FourniturePresentation _presentation;
+        private ListeFournitureDashboardViewModel _presentation;
 
         private StackLayout content;
 
@@ -39,7 +40,7 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
 
         }
 
-        public ListeFournitureDashboardView(FourniturePresentation fourniturePresentation)
+        public ListeFournitureDashboardView(ListeFournitureDashboardViewModel fourniturePresentation)
         {
             InitializeComponent();
             InitialiserPiece2();

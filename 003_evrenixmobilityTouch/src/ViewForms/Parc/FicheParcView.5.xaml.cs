@@ -2,21 +2,37 @@ using System;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 
+using evrenix.mobility.core.Models;
+using evrenix.mobility.Touch.ViewForms.Base;
 using evrenix.mobility.Touch.ViewForms.Parc.FormParc;
 using Type = System.Type;
 
+using evrenix.mobility.Touch.ViewForms.Parc.Trf;
 
+using evrenix.mobility.Touch.ViewForms.Parc.FormParc.TabContact;
+using evrenix.mobility.core.ViewModels.Parc.FicheParc;
+using evrenix.mobility.Touch.ViewForms.Components.SfPdfViewerCustom;
 using evrenix.mobility.Touch.Cultures;
 using Rg.Plugins.Popup.Extensions;
+using evrenix.mobility.Touch.ViewForms.Popups;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
+using evrenix.mobility.core;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
+using evrenix.mobility.core.Helpers;
 using evrenix.mobility.Touch.ViewForms.Components;
 using PancakeView = Xamarin.Forms.PancakeView;
 using Task = System.Threading.Tasks.Task;
+using evrenix.mobility.Touch.ViewForms.Parc.FormParc.TabTechniqueExploitation;
+using evrenix.mobility.core.Models.Pdf;
 using System.IO;
+using evrenix.mobility.Touch.ViewForms.Parc.FormParc.TabTechniqueExploitation.Tag;
+using evrenix.mobility.Touch.ViewForms.Parc.FormParc.TabTechniqueExploitation.ModCharg;
+using evrenix.mobility.Touch.ViewForms.Parc.FormParc.TabTechniqueExploitation.AccordCommunal;
+using evrenix.mobility.Touch.ViewForms.Components.Menu;
+using evrenix.mobility.core.ViewModels.Base;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
 {
@@ -264,8 +280,10 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
         /// changes are only handled while the page is visible and the handler is never attached
         /// twice. CurrentElement must be a ParcElementOptionsViewModel, or the cast throws.
         /// </summary>
-        private void AbonnerSelectionElement()
+        protected override async void OnAppearing()
         {
+            base.OnAppearing();
+
             if (BindingContext is FicheParcViewModel viewModel && viewModel.CurrentElement != null)
             {
                 ((ParcElementOptionsViewModel)viewModel.CurrentElement).SelectionChanged += Handle_ParcElementSelectionChanged;

@@ -108,7 +108,6 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
         protected override async void OnAppearing()
 		{
             base.OnAppearing();
-            AbonnerSelectionElement();
             if (this.currentViewModel != null)
             {
                 // Both menus are closed and the subscriptions renewed each time the page appears,

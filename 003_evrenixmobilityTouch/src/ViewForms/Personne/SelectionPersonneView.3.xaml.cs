@@ -1,11 +1,12 @@
 using evrenix.mobility.Engine;
 using evrenix.mobility.Touch.CustomControls;
+using evrenix.mobility.Touch.ViewModels.Personne;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Personne
 {
-    public partial class SelectionPersonneView : ContentPage, Helpers.IBasePage
+    public partial class SelectionPersonneView : ContentPage, IBasePage
     {
         #region Constructeur
 

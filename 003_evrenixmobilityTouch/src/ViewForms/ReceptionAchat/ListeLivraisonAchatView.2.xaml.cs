@@ -12,6 +12,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
     public partial class ListeLivraisonAchatView : ContentPage, IBasePage
     {
+#if VENTESCAN // the VenteScan variant's constructor: BaseSearchViewModel (Page, PreviousPage) stands nowhere in the tree
         /// <summary>
         /// Taken from BindingContext in the constructor, so the page assumes a BaseSearchViewModel
         /// was set as its context before this point; any other type throws InvalidCastException.
@@ -35,6 +36,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
             // set earlier.
             NavigationPage.SetTitleView(this, titleView);
         }
+#endif
 
         private void InitializeComponent()
         {

@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using evrenix.mobility.Touch.ViewModels.Releve;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Releve
@@ -8,6 +9,6 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
         /// <summary>
         /// Settable property, not assigned or bound as BindingContext by this constructor.
         /// </summary>
-        public FormChangementCompteurVM ViewModel { get; set; }
+        public FormChangementCompteurViewModel ViewModel { get; set; }
     }
 }

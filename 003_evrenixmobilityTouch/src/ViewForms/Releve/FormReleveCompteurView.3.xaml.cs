@@ -1,4 +1,5 @@
 using evrenix.mobility.Touch.ViewModels;
+using evrenix.mobility.Touch.ViewModels.Releve;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -14,8 +15,6 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
 			// Experimental flags must be set before InitializeComponent, since the compiled XAML
 			// may create a CarouselView or IndicatorView that needs them.
 			Device.SetFlags(new[] { "CarouselView_Experimental", "IndicatorView_Experimental" });
-
-			InitializeComponent ();
 		}
 
 		/// <summary>

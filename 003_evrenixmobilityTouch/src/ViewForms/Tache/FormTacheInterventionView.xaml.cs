@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using AsyncAwaitBestPractices.MVVM;
 using evrenix.mobility.Touch.CustomControls;
+using evrenix.mobility.Touch.ViewModels;
 using core;
 using dao;
 using Xamarin.Forms;

@@ -20,11 +20,6 @@ namespace evrenix.mobility.Touch.ViewForms.Achat.FormDemandeArticle
 		/// </summary>
 		private CustomBorderedEntry LibelleResponse;
 
-		/// <summary>
-		/// Read through ComponentManager on every access, so it follows whatever view model is
-		/// current there.
-		/// </summary>
-		private ClassElement FormDemandeFournitureViewModel_classElement { get => ComponentManager.FormDemandeFourniture.FormDemandeFournitureViewModel.FL_FormulairePersoElement_LibelleEtMagasin; }
 		public FormDemandeArticleLibelleMagasin()
 		{
 			InitializeComponent();
