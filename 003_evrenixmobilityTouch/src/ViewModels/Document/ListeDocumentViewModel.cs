@@ -33,6 +33,10 @@ using data;
 
 namespace evrenix.mobility.Touch.ViewModels.Document
 {
+    using Article = dao.Article;
+    using DemandeIntervention = dao.DemandeIntervention;
+    using Devis = dao.Devis;
+    using Intervention = dao.Intervention;
     public partial class ListeDocumentViewModel : ViewModelBase, IPageRefreshable
     {
         /// <summary>
@@ -594,7 +598,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
             {
                 // Synchronises the file, so a non-empty local copy may exist afterwards. An empty
                 // or missing file counts as a failed retrieval.
-                Engine.SyncFile(current.Fichier);
+                engine.Sync.Engine.SyncFile(current.Fichier);
             }
 
             var file = tools.EvrenixUtils.GetDocumentFilename(current);
@@ -635,7 +639,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
                 {
                     if (document != null)
                     {
-                        Engine.ContentLoaded(document, file);
+                        engine.Sync.Engine.ContentLoaded(document, file);
                     }
                 }
 
