@@ -11,6 +11,12 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
     public partial class ListeCompteurMesureView : ContentPage, IBasePage
     {
+        private ContentPage page;
+        private PancakeView SearchZone;
+        private StackLayout SearchBar;
+        private CustomSearchBarWithIcon search;
+        private StackLayout content;
+
         /// <summary>
         /// Builds the page in code. The "template-item" template must be added to the page
         /// resources before the list fetches it through FindResource. The search zone starts with a

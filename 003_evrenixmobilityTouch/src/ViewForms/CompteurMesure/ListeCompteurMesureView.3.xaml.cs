@@ -1,3 +1,5 @@
+using evrenix.mobility.Engine.iQuartzServices;
+using evrenix.mobility.Touch.Api.DTO.Models;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
@@ -10,10 +12,12 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeCompteurMesureView : ContentPage, IBasePage
     {
-        private void InitialiserPiece3()
+        public ListeCompteurMesureView()
         {
+            InitializeComponent();
 
             // InitData is called without await; it only builds the item template and does nothing
             // asynchronous, so the template is in place before the constructor returns.

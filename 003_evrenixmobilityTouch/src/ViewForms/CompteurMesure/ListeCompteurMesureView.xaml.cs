@@ -17,7 +17,6 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
         public ListeCompteurMesureView()
         {
             InitializeComponent();
-            InitialiserPiece3();
         }
 
 

@@ -24,6 +24,15 @@ namespace evrenix.mobility.Touch.ViewForms.Document
 {
     public partial class ListeDocumentView : ContentPage, IBasePage
     {
+        private ContentPage page;
+        private Xamarin.Forms.PancakeView.PancakeView SearchZone;
+        private StackLayout SearchBar;
+        private CustomSearchBarWithIcon search;
+        private StackLayout content;
+        private CustomCollectionView collectionView;
+        private StackLayout buttonsContainer;
+        private CustomImageButton menuPhoto;
+
         /// <summary>
         /// Builds the page in code: title bar, collapsed search zone (height 0, so hidden until
         /// onVisibleSearch acts), list with loading and empty states, then menu overlays. Children
@@ -147,12 +156,7 @@ namespace evrenix.mobility.Touch.ViewForms.Document
 
             // Item template of the document list
             var itemTemplate = new DataTemplate();
-            var itemTemplateLoader = new DocumentItemTemplateLoader
-            {
-                parentValues = new object[] { itemTemplate, this },
-                root = this
-            };
-            ((IDataTemplate)itemTemplate).LoadTemplate = itemTemplateLoader.LoadDataTemplate;
+            ((IDataTemplate)itemTemplate).LoadTemplate = LoadDataTemplate;
             Resources.Add("template-item", itemTemplate);
 
             // Page content
@@ -328,7 +332,7 @@ namespace evrenix.mobility.Touch.ViewForms.Document
             photoMenuItems.BackgroundColor = Color.Transparent;
 
             var photoMenuItemTemplate = new DataTemplate();
-            var photoMenuItemTemplateLoader = new PhotoMenuItemTemplateLoader
+            var photoMenuItemTemplateLoader = new DocumentItemTemplate
             {
                 parentValues = new object[] { photoMenuItemTemplate, photoMenuItems, photoMenu, rootLayout, this },
                 root = this

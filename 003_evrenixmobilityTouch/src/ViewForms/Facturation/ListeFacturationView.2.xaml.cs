@@ -8,6 +8,9 @@ namespace evrenix.mobility.Touch.ViewForms.Facturation
 {
     public partial class ListeFacturationView : ContentPage
     {
+        private ContentPage page;
+        private BoxView safeArea;
+
         /// <summary>
         /// Builds the page in code; "template-item" is added to page resources before the ListView
         /// reads it, so that order must hold.

@@ -9,6 +9,11 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
     public partial class GeolocalisationView : ContentPage
     {
+        private StackLayout ALire;
+        private StackLayout Note;
+        private StackLayout sl_buttons;
+        private Switch switch_geopositionnementEquipement;
+
         public GeolocalisationView()
         {
             InitializeComponent();

@@ -9,6 +9,10 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
     public partial class SelectionInterventionView : ContentPage, IBasePage
     {
+        private ContentPage page;
+        private Xamarin.Forms.PancakeView.PancakeView SearchZone;
+        private CustomSearchBarWithIcon search;
+
         /// <summary>
         /// Throws if the key is missing or the resource is of another type.
         /// </summary>

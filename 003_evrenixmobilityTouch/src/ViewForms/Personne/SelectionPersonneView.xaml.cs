@@ -12,6 +12,12 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
 {
     public partial class SelectionPersonneView : ContentPage, IBasePage
     {
+        private ContentPage page;
+        private PancakeView SearchZone;
+        private StackLayout SearchBar;
+        private CustomSearchBarWithIcon search;
+        private StackLayout sl_buttons;
+
         private void InitializeComponent()
         {
             page = this;

@@ -12,6 +12,11 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
     public partial class ListeLivraisonAchatView : ContentPage, IBasePage
     {
+        private StackLayout page;
+        private PancakeView SearchZone;
+        private CustomSearchBarWithIcon search;
+        private StackLayout content;
+
 #if VENTESCAN // the VenteScan variant's constructor: BaseSearchViewModel (Page, PreviousPage) stands nowhere in the tree
         /// <summary>
         /// Taken from BindingContext in the constructor, so the page assumes a BaseSearchViewModel
