@@ -146,8 +146,8 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             search.TextChanged += Search_TextChanged;
-            search.SetBinding(SearchBar.TextProperty, new Binding("SearchText"));
-            search.SetBinding(SearchBar.PlaceholderProperty, new Binding(".", converter: (IValueConverter)FindResource("UpperFirstCharConverter"), source: Trad.recherche_liste));
+            search.SetBinding(Xamarin.Forms.SearchBar.TextProperty, new Binding("SearchText"));
+            search.SetBinding(Xamarin.Forms.SearchBar.PlaceholderProperty, new Binding(".", converter: (IValueConverter)FindResource("UpperFirstCharConverter"), source: Trad.recherche_liste));
 
             searchBarFrame.Content = search;
             SearchBar.Children.Add(searchBarFrame);
@@ -208,6 +208,39 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
             rootLayout.Children.Add(mainLayout);
 
             Content = rootLayout;
+        }
+
+        /// <summary>
+        /// One meter row: label, unit and previous reading; a tap opens the meter through the
+        /// page's OpenCompteurCommand.
+        /// </summary>
+        private object CreateItemTemplate()
+        {
+            var row = new CustomTappedStackLayout
+            {
+                Padding = new Thickness(10),
+                Spacing = 2,
+                BackgroundColor = Color.White,
+                TappedBackgroundColor = (Color)FindResource("GrisClair4")
+            };
+            row.SetBinding(CustomTappedStackLayout.CommandProperty, new Binding("BindingContext.OpenCompteurCommand", source: this));
+            row.SetBinding(CustomTappedStackLayout.CommandParameterProperty, new Binding("."));
+
+            var libelle = new Label { FontFamily = (string)FindResource("SemiBoldFont"), FontSize = (double)FindResource("MediumTextSize"), TextColor = (Color)FindResource("BlueElectriqueEvrenix") };
+            libelle.SetBinding(Label.TextProperty, new Binding("Libelle", converter: (IValueConverter)FindResource("UpperFirstCharConverter")));
+            row.Children.Add(libelle);
+
+            var unite = new Label { FontFamily = (string)FindResource("RegularFont"), FontSize = (double)FindResource("DefaultTextSize"), TextColor = Color.Black };
+            unite.SetBinding(Label.TextProperty, new Binding("Unite"));
+            unite.SetBinding(VisualElement.IsVisibleProperty, new Binding("Unite", converter: (IValueConverter)FindResource("StringEmptyBooleanConverter")));
+            row.Children.Add(unite);
+
+            var precedent = new Label { FontFamily = (string)FindResource("RegularFont"), FontSize = (double)FindResource("DefaultTextSize"), TextColor = Color.Gray };
+            precedent.SetBinding(Label.TextProperty, new Binding("InfosRelevePrecedent"));
+            precedent.SetBinding(VisualElement.IsVisibleProperty, new Binding("InfosRelevePrecedent", converter: (IValueConverter)FindResource("StringEmptyBooleanConverter")));
+            row.Children.Add(precedent);
+
+            return new ViewCell { View = new Frame { Style = (Style)FindResource("style_list_item_frame"), Content = row } };
         }
 
         /// <summary>

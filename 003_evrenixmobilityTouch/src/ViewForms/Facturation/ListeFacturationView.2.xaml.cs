@@ -89,9 +89,7 @@ namespace evrenix.mobility.Touch.ViewForms.Facturation
 
             NavigationPage.SetTitleView(this, titleGrid);
 
-            var templateItemLoader = new TemplateItemLoader { root = this };
-            var templateItem = new DataTemplate(templateItemLoader.LoadDataTemplate);
-            templateItemLoader.parentValues = new object[] { templateItem, this };
+            var templateItem = CreateFactureDetailTemplate();
             Resources.Add("template-item", templateItem);
 
             var rootLayout = new AbsoluteLayout

@@ -31,7 +31,7 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             // view model.
             if (null != BindingContext && BindingContext is SelectionPersonneViewModel)
             {
-                (BindingContext as SelectionPersonneViewModel).OnAppearing();
+                (BindingContext as SelectionPersonneViewModel).LoadCommand.Execute(null);
             }
         }
 

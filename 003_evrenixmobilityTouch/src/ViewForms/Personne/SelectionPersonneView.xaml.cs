@@ -2,7 +2,9 @@ using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.UIKit.Animations;
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
@@ -129,8 +131,8 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             NavigationPage.SetTitleView(this, titleGrid);
 
             // Templates
-            Resources.Add("template-item", new DataTemplate(CreateTemplateItem));
-            Resources.Add("template-header", new DataTemplate(CreateTemplateHeader));
+            Resources.Add("template-item", new DataTemplate(CreatePersonneCell));
+            Resources.Add("template-header", CreateServiceTemplate());
 
             // Content
             var root = new AbsoluteLayout
@@ -342,6 +344,27 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             // Path alone is enough here.
             return ((IMarkupExtension<FileImageSource>)new FileImageExtension { Path = path }).ProvideValue(null);
         }
+        private async void onVisibleSearch(object sender = null, EventArgs e = null)
+        {
+            if (SearchZone.Height > 0)
+            {
+                await Task.Delay(100);
+                search.Unfocus();
+                Animation animate = new Animation(d => SearchZone.HeightRequest = d, 60, 0);
+                animate.Commit(this, "closeSearch", 16, 400, Easing.CubicIn, (d, c) => SearchZone.HeightRequest = 0);
+            }
+            else
+            {
+                Animation animate = new Animation(d => SearchZone.HeightRequest = d, 0, 60, Easing.CubicOut);
+                animate.Commit(this, "openSearch", 16, 400, Easing.CubicInOut, (a, b) => { search.Focus(); });
+            }
+        }
+
+        private void Search_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            (BindingContext as ViewModels.Personne.SelectionPersonneViewModel)?.SearchCommand.Execute(null);
+        }
+
         public void ApplyOnAppearing()
         {
             OnAppearing();

@@ -151,7 +151,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
             NavigationPage.SetTitleView(this, titleGrid);
 
             // Item template
-            var itemTemplate = new DataTemplate(CreateItemTemplateContent);
+            var itemTemplate = new DataTemplate(LoadLivraisonTemplate);
             Resources.Add("template-item", itemTemplate);
 
             // Page content
