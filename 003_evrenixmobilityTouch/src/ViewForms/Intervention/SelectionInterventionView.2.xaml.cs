@@ -14,6 +14,36 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
         private CustomSearchBarWithIcon search;
 
         /// <summary>
+        /// One intervention row: number, status, equipment, client and address; a tap selects it
+        /// through the page's SelectInterventionCommand.
+        /// </summary>
+        private ViewCell CreateInterventionCell()
+        {
+            var row = new CustomTappedStackLayout
+            {
+                Padding = new Thickness(10),
+                Spacing = 2,
+                BackgroundColor = Color.White,
+                TappedBackgroundColor = FromResources<Color>("GrisClair4")
+            };
+            row.SetBinding(CustomTappedStackLayout.CommandProperty, new Binding("BindingContext.SelectInterventionCommand", source: this));
+            row.SetBinding(CustomTappedStackLayout.CommandParameterProperty, new Binding("."));
+            foreach (var path in new[] { "NumeroIntervention", "StatutIntervention", "ParcLibelle", "ClientLibelle", "AdresseLibelle" })
+            {
+                var label = new Label
+                {
+                    FontFamily = FromResources<string>(path == "NumeroIntervention" ? "SemiBoldFont" : "RegularFont"),
+                    FontSize = FromResources<double>(path == "NumeroIntervention" ? "MediumTextSize" : "DefaultTextSize"),
+                    TextColor = path == "NumeroIntervention" ? FromResources<Color>("BlueElectriqueEvrenix") : Color.Black
+                };
+                label.SetBinding(Label.TextProperty, new Binding(path));
+                label.SetBinding(VisualElement.IsVisibleProperty, new Binding(path, converter: FromResources<IValueConverter>("StringEmptyBooleanConverter")));
+                row.Children.Add(label);
+            }
+            return new ViewCell { View = new Frame { Style = FromResources<Style>("style_list_item_frame"), Content = row } };
+        }
+
+        /// <summary>
         /// Throws if the key is missing or the resource is of another type.
         /// </summary>
         private static T FromResources<T>(string key)
@@ -202,13 +232,7 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
             listView.SetBinding(ListView.ItemsSourceProperty, "ItemsSource");
             listView.SetBinding(IsVisibleProperty, new Binding("ItemsSourceEmpty", converter: FromResources<IValueConverter>("NegateBooleanConverter")));
 
-            var itemTemplate = new DataTemplate();
-            var itemTemplateLoader = new biz
-            {
-                parentValues = new object[] { itemTemplate, listView, contentStack, rootLayout, this },
-                root = this
-            };
-            ((IDataTemplate)itemTemplate).LoadTemplate = itemTemplateLoader.LoadDataTemplate;
+            var itemTemplate = new DataTemplate(CreateInterventionCell);
             listView.ItemTemplate = itemTemplate;
             contentStack.Children.Add(listView);
 

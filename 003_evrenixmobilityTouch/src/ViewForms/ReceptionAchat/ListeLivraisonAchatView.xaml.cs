@@ -16,7 +16,6 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         public ListeLivraisonAchatView()
         {
             InitializeComponent();
-            InitialiserPiece3();
         }
 
         protected override void OnBindingContextChanged()
