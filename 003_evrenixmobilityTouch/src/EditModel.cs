@@ -17,8 +17,8 @@ namespace evrenix.mobility.Touch
         {
             get
             {
-                // An explicitly set owner wins over the entity's owner.
-                return owner ?? base.Persistent?.Owner?.GetUniqueId();
+                // An explicitly set owner wins over the entity's owner, the user who created it.
+                return owner ?? base.Persistent?.UserCreationId;
             }
             set
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using data;
 using tools;
 
@@ -61,6 +62,11 @@ namespace dao
         /// DateTime.MinValue and means no downtime record is pending.
         /// </summary>
         public DateTime DateHeureMarcheArret { get; set; }
+
+        /// <summary>
+        /// Flags sent with the next save (for example creationAutoItvDepuisDI), then cleared.
+        /// </summary>
+        public List<OperationParametre> Flag { get; set; }
 
         protected override void OnPropertyChange(string property, object newValue)
         {
@@ -150,6 +156,14 @@ namespace dao
                 // Reset after queuing so the next PrepareState does not queue the same downtime
                 // again.
                 DateHeureMarcheArret = DateTime.MinValue;
+            }
+
+            if (Flag != null && Flag.Count > 0)
+            {
+                OperationState operation = new OperationState("operation." + state.OperationType + ".enregistrer", null);
+                operation.Flag = Flag;
+                state.Operations.Add(operation);
+                Flag = null;
             }
         }
     }

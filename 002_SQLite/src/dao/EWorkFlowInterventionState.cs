@@ -43,6 +43,32 @@ namespace dao
 		SupprimerActivite,
 		Localiser,
 		ConsultationHistorique,
-		Tournees
+		Tournees,
+
+		// The names the screens use: other spellings of the steps above, then their own states.
+		NonInitialise = Aucun,
+		AccorderPause = Pause,
+		PlanifierReprise = Planification,
+		ePlanning = Planification,
+		InterventionSelectionnee = VisualiserIntervention,
+		Ready = InterventionSelectionnee,
+		Plannifiée = InterventionSelectionnee,
+		AccorderPointageIntempestif = Accepter,
+		EnTrajetProgramme = Accepter,
+		DemarrerTrajet = EnTrajet,
+		EnTrajetIntervention = EnTrajet,
+		DemarrerPointage = EnCours,
+		EnCoursIntervention = EnCours,
+		EnIntervention = EnCours,
+		TerminerIntervention = Cloturer,
+		AbandonnerIntervention = Echec,
+		Campaignin = Echec,
+		Realisables = ConsultationRecapitulatif,
+		Terminer,
+		ConfirmerArretPointage,
+		AccorderPauseIntempestive,
+		// Basket of a piece of equipment: transferred and postponed work orders, set together.
+		_TransfertRealise = 1 << 8,
+		_Reporte = 1 << 9
 	}
 }

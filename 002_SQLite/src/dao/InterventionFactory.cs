@@ -26,7 +26,16 @@ namespace dao
             PointageNonPresent,
             ActionComplementaireTaches,
             ActionComplementairePointages,
-            RelevesObligatoiresNonFaits
+            RelevesObligatoiresNonFaits,
+            NonVerifie,
+            // The spellings the app uses: open time entries still let the end go on (Terminer
+            // turns that answer into Autoriser), a missing required entry, tasks with no status.
+            Autorise = Autoriser,
+            Refuse = Interdit,
+            AutoriseAvecAvertissement = ActionComplementairePointages,
+            Avertissement = ActionComplementairePointages,
+            PointageAvecHeuresNonTermine = PointageNonPresent,
+            TacheSansStatut = ActionComplementaireTaches
         }
         public enum InterventionReadOnly
         {

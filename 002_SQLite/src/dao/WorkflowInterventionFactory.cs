@@ -43,6 +43,18 @@ namespace dao
             ReIntervenir = 1 << 10,
             Planification = 1 << 12,
             Accepter = 1 << 14,
+
+            // The names the screens use for the steps above.
+            DemarrerPointage = Debut,
+            DemarrerTrajet = Trajet,
+            ValiderPointageIntempestif = Accepter,
+            PlanifierReprise = Planification,
+            RDVContactPlanifie = Planification,
+            Terminer = Fin,
+            TerminerPointage = Fin,
+            Abandonner = Echec,
+            SuiteADonner = Echec,
+            Campaignin = Echec,
         }
         #endregion
 

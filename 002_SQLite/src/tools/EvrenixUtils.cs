@@ -97,6 +97,22 @@ namespace tools
         }
 
         /// <summary>
+        /// The first day (at midnight) of the date's week, for weeks starting on premierJour.
+        /// </summary>
+        public static DateTime PremierJourSemaine(this DateTime date, DayOfWeek premierJour)
+        {
+            return date.Date.AddDays(-(((int)date.DayOfWeek - (int)premierJour + 7) % 7));
+        }
+
+        /// <summary>
+        /// The last day (at midnight) of the date's week, for weeks starting on premierJour.
+        /// </summary>
+        public static DateTime DernierJourSemaine(this DateTime date, DayOfWeek premierJour)
+        {
+            return date.PremierJourSemaine(premierJour).AddDays(6);
+        }
+
+        /// <summary>
         /// A duration as hours and minutes, for example 1h05 or 26h00.
         /// </summary>
         public static string DurationToString(this TimeSpan duree)
@@ -247,7 +263,7 @@ namespace tools
             return AddOperationParametre(operation.Flag, nom, valeur, formatter);
         }
 
-        public static OperationParametre AddOperationParametre(List<OperationParametre> parametres, string nom, bool valeur, string formatter = null)
+        public static OperationParametre AddOperationParametre(this List<OperationParametre> parametres, string nom, bool valeur, string formatter = null)
         {
             var p = new OperationParametre { Nom = nom, Value = valeur ? "true" : "false", Formatter = formatter };
             parametres.Add(p);

@@ -16,5 +16,9 @@ namespace evrenix.mobility.Touch.Models
         public InterventionModel Model { get; }
 
         public EModeListIntervention Mode { get; }
+
+        public bool IsFirstOfZoneAstreinte { get; set; }
+
+        public bool IsLastOfZoneAstreinte { get; set; }
     }
 }

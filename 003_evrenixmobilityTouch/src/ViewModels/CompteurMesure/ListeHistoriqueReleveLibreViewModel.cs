@@ -102,7 +102,7 @@ namespace evrenix.mobility.Touch.ViewModels.CompteurMesure
                 IsLoading = true;
                 ReleveCompteurFactory.Factory.GetDataSource(ReleveCompteurFactory.Factory.LoadReleve, true);
                 var lReleveCompteur = new List<ReleveCompteurModel>();
-                foreach (var releveCompteur in ReleveCompteurFactory.Factory.ReleveData)
+                foreach (HistoriqueCompteurMesure releveCompteur in ReleveCompteurFactory.Factory.ReleveData)
                 {
                     // Readings without a description are skipped; they would have no Id for Tag or
                     // search.

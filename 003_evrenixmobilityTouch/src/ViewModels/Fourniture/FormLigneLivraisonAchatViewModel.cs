@@ -169,7 +169,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
         {
             LivraisonAchatFactory.Factory.Persistent = CurrentBL as DomainObject;
             LivraisonAchatFactory.Factory.LoadDocuments();
-            foreach (var docData in LivraisonAchatFactory.Factory.DocumentsData)
+            foreach (RelDocumentFichier docData in LivraisonAchatFactory.Factory.DocumentsData)
             {
                 // A document not yet synced is read from its local file name. A synced one is read
                 // from the "in_" + unique id + extension file in the update directory.

@@ -123,6 +123,11 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         private string _autreReleves = "";
 
         private bool refreshing = false;
+        private bool _qrCodeObligatoire = false;
+        private bool _scanneEffectue = false;
+
+        public bool QrCodeObligatoire { get => _qrCodeObligatoire; set => SetProperty(ref _qrCodeObligatoire, value); }
+        public bool ScanneEffectue { get => _scanneEffectue; set => SetProperty(ref _scanneEffectue, value); }
         public List<ElementParc> ListDestinationsReparable { get; private set; } = new List<ElementParc>();
 
         public List<ModelItem> ListDestinationsReparableModelItem { get; private set; } = new List<ModelItem>();
@@ -795,6 +800,8 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         public override void BindToView()
         {
             base.BindToView();
+            QrCodeObligatoire = Entity?.QrCodeObligatoire ?? false;
+            ScanneEffectue = Entity?.ScanneEffectue ?? false;
             // The colour getters are computed, so they are raised explicitly after the base bind.
             RaisePropertyChange(nameof(ColorStatut));
             RaisePropertyChange(nameof(ColorTextStatut));
@@ -1992,7 +1999,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     {
                         //ajouter prime ou astreinte
                         if (DataManager.Offline.Has(engine.Filtres.GetElementsPayesFiltre()) &&
-                            (!EvrenixServices.IsValid("AA82") || PointageAssocie?.Pointage?.Astreinte.GetValueOrDefault()== true))
+                            (!EvrenixServices.IsValid("AA82") || PointageAssocie?.Pointage?.Astreinte == true))
                         {
                             menuContextualPlusSourceTemp.Add(new ModelCommand { Command = AddPrimeCommand, Icone = "cartAdd.png".Convert(), Title = Trad.ajouter_prime });
                         }
@@ -2615,7 +2622,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             // Read-only whenever the factory reports anything other than editable. The edit
             // actions are then removed from the time-entry buttons.
             ReadOnly = false;
-            if (Entity != null && InterventionFactory.Factory.IsReadOnly(Entity) !=  InterventionFactory.EInterventionStatutLireSeule.IsEditable)
+            if (Entity != null && InterventionFactory.Factory.IsReadOnly(Entity) !=  InterventionFactory.InterventionReadOnly.Not)
             {
                 ReadOnly = true;
             }

@@ -17,11 +17,11 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         public static string ID_FILTRE_ITV = "filtreLocalInterventionViewModel";
         public static string ID_FILTRE_SOUS_ITV = "filtreLocalSousInterventionViewModel";
 
-        public static string ID_TACHE_A_FAIRE => TacheIntervention.CodeAFaire;
+        public static string ID_TACHE_A_FAIRE => Referentiel.Statuts.TacheIntervention.CodeAFaire;
 
-        public static string ID_TACHE_FAIT => TacheIntervention.CodeFait;
+        public static string ID_TACHE_FAIT => Referentiel.Statuts.TacheIntervention.CodeFait;
 
-        public static string ID_TACHE_NON_FAIT => TacheIntervention.CodeNonFait;
+        public static string ID_TACHE_NON_FAIT => Referentiel.Statuts.TacheIntervention.CodeNonFait;
 
         public static string ID_ITV_NON_TERM => "ITVNONTERMIN";
 

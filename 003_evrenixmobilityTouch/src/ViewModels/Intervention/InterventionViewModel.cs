@@ -731,7 +731,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                         if (PointageAssocie?.Astreinte == true)
                         {
                             WorkflowIntervention.Instance.PointagesDivers.SetIntervention((dao.Intervention) InterventionFactory.Factory.Persistent);
-                            WorkflowIntervention.Instance.PointagesDivers.Charger(WorkflowIntervention.Instance.DateCourante);
+                            WorkflowIntervention.Instance.PointagesDivers.Charger(WorkflowIntervention.Instance.DateCourante, null, null, null, null);
                             
                             // For an on-call entry, ending requires at least one bonus recorded
                             // for today's date on this intervention.

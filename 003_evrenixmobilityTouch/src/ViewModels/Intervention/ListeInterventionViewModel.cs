@@ -226,7 +226,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 					// au cas ou il n'y ait pas d'interventions en local et qu'il faille les récuperer 
 					if (ParcFactory.Factory.HistoriqueData.Count == 0 && Sync.IsSyncHistoriqueAllow() && ((IDataManager)DataManager.Online).GetCount(Filtre) > 0)
 					{
-						Sync.Engine.RecupererHistorique(new List<string>() { Parc.CodeParc });
+						Sync.Engine.RecupererHistorique(new List<string>() { Parc.CodeParc }, null);
 						ParcFactory.Factory.LoadHistorique();
 					}
 			    // Sorted with the most recent end date first, so the next server pages (excluded
@@ -275,7 +275,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
 					if (ParcFactory.Factory.PanierData.Count == 0 && Sync.IsSyncPanierAllow() && ((IDataManager)DataManager.Online).GetCount(Filtre) > 0)
 					{
-						Sync.Engine.RecupererPanier(new List<string>() { Parc.CodeParc });
+						Sync.Engine.RecupererPanier(new List<string>() { Parc.CodeParc }, null);
 						ParcFactory.Factory.LoadPanier();
 					}
 
@@ -688,7 +688,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 				// and the last match is the oldest. Interventions without a position get no
 				// marker.
 				GeoPositionnement pos = positions.OrderByDescending(x => x.DateCreation).LastOrDefault(x => x.InterventionId == itvModel.Model.Intervention.Id); // Associated geoloc stored.
-				if (pos != null) markers.Add(new MapMarker<dao.Intervention>(itvModel.Model.Intervention, pos.Latitude, pos.Longitude) { Model = itvModel.Model });
+				if (pos != null) markers.Add(new MapMarker<dao.Intervention>(itvModel.Model.Intervention, (double)pos.Latitude, (double)pos.Longitude) { Model = itvModel.Model });
 			}
 
 			MapViewModel mapVM = new();  // Generate And Connect MapFrame

@@ -35,6 +35,8 @@ namespace evrenix.mobility.Touch.ViewModels.Map
 
         public double DistanceFromCurrentLocation { get; set; }
 
+        public int NumeroOrdre { get; set; }
+
         public bool IsSelected
         {
             get { return _isSelected; }

@@ -1033,7 +1033,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.EvrenixTag
             Filtre filtre = new Filtre(nameof(DemandeIntervention) );
             // The sync is limited to this one request, matched on IdentifiantId with its unique
             // id.
-            filtre.AddFiltreAttribute(nameof(DemandeIntervention.IdentifiantId), null, di.GetUniqueId());
+            filtre.AddFiltreAttribute("IdentifiantId", null, di.GetUniqueId());
             engine.Sync.Engine.SyncDemandesInterventions(filtre, true, true);
             // Persistent must be the synced request before the loads, because the factory loads
             // work orders and documents for Persistent.
