@@ -186,7 +186,6 @@ namespace evrenix.mobility.Touch.ViewModels.Article
                     result.Add(new ArticleModel
                     {
                         Persistent = article,
-                        Id = article.Id,
                         Title = article.Libelle,
                         Code = article.Code,
                         Libelle = article.Libelle,

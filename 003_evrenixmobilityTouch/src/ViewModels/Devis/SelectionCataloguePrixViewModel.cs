@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using core;
+using data;
 using dao;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Common;
@@ -82,7 +83,6 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                     models.Add(new ArticleModel
                     {
                         Persistent = article,
-                        Id = rel.Id,
                         Code = article.Id,
                         Title = article.Libelle,
                         Libelle = article.Libelle,
