@@ -1,0 +1,48 @@
+using System;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace evrenix.mobility.Touch.ViewForms.Devis
+{
+    public partial class ListeDevisView : ContentPage, IBasePage
+    {
+        /// <summary>
+        /// constructeur  par défaut de la classe ListeDevis (code généré automatiquement)
+        /// il permet de charger tous les composant de l'interface Xaml
+        /// </summary>
+        public ListeDevisView()
+        {
+            InitializeComponent();
+            
+            
+        }
+
+        /// <summary>
+        /// méthode de chargement de données appelé automatiquement par le systéme pour charger l'ensemble
+        /// des éléments nécessaires à l'affichage de la fonctionnalité
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // A new store and view model are built on every appearance, so the list is reloaded
+            // each time the page opens.
+            var dataStrore = new DevisDataStore(ProviderBaseUtilities.GetConfigurator());
+            var viewModel = new ListeComptoirDevisViewModel(dataStrore);
+            // Running the load on the thread pool and waiting on it blocks the UI thread until the
+            // quotes are loaded; awaiting directly here would not hold the page back before the
+            // binding.
+            Task.Run(async () => {
+                await viewModel.Load("0",false);
+            }).Wait();
+            // The binding context is assigned only after loading completes, so the bindings first
+            // see the filled view model.
+            BindingContext = viewModel;
+        }
+
+        public async Task Setup()
+        {
+            
+        }
+    }
+}

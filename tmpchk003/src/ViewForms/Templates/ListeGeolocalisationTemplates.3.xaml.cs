@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace evrenix.mobility.Touch.ViewForms.Templates
+{
+    public partial class ListeGeolocalisationTemplates : ResourceDictionary
+    {
+    }
+}
