@@ -1,3 +1,4 @@
+using static data.Referentiel;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,6 +32,7 @@ using static data.Enums;
 using dao;
 using engine;
 using service;
+using System.Web;
 using tools;
 using core;
 
@@ -984,15 +986,15 @@ namespace evrenix.mobility.Touch
 
             if (position.Accuracy <= 30)
             {
-                point.TypePosition = TypePosition.ObjGPS;
+                point.TypePosition = CodeLibelles.TypePosition.ObjGPS;
             }
             else if (DeviceInfo.Platform == DevicePlatform.UWP)
             {
-                point.TypePosition = TypePosition.ObjLan;
+                point.TypePosition = CodeLibelles.TypePosition.ObjLan;
             }
             else
             {
-                point.TypePosition = TypePosition.ObjCellID;
+                point.TypePosition = CodeLibelles.TypePosition.ObjCellID;
 
             }
 

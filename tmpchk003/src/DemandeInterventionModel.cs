@@ -1,4 +1,5 @@
 using core;
+using tools;
 using dao;
 using Newtonsoft.Json;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using System.Web;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -60,7 +60,7 @@ namespace evrenix.mobility.Touch
             // timer keeps running, so Stop takes effect at the next tick.
             Xamarin.Forms.Device.StartTimer(TimeSpan.FromMinutes(1), () =>
             {
-                if (!Engine.Running)
+                if (!engine.Sync.Engine.Running)
                 {
                     if (EvrenixServices.SessionUser != null && EvrenixServices.CanConnect)
                     {
@@ -72,36 +72,36 @@ namespace evrenix.mobility.Touch
                             staticContext = DataManager.AppData.LoadContext();
                             // BgSyncInProgress stops a new tick from starting a second background
                             // pass while the previous one is still running.
-                            if (!Engine.BgSyncInProgress)
+                            if (!engine.Sync.Engine.BgSyncInProgress)
                             {
-                                Engine.BgSyncInProgress = true;
+                                engine.Sync.Engine.BgSyncInProgress = true;
                                 core.AppManagerAccess.Manager.NativeBackgroundWork(() =>
                                 {
-                                    Engine.RaiseBackgroundSynchronizationEvent(true);
+                                    engine.Sync.Engine.RaiseBackgroundSynchronizationEvent(true);
                                     // Each check passes the current flag value plus a setter, so
                                     // the callee can mark the item done or failed on the shared
                                     // static flag.
-                                    VerifyUpdateAction("OPTIONS", (DateTime dt) => { Engine.SyncOptions(false); }, BackgroundCheckOptions, (bool flag) => BackgroundCheckOptions = flag);
-                                    VerifyUpdateAction("RECAP", (DateTime dt) => { Engine.GetRecapitulatif(dt); }, BackgroundCheckRecapitulatif, (bool flag) => BackgroundCheckRecapitulatif = flag);
-                                    VerifyUpdateEntity("CodeLibelle", (DateTime dt) => { return Engine.SyncReferentiel(dt); }, BackgroundCheckReferentiels, (bool flag) => BackgroundCheckReferentiels = flag);
-                                    VerifyUpdateEntity("ElementParc", (DateTime dt) => { return Engine.SyncParc(dt); }, BackgroundCheckParcs, (bool flag) => BackgroundCheckParcs = flag);
-                                    VerifyUpdateEntity("CompteurMesure", (DateTime dt) => { return Engine.SyncCompteurs(dt); }, BackgroundCheckCompteurs, (bool flag) => BackgroundCheckCompteurs = flag);
-                                    VerifyUpdateEntity("RelPropriete", (DateTime dt) => { return Engine.UpdateRelPropriete(dt); }, BackgroundCheckComplements, (bool flag) => BackgroundCheckComplements = flag);
-                                    VerifyUpdateEntity("RelFournisseur", (DateTime dt) => { return Engine.SyncSousTraitant(dt); }, BackgroundCheckFournisseurComptoir, (bool flag) => BackgroundCheckFournisseurComptoir = flag);
+                                    VerifyUpdateAction("OPTIONS", (DateTime dt) => { engine.Sync.Engine.SyncOptions(false); }, BackgroundCheckOptions, (bool flag) => BackgroundCheckOptions = flag);
+                                    VerifyUpdateAction("RECAP", (DateTime dt) => { engine.Sync.Engine.GetRecapitulatif(dt); }, BackgroundCheckRecapitulatif, (bool flag) => BackgroundCheckRecapitulatif = flag);
+                                    VerifyUpdateEntity("CodeLibelle", (DateTime dt) => { return engine.Sync.Engine.SyncReferentiel(dt); }, BackgroundCheckReferentiels, (bool flag) => BackgroundCheckReferentiels = flag);
+                                    VerifyUpdateEntity("ElementParc", (DateTime dt) => { return engine.Sync.Engine.SyncParc(dt); }, BackgroundCheckParcs, (bool flag) => BackgroundCheckParcs = flag);
+                                    VerifyUpdateEntity("CompteurMesure", (DateTime dt) => { return engine.Sync.Engine.SyncCompteurs(dt); }, BackgroundCheckCompteurs, (bool flag) => BackgroundCheckCompteurs = flag);
+                                    VerifyUpdateEntity("RelPropriete", (DateTime dt) => { return engine.Sync.Engine.UpdateRelPropriete(dt); }, BackgroundCheckComplements, (bool flag) => BackgroundCheckComplements = flag);
+                                    VerifyUpdateEntity("RelFournisseur", (DateTime dt) => { return engine.Sync.Engine.SyncSousTraitant(dt); }, BackgroundCheckFournisseurComptoir, (bool flag) => BackgroundCheckFournisseurComptoir = flag);
 
                                     // Stock is only refreshed when article management is on, and
                                     // the price catalogue additionally needs quotes or invoicing.
-                                    if (Engine.GestionArticle)
+                                    if (engine.Sync.Engine.GestionArticle)
                                     {
-                                        VerifyUpdateEntity("RelQteArticleMagasin", (DateTime dt) => { return Engine.SyncStock(dt); }, BackgroundCheckStocks, (bool flag) => BackgroundCheckStocks = flag);
+                                        VerifyUpdateEntity("RelQteArticleMagasin", (DateTime dt) => { return engine.Sync.Engine.SyncStock(dt); }, BackgroundCheckStocks, (bool flag) => BackgroundCheckStocks = flag);
 
-                                        if (Engine.GestionDevis || Engine.GestionFacturation)
+                                        if (engine.Sync.Engine.GestionDevis || engine.Sync.Engine.GestionFacturation)
                                         {
-                                            VerifyUpdateEntity("RelArticleEtablissement", (DateTime dt) => { return Engine.SyncCataloguePrix(dt); }, BackgroundCheckCataloguePrix, (bool flag) => BackgroundCheckCataloguePrix = flag);
+                                            VerifyUpdateEntity("RelArticleEtablissement", (DateTime dt) => { return engine.Sync.Engine.SyncCataloguePrix(dt); }, BackgroundCheckCataloguePrix, (bool flag) => BackgroundCheckCataloguePrix = flag);
                                         }
                                     }
 
-                                    Engine.RaiseBackgroundSynchronizationEvent(false);
+                                    engine.Sync.Engine.RaiseBackgroundSynchronizationEvent(false);
 
                                     // File list refresh runs before the download so files flagged
                                     // for re-download by the server are picked up in the same
@@ -112,20 +112,20 @@ namespace evrenix.mobility.Touch
                                     // Cleared before obsolete data cleanup; if a step above
                                     // throws, the flag stays set and later ticks skip the
                                     // background work.
-                                    Engine.BgSyncInProgress = false;
+                                    engine.Sync.Engine.BgSyncInProgress = false;
                                     SQLite.SQLLocalManager.ClearObsoleteData();
                                 }, null, true);
                             }
                         }
                         else if (core.AppManagerAccess.Manager.ApplicationName == "EVRENIXTouchDI")
                         {
-                            if (!Engine.BgSyncInProgress)
+                            if (!engine.Sync.Engine.BgSyncInProgress)
                             {
-                                Engine.BgSyncInProgress = true;
+                                engine.Sync.Engine.BgSyncInProgress = true;
                                 core.AppManagerAccess.Manager.NativeBackgroundWork(() =>
                                 {
                                     DownloadFiles();
-                                    Engine.BgSyncInProgress = false;
+                                    engine.Sync.Engine.BgSyncInProgress = false;
                                     SQLite.SQLLocalManager.ClearObsoleteData();
                                 }, null, true);
                             }
@@ -200,7 +200,7 @@ namespace evrenix.mobility.Touch
                         // The context is reloaded and filtered by id so the purge is saved against
                         // the latest stored state, not the copy edited above.
                         context = DataManager.AppData.LoadContext();
-                        context.RemoteFiles.RemoveAll(obj => files.Exists(x => x.Id == obj.FileId));
+                        context.RemoteFiles.RemoveAll(obj => files.Exists(x => x.FileId == obj.FileId));
                         DataManager.AppData.SaveContext(context);
                     }
                 }
@@ -452,7 +452,7 @@ namespace evrenix.mobility.Touch
             }
             catch { }
 
-            if (!currentFlag && !Engine.Running)
+            if (!currentFlag && !engine.Sync.Engine.Running)
             {
                 flag(true);
 
@@ -494,7 +494,7 @@ namespace evrenix.mobility.Touch
                 finally
                 {
                     EvrenixServices.ResumeNotify();
-                    Engine.RaiseSynchroEvent(100, "", "", SynchroEventArgs.EState.END, true);
+                    engine.Sync.Engine.RaiseSynchroEvent(100, "", "", SynchroEventArgs.EState.END, true);
                 }
             }
         }
@@ -527,11 +527,11 @@ namespace evrenix.mobility.Touch
             catch { }
 
 
-            if (!currentFlag && !Engine.Running)
+            if (!currentFlag && !engine.Sync.Engine.Running)
             {
                 // Set before the call so a concurrent check does not start the same entity twice.
                 flag(true);
-                Engine.UpdateEntity(entityShapeType, update, flag);
+                engine.Sync.Engine.UpdateEntity(entityShapeType, update, flag);
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using core;
+using service;
 using dao;
 using static data.Referentiel;
 using static engine.Sync;

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Resources;
+using core;
 
 namespace evrenix.mobility.Touch.Cultures
 {

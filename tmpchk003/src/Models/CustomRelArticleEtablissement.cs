@@ -26,6 +26,8 @@ namespace evrenix.mobility.Touch
 
         public string ClientNom { get; set; }
 
+        public string ClientId { get; set; }
+
         public UniteGestion Unite => string.IsNullOrEmpty(UniteId) ? null : DomainObjectFactory.GetObject<UniteGestion>(UniteId);
 
         public string GetUniqueId()

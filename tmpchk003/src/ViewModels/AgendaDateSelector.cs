@@ -1,5 +1,6 @@
 using System;
 using evrenix.mobility.Touch.ViewModels.Common;
+using core;
 using tools;
 using dao;
 using Xamarin.Forms;

@@ -202,7 +202,6 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             ActionCodeSoutStaut = actionCodeSousStatut;
 
             Task task = base.Init(intervention);
-            FormNeedRefresh = true;
 
             Termes = DataManager.Offline.GetObjects<RelTerme>(Filtres.GetRelTermesInterventionFiltre(), 0)
                 .Where(x => x.Terme != null).Select(x => x.Terme).Cast<DomainObject>().ToList();

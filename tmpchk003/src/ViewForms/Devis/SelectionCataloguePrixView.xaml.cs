@@ -18,7 +18,6 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         public SelectionCataloguePrixView()
         {
             InitializeComponent();
-            InitialiserPiece3();
         }
 
         private void InitializeComponent()
@@ -267,6 +266,37 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         public void ApplyOnAppearing()
         {
             OnAppearing();
+        }
+
+        /// <summary>
+        /// The title-bar search icon opens or closes the search zone.
+        /// </summary>
+        private void onVisibleSearch(object sender, System.EventArgs e)
+        {
+            SearchZone.HeightRequest = SearchZone.Height > 0 ? 0 : -1;
+            if (SearchZone.HeightRequest != 0) search.Focus();
+        }
+
+        /// <summary>
+        /// An emptied search box shows the whole catalogue again.
+        /// </summary>
+        private void Search_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(e.NewTextValue))
+                (BindingContext as ViewModels.Devis.SelectionCataloguePrixViewModel)?.SearchCommand.Execute(null);
+        }
+
+        /// <summary>
+        /// A catalogue row: the article and its price; a tap chooses it.
+        /// </summary>
+        private object LoadTemplateItem()
+        {
+            var cell = new TextCell();
+            cell.SetBinding(TextCell.TextProperty, "Title");
+            cell.SetBinding(TextCell.DetailProperty, "Description");
+            cell.SetBinding(TextCell.CommandProperty, new Binding("BindingContext.SelectArticleCommand", source: this));
+            cell.SetBinding(TextCell.CommandParameterProperty, ".");
+            return cell;
         }
     }
 }

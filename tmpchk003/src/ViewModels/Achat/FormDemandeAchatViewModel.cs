@@ -231,7 +231,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
         {
             if (objToDeleted is DemandeAchat da)
             {
-                if (da.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(da.ImputationIntervention) != EReadOnlyReason.NONE)
+                if (da.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(da.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not)
                 {
                     Toast.Show(Toast.EBadge.WARNING, Trad.intervention_readonly.UpperFirstChar());
                     return false;
@@ -289,7 +289,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             demandeAchat.ImputationEtablissement = intervention?.Adresse;
             demandeAchat.Article = article;
             demandeAchat.DateAchatVente = DateTime.MinValue;
-            demandeAchat.ImputationPersonne = Engine.CurrentUser;
+            demandeAchat.ImputationPersonne = engine.Sync.Engine.CurrentUser;
             demandeAchat.QuantiteAchatVente = 1;
             demandeAchat.Stock = stock;
             // The unit comes from the stock's management unit when a stock was found, else from
@@ -307,7 +307,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
         protected virtual async Task<bool> LoadPersonnalisation()
         {
             Personnalisation.ReadOnly = false;
-            if (Entity.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != EReadOnlyReason.NONE)
+            if (Entity.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not)
             {
                 Personnalisation.ReadOnly = true;
             }

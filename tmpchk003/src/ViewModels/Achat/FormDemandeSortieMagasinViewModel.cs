@@ -206,7 +206,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
 
         // A request tied to a work order that is not in NotReadonly mode cannot be deleted; the
         // user is told and nothing is removed.
-        if (dsm.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(dsm.ImputationIntervention) != DynamicFormFactory.EMode.NotReadonly)
+        if (dsm.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(dsm.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not)
         {
           Toast.Show(Toast.EBadge.Information, Trad.intervention_readonly.UpperFirstChar());
           return false;
@@ -259,7 +259,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
       Personnalisation.ReadOnly = false;
       // Fields are read only whenever the linked work order is not in NotReadonly mode, matching
       // the delete rule.
-      if (Entity.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != DynamicFormFactory.EMode.NotReadonly)
+      if (Entity.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not)
         Personnalisation.ReadOnly = true;
       
       bool result = await Task.Run(() =>

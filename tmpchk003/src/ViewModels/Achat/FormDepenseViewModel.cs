@@ -125,7 +125,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             // Existing lines open read-only; only creation mode is editable, and a read-only
             // intervention locks the form even in creation mode.
             Personnalisation.ReadOnly = !_creationMode;
-            if ((Entity.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != false))
+            if ((Entity.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
             {
                 Personnalisation.ReadOnly = true;
             }
@@ -234,7 +234,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 // The save date and the person become the current time and the current user code,
                 // overwriting the values set in Create.
                 DateAchatVente = DateTime.Now;
-                ImputationPersonne = Engine.CurrentUserCode;
+                ImputationPersonne = engine.Sync.Engine.CurrentUserCode;
                 BindToEntity();
                 // Set after BindToEntity so the fraction wins over the percentage copied by
                 // binding.
@@ -271,7 +271,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 var depense = objToDeleted as LigneDepense;
                 // Lines on a read-only intervention cannot be deleted; other objects go straight
                 // to the base delete.
-                if ((depense?.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(depense.ImputationIntervention) != false))
+                if ((depense?.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(depense.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
                 {
                     Toast.Show(Toast.EBadge.Warning, Trad.intervention_readonly.UpperFirstChar());
                     return false;
@@ -303,7 +303,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             currentDepense.ImputationEtablissement = currentDepense.ImputationParc?.CentreProfit;
             currentDepense.Realise = true;
             currentDepense.DateAchatVente = EvrenixUtils.RoundDateTime(DateTime.Now);
-            currentDepense.ImputationPersonne = Engine.CurrentUser;
+            currentDepense.ImputationPersonne = engine.Sync.Engine.CurrentUser;
             // New lines start at quantity 1 with an empty label, and Libelle is required, so the
             // user must enter a label before saving.
             currentDepense.QuantiteAchatVente = decimal.One;

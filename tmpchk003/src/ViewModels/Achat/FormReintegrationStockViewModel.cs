@@ -96,7 +96,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             // it is chosen only through the selection page.
             Personnalisation.ReadOnly = !_creationMode;
 
-            if ((Entity.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != false))
+            if ((Entity.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
             {
                 Personnalisation.ReadOnly = true;
             }
@@ -150,7 +150,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             {
                 var currentDepense = DomainObjectFactory.NewObject<LigneDepense>();
                 currentDepense.Libelle = ligneDepenseSortie.Libelle;
-                currentDepense.ImputationPersonne = Engine.CurrentUser;
+                currentDepense.ImputationPersonne = engine.Sync.Engine.CurrentUser;
                 currentDepense.ImputationIntervention = ligneDepenseSortie.ImputationIntervention;
                 currentDepense.ImputationParc = ligneDepenseSortie.ImputationParc;
                 currentDepense.ImputationSectionBudgetaire = ligneDepenseSortie.ImputationSectionBudgetaire;
@@ -260,7 +260,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
 
                 // Mise à jour de la ligne de sortie
                 DateAchatVente = DateTime.Now;
-                ImputationPersonne = Engine.CurrentUserCode;
+                ImputationPersonne = engine.Sync.Engine.CurrentUserCode;
                 Realise = true;
                 BindToEntity();
 

@@ -106,7 +106,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 }
 
                 DateAchatVente = DateTime.Now;
-                ImputationPersonne = Engine.CurrentUserCode;
+                ImputationPersonne = engine.Sync.Engine.CurrentUserCode;
                 Realise = true;
 
                 this.BindToEntity();
@@ -163,14 +163,14 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                     Toast.Show(Toast.EBadge.Error, Cultures.Trad.error_article_non_renseigne.UpperFirstChar());
                     return false;
                 }               
-                if (Engine.GestionModuleGaz && StockFactory.Factory.IsFamilleGaz(article))
+                if (engine.Sync.Engine.GestionModuleGaz && StockFactory.Factory.IsFamilleGaz(article))
                 {
                     Toast.Show(Toast.EBadge.Warning, Cultures.Trad.warning_article_famille_gaz.UpperFirstChar());
                     return false;
                 }                
                 var modelRel = DataManager.Offline.GetObjects<RelQteArticleMagasin>(nameof(RelQteArticleMagasin)).Where(rel => rel.Id == article?.Id ||
                             (rel.ArticleId == article?.Id && StockFactory.Factory.RechercherMagasin(rel.Article).Count() >= 1)).ToList();
-                RelQteArticleMagasin modelRelToUse = !string.IsNullOrEmpty(magasinCode) ? modelRel.Find(x => x.MagasinId == magasinCode) : modelRel.Find(x => x.MagasinId == Engine.CurrentUser.MagasinDefautId);
+                RelQteArticleMagasin modelRelToUse = !string.IsNullOrEmpty(magasinCode) ? modelRel.Find(x => x.MagasinId == magasinCode) : modelRel.Find(x => x.MagasinId == engine.Sync.Engine.CurrentUser.MagasinDefautId);
                 if (modelRelToUse == null) modelRelToUse = modelRel.FirstOrDefault();
                 var modelMagasin = modelRelToUse?.Magasin;
 
@@ -211,7 +211,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 ligneDepense.Magasin = modelMagasin;
                 ligneDepense.Stock = modelRelToUse;
                 ligneDepense.DateAchatVente = EvrenixUtils.RoundDateTime(DateTime.Now);
-                ligneDepense.ImputationPersonne = Engine.CurrentUser;
+                ligneDepense.ImputationPersonne = engine.Sync.Engine.CurrentUser;
                 ligneDepense.QuantiteAchatVente = 1;
                 ligneDepense.UniteAchatVente = modelRelToUse != null ? modelRelToUse.UniteGestion : ligneDepense.Article?.UniteGestionProposee;
                 ligneDepense.Libelle = ligneDepense.Article?.Libelle ?? string.Empty;

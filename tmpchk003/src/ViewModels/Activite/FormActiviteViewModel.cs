@@ -319,7 +319,7 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
                 }
                 if (Entity.TauxHoraire == null)
                 {
-                    Entity.TauxHoraire = Engine.CurrentUser.TauxHoraire;
+                    Entity.TauxHoraire = engine.Sync.Engine.CurrentUser.TauxHoraire;
                 }
 
                 // Activity entries are always stored as hour time entries with internal labour
@@ -364,7 +364,7 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
             }
 
             objectToCreate.SousLigneDepense = DomainObjectFactory.NewObject<SousLigneDepense>();
-            objectToCreate.TauxHoraire = Engine.CurrentUser.TauxHoraire;
+            objectToCreate.TauxHoraire = engine.Sync.Engine.CurrentUser.TauxHoraire;
             // This is reached only when the workflow's current date is itself MinValue. In that
             // case the entry is placed one hour ago and marked done.
             if (objectToCreate.DateAchatVente == DateTime.MinValue)
@@ -394,7 +394,7 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
             }
             else
             {
-                var dispos = DashBoardFactory.Factory.RecupererDisponibilites(objectToCreate.DateAchatVente.Date, Engine.CurrentUser);
+                var dispos = DashBoardFactory.Factory.RecupererDisponibilites(objectToCreate.DateAchatVente.Date, engine.Sync.Engine.CurrentUser);
                 DateTime plusTot = DateTime.MinValue;
                 DateTime dateFin = DateTime.MinValue;
                 DateTime plusTard = DateTime.MinValue;

@@ -12,12 +12,12 @@ namespace evrenix.mobility.Touch.ViewModels.Common
     /// </summary>
     public abstract class EntityViewModel<T> : ViewModelBase where T : class
     {
-        private T _entity;
+        protected T _dao;
 
         public T Entity
         {
-            get { return _entity; }
-            set { SetProperty(ref _entity, value); }
+            get { return _dao; }
+            set { SetProperty(ref _dao, value); }
         }
 
         public virtual Task Init(T dao)

@@ -9,6 +9,9 @@ namespace evrenix.mobility.Touch.ViewModels.Common
     public class PersonnalisationLigneDepense : PersonnalisationObject
     {
         private PersonnalisationViewModel _article = new PersonnalisationViewModel();
+        private PersonnalisationViewModel _note = new PersonnalisationViewModel();
+        private PersonnalisationViewModel _realise = new PersonnalisationViewModel();
+        private PersonnalisationViewModel _sousLigneDepenseDB = new PersonnalisationViewModel();
         private PersonnalisationViewModel _dSM = new PersonnalisationViewModel();
         private PersonnalisationViewModel _dateAchatVente = new PersonnalisationViewModel();
         private PersonnalisationViewModel _dateDerniereSynchro = new PersonnalisationViewModel();
@@ -45,6 +48,24 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         /// </summary>
         public PersonnalisationLigneDepense()
         {
+        }
+
+        public PersonnalisationViewModel Note
+        {
+            get { return _note; }
+            set { SetProperty(ref _note, value); }
+        }
+
+        public PersonnalisationViewModel Realise
+        {
+            get { return _realise; }
+            set { SetProperty(ref _realise, value); }
+        }
+
+        public PersonnalisationViewModel SousLigneDepenseDB
+        {
+            get { return _sousLigneDepenseDB; }
+            set { SetProperty(ref _sousLigneDepenseDB, value); }
         }
 
         public PersonnalisationViewModel Article
@@ -334,6 +355,15 @@ namespace evrenix.mobility.Touch.ViewModels.Common
 
             pModel = persos.FirstOrDefault(x => x.Property == nameof(UniteAchatVente));
             UniteAchatVente = new PersonnalisationViewModel(pModel, this.ReadOnly);
+
+            pModel = persos.FirstOrDefault(x => x.Property == nameof(Note));
+            Note = new PersonnalisationViewModel(pModel, this.ReadOnly);
+
+            pModel = persos.FirstOrDefault(x => x.Property == nameof(Realise));
+            Realise = new PersonnalisationViewModel(pModel, this.ReadOnly);
+
+            pModel = persos.FirstOrDefault(x => x.Property == nameof(SousLigneDepenseDB));
+            SousLigneDepenseDB = new PersonnalisationViewModel(pModel, this.ReadOnly);
         }
     }
 }

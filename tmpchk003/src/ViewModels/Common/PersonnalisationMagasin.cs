@@ -51,7 +51,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         {
             // The base call comes first because ReadOnly is read after it for every field.
             base.Load(persos);
-			Engine.API.Models.PersonnalisationModel p = null;
+			PersonnalisationModel p = null;
 			// Matching uses nameof, so renaming a property changes which setting it picks.
 			// Duplicates resolve to the first match, and no match passes null.
 			p = persos.FirstOrDefault(x => x.Property == nameof(Code));

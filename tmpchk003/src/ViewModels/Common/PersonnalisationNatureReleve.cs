@@ -66,7 +66,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
             // after this call.
             base.Load(persos);
 
-			Engine.API.Models.PersonnalisationModel p = null;
+			PersonnalisationModel p = null;
 			// The lookup key is the property name through nameof. A property renamed here no
 			// longer matches settings stored under the old name. A missing entry passes null, only
 			// the first of duplicate names is used, and FirstOrDefault throws on a null list.

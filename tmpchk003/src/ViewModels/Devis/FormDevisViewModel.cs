@@ -370,7 +370,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
 
         private dao.Devis New(dao.Intervention intervention)
         {
-			dao.Parc parc = intervention.Parc;
+			dao.ElementParc parc = intervention.Parc;
 
 			dao.Devis dev = DevisFactory.Factory.New(parc);
 

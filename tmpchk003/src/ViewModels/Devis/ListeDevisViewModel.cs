@@ -326,9 +326,9 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                 //Sync
                 if (EvrenixServices.CanConnect && SQLLocalManager.IsExpiredSyncTrail(1 * 60 * 24, "Devis", "", ESyncTrailName.Devis.ToString()))
                 {
-                    Engine.SyncDevis(true);
+                    engine.Sync.Engine.SyncDevis(true);
                     SQLLocalManager.AppendSyncTrail("Devis", "", ESyncTrailName.Devis.ToString());
-                    Engine.RaiseSynchroEvent(0, string.Empty, string.Empty);
+                    engine.Sync.Engine.RaiseSynchroEvent(0, string.Empty, string.Empty);
                 }
                 var devisData = DataManager.Offline.GetObjects<DomainObject>(engine.Filtres.GetMesDevisFiltre()).OrderBy(x => x.Id).ToList();
                 var devisList = new List<ListDevisDataModel>();
@@ -486,7 +486,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                     {
                         EvrenixServices.Execute(new Action(() =>
                         {
-                            Engine.SyncDeleteHistoryTrace(false, true, null, "LigneDevis", "Devis");
+                            engine.Sync.Engine.SyncDeleteHistoryTrace(false, true, null, "LigneDevis", "Devis");
                         }), false, false);
                     });
                     LoadData();
@@ -516,7 +516,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                 {
                     EvrenixServices.Execute(new Action(() =>
                     {
-                        Engine.SyncDevis(true);
+                        engine.Sync.Engine.SyncDevis(true);
                     }), true, true);
                 }
                 // The reload is sent to the UI thread because LoadData reads ModeList and starts
@@ -666,7 +666,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                     {
                         // A progress event is raised while the connected load runs, so the user
                         // sees an update in progress.
-                        Engine.RaiseSynchroEvent(-1, Trad.actualisation.UpperFirstChar(), string.Empty, engine.SynchroEventArgs.EState.InProgress);
+                        engine.Sync.Engine.RaiseSynchroEvent(-1, Trad.actualisation.UpperFirstChar(), string.Empty, engine.SynchroEventArgs.EState.InProgress);
 
                         return action.Invoke();
                     }), true, true);
@@ -678,7 +678,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
             }
             finally
             {
-                Engine.RaiseSynchroEvent(-1, string.Empty, string.Empty, engine.SynchroEventArgs.EState.None);
+                engine.Sync.Engine.RaiseSynchroEvent(-1, string.Empty, string.Empty, engine.SynchroEventArgs.EState.None);
             }
 
             return devisData;
@@ -695,8 +695,8 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                     Acr.UserDialogs.UserDialogs.Instance.Toast($"{Trad.connexion_impossible.UpperFirstChar()} : {Trad.attention_filtre_non_ajour.UpperFirstChar()}");
                     return;
                 }
-                EvrenixServices.Execute(new Action(() => Engine.SyncFiltre(filtre)), true, true);
-                Engine.RaiseSynchroEvent(-1, string.Empty, string.Empty);
+                EvrenixServices.Execute(new Action(() => engine.Sync.Engine.SyncFiltre(filtre)), true, true);
+                engine.Sync.Engine.RaiseSynchroEvent(-1, string.Empty, string.Empty);
             }
         }
         #endregion

@@ -598,7 +598,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
             {
                 // Synchronises the file, so a non-empty local copy may exist afterwards. An empty
                 // or missing file counts as a failed retrieval.
-                Engine.SyncFile(current.Fichier);
+                engine.Sync.Engine.SyncFile(current.Fichier);
             }
 
             var file = tools.EvrenixUtils.GetDocumentFilename(current);
@@ -639,7 +639,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
                 {
                     if (document != null)
                     {
-                        Engine.ContentLoaded(document, file);
+                        engine.Sync.Engine.ContentLoaded(document, file);
                     }
                 }
 

@@ -54,7 +54,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
         public virtual Task Init(dao.LigneDepense ligneDepense = null)
         {
             Title = Trad.ressource_materielle.UpperFirstChar();
-            if (ligneDepense?.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(ligneDepense.ImputationIntervention) != EReasonReadOnly.NotReadOnly)
+            if (ligneDepense?.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(ligneDepense.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not)
             {
                 Readonly = true;
             }
@@ -103,7 +103,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
                     Entity.DateAchatVente = WorkflowIntervention.Instance.DateCourante;
                 }
 
-                Entity.ImputationPersonne = Engine.CurrentUser;
+                Entity.ImputationPersonne = engine.Sync.Engine.CurrentUser;
                 // A past date is marked done and a future date is not done. A date of today keeps
                 // its previous Realise value.
                 if (Entity.DateAchatVente.Date < DateTime.Today)
@@ -142,7 +142,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
             ligneDepense.TypeMouvement = CodeLibelles.TypeMouvement.ObjT60RessourceMaterielle;
             ligneDepense.TypeAchatVente = CodeLibelles.TypeAchatVente.ObjRessourceMaterielle;
             ligneDepense.DateAchatVente = EvrenixUtils.RoundDateTime(DateTime.Now);
-            ligneDepense.ImputationPersonne = Engine.CurrentUser;
+            ligneDepense.ImputationPersonne = engine.Sync.Engine.CurrentUser;
             ligneDepense.QuantiteAchatVente = 1;
             ligneDepense.ImputationIntervention = InterventionFactory.Factory.Entity;
             ligneDepense.Ressource = ressource;

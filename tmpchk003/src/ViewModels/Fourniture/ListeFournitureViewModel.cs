@@ -1,3 +1,4 @@
+using static data.Referentiel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -237,7 +238,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
                 {
                     // Fully returned issues are hidden: a quantity of 5 with 5 returned is
                     // skipped. Return movements themselves are hidden as well.
-                    if(sortie.QuantiteAchatVente == sortie.QuantiteReintegree || sortie.TypeMouvement?.Code == TypeMouvement.CodeT21ReintegrationEnStock)
+                    if(sortie.QuantiteAchatVente == sortie.QuantiteReintegree || sortie.TypeMouvement?.Code == CodeLibelles.TypeMouvement.CodeT21ReintegrationEnStock)
                         continue;
 
                     // An issue that serves a store request present in the same list is hidden,
@@ -276,19 +277,19 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
 
                     // Equipment rows fall back to the "other" heading when they have no store
                     // label; other issues first fall back to the raw store id.
-                    string libelleCategorie = sortie.TypeMouvement == TypeMouvement.ObjT60RessourceMaterielle
+                    string libelleCategorie = sortie.TypeMouvement == CodeLibelles.TypeMouvement.ObjT60RessourceMaterielle
                         ? sortie?.Magasin?.Libelle ?? Trad.autres.UpperFirstChar()
                         : sortie?.Magasin?.Libelle ?? sortie?.MagasinId ?? Trad.autres.UpperFirstChar();
 
                     var pictoImageFile = "picto_sortie.png";
                     var shapetypeLabel = Trad.sortie.ToUpper();
 
-                    if (sortie.TypeMouvement == TypeMouvement.ObjT60RessourceMaterielle)
+                    if (sortie.TypeMouvement == CodeLibelles.TypeMouvement.ObjT60RessourceMaterielle)
                     {
                         pictoImageFile = "ressources_materielles.png";
                         shapetypeLabel = Trad.materiel.ToUpper();
                     }
-                    else if(sortie.TypeMouvement == TypeMouvement.ObjT50OperationDiverse)
+                    else if(sortie.TypeMouvement == CodeLibelles.TypeMouvement.ObjT50OperationDiverse)
                     {
                         pictoImageFile = "panier.png";
                         shapetypeLabel = Trad.achat.ToUpper();
@@ -297,7 +298,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
                     ressourcesItems.Add(new FournitureModel
                     {
                         Title = sortie.Article != null && !string.IsNullOrEmpty(sortie.Article.Libelle) ? $"{sortie.Article.Libelle}\r\n{designationArticle}" : sortie.Libelle,
-                        Designation = sortie.TypeMouvement == TypeMouvement.ObjT50OperationDiverse ? sortie.TypeAchatVente?.Libelle : string.Empty,
+                        Designation = sortie.TypeMouvement == CodeLibelles.TypeMouvement.ObjT50OperationDiverse ? sortie.TypeAchatVente?.Libelle : string.Empty,
                         Quantite = sortie.QuantiteReintegree > 0 ? (sortie.QuantiteAchatVente - sortie.QuantiteReintegree).ToString("N2") : sortie.QuantiteAchatVente.ToString("N2"),
                         Description = sortie.Article?.Id?? "",
                         Statut = sortie.Realise.ToString(),
@@ -308,7 +309,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
                         LibelleCategorie = libelleCategorie,
                         ShapetypeLabel = shapetypeLabel,
                         ShapetypePicto = pictoImageFile,
-                        QuantiteLabel = sortie.TypeMouvement == TypeMouvement.ObjT50OperationDiverse || sortie.TypeMouvement == TypeMouvement.ObjT60RessourceMaterielle? Trad.qte.UpperFirstChar() : Trad.qte.UpperFirstChar(),
+                        QuantiteLabel = sortie.TypeMouvement == CodeLibelles.TypeMouvement.ObjT50OperationDiverse || sortie.TypeMouvement == CodeLibelles.TypeMouvement.ObjT60RessourceMaterielle? Trad.qte.UpperFirstChar() : Trad.qte.UpperFirstChar(),
                         Emplacement = emplacement,
                         Ghost = 1,
                         IsLgnCmdeReception = false,
@@ -663,11 +664,11 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
             {
                 Toast.Show(Toast.EBadge.Error, Trad.info_fourniture_ouverture_impossible.UpperFirstChar());
             }
-            else if (fourniture is LigneDepense ressourceMaterielle && ressourceMaterielle.TypeMouvement.Code == TypeMouvement.CodeT60RessourceMaterielle)
+            else if (fourniture is LigneDepense ressourceMaterielle && ressourceMaterielle.TypeMouvement.Code == CodeLibelles.TypeMouvement.CodeT60RessourceMaterielle)
             {
                 AbstractAppManager.Instance.PresentContentPage<FormRessourcesMateriellesViewModel>(ressourceMaterielle);
             }
-            else if (fourniture is LigneDepense depense && depense.TypeMouvement.Code == TypeMouvement.CodeT50OperationDiverse)
+            else if (fourniture is LigneDepense depense && depense.TypeMouvement.Code == CodeLibelles.TypeMouvement.CodeT50OperationDiverse)
             {
                 AbstractAppManager.Instance.PresentContentPage<FormDepenseViewModel>(depense, false);
             }
@@ -751,12 +752,12 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
             }
             else if (fourniture is LigneDepense sortieStock)
             {
-                if (sortieStock.TypeMouvement == TypeMouvement.ObjT60RessourceMaterielle)
+                if (sortieStock.TypeMouvement == CodeLibelles.TypeMouvement.ObjT60RessourceMaterielle)
                 {
                     FormRessourcesMateriellesViewModel vm = new FormRessourcesMateriellesViewModel();
                     vm.Delete(fourniture, true);
                 }
-                else if (sortieStock.TypeMouvement == TypeMouvement.ObjT50OperationDiverse)
+                else if (sortieStock.TypeMouvement == CodeLibelles.TypeMouvement.ObjT50OperationDiverse)
                 {
                     FormDepenseViewModel vm = new FormDepenseViewModel();
                     vm.Delete(fourniture, true);

@@ -116,7 +116,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                         Load();
 
                         // sous statut abandon
-                        List<DomainObject> listSousStatuts = Engine.GetSousStatuts();
+                        List<DomainObject> listSousStatuts = engine.Sync.Engine.GetSousStatuts();
                         // With no sub-statuses at all, RaisonHidden keeps its previous value and
                         // no list is built.
                         if (listSousStatuts.Count > 0)

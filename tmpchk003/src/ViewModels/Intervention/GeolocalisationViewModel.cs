@@ -1,3 +1,4 @@
+using static data.Referentiel;
 using data;
 using core;
 using System;
@@ -192,7 +193,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     geolocalisation.MesureFaite = true;
                     geolocalisation.Origine = "Intervention";
                     geolocalisation.Personne = engine.Sync.Engine.CurrentUser;
-                    geolocalisation.TypePosition = TypePosition.ObjGPS;
+                    geolocalisation.TypePosition = CodeLibelles.TypePosition.ObjGPS;
                     geolocalisation.Note = Note;
                     geolocalisation.Save();
 
@@ -213,7 +214,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                             geoPositionnement.DateHeure = DateTime.Now;
                             geoPositionnement.MesureFaite = true;
                             geoPositionnement.Personne = engine.Sync.Engine.CurrentUser;
-                            geoPositionnement.TypePosition = TypePosition.ObjGPS;
+                            geoPositionnement.TypePosition = CodeLibelles.TypePosition.ObjGPS;
                             geoPositionnement.Note = Note;
                             // Intervention.Parc must be non-null here and in the else branch when
                             // GeopositionnementEquipement is set.
@@ -232,7 +233,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                             geoparc.MesureFaite = true;
                             geoparc.Origine = "ElementParc";
                             geoparc.Personne = engine.Sync.Engine.CurrentUser;
-                            geoparc.TypePosition = TypePosition.ObjGPS;
+                            geoparc.TypePosition = CodeLibelles.TypePosition.ObjGPS;
                             geoparc.Note = Note;
                             geoparc.Save();
                         }

@@ -6,6 +6,7 @@ using data;
 using static engine.Sync;
 using service;
 using System;
+using engine;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;

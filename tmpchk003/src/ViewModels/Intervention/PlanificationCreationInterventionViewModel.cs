@@ -183,7 +183,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     }
                     else
                     {
-                        List<Disponibilite> listeDisponibilitesJour = DashBoardFactory.Factory.RecupererDisponibilites(Date.Date, Engine.CurrentUser);
+                        List<Disponibilite> listeDisponibilitesJour = DashBoardFactory.Factory.RecupererDisponibilites(Date.Date, engine.Sync.Engine.CurrentUser);
                         // An empty day only warns; the save still goes ahead.
                         if (listeDisponibilitesJour.Count == 0)
                         {

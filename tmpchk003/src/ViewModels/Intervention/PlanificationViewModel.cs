@@ -198,7 +198,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             Filtre filtre = new Filtre("Personne", "Intervenant");
             // Filter value joins the user's establishment and the work order address id with "|"
             // and ends with "!"; either part is empty when null.
-            filtre.AddFiltreAttribute("Etablissement", Engine.CurrentUser?.EtablissementId + "|" + InterventionFactory.Factory.Entity?.Adresse?.Id + "!");
+            filtre.AddFiltreAttribute("Etablissement", engine.Sync.Engine.CurrentUser?.EtablissementId + "|" + InterventionFactory.Factory.Entity?.Adresse?.Id + "!");
 
             List<DomainObject> insResponsables = DataManager.Online.GetObjects(filtre);
             insResponsables.Sort();
@@ -265,7 +265,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     }
                     else
                     {
-                        List<Disponibilite> listeDisponibilitesJour = DashBoardFactory.Factory.RecupererDisponibilites(Date.Date, Engine.CurrentUser);
+                        List<Disponibilite> listeDisponibilitesJour = DashBoardFactory.Factory.RecupererDisponibilites(Date.Date, engine.Sync.Engine.CurrentUser);
                         if (listeDisponibilitesJour.Count == 0)
                         {
                             Toast.Show(Toast.EBadge.Error, core.StringExtensions.UpperFirstChar(Cultures.Trad.plus_disponibilite_jour));

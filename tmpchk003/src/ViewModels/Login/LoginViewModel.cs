@@ -260,7 +260,7 @@ namespace evrenix.mobility.Touch.ViewModels.Login
                     + "#Base=" + session.Base
                     + "#Date=" + DateTime.Today.ToString("yyMMdd"));
 
-                bool success = Engine.Authenticate(session.Url, session.SecretKey, session.Base, session.User, session.Mdp, true);
+                bool success = engine.Sync.Engine.Authenticate(session.Url, session.SecretKey, session.Base, session.User, session.Mdp, true);
                 if (success)
                 {
                     IsAuthenticated = true;
@@ -610,7 +610,7 @@ namespace evrenix.mobility.Touch.ViewModels.Login
                 }
 
                 ThreadPool.QueueUserWorkItem(o => {
-                    bool success = Engine.Authenticate(FormulaireModel.Services, "", FormulaireModel.Base, FormulaireModel.User, FormulaireModel.Pwd, true);
+                    bool success = engine.Sync.Engine.Authenticate(FormulaireModel.Services, "", FormulaireModel.Base, FormulaireModel.User, FormulaireModel.Pwd, true);
 
                     if (success)
                     {
@@ -630,7 +630,7 @@ namespace evrenix.mobility.Touch.ViewModels.Login
 
         public bool ChangePassword(string oldPassword, string newPassword, string newPasswordConfirmation)
         {
-            return Engine.ChangePassword(FormulaireModel.Base, FormulaireModel.User, oldPassword, newPassword, newPasswordConfirmation);
+            return engine.Sync.Engine.ChangePassword(FormulaireModel.Base, FormulaireModel.User, oldPassword, newPassword, newPasswordConfirmation);
         }
 
         private void AddUser()

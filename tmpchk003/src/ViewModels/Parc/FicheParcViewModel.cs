@@ -2,6 +2,7 @@ using System.Windows.Input;
 using AsyncAwaitBestPractices.MVVM;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
+using core;
 using evrenix.mobility.Touch.ViewForms;
 using evrenix.mobility.Touch.ViewModels.Article;
 using evrenix.mobility.Touch.ViewModels.Common;

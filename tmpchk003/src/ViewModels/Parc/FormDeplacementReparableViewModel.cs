@@ -548,7 +548,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                 stockFiltre.AddFiltreAttribute("Magasin", $"{string.Join("!|", ((IDataManager)DataManager.Offline).GetObjects<DomainObject>(Filtres.GetMagasinsFiltre(), 0).Select(x => x.Id).ToArray())}!");
             }
 
-            Engine.SyncFiltre(stockFiltre);
+            engine.Sync.Engine.SyncFiltre(stockFiltre);
 
             DataManager.Offline.Append("Article", ((IDataManager)DataManager.Online).GetObject<DomainObject>("Article", articleId));
         }

@@ -1,3 +1,4 @@
+using static data.Referentiel;
 using core;
 using Rg.Plugins.Popup.Extensions;
 using System;
@@ -141,25 +142,25 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
 
                 // User and Evrenix variants of a type share one icon, so their codes are folded
                 // onto a single code before the file name is built.
-                if (parc.TypeElementParc.Code == TypeElementParc.CodeSurTechTypeUser || parc.TypeElementParc.Code == TypeElementParc.CodeSurTechTypeEvrenix)
+                if (parc.TypeElementParc.Code == CodeLibelles.TypeElementParc.CodeSurTechTypeUser || parc.TypeElementParc.Code == CodeLibelles.TypeElementParc.CodeSurTechTypeEvrenix)
                 {
-                    code = TypeElementParc.CodeSurTech;
+                    code = CodeLibelles.TypeElementParc.CodeSurTech;
                 }
-                else if (parc.TypeElementParc.Code == TypeElementParc.CodeTechTypeEvrenix || parc.TypeElementParc.Code == TypeElementParc.CodeTechTypeUser)
+                else if (parc.TypeElementParc.Code == CodeLibelles.TypeElementParc.CodeTechTypeEvrenix || parc.TypeElementParc.Code == CodeLibelles.TypeElementParc.CodeTechTypeUser)
                 {
-                    code = TypeElementParc.CodeTechMachine;
+                    code = CodeLibelles.TypeElementParc.CodeTechMachine;
                 }
-                else if (parc.TypeElementParc.Code == TypeElementParc.CodeDescTypeEvrenix || parc.TypeElementParc.Code == TypeElementParc.CodeDescTypeUser)
+                else if (parc.TypeElementParc.Code == CodeLibelles.TypeElementParc.CodeDescTypeEvrenix || parc.TypeElementParc.Code == CodeLibelles.TypeElementParc.CodeDescTypeUser)
                 {
-                    code = TypeElementParc.CodeDescTypeUser;
+                    code = CodeLibelles.TypeElementParc.CodeDescTypeUser;
                 }
                 else if (parc.TypeElementParc.Code == "REPTYPEUS")
                 {
-                    code = TypeElementParc.CodeReparable;
+                    code = CodeLibelles.TypeElementParc.CodeReparable;
                 }
                 else if (parc.TypeElementParc.Code == "PIECETYPEU")
                 {
-                    code = TypeElementParc.CodePieceRechange;
+                    code = CodeLibelles.TypeElementParc.CodePieceRechange;
                 }
 
                 icone += code;
@@ -168,7 +169,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                 // one, so it applies only when the element's own code is the machine or parent
                 // type code itself; for example, a machine-type element flagged as preferred gives
                 // "typeElementParc_" + code + "_PREF.png".
-                if (parc.TechPreferentiel && parc.TypeElementParc.Code == TypeElementParc.CodeTechMachine || parc.SurTechPreferentiel && parc.TypeElementParc.Code == TypeElementParc.CodeSurTech)
+                if (parc.TechPreferentiel && parc.TypeElementParc.Code == CodeLibelles.TypeElementParc.CodeTechMachine || parc.SurTechPreferentiel && parc.TypeElementParc.Code == CodeLibelles.TypeElementParc.CodeSurTech)
                 {
                     icone += "_PREF";
                 }
@@ -269,7 +270,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
 
             // Extra contacts are added only for address elements, and only when neither of the two
             // service codes is valid.
-            if (parc.TypeElementParc == TypeElementParc.ObjAdresse && !EvrenixServices.IsValid("AA82")
+            if (parc.TypeElementParc == CodeLibelles.TypeElementParc.ObjAdresse && !EvrenixServices.IsValid("AA82")
                                                                    && !EvrenixServices.IsValid("AE22"))
             {
                 ParcFactory.Factory.LoadContacts();
@@ -475,7 +476,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
             // Creation is refused for elements that block intervention entry, for codes ending in
             // "0000", and for the parent address type.
             if (!(elementParc as ElementParc).InterdireSaisieITV && !(elementParc as ElementParc).CodeParc.EndsWith("0000")
-                                                                 && (elementParc as ElementParc).TypeElementParc.Code != TypeElementParc.CodeSurAdresse)
+                                                                 && (elementParc as ElementParc).TypeElementParc.Code != CodeLibelles.TypeElementParc.CodeSurAdresse)
             {
                 var resumeCreation = omModele.Libelle + Environment.NewLine + Trad.pour + Environment.NewLine + (elementParc as ElementParc).CheminCourtString;
 

@@ -167,13 +167,13 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
         protected async override void LoadItems()
         {
             var listServiceEtablissement = new List<ServiceEtablissement>();
-            string currentUserServiceId = Engine.CurrentUser?.ServiceEquipePreferentielId;
+            string currentUserServiceId = engine.Sync.Engine.CurrentUser?.ServiceEquipePreferentielId;
             bool isEnabled = false;
             var filtrePersonne = new Filtre("Personne");
             await Task.Run(() =>
             {
                 /// grouper la liste par établissement
-                foreach (var grp in DataSource.GroupBy(model => (model.Persistent as Personne)?.Etablissement?.Nom ?? "").OrderBy(x => !IsDemandeur ? x.Key != Engine.CurrentUser?.Etablissement?.Nom : false).ThenBy(x => x.Key))
+                foreach (var grp in DataSource.GroupBy(model => (model.Persistent as Personne)?.Etablissement?.Nom ?? "").OrderBy(x => !IsDemandeur ? x.Key != engine.Sync.Engine.CurrentUser?.Etablissement?.Nom : false).ThenBy(x => x.Key))
                 {
                     if (grp.Key != "")
                     {

@@ -146,7 +146,7 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
 
             // A work order that is not editable makes the whole form read-only; otherwise the
             // entry's own read-only rule applies.
-            if ((pointage.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(pointage.ImputationIntervention) != EInterventionReadOnly.Possible))
+            if ((pointage.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(pointage.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
             {
                 Personnalisation.ReadOnly = true;
             }
@@ -317,7 +317,7 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
                 }
 
                 if ((Entity.ImputationIntervention is not null)
-                    && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != EInterventionReadOnly.Possible))
+                    && (InterventionFactory.Factory.IsReadOnly(Entity.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
                 {
                     exists = false;
                 }
@@ -721,7 +721,7 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
             // The entry is deleted only when its work order is editable and its sub-line has not
             // passed first validation. An empty id leaves pointage null, and it is dereferenced
             // here.
-            if ((pointage.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(pointage.ImputationIntervention) != EInterventionReadOnly.Possible))
+            if ((pointage.ImputationIntervention != null) && (InterventionFactory.Factory.IsReadOnly(pointage.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not))
             {
                 Toast.Show(Toast.EBadge.Error, Trad.intervention_readonly.UpperFirstChar());
             }

@@ -853,11 +853,11 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             {
                 // Synchronisation is skipped while the engine is already running, and also when
                 // offline. In both cases the user is told the save could not be sent.
-                if (service.EvrenixServices.CanConnect && !Engine.Running)
+                if (service.EvrenixServices.CanConnect && !engine.Sync.Engine.Running)
                 {
                     service.EvrenixServices.ExecuteAndResult<bool>(() =>
                     {
-                        Engine.SyncLivraisonAchat(true);
+                        engine.Sync.Engine.SyncLivraisonAchat(true);
 
                         // After syncing, the order lines behind these receipt lines are fetched
                         // again, so that their received quantities reflect the server.

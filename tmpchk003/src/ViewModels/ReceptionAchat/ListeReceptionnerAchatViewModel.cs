@@ -283,7 +283,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
                 string filtreFournisseur = GetFiltreFournisseur();
                 // Single quotes in the site id are doubled so the value stays inside the quoted
                 // SQL literal it is pasted into below.
-                string siteImputeId = Engine.CurrentUser?.EtablissementId?.Replace("'", "''");
+                string siteImputeId = engine.Sync.Engine.CurrentUser?.EtablissementId?.Replace("'", "''");
 
                 // On vérifie qu'il y a bien des fournisseurs en mode comptoir avant d'appliquer le filtre
                 if (string.IsNullOrEmpty(filtreFournisseur))
@@ -637,7 +637,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             IsSwitchFilterEnabled = false;
             // A sync starts only when online and no engine sync is running. Otherwise a toast says
             // an update is already in progress.
-            if (EvrenixServices.CanConnect && !Engine.Running)
+            if (EvrenixServices.CanConnect && !engine.Sync.Engine.Running)
             {
                 bool res = await Task.Run(() =>
                 {
@@ -645,7 +645,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
                     {
                         // Only the counter supplier relations are synchronised, then the list is
                         // reloaded from the local database.
-                        Engine.SyncFiltre(Filtres.GetRelFournisseurComptoirFiltre());
+                        engine.Sync.Engine.SyncFiltre(Filtres.GetRelFournisseurComptoirFiltre());
                         return true;
                     };
                     return EvrenixServices.ExecuteAndResult(func, true);
