@@ -1,3 +1,4 @@
+using core;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Releve;
@@ -92,7 +93,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
         {
             if (!string.IsNullOrEmpty(_currentViewModel?.ProprieteDesc))
             {
-                var proprieteDesc = Data.DataManager.Offline.GetObject<Engine.Dao.ProprieteDesc>("ProprieteDesc", _currentViewModel.ProprieteDesc);
+                var proprieteDesc = data.DataManager.Offline.GetObject<dao.ProprieteDesc>("ProprieteDesc", _currentViewModel.ProprieteDesc);
                 var proprieteDataTemplate = GetControlTemplate(proprieteDesc.TypePropriete?.Code ?? string.Empty);
                 // For an unknown property type no template is found, and the container keeps the
                 // template it already had.
@@ -148,7 +149,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
             if (sender is Picker picker
                 && picker.ItemsSource?.Count > 0
                 && picker.SelectedIndex >= 0
-                && picker.ItemsSource[picker.SelectedIndex] is Engine.Dao.AnomalieReleve anomalieReleve
+                && picker.ItemsSource[picker.SelectedIndex] is dao.AnomalieReleve anomalieReleve
                 && anomalieReleve?.Id != _currentViewModel?.Entity?.AnomalieReleveId
                 && (!string.IsNullOrEmpty(_currentViewModel?.Entity?.AnomalieReleveId) || anomalieReleve?.Id != "aucuneAnomalie")) // Sélectionner "Aucune" trigger un modification par erreur lors du chargement
             {
@@ -192,7 +193,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
             if (sender is Picker picker && 
                 picker.ItemsSource?.Count > 0 && 
                 picker.SelectedIndex >= 0 && 
-                picker.ItemsSource[picker.SelectedIndex] is Engine.Dao.CodeLibelle codeLibelle &&
+                picker.ItemsSource[picker.SelectedIndex] is dao.CodeLibelle codeLibelle &&
                 int.TryParse(codeLibelle?.Id, out int c) && c != _currentViewModel?.Entity?.Conforme)
             {
                 _currentViewModel.HasModifications = true;
@@ -204,7 +205,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
             if (sender is Picker picker &&
                 picker.ItemsSource?.Count > 0 &&
                 picker.SelectedIndex >= 0 &&
-                picker.ItemsSource[picker.SelectedIndex] is Engine.Dao.CodeLibelle codeLibelle)
+                picker.ItemsSource[picker.SelectedIndex] is dao.CodeLibelle codeLibelle)
             {
                 // A change is flagged whenever the selected Id differs from the entity's location,
                 // including when the entity is null.
@@ -216,7 +217,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
                 // Gestion de la couleur de l'indicateur de validité du lieu
                 if (_currentViewModel.Personnalisation.Lieu.Required)
                 {
-                    var selectedCodeLabelle = picker.SelectedItem as Engine.Dao.CodeLibelle;
+                    var selectedCodeLabelle = picker.SelectedItem as dao.CodeLibelle;
                     // The free-location entry stays red here. Its colour is then driven by
                     // LieuLibre_TextChanged, which turns it gray once text is typed.
                     if (selectedCodeLabelle?.Id == FormReleveLibreViewModel.KEY_LIEULIBRE)
