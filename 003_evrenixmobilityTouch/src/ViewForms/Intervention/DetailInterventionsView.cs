@@ -121,6 +121,17 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
       CurrentViewModel.IsMenuOpen = CurrentViewModel.MenuIsOpen;
     }
 
+    /// <summary>
+    /// Whether the search zone stays open when the page is shown again; the owning page clears it
+    /// when another tab is chosen.
+    /// </summary>
+    public static bool SearchBarIsOpen { get; set; }
+
+    public void UpdateSearchBarVisibility()
+    {
+      if (!SearchBarIsOpen) SearchZone.HeightRequest = 0;
+    }
+
     public async void ChangeSearchbarVisibility()
     {
       // A non-zero height means the panel is open, so this call closes it.

@@ -8,6 +8,8 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
     {
         private sealed partial class bik
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 // The frame's corner radius clips the pressed highlight of the inner layout to

@@ -47,14 +47,14 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
                 // detail view so it is closed on return.
                 if (propertyName == nameof(CurrentPage) && !(CurrentPage is DetailInterventionsView))
                 {
-                    _currentViewModel.ShowSearchBar = false;
+                    _currentViewModel.MenuSearchIsVisible = false;
                     DetailInterventionsView.SearchBarIsOpen = false;
                 }
                 if (propertyName == nameof(CurrentPage) && CurrentPage is DetailInterventionsView) {
                     // The short delay lets the tab switch settle before the search bar is shown
                     // again and its visibility reapplied.
                     await Task.Delay(50);
-                    _currentViewModel.ShowSearchBar = true;
+                    _currentViewModel.MenuSearchIsVisible = true;
                     ((DetailInterventionsView)CurrentPage).UpdateSearchBarVisibility();
                 }
                 if (propertyName == nameof(CurrentPage) && CurrentPage is CartographyView) {
