@@ -64,6 +64,14 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
             } catch (Exception) { }
             base.OnPropertyChanged(propertyName);
         }
+        /// <summary>
+        /// Runs the appearing logic of the tab just shown, once the tab switch has settled.
+        /// </summary>
+        private void PageIsChanged()
+        {
+            (CurrentPage as IBasePage)?.ApplyOnAppearing();
+        }
+
         protected override async void OnAppearing()
         {
             base.OnAppearing();
