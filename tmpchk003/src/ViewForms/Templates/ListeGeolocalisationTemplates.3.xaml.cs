@@ -1,9 +1,0 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace evrenix.mobility.Touch.ViewForms.Templates
-{
-    public partial class ListeGeolocalisationTemplates : ResourceDictionary
-    {
-    }
-}
