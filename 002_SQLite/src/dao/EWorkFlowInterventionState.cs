@@ -44,8 +44,11 @@ namespace dao
 		Localiser,
 		ConsultationHistorique,
 		Tournees,
+		Terminer,
+		ConfirmerArretPointage,
+		AccorderPauseIntempestive,
 
-		// The names the screens use: other spellings of the steps above, then their own states.
+		// The names the screens use for the steps above.
 		NonInitialise = Aucun,
 		AccorderPause = Pause,
 		PlanifierReprise = Planification,
@@ -64,9 +67,6 @@ namespace dao
 		AbandonnerIntervention = Echec,
 		Campaignin = Echec,
 		Realisables = ConsultationRecapitulatif,
-		Terminer,
-		ConfirmerArretPointage,
-		AccorderPauseIntempestive,
 		// Basket of a piece of equipment: transferred and postponed work orders, set together.
 		_TransfertRealise = 1 << 8,
 		_Reporte = 1 << 9
