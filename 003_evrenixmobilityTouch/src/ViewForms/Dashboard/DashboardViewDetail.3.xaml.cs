@@ -6,6 +6,7 @@ using Xamarin.Forms.Internals;
 namespace evrenix.mobility.Touch.ViewForms.Dashboard {
     public partial class DashboardViewDetail : ContentPage, IBasePage {
         private sealed partial class bhj {
+            internal object[] parentValues;
             /// <summary>
             /// Builds one shortcut tile in code: a vertical stack holding a 70x70 badge area and a
             /// title under it. Resource keys and the "page" reference are resolved at build time,

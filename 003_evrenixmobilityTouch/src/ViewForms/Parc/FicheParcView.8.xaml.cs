@@ -7,6 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
     {
         private sealed partial class bci
         {
+            internal object[] parentValues;
             /// <summary>
             /// Builds one action entry: a padless, clipped, transparent frame holding a tappable
             /// row with an icon and a title, all bound to the entry's Command, CommandParameter,

@@ -7,6 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     public partial class AgendaTemplates : global::Xamarin.Forms.ResourceDictionary {
 
         private sealed partial class ayd {
+            internal object[] parentValues;
             /// <summary>
             /// Builds one agenda card for each list item. Every binding path starts with "Model."
             /// apart from the two commands, so the cell's BindingContext must expose

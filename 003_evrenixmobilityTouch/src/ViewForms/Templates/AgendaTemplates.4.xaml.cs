@@ -13,6 +13,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
         private sealed partial class PointageCellTemplate
         {
+            internal object[] parentValues;
             /// <summary>
             /// Builds the agenda cell in code. The ViewCell holds a Frame, then a tappable stack,
             /// then a four-column grid: a spacer box, the 35-unit icon, the title taking the

@@ -11,6 +11,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class ayh
         {
+            internal object[] parentValues;
             /// <summary>
             /// Builds the agenda row cell in code. FindResource throws KeyNotFoundException for any
             /// style, converter, font or color key it cannot resolve, so a renamed resource fails

@@ -6,6 +6,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates {
     public partial class ComplementsInterventionTemplates : Xamarin.Forms.ResourceDictionary {
 
         private sealed partial class ayp {
+            internal object[] parentValues;
             internal object LoadDataTemplate()
             {
                 var frame = new Frame();

@@ -7,6 +7,8 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class DateTimeComplementTemplate
         {
+            internal object[] parentValues;
+            internal ComplementsInterventionTemplates root;
             /// <summary>
             /// Builds the card for one date-and-time complement. The result is a Frame returned as
             /// object, with every binding resolved against the item's BindingContext.

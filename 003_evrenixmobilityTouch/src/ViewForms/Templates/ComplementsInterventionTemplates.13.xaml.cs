@@ -8,6 +8,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class EnumFieldTemplate
         {
+            internal ComplementsInterventionTemplates root;
             internal object LoadDataTemplate()
             {
                 var picker = new Picker

@@ -7,6 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 	{
 		private sealed partial class ayl
 		{
+			internal ComplementsInterventionTemplates root;
 			internal object LoadDataTemplate()
 			{
 				var frame = new Frame();

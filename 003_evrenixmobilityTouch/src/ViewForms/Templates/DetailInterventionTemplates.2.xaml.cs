@@ -11,6 +11,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class ays
         {
+            internal object[] parentValues;
             /// <summary>
             /// Builds one task cell: a grey group marker on the left, then a card holding the task
             /// row and an optional bottom separator. Every resource lookup runs each time a cell is

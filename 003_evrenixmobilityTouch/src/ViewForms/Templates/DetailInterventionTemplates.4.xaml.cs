@@ -11,6 +11,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class CompteurCellTemplate
         {
+            internal object[] parentValues;
             /// <summary>
             /// The same color is used for the resting border and the forgotten-reading border, so
             /// only the thickness changes the look: 0 normally, 3 when the trigger fires.

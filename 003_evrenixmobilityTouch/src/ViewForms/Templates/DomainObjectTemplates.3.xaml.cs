@@ -9,6 +9,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class ayw
         {
+            internal object[] parentValues;
             internal object LoadDataTemplate()
             {
                 var root = new ContentView();

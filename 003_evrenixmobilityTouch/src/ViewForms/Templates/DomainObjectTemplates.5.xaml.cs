@@ -7,6 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class InterventionItemTemplate
         {
+            internal object[] parentValues;
             internal object LoadDataTemplate()
             {
                 var frmContainer = new Frame

@@ -11,6 +11,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class azb
         {
+            internal object[] parentValues;
             /// <summary>
             /// Builds one list row per item. Bindings without an explicit source resolve against
             /// the row's item, while the two swipe commands and their visibility resolve against

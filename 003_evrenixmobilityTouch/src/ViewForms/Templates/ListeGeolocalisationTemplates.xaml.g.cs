@@ -10,6 +10,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class aze
         {
+            internal object[] parentValues;
             internal object LoadDataTemplate()
             {
                 var cell = new ViewCell();

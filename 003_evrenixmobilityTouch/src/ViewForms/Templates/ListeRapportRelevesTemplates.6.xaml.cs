@@ -14,6 +14,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 	{
 		private sealed partial class ReleveCellTemplate
 		{
+			internal object[] parentValues;
 			/// <summary>
 			/// Builds one list row. It binds to the row's own data (Id, Title, Lieu, Description,
 			/// ReadOnly, IsLast and the margin and corner properties) and to the commands on the

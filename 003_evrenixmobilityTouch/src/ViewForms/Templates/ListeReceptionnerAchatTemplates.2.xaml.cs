@@ -9,6 +9,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates {
     public partial class ListeReceptionnerAchatTemplates : ResourceDictionary {
 
         private sealed partial class ReceptionItemTemplate {
+            internal object[] parentValues;
 
             internal object LoadDataTemplate() {
                 var cell = new ViewCell();

@@ -10,6 +10,8 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class baf
         {
+            internal object[] parentValues;
+            internal ProprieteDescTemplates root;
             internal object LoadDataTemplate()
             {
                 var container = new StackLayout();

@@ -7,6 +7,8 @@ namespace evrenix.mobility.Touch.ViewForms.Templates {
     public partial class ProprieteDescTemplates : ResourceDictionary {
 
         private sealed partial class bai {
+            internal object[] parentValues;
+            internal ProprieteDescTemplates root;
 
             internal object LoadDataTemplate() {
                 var container = new StackLayout();

@@ -6,6 +6,7 @@ using evrenix.mobility.Touch.CustomControls;
 namespace evrenix.mobility.Touch.ViewForms.Templates {
     public partial class ProprieteDescTemplates : ResourceDictionary {
         private sealed partial class bag {
+            internal ProprieteDescTemplates root;
             internal object LoadDataTemplate() {
                 var container = new StackLayout {
                     Orientation = StackOrientation.Vertical,

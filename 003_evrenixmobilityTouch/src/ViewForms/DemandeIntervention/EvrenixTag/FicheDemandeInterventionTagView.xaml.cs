@@ -9,6 +9,7 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag
     {
         private sealed partial class bgq
         {
+            internal object[] parentValues;
             /// <summary>
             /// Builds one card cell for the request list, laying out a 4-column grid: colour strip,
             /// info area, separator, planned-date column. Every resource lookup goes through
