@@ -10,6 +10,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         private sealed partial class ayw
         {
             internal object[] parentValues;
+            internal DomainObjectTemplates root;
             internal object LoadDataTemplate()
             {
                 var root = new ContentView();

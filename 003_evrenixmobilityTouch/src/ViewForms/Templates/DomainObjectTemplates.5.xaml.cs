@@ -5,9 +5,10 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class DomainObjectTemplates : ResourceDictionary
     {
-        private sealed partial class InterventionItemTemplate
+        private sealed partial class ayx
         {
             internal object[] parentValues;
+            internal DomainObjectTemplates root;
             internal object LoadDataTemplate()
             {
                 var frmContainer = new Frame

@@ -61,6 +61,30 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
             public azf()
             {
             }
+
+            /// <summary>
+            /// Information line: its text alone, across the row.
+            /// </summary>
+            internal object LoadDataTemplate()
+            {
+                var label = new Label { Style = (Style)root["style_response"], Margin = new Thickness(10) };
+                label.SetBinding(Label.TextProperty, new Binding("Libelle"));
+                return new ViewCell { View = new StackLayout { BackgroundColor = Color.White, Children = { label } } };
+            }
+        }
+
+        /// <summary>
+        /// Free line: the row built under the key "linker" (open on tap, delete on swipe).
+        /// </summary>
+        private sealed partial class azg
+        {
+            internal object[] parentValues;
+            internal ListeLigneDevisTemplates root;
+
+            internal object LoadDataTemplate()
+            {
+                return ((DataTemplate)root["linker"]).CreateContent();
+            }
         }
         #endregion
     }

@@ -8,8 +8,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates {
 
     public partial class ListeReceptionnerAchatTemplates : ResourceDictionary {
 
-        private sealed partial class ReceptionItemTemplate {
-            internal object[] parentValues;
+        private sealed partial class azl {
 
             internal object LoadDataTemplate() {
                 var cell = new ViewCell();

@@ -53,5 +53,42 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
             {
             }
         }
+
+        /// <summary>
+        /// Supplier row in selection mode: its label and a check box showing whether it is chosen.
+        /// </summary>
+        private sealed partial class azm
+        {
+            internal object[] parentValues;
+            internal ListeReceptionnerAchatTemplates root;
+
+            internal object LoadDataTemplate()
+            {
+                var layout = new StackLayout { Orientation = StackOrientation.Horizontal, Padding = new Thickness(10), BackgroundColor = Color.White };
+                var label = new Label { FontFamily = (string)Application.Current.Resources["SemiBoldFont"], FontSize = (double)Application.Current.Resources["MediumTextSize"], TextColor = Color.Black, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Center };
+                label.SetBinding(Label.TextProperty, new Binding("Title"));
+                layout.Children.Add(label);
+                var check = new CheckBox { Color = (Color)Application.Current.Resources["BlueElectriqueEvrenix"], IsEnabled = false };
+                check.SetBinding(CheckBox.IsCheckedProperty, new Binding("Focused"));
+                layout.Children.Add(check);
+                return new ViewCell { View = layout };
+            }
+        }
+
+        /// <summary>
+        /// Placeholder row shown when there is nothing to receive.
+        /// </summary>
+        private sealed partial class azn
+        {
+            internal object[] parentValues;
+            internal ListeReceptionnerAchatTemplates root;
+
+            internal object LoadDataTemplate()
+            {
+                var label = new Label { FontFamily = (string)Application.Current.Resources["SemiBoldFont"], FontSize = (double)Application.Current.Resources["TextHeaderSize"], TextColor = Color.Gray, HorizontalTextAlignment = TextAlignment.Center, Margin = new Thickness(0, 50) };
+                label.SetBinding(Label.TextProperty, new Binding(".", converter: (IValueConverter)Application.Current.Resources["UpperFirstCharConverter"], source: Cultures.Trad.aucun_element));
+                return new ViewCell { View = label };
+            }
+        }
 	}
 }
