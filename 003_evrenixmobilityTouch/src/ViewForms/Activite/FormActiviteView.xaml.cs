@@ -63,7 +63,7 @@ namespace evrenix.mobility.Touch.ViewForms.Activite
         {
             // This handler hears every property change on the picker; only a change to Time is
             // compared with the stored duration.
-            if (e.PropertyName == nameof(((CustomControls.CustomTimeSpanPicker)sender).Time))
+            if (e.PropertyName == nameof(CustomControls.CustomTimeSpanPicker.Time))
                 if (currentViewModel.Entity != null)
                     if (currentViewModel.Entity.DureeAchatVente != ((CustomControls.CustomTimeSpanPicker)sender).Time)
                     {
@@ -74,7 +74,7 @@ namespace evrenix.mobility.Touch.ViewForms.Activite
         {
             // Only the time of day is compared, so the date part of DateAchatVente never counts as
             // a change.
-            if (e.PropertyName == nameof(((TimePicker)sender).Time))
+            if (e.PropertyName == nameof(TimePicker.Time))
                 if (currentViewModel.Entity!=null)
                     if (currentViewModel.Entity.DateAchatVente.TimeOfDay != ((TimePicker)sender).Time)
                     {

@@ -94,7 +94,7 @@ namespace evrenix.mobility.Touch.ViewForms.Components
                         loadingBarInner.Animate("gradientForwarding", input =>
                         {
                             loadingBarInner.AnchorX = input;
-                        }, startingValue: 1, endingValue: 0, length: 3000, easing: Easing.SinIn);
+                        }, start: 1, end: 0, length: 3000, easing: Easing.SinIn);
                         // Matches the 3000 ms sweep, so each pass finishes before the next one
                         // starts.
                         await Task.Delay(3000);
@@ -104,7 +104,7 @@ namespace evrenix.mobility.Touch.ViewForms.Components
                     loadingBarOuter.Animate("gradientClosing", input =>
                     {
                         loadingBarOuter.HeightRequest = input;
-                    }, startingValue: MAXHEIGHT, endingValue: MINHEIGHT, length: 150, easing: Easing.SinIn);
+                    }, start: MAXHEIGHT, end: MINHEIGHT, length: 150, easing: Easing.SinIn);
                 }
             }
             catch (Exception exception)

@@ -18,6 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
             
         }
 
+#if COMPTOIR // another variant's loading: DevisDataStore, ProviderBaseUtilities and ListeComptoirDevisViewModel stand nowhere in the tree
         /// <summary>
         /// méthode de chargement de données appelé automatiquement par le systéme pour charger l'ensemble
         /// des éléments nécessaires à l'affichage de la fonctionnalité
@@ -39,6 +40,7 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
             // see the filled view model.
             BindingContext = viewModel;
         }
+#endif
 
         public async Task Setup()
         {

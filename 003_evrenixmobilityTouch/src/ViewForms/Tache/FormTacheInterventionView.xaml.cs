@@ -130,7 +130,7 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
                 // Both branches commit under the same name "a" on this page, so a new commit
                 // replaces a height animation that is still running.
                 animation.Commit (
-                    animatable: this,
+                    owner: this,
                     name: "a",
                     rate: 2000,
                     length: 400
@@ -147,7 +147,7 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
                     easing: Easing.CubicInOut
                 );
                 animation.Commit (
-                    animatable: this,
+                    owner: this,
                     name: "a",
                     rate: 2000,
                     length: 600

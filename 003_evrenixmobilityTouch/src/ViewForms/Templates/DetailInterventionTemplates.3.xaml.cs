@@ -7,6 +7,14 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
 	public partial class DetailInterventionTemplates : ResourceDictionary
 	{
+		/// <summary>
+		/// Loads the XAML templates that wire these click handlers.
+		/// </summary>
+		public DetailInterventionTemplates()
+		{
+			InitializeComponent();
+
+		}
 
 
 		/// <summary>

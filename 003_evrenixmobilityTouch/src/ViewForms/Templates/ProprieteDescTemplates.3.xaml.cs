@@ -1,16 +1,22 @@
+using evrenix.mobility.Core.ViewModels;
+using evrenix.mobility.Touch.Behaviors;
 using evrenix.mobility.Touch.Converters;
 using ZenriVan;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
+using Syncfusion.SfAutoComplete.XForms;
 
+using evrenix.mobility.Touch.Selectors;
 using Xamarin.CommunityToolkit.Helpers;
 using System.Diagnostics;
+using Syncfusion.XForms.Buttons;
 using Syncfusion.SfBusyIndicator.XForms;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProprieteDescTemplates : ResourceDictionary
     {
 

@@ -88,7 +88,7 @@ namespace evrenix.mobility.Touch.ViewForms.Parc.FormParc
             }
             catch (Exception ex)
             {
-                tools.Diagnostic.Log(tools.Diagnostic.ELevelLog.Erreur, "OnAppearing", ex.Message, ex, eShowMessage: true);
+                tools.Diagnostic.Log(tools.Diagnostic.ELevelLog.Erreur, "OnAppearing", ex.Message, ex, show: true);
             }
         }
 
