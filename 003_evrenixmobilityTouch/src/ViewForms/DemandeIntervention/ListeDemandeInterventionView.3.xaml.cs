@@ -125,10 +125,10 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
             stackLayout3.SetValue(Grid.RowProperty, 3);
             stackLayout3.SetBinding(VisualElement.IsVisibleProperty, new Binding("PrioriteDemandeIntervention", converter: (IValueConverter)FindStaticResource("StringEmptyBooleanConverter")));
             Frame priorite = new Frame();
-            priorite.SetValue(Layout.PaddingProperty, new Thickness(15, 3, 15, 3));
+            priorite.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(15, 3, 15, 3));
             priorite.SetValue(View.MarginProperty, new Thickness(0, 6, 5, 0));
             priorite.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-            priorite.SetValue(Layout.IsClippedToBoundsProperty, false);
+            priorite.SetValue(Xamarin.Forms.Layout.IsClippedToBoundsProperty, false);
             priorite.SetValue(Frame.HasShadowProperty, false);
             priorite.SetValue(Frame.CornerRadiusProperty, 10.0f);
             priorite.SetBinding(VisualElement.BackgroundColorProperty, new Binding("PrioriteDemandeInterventionBackColor"));
@@ -178,10 +178,10 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
             trigger3.Setters.Add(new Setter { Property = Grid.RowProperty, Value = 3 });
             stackLayout4.Triggers.Add(trigger3);
             Frame criticite = new Frame();
-            criticite.SetValue(Layout.PaddingProperty, new Thickness(15, 3, 15, 3));
+            criticite.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(15, 3, 15, 3));
             criticite.SetValue(View.MarginProperty, new Thickness(0, 6, 5, 0));
             criticite.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-            criticite.SetValue(Layout.IsClippedToBoundsProperty, false);
+            criticite.SetValue(Xamarin.Forms.Layout.IsClippedToBoundsProperty, false);
             criticite.SetValue(Frame.HasShadowProperty, false);
             criticite.SetValue(Frame.CornerRadiusProperty, 10.0f);
             // Unlike the priority and status badges, the criticality colours are fixed and not
@@ -263,9 +263,9 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
             attachments.Children.Add(attachmentsIcon);
             stackLayout5.Children.Add(attachments);
             Frame statut = new Frame();
-            statut.SetValue(Layout.PaddingProperty, new Thickness(3));
+            statut.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(3));
             statut.SetValue(View.MarginProperty, new Thickness(0));
-            statut.SetValue(Layout.IsClippedToBoundsProperty, false);
+            statut.SetValue(Xamarin.Forms.Layout.IsClippedToBoundsProperty, false);
             statut.SetValue(Frame.HasShadowProperty, false);
             statut.SetValue(Frame.CornerRadiusProperty, 10.0f);
             // Background and text colours for the status come from two separate item properties.

@@ -362,6 +362,24 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
 
 			return new ViewCell { View = itemFrame };
 		}
+
+		/// <summary>
+		/// Group header: the group's heading in the accent colour.
+		/// </summary>
+		private DataTemplate CreateHeaderTemplate()
+		{
+			return new DataTemplate(() =>
+			{
+				var label = CreateAccentLabel("Heading");
+				label.Margin = new Thickness(10, 10, 10, 5);
+				return new ViewCell { View = label };
+			});
+		}
+
+		private DataTemplate CreateListItemDataTemplate()
+		{
+			return new DataTemplate(CreateFournitureViewCell);
+		}
 	}
 
 }

@@ -104,7 +104,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 
             // Templates
             Resources.Add("template-header", new DataTemplate(CreateHeaderTemplate));
-            Resources.Add("template-item", new DataTemplate(CreateItemTemplate));
+            Resources.Add("template-item", CreateOrderLineTemplate());
 
             var root = new AbsoluteLayout
             {
@@ -330,6 +330,16 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
                 return (T)value;
             }
             return default(T);
+        }
+
+        /// <summary>
+        /// Group header: the order label in the accent colour.
+        /// </summary>
+        private ViewCell CreateHeaderTemplate()
+        {
+            var label = new Label { Margin = new Thickness(10, 10, 10, 5), FontFamily = (string)Application.Current.Resources["SemiBoldFont"], FontSize = (double)Application.Current.Resources["MediumTextSize"], TextColor = (Color)Application.Current.Resources["BlueElectriqueEvrenix"] };
+            label.SetBinding(Label.TextProperty, new Binding("Libelle", converter: (IValueConverter)Application.Current.Resources["ToUpperConverter"]));
+            return new ViewCell { View = label };
         }
     }
 }
