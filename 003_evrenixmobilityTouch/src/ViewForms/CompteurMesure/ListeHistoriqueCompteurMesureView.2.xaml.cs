@@ -21,7 +21,7 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 
         private void InitializeComponent()
         {
-            var nameScope = new NameScope();
+            INameScope nameScope = new NameScope();
             NameScope.SetNameScope(this, nameScope);
 
             NavigationPage.SetHasBackButton(this, false);
@@ -181,8 +181,8 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 
             search = new CustomSearchBarWithIcon();
             search.TextChanged += Search_TextChanged;
-            search.SetBinding(SearchBar.TextProperty, "SearchText");
-            search.SetBinding(SearchBar.PlaceholderProperty, new Binding(".",
+            search.SetBinding(Xamarin.Forms.SearchBar.TextProperty, "SearchText");
+            search.SetBinding(Xamarin.Forms.SearchBar.PlaceholderProperty, new Binding(".",
                 converter: GetResource<IValueConverter>("UpperFirstCharConverter"),
                 source: Trad.recherche_liste));
             search.BackgroundColor = Color.White;
@@ -278,6 +278,27 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
                 return (T)value;
             // A missing key throws here, and a wrong T fails the cast.
             return (T)Application.Current.Resources[key];
+        }
+
+        /// <summary>
+        /// One reading of the history: the value read and its date.
+        /// </summary>
+        private sealed class HistoryItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal ListeHistoriqueCompteurMesureView root;
+
+            internal object LoadDataTemplate()
+            {
+                var layout = new StackLayout { Padding = new Thickness(10), Spacing = 2, BackgroundColor = Color.White };
+                var valeur = new Label { FontFamily = (string)Application.Current.Resources["RegularFont"], FontSize = (double)Application.Current.Resources["DefaultTextSize"], TextColor = Color.Black };
+                valeur.SetBinding(Label.TextProperty, new Binding("InfosValeurRelevePrecedent", converter: (IValueConverter)Application.Current.Resources["UpperFirstCharConverter"]));
+                layout.Children.Add(valeur);
+                var date = new Label { FontFamily = (string)Application.Current.Resources["SemiBoldFont"], FontSize = (double)Application.Current.Resources["DefaultTextSize"], TextColor = (Color)Application.Current.Resources["GrayEvrenix"] };
+                date.SetBinding(Label.TextProperty, new Binding("Persistent.DateHeure", converter: (IValueConverter)Application.Current.Resources["DateTimeToStringConverter"], converterParameter: "DATETIME"));
+                layout.Children.Add(date);
+                return new ViewCell { View = new Frame { Style = (Style)Application.Current.Resources["style_list_item_frame"], Content = layout } };
+            }
         }
     }
 }

@@ -2,12 +2,20 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using evrenix.mobility.Touch.Pages;
+using evrenix.mobility.Touch.ViewForms.Documents;
 using evrenix.mobility.Touch.ViewForms.Parc.FormParc;
 using evrenix.mobility.Touch.CustomControls;
+using evrenix.mobility.utils.Messages;
+using evrenix.mobility.utils;
+using evrenix.mobility.Touch.ViewForms.ModelsTp;
+using evrenix.mobility.Touch.Managers;
 using System.Threading.Tasks;
+using evrenix.gestion.dotnet.DAO.dotnet.Entities;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheParcView : CustomTabbedPage, IBasePage
     {
         /// <summary>
