@@ -118,7 +118,7 @@ namespace evrenix.mobility.Touch.ViewForms.Dashboard
             {
                 // The tile list is rebuilt on the UI dispatcher because it feeds grid children
                 // that must change on the main thread.
-                await this.Dispatcher.InvokeAsync(() =>
+                await Device.InvokeOnMainThreadAsync(() =>
                 {
                     // Add runs on each notification, so a visible tile can be added more than
                     // once; SetGridTuilesChildren then places it once per entry.

@@ -6,12 +6,14 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
     public partial class DetailInterventionsView : ContentPage, IBasePage
     {
+#if CULTUREMANAGER // another variant's constructor: CultureManager and its CONs_ keys stand nowhere in the tree
         private void InitialiserPiece2()
         {
             // The XAML sets Title to a culture key, so this must run after InitializeComponent,
             // which replaces the key with its translated text.
             this.Title = $"{CultureManager.GetValue("CONs_00019")} de {CultureManager.GetValue(this.Title)}";
         }
+#endif
 
         private DataTemplate CreateActionItemTemplate()
         {

@@ -14,7 +14,6 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
 		public DetailInterventionsView ()
 		{
 			InitializeComponent ();
-			InitialiserPiece2();
 
            
             // The factory runs once per realised row, so each row gets its own view tree and

@@ -153,7 +153,7 @@ namespace evrenix.mobility.Touch.ViewForms.Map {
                     }
                     catch (Exception ex) {
                         tools.Diagnostic.Log(tools.Diagnostic.ELevelLog.ERROR, "_currentViewModel_PropertyChanged", ex.Message, ex, true);
-                        Microsoft.AppCenter.Crashes.Crashes.TrackError(ex, new Dictionary<string, string>() { { "Radius", $"{Math.Round(radius, 2)}" }, { "SfMapLayer", $"{sfMapsLayer}" }, { "MarkersCount", $"{sfMapsLayer?.MarkerItemsSource?.Count() ?? 0}" } });
+                        Microsoft.AppCenter.Crashes.Crashes.TrackError(ex, new Dictionary<string, string>() { { "Radius", $"{Math.Round(radius, 2)}" }, { "SfMapLayer", $"{sfMapsLayer}" }, { "MarkersCount", $"{sfMapsLayer?.MarkerItemsSource?.Cast<object>().Count() ?? 0}" } });
                     }
                 });
             }

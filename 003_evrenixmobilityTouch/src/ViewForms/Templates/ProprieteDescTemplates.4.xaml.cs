@@ -7,6 +7,8 @@ using evrenix.mobility.Touch.Cultures;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates {
 	public partial class ProprieteDescTemplates : ResourceDictionary {
+		private DataTemplate TemplateLabel;
+
         private void InitialiserPiece4()
         {
             TemplateLabel = new DataTemplate(() => {
