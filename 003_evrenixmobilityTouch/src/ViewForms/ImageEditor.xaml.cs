@@ -1,5 +1,6 @@
 using core;
 using System;
+using tools;
 using System.IO;
 using Syncfusion.SfImageEditor.XForms;
 using Rg.Plugins.Popup.Pages;

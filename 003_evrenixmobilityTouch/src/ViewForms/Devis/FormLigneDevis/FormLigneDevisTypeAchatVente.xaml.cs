@@ -24,6 +24,23 @@ namespace evrenix.mobility.Touch.ViewForms.Devis.FormLigneDevis
             InitializeComponent();
         }
 
+        private ViewModels.Devis.FormLigneDevis.FormLigneDevisViewModel _currentViewModel;
+
+        public FormLigneDevisTypeAchatVente(ViewModels.Devis.FormLigneDevis.FormLigneDevisViewModel vm) : this()
+        {
+            _currentViewModel = vm;
+        }
+
+        /// <summary>
+        /// A type picked other than the line's own marks the form as modified.
+        /// </summary>
+        private void OnModification(object sender, EventArgs e)
+        {
+            if (_currentViewModel == null || _currentViewModel.TypeAchatVenteIndex < 0) return;
+            if (_currentViewModel.TypeAchatVenteDataSource[_currentViewModel.TypeAchatVenteIndex].Id != _currentViewModel.TypeAchatVente)
+                _currentViewModel.HasModificationFormulaire = true;
+        }
+
         /// <summary>
         /// Throws if the key is absent from application resources or the cast fails.
         /// </summary>

@@ -17,6 +17,10 @@ namespace evrenix.mobility.Touch.ViewForms.Parc.FormParc
         {
             InitializeComponent();
         }
+
+        public FormParcFournisseurFabricant(FormParcViewModel vm) : this()
+        {
+        }
         private void ReferenceFabricant_TextChanged(object sender, TextChangedEventArgs e)
         {
             // As ReferenceFournisseur_TextChanged does for a request: only a text that differs from the
