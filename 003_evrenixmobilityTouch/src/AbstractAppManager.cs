@@ -338,7 +338,7 @@ namespace evrenix.mobility.Touch
 
         public bool ServiceWorked { get; set; }
 
-        public virtual void ServiceWork(Action work, Action onCompleted, bool lockSynchro = true)
+        public virtual void ServiceWork(Action work, Action onCompleted = null, bool lockSynchro = true)
         {
             BackgroundWork(work, onCompleted, lockSynchro);
         }

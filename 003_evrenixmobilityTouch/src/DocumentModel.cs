@@ -14,7 +14,10 @@ namespace evrenix.mobility.Touch
             Inconnu = 0,
             Document = 1,
             EnBase = 2,
-            Fichier = 3
+            Fichier = 3,
+            // The spellings the document list uses: a file stored in base, a local file to upload.
+            Depose = EnBase,
+            DeposerLeFichier = Fichier
         }
 
         /// <summary>

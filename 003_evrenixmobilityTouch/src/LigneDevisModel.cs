@@ -9,6 +9,8 @@ namespace evrenix.mobility.Touch
     {
         public string Numero { get; set; }
 
+        public Color Color { get; set; }
+
         public string Libelle { get; set; }
 
         public string Designation { get; set; }

@@ -90,7 +90,7 @@ namespace core
 		/// </summary>
 		/// <param name="work">work</param>
 		/// <param name="onCompleted">action on main thread to do at the end of work</param>
-		void ServiceWork(Action work, Action onCompleted, bool lockSynchro = true);
+		void ServiceWork(Action work, Action onCompleted = null, bool lockSynchro = true);
 
 		/// <summary>
 		/// Task-returning form of BackgroundWork, for callers that await the work instead of

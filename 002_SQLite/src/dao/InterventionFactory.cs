@@ -26,7 +26,9 @@ namespace dao
             PointageNonPresent,
             ActionComplementaireTaches,
             ActionComplementairePointages,
-            RelevesObligatoiresNonFaits
+            RelevesObligatoiresNonFaits,
+            // The spelling the intervention screens use for Autoriser.
+            Autorise = Autoriser
         }
         public enum InterventionReadOnly
         {
@@ -38,7 +40,8 @@ namespace dao
             // The spellings the app uses for Not.
             None = Not,
             NONE = Not,
-            NotReadOnly = Not
+            NotReadOnly = Not,
+            NonInitialise = Not
         }
 
         public class SectionATrier : IComparable

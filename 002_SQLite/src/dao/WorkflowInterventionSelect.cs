@@ -236,7 +236,7 @@ namespace dao
             return actions;
         }
 
-        public bool Charger(string codeParcCourant, Personne user = null, bool avecTrajet = false)
+        public bool Charger(string codeParcCourant = null, Personne user = null, bool avecTrajet = false)
         {
             _pointages.Clear();
             try

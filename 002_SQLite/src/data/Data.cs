@@ -56,7 +56,9 @@ namespace data
 			MesDevis,
 			LigneCommandeAchat,
 			DemandeAchat,
-			Pointage
+			Pointage,
+			// The spelling the time-entry list uses for Pointage (same trail).
+			Pointages = Pointage
 		}
 
 		/// <summary>
@@ -94,7 +96,10 @@ namespace data
 			/// <summary>
 			/// SuperAdmin
 			/// </summary>
-			application
+			application,
+			// The spellings the time-entry forms use for utilisateur: only the connected user's own entries stay editable.
+			Nul = utilisateur,
+			PointageUtilisateurConnecte = utilisateur
 		}
 
 		/// <summary>

@@ -467,7 +467,7 @@ namespace engine
                 EvrenixServices.Execute(null, true);
         }
 
-        public virtual void SyncSendTo(Devis devis, Personne destinataire, string interlocuteur, string emails, bool modeSignature)
+        public virtual void SyncSendTo(Devis devis, Personne destinataire, string interlocuteur, string emails, bool modeSignature = false)
         {
             if (devis != null && devis.HaveChanged)
             {

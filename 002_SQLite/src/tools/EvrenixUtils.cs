@@ -23,7 +23,9 @@ namespace tools
             DATE,
             TIME,
             DATETIME,
-            Long
+            Long,
+            // The spelling the time-entry list uses for the fullest form.
+            Max = Long
         }
 
         /// <summary>

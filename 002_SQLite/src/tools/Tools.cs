@@ -28,6 +28,8 @@ namespace tools
             public static byte[] ReadAllBytes(string path) => IOFile.ReadAllBytes(path);
             public static void WriteAllBytes(string path, byte[] bytes) => IOFile.WriteAllBytes(path, bytes);
             public static DateTime LastWriteTime(string path) => IOFile.GetLastWriteTime(path);
+            /// <summary>True when no file stands at the path or it holds no byte.</summary>
+            public static bool NotExistsOrEmpty(string path) => string.IsNullOrEmpty(path) || !IOFile.Exists(path) || new FileInfo(path).Length == 0;
         }
 
         public static class Directory

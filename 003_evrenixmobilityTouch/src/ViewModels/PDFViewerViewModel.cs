@@ -185,7 +185,7 @@ namespace evrenix.mobility.Touch.ViewModels
 				catch (Exception ex)
 				{
 					Toast.Show(EBadge.ERROR, Trad.erreur_inconnue.UpperFirstChar(), 0);
-					Log(ELevelLog.ERROR, "PDFViewerViewModel/LoadPDF", ex.Message, ex, silent: true);
+					Log(ELevelLog.ERROR, "PDFViewerViewModel/LoadPDF", ex.Message, ex, show: false);
 				}
 			});
 		}

@@ -10,6 +10,7 @@ using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
+    using LigneLivraisonAchatViewModel = evrenix.mobility.Touch.ViewModels.ReceptionAchat.LigneLivraisonAchatViewModel;
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormBonLivraisonAchatView : ContentPage
     {

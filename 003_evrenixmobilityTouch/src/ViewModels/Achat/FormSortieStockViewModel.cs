@@ -153,7 +153,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
         /// </summary>
         /// <param name="parentObject">Intervention ou Parc</param>
         /// <param name="article">Article à sortir</param>
-        public bool Create(DomainObject parentObject, Article article, string magasinCode, bool isInterventionReadOnly = false)
+        public bool Create(DomainObject parentObject, Article article, string magasinCode = null, bool isInterventionReadOnly = false)
         {
             try
             {

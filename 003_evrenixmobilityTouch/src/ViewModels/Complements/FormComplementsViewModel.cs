@@ -399,7 +399,7 @@ namespace evrenix.mobility.Touch.ViewModels.Complements
         }
 
 
-        public void BindToEntity(DomainObject persistent, dao.CodeLibelle typeEntite, dao.CodeLibelle typeElementParc = null, ElementPerspective elementPerspective = null)
+        public void BindToEntity(DomainObject persistent, dao.CodeLibelle typeEntite = null, dao.CodeLibelle typeElementParc = null, ElementPerspective elementPerspective = null)
         {
             if (DescriptionModel.Entity.TypePropriete == CodeLibelles.TypePropriete.ObjString)
             {

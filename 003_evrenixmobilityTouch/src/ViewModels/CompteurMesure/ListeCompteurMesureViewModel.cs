@@ -275,7 +275,7 @@ namespace evrenix.mobility.Touch.ViewModels.CompteurMesure
                 {
                     // With automatic refresh on, local data is ignored, so the filter is synced
                     // from the server before reading it offline.
-                    bool useCache = DomainObjectFactory.HaveLocalData(Filtre, Filtre.RaffraichirAutomatiquement ? FactoryOption.IgnoreLocalData : FactoryOption.Default);
+                    bool useCache = !Filtre.RaffraichirAutomatiquement && DomainObjectFactory.HaveLocalData(Filtre);
 
                     if (!useCache)
                         SyncCompteursFiltre();

@@ -153,7 +153,7 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
 
         private void UpdateDataStructure()
         {
-            tools.Diagnostic.Monitoring("Mise à jour de la structure de la base", "UpdateStructure");
+            tools.Diagnostic.Monitoring("Mise à jour de la structure de la base", "UpdateStructure", 0);
             // Regenerate the local schema first, then run a full reset sync to fill the new
             // structure.
             core.AbstractSQLOfflineDataManager.Instance.ToolBox.ForceStructureRegeneration();

@@ -238,7 +238,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
                             // gives an empty list instead of stopping the load.
                             SyncFiltre(filtre, false);
                         }
-                        return DataManager.Offline.GetObjects<DomainObject>(filtre, QueryKind.None);
+                        return DataManager.Offline.GetObjects<DomainObject>(filtre);
                     }
                     catch (Exception ex)
                     {
@@ -250,7 +250,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
                 // A null result from the service wrapper falls back to a plain offline read.
                 if(list==null)
                 {
-                    list = DataManager.Offline.GetObjects<DomainObject>(filtre, QueryKind.None);
+                    list = DataManager.Offline.GetObjects<DomainObject>(filtre);
                 }
                 var temp = new List<DemandeInterventionModel>();
                 // Every object the filter returns is cast to DemandeIntervention; any other type
@@ -326,7 +326,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
             // White or transparent status backgrounds get black text; a black background forces
             // white text; any other background uses the status text colour, or white when none is
             // set.
-            if (couleurStatut.Equals(Colors.Transparent) || couleurStatut.Equals(Colors.White))
+            if (couleurStatut.Equals(Color.Transparent) || couleurStatut.Equals(Colors.White))
             {
                 couleurTexteStatut = Colors.Black.ToHex();
             }
@@ -396,7 +396,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
                         Title=Trad.valeur_selectionner.UpperFirstChar()
                     },
                 };
-                list.AddRange(DataManager.Offline.GetObjects<Statut>(engine.Filtres.GetStatutsFiltre(false), QueryKind.None)
+                list.AddRange(DataManager.Offline.GetObjects<Statut>(engine.Filtres.GetStatutsFiltre(false))
                      .ToList().Where(x=>res.Contains(x.Id))
                      .Select(arg => new ModelItem(arg)).OrderBy(x=>x.Title));
                 ListeStatutDI = new ObservableCollectionFast<ModelItem>(list);

@@ -26,6 +26,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
         private dao.Devis _devis = null;
         private ObservableCollection<LigneDevisModel> _dataSource = null;
         private bool _dataSourceIsEmpty = false;
+        private static readonly Color COLOR_KIT, COLOR_LOT, COLOR_DEFAULT;
 
         static ListeLignesDevisViewModel()
         {

@@ -741,7 +741,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
         {
             // The photo is attached to the factory's current intervention. The callback only runs
             // with a non-empty path.
-            MediaFile file = await CameraService.TakePhoto("Intervention", callback: (filePath) =>
+            MediaFile file = await CameraService.TakePhoto("Intervention", d: (filePath) =>
             {
                 if (!string.IsNullOrEmpty(filePath))
                 {
@@ -763,7 +763,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
         /// <returns>Returns the photo file</returns>
         Task<MediaFile> PickPicture()
         {
-            var task = CameraService.PickPhoto(callback: (filePath) =>
+            var task = CameraService.PickPhoto(d: (filePath) =>
             {
                 if (!string.IsNullOrEmpty(filePath))
                 {

@@ -186,7 +186,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
         private async void PickPicture()
         {
             IsLoading = true;
-            var file = await CameraService.PickPhoto(savePhoto: true, (filePath) =>
+            var file = await CameraService.PickPhoto(true, (filePath) =>
             {
                 if (!string.IsNullOrEmpty(filePath))
                 {
@@ -201,7 +201,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
         private async void TakePicture()
         {
             IsLoading = true;
-            var file = await CameraService.TakePhoto("LigneLivraisonAchat", "", savePhoto: true, (filePath) =>
+            var file = await CameraService.TakePhoto("LigneLivraisonAchat", "", true, (filePath) =>
             {
                 if (!string.IsNullOrEmpty(filePath))
                 {

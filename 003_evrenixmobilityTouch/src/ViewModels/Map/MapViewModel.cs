@@ -292,14 +292,14 @@ namespace evrenix.mobility.Touch.ViewModels.Map
             {
                 // The last known position is read first as a fallback in case the fresh fix below
                 // returns null.
-                lastKnownLocation = await GeolocationService.GetLastKnownLocationAsync(requestFallback:true);
+                lastKnownLocation = await GeolocationService.GetLastKnownLocationAsync();
 
                 // -> Essayer d'obtenir la position actuelle
                 currentLocation = await GeolocationService.GetLocationAsync(new GeolocationRequest()
                 {
                     DesiredAccuracy = GeolocationAccuracy.High,
                     Timeout = TimeSpan.FromSeconds(5)
-                }, requestFallback:true);
+                });
             }
             catch (Exception ex)
                 {

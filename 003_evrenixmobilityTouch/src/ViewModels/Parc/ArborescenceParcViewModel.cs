@@ -10,6 +10,8 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
 
         public ImageSource Icone { get; set; }
 
+        public Color Color { get; set; }
+
         public bool IsFirst { get; set; } = false;
 
         public bool IsLast { get; set; } = false;

@@ -4,6 +4,7 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.Extensions;
 using core;
 using evrenix.mobility.Touch.ViewForms;
+using Resources = evrenix.mobility.Touch.ViewForms.Resources;
 using evrenix.mobility.Touch.ViewModels.Article;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.Touch.ViewModels.DemandeIntervention;
@@ -2038,7 +2039,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                 {
                     var viewModel = new ListeInterventionViewModel();
                     viewModel.Init(EModeListIntervention.Panier, Trad.panier,
-                        equipement: Entity);
+                        parentEntity: Entity);
 
                     return viewModel;
                 }

@@ -321,11 +321,11 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                         {
                             // Sync runs off the UI thread, uploading the recorded transfer and
                             // downloading the result before the job sheet is rebuilt.
-                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), upload: true, afficheErreurSynchro: true);
+                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), notify: true);
                         });
 
                         FicheInterventionViewModel vm = new FicheInterventionViewModel();
-                        vm.Init(InterventionInitiale, sAfficheBoutonsAction: false);
+                        vm.Init(InterventionInitiale, null, false);
 
                         FicheInterventionView view = new FicheInterventionView()
                         {
@@ -383,7 +383,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                         ParcFactory.Factory.TransfertReparableMagasin(elementParcsDestinations.First(), elementParcsReparables.First(), InterventionInitiale);
                         await Task.Run(() =>
                         {
-                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), upload: true, afficheErreurSynchro: true);
+                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), notify: true);
                             // The store's quantity changed, so the part's article stock is
                             // refreshed after the sync.
                             UpdateStock(elementParcsReparables.First().ArticleId);
@@ -391,7 +391,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                         });
 
                         FicheInterventionViewModel vm = new FicheInterventionViewModel();
-                        vm.Init(InterventionInitiale, sAfficheBoutonsAction: false);
+                        vm.Init(InterventionInitiale, null, false);
 
                         FicheInterventionView view = new FicheInterventionView()
                         {
@@ -445,13 +445,13 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
 
                         await Task.Run(() =>
                         {
-                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), upload: true, afficheErreurSynchro: true);
+                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), notify: true);
                             UpdateStock(elementParcsReparables.First().ArticleId);
 
                         });
 
                         FicheInterventionViewModel vm = new FicheInterventionViewModel();
-                        vm.Init(InterventionInitiale, sAfficheBoutonsAction: false);
+                        vm.Init(InterventionInitiale, null, false);
 
                         FicheInterventionView view = new FicheInterventionView()
                         {

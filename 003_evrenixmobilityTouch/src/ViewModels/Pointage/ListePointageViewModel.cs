@@ -247,7 +247,7 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
 
                     ListePointageModel ppm = new ListePointageModel(p)
                     {
-                        Description = DurationToString(p.DureeAchatVente),
+                        Description = p.DureeAchatVente.DurationToString(),
                         SubTitle = DateToString(p?.DateAchatVente.Date),
                         ShapeType = (p?.DateAchatVente.TimeOfDay == TimeSpan.Zero) ? "__:__" : DateTimeToString(p.DateAchatVente, ModeDateString.Max),
                         Title = p?.ImputationPersonne?.NomComplet,

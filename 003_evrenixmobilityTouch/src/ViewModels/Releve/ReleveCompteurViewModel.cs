@@ -165,7 +165,7 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
                     {
                         // ValeurBool is written only for boolean properties. ReleveFait and
                         // DateHeure are still set for any other type.
-                        if(Releve.ProprieteDesc.TypeProprieteId == TypePropriete.ObjBool?.Id)
+                        if(Releve.ProprieteDesc.TypeProprieteId == data.Referentiel.CodeLibelles.TypePropriete.ObjBool?.Id)
                         {
                             // The stored value is the opposite of the one shown, matching the flip
                             // applied to Value afterwards.

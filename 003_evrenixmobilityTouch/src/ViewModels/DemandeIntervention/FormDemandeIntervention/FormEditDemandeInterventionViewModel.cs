@@ -75,7 +75,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeInter
                         // ObjId-typed properties are skipped unless their format contains
                         // "CODELIBELLE|"; they are not saved here, yet the flag below is still
                         // cleared.
-                        if(complement.Entity.Description?.TypeProprieteId == TypePropriete.ObjId.Id && complement.Entity.Description?.Format?.Contains("CODELIBELLE|") != true)
+                        if(complement.Entity.Description?.TypeProprieteId == data.Referentiel.CodeLibelles.TypePropriete.ObjId.Id && complement.Entity.Description?.Format?.Contains("CODELIBELLE|") != true)
                         {
                             continue;
                         }
