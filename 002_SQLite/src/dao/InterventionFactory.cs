@@ -27,8 +27,15 @@ namespace dao
             ActionComplementaireTaches,
             ActionComplementairePointages,
             RelevesObligatoiresNonFaits,
-            // The spelling the intervention screens use for Autoriser.
-            Autorise = Autoriser
+            NonVerifie,
+            // The spellings the app uses: open time entries still let the end go on (Terminer
+            // turns that answer into Autoriser), a missing required entry, tasks with no status.
+            Autorise = Autoriser,
+            Refuse = Interdit,
+            AutoriseAvecAvertissement = ActionComplementairePointages,
+            Avertissement = ActionComplementairePointages,
+            PointageAvecHeuresNonTermine = PointageNonPresent,
+            TacheSansStatut = ActionComplementaireTaches
         }
         public enum InterventionReadOnly
         {
