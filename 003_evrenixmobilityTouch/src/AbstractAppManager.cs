@@ -408,7 +408,7 @@ namespace evrenix.mobility.Touch
             });
         }
 
-        public Task<string> Scanner(ScanCapturedDelegate d, ScanCanceledDelegate cancel)
+        public Task<string> Scanner(ScanCapturedDelegate d, ScanCanceledDelegate cancel = null)
         {
             scanCaptured = d;
             scanCanceled = cancel;

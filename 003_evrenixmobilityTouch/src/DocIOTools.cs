@@ -429,7 +429,7 @@ namespace evrenix.mobility.Touch
 						FacturationFactory.Factory.LoadFacturation();
 
 						var facturationData = new List<ModelItem>();
-						foreach (var fact in FacturationFactory.Factory.FacturationData)
+						foreach (dao.PropositionPreparation fact in FacturationFactory.Factory.FacturationData)
 						{
 							facturationData.Add(new ModelItem
 							{

@@ -18,6 +18,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         private PersonnalisationViewModel _dateDerniereSynchro = new PersonnalisationViewModel();
         private PersonnalisationViewModel _dateFinContrat = new PersonnalisationViewModel();
         private PersonnalisationViewModel _dateFinDeService = new PersonnalisationViewModel();
+        private PersonnalisationViewModel _soumisAReglementation = new PersonnalisationViewModel();
         private PersonnalisationViewModel _dateFinGarantie = new PersonnalisationViewModel();
         private PersonnalisationViewModel _dateMiseEnService = new PersonnalisationViewModel();
         private PersonnalisationViewModel _dateTauxMarche = new PersonnalisationViewModel();
@@ -111,6 +112,12 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         {
             get { return _dateFinDeService; }
             set { SetProperty(ref _dateFinDeService, value); }
+        }
+
+        public PersonnalisationViewModel SoumisAReglementation
+        {
+            get { return _soumisAReglementation; }
+            set { SetProperty(ref _soumisAReglementation, value); }
         }
 
         public PersonnalisationViewModel DateFinGarantie
@@ -313,6 +320,9 @@ namespace evrenix.mobility.Touch.ViewModels.Common
 
             pModel = persos.FirstOrDefault(x => x.Property == nameof(DateFinDeService));
             DateFinDeService = new PersonnalisationViewModel(pModel, this.ReadOnly);
+
+            pModel = persos.FirstOrDefault(x => x.Property == nameof(SoumisAReglementation));
+            SoumisAReglementation = new PersonnalisationViewModel(pModel, this.ReadOnly);
 
             pModel = persos.FirstOrDefault(x => x.Property == nameof(DateFinGarantie));
             DateFinGarantie = new PersonnalisationViewModel(pModel, this.ReadOnly);

@@ -46,7 +46,7 @@ public class PersonnalisationViewModel : PropertyNotifiable
     }
 
     
-    public PersonnalisationViewModel(PersonnalisationModel model, bool readOnly)
+    public PersonnalisationViewModel(PersonnalisationModel model, bool readOnly = false)
     {
         if (model != null)
         {

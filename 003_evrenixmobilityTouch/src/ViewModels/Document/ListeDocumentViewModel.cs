@@ -587,6 +587,31 @@ namespace evrenix.mobility.Touch.ViewModels.Document
         }
 
         /// <summary>
+        /// Asks for the selected file's new name (without its extension) and renames it through
+        /// the documents factory, which keeps the extension; the list is then reloaded.
+        /// </summary>
+        private async void RenameDocument()
+        {
+            var relId = SelectedDocument?.Tag?.ToString() ?? string.Empty;
+            RelDocumentFichier rel = BaseAvecDocumentsFactory<dao.Document>.GetDocument(relId);
+            if (rel == null) return;
+
+            string oldName = Path.GetFileNameWithoutExtension(rel.Fichier?.Nom ?? rel.NomFichierLocal ?? string.Empty);
+            PromptResult result = await UserDialogs.Instance.PromptAsync(new PromptConfig()
+            {
+                OkText = Trad.valider.UpperFirstChar(),
+                CancelText = Trad.annuler.UpperFirstChar(),
+                Title = Trad.renommer.UpperFirstChar(),
+                Placeholder = oldName,
+                InputType = InputType.Name
+            });
+            if (!result.Ok || string.IsNullOrWhiteSpace(result.Text)) return;
+
+            BaseAvecDocumentsFactory<RelDocumentFichier>.RenameDocument(rel.GetUniqueId(), result.Text.Trim(), oldName);
+            RefreshList();
+        }
+
+        /// <summary>
         /// Téléchargement du fichier pas en base
         /// </summary>
         /// <param name="relId">Identifiant de liaison documment/ficchier</param>
@@ -656,7 +681,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
             AppManagerAccess.Manager.BackgroundWork(() =>
             {
                 //Telechargement impossible
-                if (AppManagerAccess.Manager.SignalStrenght() < ServiceAccess.EvrenixService.GetEnumValue(ConfigurationSetting.Fichier_QualiteMinimaleRecuperation))
+                if (AppManagerAccess.Manager.SignalStrenght() < ConfigurationManagerAccess.Manager.GetEnumValue(ZenriVan.Service.EvrenixWsInfo.KEY_SYNHCRO_FICHIERS_QUALITESIGNAL, ESignalStrength.Poor))
                 {
                     UserDialogs.Instance.Toast(Trad.connexion_permet_pas_recuperer_fichier.UpperFirstChar());
                     return;

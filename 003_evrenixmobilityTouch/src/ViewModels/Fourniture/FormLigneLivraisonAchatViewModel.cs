@@ -1,6 +1,5 @@
 using core;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;

@@ -18,7 +18,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
     /// <summary>
     /// Edit form for a line of equipment time spent on an intervention.
     /// </summary>
-    public class FormRessourcesMateriellesViewModel : LigneDepenseViewModel
+    public class FormRessourcesMateriellesViewModel : LigneDepense.LigneDepenseViewModel
     {
         #region Attributes
         private bool _readonly = false;

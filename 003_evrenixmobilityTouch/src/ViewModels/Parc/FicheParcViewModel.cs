@@ -1783,7 +1783,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                 if (!_arboLogistiqueNeedRefresh) return false;
 
                 bool thereIsEquipementFils = false;
-                dao.ParcFactory.Factory.GetDataSource(() => dao.ParcFactory.Factory.LoadEquipements(), useCache: false);
+                dao.ParcFactory.Factory.GetDataSource(() => dao.ParcFactory.Factory.LoadEquipements(), onlyOnline: true);
                 var equipements = dao.ParcFactory.Factory.EquipementsData;
 
                 if (equipements.Count > 0 || data.DataManager.Online.GetCount(dao.ParcFactory.Factory.FiltreEquipements) > 0)

@@ -321,7 +321,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                         {
                             // Sync runs off the UI thread, uploading the recorded transfer and
                             // downloading the result before the job sheet is rebuilt.
-                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), notify: true);
+                            EvrenixServices.Execute(() => Sync.Engine.SyncIntervention(InterventionInitiale, true, true), notify: true);
                         });
 
                         FicheInterventionViewModel vm = new FicheInterventionViewModel();
@@ -383,7 +383,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                         ParcFactory.Factory.TransfertReparableMagasin(elementParcsDestinations.First(), elementParcsReparables.First(), InterventionInitiale);
                         await Task.Run(() =>
                         {
-                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), notify: true);
+                            EvrenixServices.Execute(() => Sync.Engine.SyncIntervention(InterventionInitiale, true, true), notify: true);
                             // The store's quantity changed, so the part's article stock is
                             // refreshed after the sync.
                             UpdateStock(elementParcsReparables.First().ArticleId);
@@ -445,7 +445,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
 
                         await Task.Run(() =>
                         {
-                            EvrenixServices.Execute(() => Engine.SyncIntervention(InterventionInitiale, upload: true, download: true), notify: true);
+                            EvrenixServices.Execute(() => Sync.Engine.SyncIntervention(InterventionInitiale, true, true), notify: true);
                             UpdateStock(elementParcsReparables.First().ArticleId);
 
                         });

@@ -69,7 +69,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             }
             set
             {
-                SetProperty(ref _searchText, value, nameof(SearchText));
+                SetProperty(ref _searchText, value, propertyName: nameof(SearchText));
             }
         }
         public ObservableCollectionFast<EtablissementModel> DataSource
@@ -80,7 +80,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             }
             set
             {
-                SetProperty(ref _dataSource, value, nameof(DataSource));
+                SetProperty(ref _dataSource, value, propertyName: nameof(DataSource));
                 RaisePropertyChange(nameof(IsDataSourceEmpty));
             }
         }
@@ -94,7 +94,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             }
             set
             {
-                SetProperty(ref _isKebabMenuOpen, value, nameof(IsKebabMenuOpen));
+                SetProperty(ref _isKebabMenuOpen, value, propertyName: nameof(IsKebabMenuOpen));
             }
         }
         public ObservableCollectionFast<ModelCommand> KebabMenuDataSource
@@ -105,7 +105,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             }
             set
             {
-                SetProperty(ref _kebabMenuDataSource, value, nameof(KebabMenuDataSource));
+                SetProperty(ref _kebabMenuDataSource, value, propertyName: nameof(KebabMenuDataSource));
             }
         }
         public bool MenuOpen => IsKebabMenuOpen;
@@ -120,7 +120,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             }
             set
             {
-                SetProperty(ref _fournisseurComptoirsOnly, value, nameof(FournisseurComptoirsOnly));
+                SetProperty(ref _fournisseurComptoirsOnly, value, propertyName: nameof(FournisseurComptoirsOnly));
             }
         }
 
@@ -132,7 +132,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             }
             set
             { 
-                SetProperty(ref _isSwitchFilterEnabled, value, nameof(IsSwitchFilterEnabled));
+                SetProperty(ref _isSwitchFilterEnabled, value, propertyName: nameof(IsSwitchFilterEnabled));
             }
         }
 
@@ -143,7 +143,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
                 _isGeolocating;
             set
             {
-                SetProperty(ref _isGeolocating, value, nameof(IsGeolocating));
+                SetProperty(ref _isGeolocating, value, propertyName: nameof(IsGeolocating));
             }
         }
 
@@ -153,7 +153,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
                 _isGeolocationEnabled;
             set
             {
-                SetProperty(ref _isGeolocationEnabled, value, nameof(IsGeolocationEnabled));
+                SetProperty(ref _isGeolocationEnabled, value, propertyName: nameof(IsGeolocationEnabled));
             }
         }
 
@@ -645,7 +645,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
                     {
                         // Only the counter supplier relations are synchronised, then the list is
                         // reloaded from the local database.
-                        engine.Sync.Engine.SyncFiltre(Filtres.GetRelFournisseurComptoirFiltre());
+                        engine.Sync.Engine.SyncFiltre(engine.Filtres.GetRelFournisseurComptoirFiltre());
                         return true;
                     };
                     return EvrenixServices.ExecuteAndResult(func, true);

@@ -174,7 +174,7 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
             
             // Anything other than full read-write mode on the intervention makes the whole screen
             // read-only; with no intervention the screen stays writable.
-            if (Intervention != null && InterventionFactory.Factory.IsReadOnly(Intervention) != EReadOnlyMode.MODE_RW)
+            if (Intervention != null && InterventionFactory.Factory.IsReadOnly(Intervention) != InterventionFactory.InterventionReadOnly.Not)
             {
                 ReadOnly = true;
             }

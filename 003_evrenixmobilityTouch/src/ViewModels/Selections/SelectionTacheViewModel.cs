@@ -141,7 +141,7 @@ namespace evrenix.mobility.Touch.ViewModels.Selections
         {
             Intervention = intervention;
             // Any EReadOnly value other than Unspecified makes the screen read-only.
-            IsReadOnly = InterventionFactory.Factory.IsReadOnly(intervention) != evrenix.mobility.Touch.Corimscope.Entree.EReadOnly.Unspecified;
+            IsReadOnly = InterventionFactory.Factory.IsReadOnly(intervention) != InterventionFactory.InterventionReadOnly.Not;
             TypeTacheVisible = ConfigurationManagerAccess.Manager.GetBoolPersonnalisation("personnalisation.tacheintervention.typetache.visible", true);
             // The base list starts empty and has no callback. Rows come from LoadItems, and the
             // result goes out through Submit.

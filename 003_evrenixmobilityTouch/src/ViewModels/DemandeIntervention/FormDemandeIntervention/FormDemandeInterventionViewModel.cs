@@ -1051,7 +1051,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeInter
             {
                 DemandeInterventionFactory.Factory.LoadProprietes();
                     return true;
-                }, forceLoad: true);
+                }, onlyOnline: true);
 
             List<FormComplementsViewModel> models = new List<FormComplementsViewModel>();
             // Sort: category order, category label, field order, then field label, so grouping

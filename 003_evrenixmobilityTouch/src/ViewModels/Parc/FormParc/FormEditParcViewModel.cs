@@ -3,7 +3,6 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewModels.Complements;
 using evrenix.mobility.UIKit.Dialogs;
 using AsyncAwaitBestPractices.MVVM;
-using static ZenriVan.Data.Referentiel;
 using dao;
 using System;
 using System.Collections.Generic;

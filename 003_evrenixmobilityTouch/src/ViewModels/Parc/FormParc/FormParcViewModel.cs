@@ -325,7 +325,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc
             Task task = base.Init(dao);
 
             // Initialisation des données
-            Load(loadComplements: false);
+            Load();
 
             BindToView();
 
