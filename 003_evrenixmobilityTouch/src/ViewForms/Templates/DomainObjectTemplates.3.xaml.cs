@@ -9,6 +9,8 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     {
         private sealed partial class ayw
         {
+            internal object[] parentValues;
+            internal DomainObjectTemplates root;
             internal object LoadDataTemplate()
             {
                 var root = new ContentView();
