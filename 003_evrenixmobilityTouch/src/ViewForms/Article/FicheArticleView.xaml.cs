@@ -4,6 +4,7 @@ using Xamarin.Forms.Xaml;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
+using evrenix.mobility.Touch.ViewForms.Components;
 
 namespace evrenix.mobility.Touch.ViewForms.Article
 {
@@ -205,9 +206,9 @@ namespace evrenix.mobility.Touch.ViewForms.Article
 			// ListeArticles on each location item feeds the article rows; when it is null or
 			// empty, the expanded content shows no rows.
 			articlesLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("ListeArticles"));
-			// CreateArticleItemView is called once per article, so each row gets its own view
+			// The template builds one card per article, so each row gets its own view
 			// tree.
-			BindableLayout.SetItemTemplate(articlesLayout, new DataTemplate(CreateArticleItemView));
+			BindableLayout.SetItemTemplate(articlesLayout, CreateSortieArticleReparableTemplate());
 			contentStack.Children.Add(articlesLayout);
 
 			accordion.Content = contentStack;

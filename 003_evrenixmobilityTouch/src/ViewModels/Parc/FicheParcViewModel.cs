@@ -206,6 +206,13 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
             }
         }
 
+        public bool EditModeIsOpen { get; set; }
+        public bool FormEditParcAccueilActive { get; set; }
+        public bool FormEditAccesActive { get; set; }
+        public bool FormEditContactsActive { get; set; }
+        public bool FormEditConsignesActive { get; set; }
+        public bool FormEditHorairesActive { get; set; }
+
         public bool MenuIsOpen
         {
             get

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
 using Touch = evrenix.mobility.Touch;
+using evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeIntervention;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeIntervention {
     [XamlCompilation(XamlCompilationOptions.Compile)]
@@ -14,6 +15,10 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeInterv
         private CustomTimePicker HeureDebutDemande;
         private StackLayout ALire;
         private Switch AlerteArret;
+
+        public FormDemandeInterventionDates(FormCreateDemandeInterventionViewModel vm) {
+            InitializeComponent();
+        }
 
         /// <summary>
         /// Builds the section in code; each field block binds visibility, read-only state and

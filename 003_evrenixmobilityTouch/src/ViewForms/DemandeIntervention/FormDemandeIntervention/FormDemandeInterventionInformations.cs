@@ -3,9 +3,14 @@ using evrenix.mobility.Touch.CustomControls;
 using dotMorten.Xamarin.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeIntervention;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeIntervention {
     public partial class FormDemandeInterventionInformations : ContentView {
+        private StackLayout Libelle;
+        private StackLayout CodeExterne;
+        private StackLayout DescriptifDemande;
+        private StackLayout DescriptifCompteRendu;
 
         /// <summary>
         /// Builds the form in code; each field's visibility, required marker and read-only state
@@ -205,6 +210,40 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeInterv
 
             frame.Content = rootStack;
             this.Content = frame;
+        }
+
+        /// <summary>
+        /// Each edit of a field marks the form as modified, so leaving it asks before losing the input.
+        /// </summary>
+        private void MarquerModification() {
+            if (BindingContext is FormDemandeInterventionViewModel vm)
+                vm.HasModificationFormulaire = true;
+        }
+
+        private void Libelle_TextModified(object sender, AutoSuggestBoxTextChangedEventArgs e) {
+            MarquerModification();
+        }
+
+        private void Libelle_SuggestionChosen(object sender, AutoSuggestBoxSuggestionChosenEventArgs e) {
+            // The chosen suggestion's libellé becomes the text, and through its binding the request's Libelle.
+            ((AutoSuggestBox)sender).Text = (e.SelectedItem as dao.DomainObject)?.Libelle ?? e.SelectedItem?.ToString();
+            MarquerModification();
+        }
+
+        private void CodeExterne_TextModified(object sender, TextChangedEventArgs e) {
+            MarquerModification();
+        }
+
+        private void DescriptifDemande_TextChanged(object sender, TextChangedEventArgs e) {
+            MarquerModification();
+        }
+
+        private void Reponse_TextChanged(object sender, TextChangedEventArgs e) {
+            MarquerModification();
+        }
+
+        private void CommentaireInterne_TextChanged(object sender, TextChangedEventArgs e) {
+            MarquerModification();
         }
     }
 }

@@ -9,6 +9,7 @@ using Xamarin.Forms.Internals;
 using AsyncAwaitBestPractices.MVVM;
 using Syncfusion.SfImageEditor.XForms;
 using evrenix.librairie.Touch.Control;
+using evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeIntervention;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeIntervention
 {
@@ -25,6 +26,10 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeInterv
             // Builds the XAML tree, including that relative binding and the named stack layouts.
             // Nothing that touches those layouts may run before it.
             InitializeComponent();
+        }
+
+        public FormDemandeInterventionInformations(FormCreateDemandeInterventionViewModel vm) : this()
+        {
         }
     }
 }
