@@ -10,6 +10,7 @@ using System.Windows.Input;
 using Acr.UserDialogs;
 using AsyncAwaitBestPractices.MVVM;
 using evrenix.mobility.Touch.Cultures;
+using evrenix.mobility.Touch.ViewForms.Journal;
 using evrenix.mobility.Touch.ViewModels.Common;
 using evrenix.mobility.UIKit.Dialogs;
 using core;

@@ -1,5 +1,6 @@
 using core;
 using evrenix.mobility.Touch.Cultures;
+using evrenix.mobility.Touch.ViewForms.Journal;
 using evrenix.mobility.Touch.ViewModels.Common;
 using System;
 using System.Collections.Generic;
