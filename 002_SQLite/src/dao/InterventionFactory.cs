@@ -47,7 +47,8 @@ namespace dao
             // The spellings the app uses for Not.
             None = Not,
             NONE = Not,
-            NotReadOnly = Not
+            NotReadOnly = Not,
+            NonInitialise = Not
         }
 
         public class SectionATrier : IComparable
