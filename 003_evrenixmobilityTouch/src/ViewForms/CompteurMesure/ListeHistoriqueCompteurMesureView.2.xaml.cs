@@ -21,7 +21,7 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 
         private void InitializeComponent()
         {
-            var nameScope = new NameScope();
+            INameScope nameScope = new NameScope();
             NameScope.SetNameScope(this, nameScope);
 
             NavigationPage.SetHasBackButton(this, false);
@@ -181,8 +181,8 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 
             search = new CustomSearchBarWithIcon();
             search.TextChanged += Search_TextChanged;
-            search.SetBinding(SearchBar.TextProperty, "SearchText");
-            search.SetBinding(SearchBar.PlaceholderProperty, new Binding(".",
+            search.SetBinding(Xamarin.Forms.SearchBar.TextProperty, "SearchText");
+            search.SetBinding(Xamarin.Forms.SearchBar.PlaceholderProperty, new Binding(".",
                 converter: GetResource<IValueConverter>("UpperFirstCharConverter"),
                 source: Trad.recherche_liste));
             search.BackgroundColor = Color.White;
@@ -268,6 +268,49 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
             if (content.StyleId == null) content.StyleId = "content";
 
             Content = rootLayout;
+        }
+
+        /// <summary>
+        /// The row of ListeHistoriqueCompteurMesureView.xaml's list: the reading's value, and its
+        /// date beside a separator when the reading has one.
+        /// </summary>
+        private sealed class HistoryItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal ListeHistoriqueCompteurMesureView root;
+
+            internal object LoadDataTemplate()
+            {
+                var grid = new Grid
+                {
+                    Style = root.GetResource<Style>("style_list_item_rich_grid"),
+                    RowDefinitions = (RowDefinitionCollection)new RowDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto"),
+                    ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("*,1,100")
+                };
+                var sansDate = new DataTrigger(typeof(Grid)) { Binding = new Binding("Persistent.DateHeure", converter: root.GetResource<IValueConverter>("DateMinValueConverter")), Value = "False" };
+                sansDate.Setters.Add(new Setter { Property = Grid.ColumnDefinitionsProperty, Value = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("*") });
+                grid.Triggers.Add(sansDate);
+
+                var valeur = new Label { FontFamily = root.GetResource<string>("RegularFont"), FontSize = root.GetResource<double>("DefaultTextSize"), TextColor = Color.Black, VerticalOptions = LayoutOptions.Center, Margin = new Thickness(0, 0, 10, 0), HorizontalOptions = LayoutOptions.FillAndExpand };
+                valeur.SetBinding(Label.TextProperty, new Binding("InfosValeurRelevePrecedent", converter: root.GetResource<IValueConverter>("UpperFirstCharConverter")));
+                grid.Children.Add(valeur, 0, 0);
+
+                var separateur = new BoxView { BackgroundColor = root.GetResource<Color>("LightGrayEvrenix"), VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand };
+                separateur.SetBinding(VisualElement.IsVisibleProperty, new Binding("Persistent.DateHeure", converter: root.GetResource<IValueConverter>("DateMinValueConverter")));
+                grid.Children.Add(separateur, 1, 0);
+
+                var date = new StackLayout { Orientation = StackOrientation.Vertical, Padding = new Thickness(10, 0, 0, 0), Spacing = 5, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand, BackgroundColor = Color.Transparent };
+                date.SetBinding(VisualElement.IsVisibleProperty, new Binding("Persistent.DateHeure", converter: root.GetResource<IValueConverter>("DateMinValueConverter")));
+                var dateTitre = new Label { TextColor = Color.Gray, FontFamily = root.GetResource<string>("SemiBoldFont"), FontSize = root.GetResource<double>("SmallTextSize"), HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center };
+                dateTitre.SetBinding(Label.TextProperty, new Binding(".", converter: root.GetResource<IValueConverter>("ToUpperConverter"), source: Trad.date_releve));
+                date.Children.Add(dateTitre);
+                var dateValeur = new Label { TextColor = root.GetResource<Color>("GrayEvrenix"), FontFamily = root.GetResource<string>("SemiBoldFont"), FontSize = root.GetResource<double>("DefaultTextSize"), HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center };
+                dateValeur.SetBinding(Label.TextProperty, new Binding("Persistent.DateHeure", converter: root.GetResource<IValueConverter>("DateTimeToStringConverter"), converterParameter: "DATETIME"));
+                date.Children.Add(dateValeur);
+                grid.Children.Add(date, 2, 0);
+
+                return new ViewCell { View = new Frame { Style = root.GetResource<Style>("style_list_item_frame"), Content = new StackLayout { BackgroundColor = Color.White, Children = { grid } } } };
+            }
         }
 
         private T GetResource<T>(string key)

@@ -5,6 +5,7 @@ using evrenix.mobility.Touch.Services;
 using evrenix.mobility.Touch.ViewModels.Devis;
 using System;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
@@ -18,6 +19,9 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         private void InitializeComponent()
         {
             page = this;
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("page", this);
             NavigationPage.SetHasBackButton(this, false);
 
             var upperFirstConverter = GetResource<IValueConverter>("UpperFirstCharConverter");
@@ -254,7 +258,7 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
             emailsList.SetBinding(VisualElement.IsVisibleProperty, new Binding("EmailsDataSourceEmpty", converter: negateBooleanConverter));
             emailsList.SetBinding(VisualElement.IsEnabledProperty, new Binding("EmailsDataSourceEmpty", converter: negateBooleanConverter));
             emailsList.SetBinding(ListView.ItemsSourceProperty, new Binding("EmailsDataSource", BindingMode.OneWay));
-            var emailItemTemplate = new EmailItemTemplate { root = this };
+            var emailItemTemplate = new EmailItemTemplate { root = this, parentValues = new object[] { this } };
             emailsList.ItemTemplate = new DataTemplate(emailItemTemplate.LoadDataTemplate);
             listLayout.Children.Add(emailsList);
 

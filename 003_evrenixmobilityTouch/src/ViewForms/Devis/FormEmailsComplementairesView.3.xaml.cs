@@ -7,6 +7,9 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
     {
         private sealed partial class EmailItemTemplate
         {
+            internal object[] parentValues;
+            internal FormEmailsComplementairesView root;
+
             internal object LoadDataTemplate()
             {
                 // Clipping keeps the swipe content and the revealed button inside the rounded

@@ -24,7 +24,7 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
                     Value = "False"
                 };
                 groupingDisabledTrigger.Setters.Add(new Setter { Property = VisualElement.HeightRequestProperty, Value = 0d });
-                groupingDisabledTrigger.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(0d) });
+                groupingDisabledTrigger.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0d) });
                 groupingDisabledTrigger.Setters.Add(new Setter { Property = View.MarginProperty, Value = new Thickness(0d) });
 
                 var header = new StackLayout

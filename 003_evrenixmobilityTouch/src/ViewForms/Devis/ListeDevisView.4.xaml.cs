@@ -10,6 +10,8 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
     {
         private sealed partial class DevisCellTemplate
         {
+            internal object[] parentValues;
+
             /// <summary>
             /// Load and assign the generated DataTemplate
             /// for inflation of controls.

@@ -3,9 +3,12 @@ using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewModels.Devis;
 using evrenix.mobility.UIKit.Animations;
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
@@ -18,10 +21,33 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         private CustomSearchBarWithIcon search;
         private StackLayout content;
         private StackLayout buttonsContainer;
+        ListeDevisViewModel currentViewModel = new ListeDevisViewModel();
+
+        public ListeDevisView()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (BindingContext is ListeDevisViewModel viewModel)
+                currentViewModel = viewModel;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            currentViewModel.LoadCommand.Execute(null);
+        }
 
         private void InitializeComponent()
         {
             page = this;
+            // The quote rows take their commands from the page found under this name.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("page", this);
 
             // Title bar
             var titleGrid = new Grid
@@ -95,8 +121,8 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
             NavigationPage.SetTitleView(this, titleGrid);
 
             // Templates
-            Resources.Add("template-header", new DataTemplate(LoadHeaderTemplate));
-            Resources.Add("template-item", new DataTemplate(LoadItemTemplate));
+            Resources.Add("template-header", CreateGroupHeaderTemplate());
+            Resources.Add("template-item", new DataTemplate(new DevisCellTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
 
             // Page content
             var rootLayout = new AbsoluteLayout { BackgroundColor = GetResource<Color>("LightGrayEvrenix") };
@@ -266,7 +292,7 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
             menuPlusItems.SetBinding(IsEnabledProperty, "MenuPlusIsOpen");
             menuPlusItems.SetBinding(BindableLayout.ItemsSourceProperty, "MenuContextualPlusSource");
             menuPlusItems.BackgroundColor = Color.Transparent;
-            BindableLayout.SetItemTemplate(menuPlusItems, new DataTemplate(LoadMenuItemTemplate));
+            BindableLayout.SetItemTemplate(menuPlusItems, new DataTemplate(LoadItemTemplate));
             menuPlusContainer.Children.Add(menuPlusItems);
             rootLayout.Children.Add(menuPlusContainer);
 
@@ -295,6 +321,45 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         {
             return ((IMarkupExtension<FileImageSource>)new FileImageExtension { Path = path }).ProvideValue(null);
         }
+        private async void onVisibleSearch(object sender = null, EventArgs e = null)
+        {
+            if (SearchZone.Height > 0)
+            {
+                await Task.Delay(100);
+                search.Unfocus();
+                Animation animate = new Animation(d => SearchZone.HeightRequest = d, 60, 0);
+                animate.Commit(this, "closeSearch", 16, 400, Easing.CubicIn, (d, c) => SearchZone.HeightRequest = 0);
+            }
+            else
+            {
+                Animation animate = new Animation(d => SearchZone.HeightRequest = d, 0, 60, Easing.CubicOut);
+                animate.Commit(this, "openSearch", 16, 400, Easing.CubicInOut, (a, b) => { search.Focus(); });
+            }
+        }
+
+        private void Search_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            currentViewModel.SearchCommand.Execute(e.NewTextValue);
+        }
+
+        private void OnMenuClicked(object sender, EventArgs e)
+        {
+            if (((ImageButton)sender).ClassId == "menuPlus")
+            {
+                currentViewModel.MenuPlusIsOpen = !currentViewModel.MenuPlusIsOpen;
+            }
+        }
+
+        private void OnCloseMenu(object sender, EventArgs e)
+        {
+            currentViewModel.HideMenu();
+        }
+
+        private void OnCloseContextualMenu(object sender, EventArgs e)
+        {
+            currentViewModel.HideMenu();
+        }
+
         public void ApplyOnAppearing()
         {
             OnAppearing();

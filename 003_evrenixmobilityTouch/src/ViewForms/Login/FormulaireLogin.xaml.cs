@@ -67,7 +67,7 @@ namespace evrenix.mobility.Touch.ViewForms.Login
             // copy onto the navigation stack.
             if (App.PreviousPage is SessionsUtilisateursView)
             {
-                AbstractAppManager.Instance.Back(forceSkipToLastView: true);
+                AbstractAppManager.Instance.Back();
                 return;
             }
             else

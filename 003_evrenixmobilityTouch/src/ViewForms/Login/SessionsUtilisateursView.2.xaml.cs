@@ -13,6 +13,8 @@ namespace evrenix.mobility.Touch.ViewForms.Login
     {
         private sealed partial class bdx
         {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one row of the sessions list; a new cell is built for each item, so each row
             /// has its own controls and bindings.

@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Login
@@ -19,6 +20,39 @@ namespace evrenix.mobility.Touch.ViewForms.Login
         private Image logo;
         private CustomButton boutonConnexionParProvider;
         private Label NumeroVersion;
+        private LoginViewModel currentViewModel;
+
+        public SessionsUtilisateursView()
+        {
+            InitializeComponent();
+        }
+
+        public SessionsUtilisateursView(LoginViewModel vm) : this()
+        {
+            BindingContext = vm;
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (BindingContext is LoginViewModel vm)
+                currentViewModel = vm;
+        }
+
+        private void OnProviderConnexion(object sender, EventArgs e)
+        {
+            currentViewModel.ProviderConnexionCommand.Execute(null);
+        }
+
+        private void OnOpenConfigurer(object sender, EventArgs e)
+        {
+            Navigation.PushAsync(new ServerConfigurer(currentViewModel));
+        }
+
+        private void OnOtherUser(object sender, EventArgs e)
+        {
+            currentViewModel.AddUserCommand.Execute(null);
+        }
 
         /// <summary>
         /// Looks in the page's own resources first, so "template-item" added here is found;
@@ -37,9 +71,15 @@ namespace evrenix.mobility.Touch.ViewForms.Login
         private void InitializeComponent()
         {
             page = this;
+            // The session rows take their commands from the page found under this name.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("page", this);
             NavigationPage.SetHasNavigationBar(this, false);
 
-            var itemTemplate = new DataTemplate(LoadDataTemplate);
+            var itemLoader = new bdx();
+            var itemTemplate = new DataTemplate(itemLoader.LoadDataTemplate);
+            itemLoader.parentValues = new object[] { itemTemplate, this };
             Resources.Add("template-item", itemTemplate);
 
             var root = new AbsoluteLayout

@@ -12,6 +12,10 @@ namespace evrenix.mobility.Touch.ViewForms.Pointage
 {
     public partial class ListePointageView : ContentPage, IBasePage
     {
+        private ListePointageView listePointageContentPage;
+        private StackLayout content;
+        private CustomCleanListView list;
+
         /// <summary>
         /// Builds the page in code; loading overlay is added last so it sits above the list and add
         /// button while IsLoading is true.
@@ -22,6 +26,10 @@ namespace evrenix.mobility.Touch.ViewForms.Pointage
             var negateBooleanConverter = (IValueConverter)Application.Current.Resources["NegateBooleanConverter"];
 
             listePointageContentPage = this;
+            // The rows take their commands from the page found under this name.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("listePointageContentPage", this);
 
             // Title bar
             var titleGrid = new Grid
@@ -99,21 +107,11 @@ namespace evrenix.mobility.Touch.ViewForms.Pointage
 
             // Templates
             var headerTemplate = new DataTemplate();
-            var headerLoader = new HeaderTemplateLoader
-            {
-                parentValues = new object[] { headerTemplate, this },
-                root = this
-            };
-            ((IDataTemplate)headerTemplate).LoadTemplate = headerLoader.LoadDataTemplate;
+            ((IDataTemplate)headerTemplate).LoadTemplate = CreateGroupHeaderCell;
             Resources.Add("template-header", headerTemplate);
 
             var itemTemplate = new DataTemplate();
-            var itemLoader = new ItemTemplateLoader
-            {
-                parentValues = new object[] { itemTemplate, this },
-                root = this
-            };
-            ((IDataTemplate)itemTemplate).LoadTemplate = itemLoader.LoadDataTemplate;
+            ((IDataTemplate)itemTemplate).LoadTemplate = LoadDataTemplate;
             Resources.Add("template-item", itemTemplate);
 
             // Page content

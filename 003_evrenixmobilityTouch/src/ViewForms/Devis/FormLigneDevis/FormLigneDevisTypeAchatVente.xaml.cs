@@ -2,6 +2,7 @@ using System;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
+using evrenix.mobility.Touch.ViewModels.Devis.FormLigneDevis;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -19,9 +20,24 @@ namespace evrenix.mobility.Touch.ViewForms.Devis.FormLigneDevis
         private StackLayout uniteAchatVente;
         private Picker TypeAchatVentePicker;
 
-        public FormLigneDevisTypeAchatVente()
+        private readonly FormLigneDevisViewModel _currentViewModel;
+
+        public FormLigneDevisTypeAchatVente(FormLigneDevisViewModel vm)
         {
+            _currentViewModel = vm;
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The picker also reports the index its binding sets on load; only a type other than the
+        /// line's own counts as an edit.
+        /// </summary>
+        private void OnModification(object sender, EventArgs e)
+        {
+            if (TypeAchatVentePicker.SelectedItem is core.ModelItem item && item.Id != _currentViewModel.TypeAchatVente)
+            {
+                _currentViewModel.HasModificationFormulaire = true;
+            }
         }
 
         /// <summary>
