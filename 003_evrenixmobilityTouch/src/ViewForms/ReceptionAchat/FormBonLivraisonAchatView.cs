@@ -16,6 +16,8 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 	{
 		private sealed partial class DeliveryLineTemplate
 		{
+			internal FormBonLivraisonAchatView root;
+
 			internal object LoadDataTemplate()
 			{
 				// The element named "formBonLivraisonAchat" is used as the binding source for

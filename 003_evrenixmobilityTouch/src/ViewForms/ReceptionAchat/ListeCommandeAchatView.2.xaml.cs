@@ -104,7 +104,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 
             // Templates
             Resources.Add("template-header", new DataTemplate(CreateHeaderTemplate));
-            Resources.Add("template-item", new DataTemplate(CreateItemTemplate));
+            Resources.Add("template-item", CreateOrderLineTemplate());
 
             var root = new AbsoluteLayout
             {
@@ -312,6 +312,48 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         {
             // Binds to the string itself as source, so the converter runs once on the given text.
             return new Binding(".", converter: GetResource<IValueConverter>("UpperFirstCharConverter"), source: text);
+        }
+
+        /// <summary>
+        /// The order's header row, as ListeCommandeAchatView.xaml draws it: its icon (a purchase
+        /// request's when IsRequestOrder), label, supplier and number.
+        /// </summary>
+        private object CreateHeaderTemplate()
+        {
+            var grid = new Grid
+            {
+                Style = GetResource<Style>("style_list_item_rich_grid"),
+                ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("35,*,80"),
+                RowDefinitions = (RowDefinitionCollection)new RowDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto"),
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+
+            var icone = new Image { WidthRequest = 20, HeightRequest = 20, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.Start, BackgroundColor = Color.Transparent, Source = GetFileImage("commande.png") };
+            var demandeAchat = new DataTrigger(typeof(Image)) { Binding = new Binding("IsRequestOrder"), Value = "True" };
+            demandeAchat.Setters.Add(new Setter { Property = Image.SourceProperty, Value = GetFileImage("picto_da.png") });
+            icone.Triggers.Add(demandeAchat);
+            grid.Children.Add(icone, 0, 0);
+
+            var textes = new StackLayout { Orientation = StackOrientation.Vertical, Spacing = 0 };
+            foreach (var (path, converter) in new[] { ("Libelle", GetResource<IValueConverter>("UpperFirstCharConverter")), ("NomFournisseur", (IValueConverter)null) })
+            {
+                var label = new Label { LineBreakMode = LineBreakMode.TailTruncation, MaxLines = 3, FontFamily = GetResource<string>("SemiBoldFont"), FontSize = GetResource<double>("MediumTextSize"), TextColor = Color.Black, VerticalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.FillAndExpand };
+                label.SetBinding(Label.TextProperty, new Binding(path, converter: converter));
+                label.SetBinding(VisualElement.IsVisibleProperty, new Binding(path, converter: GetResource<IValueConverter>("StringEmptyBooleanConverter")));
+                textes.Children.Add(label);
+            }
+            grid.Children.Add(textes, 1, 0);
+
+            var numero = new Label { LineBreakMode = LineBreakMode.TailTruncation, MaxLines = 1, FontFamily = GetResource<string>("RegularFont"), FontSize = GetResource<double>("DefaultTextSize"), HorizontalOptions = LayoutOptions.FillAndExpand, HorizontalTextAlignment = TextAlignment.Center, TextColor = Color.White };
+            numero.SetBinding(Label.TextProperty, new Binding("Id"));
+            var etiquette = new Frame { IsClippedToBounds = false, HasShadow = false, CornerRadius = 10, Padding = new Thickness(8, 2), BackgroundColor = GetResource<Color>("GreenEvrenix"), HorizontalOptions = LayoutOptions.EndAndExpand, VerticalOptions = LayoutOptions.Center, Content = numero };
+            grid.Children.Add(etiquette, 2, 0);
+            Grid.SetRowSpan(etiquette, 2);
+
+            var cell = new ViewCell { View = new Frame { Style = GetResource<Style>("style_list_groupHeader_frame"), VerticalOptions = LayoutOptions.FillAndExpand, Content = grid } };
+            if (Device.RuntimePlatform == Device.iOS)
+                cell.Height = 90;
+            return cell;
         }
 
         private static FileImageSource GetFileImage(string path)

@@ -256,15 +256,14 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
         {
             var anomalie = (dao.AnomalieReleve)anomaliesPicker.SelectedItem;
 
-            switch (_currentViewModel?.CompteurMesure?.TypeCompteur?.Code)
+            switch (_currentViewModel?.Entity?.CompteurMesure?.TypeCompteur?.Code)
             {
-                case CodeLibelles.TypeCompteur.CodeCompteur:
-                case CodeLibelles.TypeCompteur.CodeMesure:
+                case string code when code == CodeLibelles.TypeCompteur.CodeCompteur || code == CodeLibelles.TypeCompteur.CodeMesure:
 
                     // A value outside the bounds is accepted only when the chosen anomaly is the
                     // out-of-bounds code.
-                    if ((_currentViewModel.ValeurLue < DomainObjectValueProvider.GetValueOrDefault(c => c.BorneMin, _currentViewModel.CompteurMesure) || _currentViewModel.ValeurLue > DomainObjectValueProvider.GetValueOrDefault(c => c.BorneMax, _currentViewModel.CompteurMesure))
-                        && anomalie.CodeAnomalie != CodeLibelles.AnomalieReleve.CodeValeurHorsBornes)
+                    if ((_currentViewModel.ValeurLue < (_currentViewModel.Entity?.CompteurMesure?.BorneMin ?? default) || _currentViewModel.ValeurLue > (_currentViewModel.Entity?.CompteurMesure?.BorneMax ?? default))
+                        && anomalie.Code != CodeLibelles.AnomalieReleve.CodeValeurHorsBornes)
                     {
                         base.OnAppearing();
                         return false;
@@ -272,7 +271,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
                     break;
 
                 // State readings have no bounds to check.
-                case CodeLibelles.TypeCompteur.CodeEtat:
+                case string code when code == CodeLibelles.TypeCompteur.CodeEtat:
                     break;
             }
 
