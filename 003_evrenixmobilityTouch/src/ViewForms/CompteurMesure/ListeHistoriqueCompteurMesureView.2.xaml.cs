@@ -270,49 +270,6 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
             Content = rootLayout;
         }
 
-        /// <summary>
-        /// The row of ListeHistoriqueCompteurMesureView.xaml's list: the reading's value, and its
-        /// date beside a separator when the reading has one.
-        /// </summary>
-        private sealed class HistoryItemTemplateLoader
-        {
-            internal object[] parentValues;
-            internal ListeHistoriqueCompteurMesureView root;
-
-            internal object LoadDataTemplate()
-            {
-                var grid = new Grid
-                {
-                    Style = root.GetResource<Style>("style_list_item_rich_grid"),
-                    RowDefinitions = (RowDefinitionCollection)new RowDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto"),
-                    ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("*,1,100")
-                };
-                var sansDate = new DataTrigger(typeof(Grid)) { Binding = new Binding("Persistent.DateHeure", converter: root.GetResource<IValueConverter>("DateMinValueConverter")), Value = "False" };
-                sansDate.Setters.Add(new Setter { Property = Grid.ColumnDefinitionsProperty, Value = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("*") });
-                grid.Triggers.Add(sansDate);
-
-                var valeur = new Label { FontFamily = root.GetResource<string>("RegularFont"), FontSize = root.GetResource<double>("DefaultTextSize"), TextColor = Color.Black, VerticalOptions = LayoutOptions.Center, Margin = new Thickness(0, 0, 10, 0), HorizontalOptions = LayoutOptions.FillAndExpand };
-                valeur.SetBinding(Label.TextProperty, new Binding("InfosValeurRelevePrecedent", converter: root.GetResource<IValueConverter>("UpperFirstCharConverter")));
-                grid.Children.Add(valeur, 0, 0);
-
-                var separateur = new BoxView { BackgroundColor = root.GetResource<Color>("LightGrayEvrenix"), VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand };
-                separateur.SetBinding(VisualElement.IsVisibleProperty, new Binding("Persistent.DateHeure", converter: root.GetResource<IValueConverter>("DateMinValueConverter")));
-                grid.Children.Add(separateur, 1, 0);
-
-                var date = new StackLayout { Orientation = StackOrientation.Vertical, Padding = new Thickness(10, 0, 0, 0), Spacing = 5, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand, BackgroundColor = Color.Transparent };
-                date.SetBinding(VisualElement.IsVisibleProperty, new Binding("Persistent.DateHeure", converter: root.GetResource<IValueConverter>("DateMinValueConverter")));
-                var dateTitre = new Label { TextColor = Color.Gray, FontFamily = root.GetResource<string>("SemiBoldFont"), FontSize = root.GetResource<double>("SmallTextSize"), HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center };
-                dateTitre.SetBinding(Label.TextProperty, new Binding(".", converter: root.GetResource<IValueConverter>("ToUpperConverter"), source: Trad.date_releve));
-                date.Children.Add(dateTitre);
-                var dateValeur = new Label { TextColor = root.GetResource<Color>("GrayEvrenix"), FontFamily = root.GetResource<string>("SemiBoldFont"), FontSize = root.GetResource<double>("DefaultTextSize"), HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center };
-                dateValeur.SetBinding(Label.TextProperty, new Binding("Persistent.DateHeure", converter: root.GetResource<IValueConverter>("DateTimeToStringConverter"), converterParameter: "DATETIME"));
-                date.Children.Add(dateValeur);
-                grid.Children.Add(date, 2, 0);
-
-                return new ViewCell { View = new Frame { Style = root.GetResource<Style>("style_list_item_frame"), Content = new StackLayout { BackgroundColor = Color.White, Children = { grid } } } };
-            }
-        }
-
         private T GetResource<T>(string key)
         {
             // Page resources are checked first so that "template-item", which is added to this
@@ -321,6 +278,27 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
                 return (T)value;
             // A missing key throws here, and a wrong T fails the cast.
             return (T)Application.Current.Resources[key];
+        }
+
+        /// <summary>
+        /// One reading of the history: the value read and its date.
+        /// </summary>
+        private sealed class HistoryItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal ListeHistoriqueCompteurMesureView root;
+
+            internal object LoadDataTemplate()
+            {
+                var layout = new StackLayout { Padding = new Thickness(10), Spacing = 2, BackgroundColor = Color.White };
+                var valeur = new Label { FontFamily = (string)Application.Current.Resources["RegularFont"], FontSize = (double)Application.Current.Resources["DefaultTextSize"], TextColor = Color.Black };
+                valeur.SetBinding(Label.TextProperty, new Binding("InfosValeurRelevePrecedent", converter: (IValueConverter)Application.Current.Resources["UpperFirstCharConverter"]));
+                layout.Children.Add(valeur);
+                var date = new Label { FontFamily = (string)Application.Current.Resources["SemiBoldFont"], FontSize = (double)Application.Current.Resources["DefaultTextSize"], TextColor = (Color)Application.Current.Resources["GrayEvrenix"] };
+                date.SetBinding(Label.TextProperty, new Binding("Persistent.DateHeure", converter: (IValueConverter)Application.Current.Resources["DateTimeToStringConverter"], converterParameter: "DATETIME"));
+                layout.Children.Add(date);
+                return new ViewCell { View = new Frame { Style = (Style)Application.Current.Resources["style_list_item_frame"], Content = layout } };
+            }
         }
     }
 }

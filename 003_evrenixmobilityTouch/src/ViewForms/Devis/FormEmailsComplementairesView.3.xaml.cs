@@ -9,7 +9,6 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         {
             internal object[] parentValues;
             internal FormEmailsComplementairesView root;
-
             internal object LoadDataTemplate()
             {
                 // Clipping keeps the swipe content and the revealed button inside the rounded

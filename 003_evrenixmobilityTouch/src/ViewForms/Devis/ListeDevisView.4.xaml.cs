@@ -11,7 +11,6 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         private sealed partial class DevisCellTemplate
         {
             internal object[] parentValues;
-
             /// <summary>
             /// Load and assign the generated DataTemplate
             /// for inflation of controls.

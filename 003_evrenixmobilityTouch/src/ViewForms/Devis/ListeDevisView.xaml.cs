@@ -23,11 +23,6 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         private StackLayout buttonsContainer;
         ListeDevisViewModel currentViewModel = new ListeDevisViewModel();
 
-        public ListeDevisView()
-        {
-            InitializeComponent();
-        }
-
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();

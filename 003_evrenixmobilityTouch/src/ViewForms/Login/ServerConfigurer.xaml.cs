@@ -5,8 +5,8 @@ using Xamarin.Forms.Xaml;
 namespace evrenix.mobility.Touch.ViewForms.Login
 {
     /// <summary>
-    /// The server settings of a session (its label and the back-end address, typed or scanned
-    /// from a QR code), saved through the login view model.
+    /// Paramétrage du serveur d'une session : libellé et adresse des services, saisis ou scannés en
+    /// QR code, puis enregistrés par la vue-modèle de connexion.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ServerConfigurer : ContentPage

@@ -20,39 +20,6 @@ namespace evrenix.mobility.Touch.ViewForms.Login
         private Image logo;
         private CustomButton boutonConnexionParProvider;
         private Label NumeroVersion;
-        private LoginViewModel currentViewModel;
-
-        public SessionsUtilisateursView()
-        {
-            InitializeComponent();
-        }
-
-        public SessionsUtilisateursView(LoginViewModel vm) : this()
-        {
-            BindingContext = vm;
-        }
-
-        protected override void OnBindingContextChanged()
-        {
-            base.OnBindingContextChanged();
-            if (BindingContext is LoginViewModel vm)
-                currentViewModel = vm;
-        }
-
-        private void OnProviderConnexion(object sender, EventArgs e)
-        {
-            currentViewModel.ProviderConnexionCommand.Execute(null);
-        }
-
-        private void OnOpenConfigurer(object sender, EventArgs e)
-        {
-            Navigation.PushAsync(new ServerConfigurer(currentViewModel));
-        }
-
-        private void OnOtherUser(object sender, EventArgs e)
-        {
-            currentViewModel.AddUserCommand.Execute(null);
-        }
 
         /// <summary>
         /// Looks in the page's own resources first, so "template-item" added here is found;
@@ -77,9 +44,7 @@ namespace evrenix.mobility.Touch.ViewForms.Login
             nameScope.RegisterName("page", this);
             NavigationPage.SetHasNavigationBar(this, false);
 
-            var itemLoader = new bdx();
-            var itemTemplate = new DataTemplate(itemLoader.LoadDataTemplate);
-            itemLoader.parentValues = new object[] { itemTemplate, this };
+            var itemTemplate = new DataTemplate(LoadDataTemplate);
             Resources.Add("template-item", itemTemplate);
 
             var root = new AbsoluteLayout

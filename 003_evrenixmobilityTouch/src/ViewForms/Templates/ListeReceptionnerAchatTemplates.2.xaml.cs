@@ -8,7 +8,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates {
 
     public partial class ListeReceptionnerAchatTemplates : ResourceDictionary {
 
-        private sealed partial class ReceptionItemTemplate {
+        private sealed partial class azl {
 
             internal object LoadDataTemplate() {
                 var cell = new ViewCell();
