@@ -2,7 +2,6 @@ using System;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.ViewModels.Devis.FormLigneDevis;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -20,11 +19,8 @@ namespace evrenix.mobility.Touch.ViewForms.Devis.FormLigneDevis
         private StackLayout uniteAchatVente;
         private Picker TypeAchatVentePicker;
 
-        private readonly FormLigneDevisViewModel _currentViewModel;
-
-        public FormLigneDevisTypeAchatVente(FormLigneDevisViewModel vm)
+        public FormLigneDevisTypeAchatVente()
         {
-            _currentViewModel = vm;
             InitializeComponent();
         }
 
@@ -43,18 +39,6 @@ namespace evrenix.mobility.Touch.ViewForms.Devis.FormLigneDevis
             if (_currentViewModel == null || _currentViewModel.TypeAchatVenteIndex < 0) return;
             if (_currentViewModel.TypeAchatVenteDataSource[_currentViewModel.TypeAchatVenteIndex].Id != _currentViewModel.TypeAchatVente)
                 _currentViewModel.HasModificationFormulaire = true;
-        }
-
-        /// <summary>
-        /// The picker also reports the index its binding sets on load; only a type other than the
-        /// line's own counts as an edit.
-        /// </summary>
-        private void OnModification(object sender, EventArgs e)
-        {
-            if (TypeAchatVentePicker.SelectedItem is core.ModelItem item && item.Id != _currentViewModel.TypeAchatVente)
-            {
-                _currentViewModel.HasModificationFormulaire = true;
-            }
         }
 
         /// <summary>
