@@ -2,14 +2,17 @@ using System;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.ViewModels.Login;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Login
 {
     /// <summary>
     /// Shown modally when the server asks for a new password: the old one, the new one and its
-    /// confirmation go to the login view model, and the page closes once the server accepts them.
+    /// confirmation go to LoginViewModel.ChangePassword, which reports refusals itself and signs in
+    /// again once the change is accepted.
     /// </summary>
-    public partial class FormulaireNewPassword : ContentPage, IBasePage
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FormulaireNewPassword : ContentPage
     {
         public FormulaireNewPassword()
         {
@@ -18,27 +21,17 @@ namespace evrenix.mobility.Touch.ViewForms.Login
 
         private async void OnValider(object sender, EventArgs e)
         {
-            if (!(BindingContext is LoginViewModel currentViewModel))
+            if (!(BindingContext is LoginViewModel vm))
                 return;
 
-            string ancien = ancienMdpEntry.Text, nouveau = nouveauMdpEntry.Text, confirmation = confirmationMdpEntry.Text;
-            // The engine calls the server and logs in again, so it runs off the UI thread; a
-            // refusal is shown by the engine and the page stays open.
-            bool ok = await Task.Run(() => currentViewModel.ChangePassword(ancien, nouveau, confirmation));
-            if (ok)
-            {
+            string ancien = ancienMdp.Text, nouveau = nouveauMdp.Text, confirmation = confirmationMdp.Text;
+            if (await Task.Run(() => vm.ChangePassword(ancien, nouveau, confirmation)))
                 await Navigation.PopModalAsync();
-            }
         }
 
         private async void OnAnnuler(object sender, EventArgs e)
         {
             await Navigation.PopModalAsync();
-        }
-
-        public void ApplyOnAppearing()
-        {
-            OnAppearing();
         }
     }
 }
