@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Login
@@ -37,6 +38,10 @@ namespace evrenix.mobility.Touch.ViewForms.Login
         private void InitializeComponent()
         {
             page = this;
+            // The session rows take their commands from the page found under this name.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("page", this);
             NavigationPage.SetHasNavigationBar(this, false);
 
             var itemTemplate = new DataTemplate(LoadDataTemplate);

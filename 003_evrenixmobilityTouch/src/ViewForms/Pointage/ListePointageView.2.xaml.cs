@@ -26,6 +26,10 @@ namespace evrenix.mobility.Touch.ViewForms.Pointage
             var negateBooleanConverter = (IValueConverter)Application.Current.Resources["NegateBooleanConverter"];
 
             listePointageContentPage = this;
+            // The rows take their commands from the page found under this name.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("listePointageContentPage", this);
 
             // Title bar
             var titleGrid = new Grid
