@@ -1,5 +1,3 @@
-using evrenix.mobility.Engine.iQuartzServices;
-using evrenix.mobility.Touch.Api.DTO.Models;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
@@ -12,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeCompteurMesureView : ContentPage, IBasePage
     {
         public ListeCompteurMesureView()

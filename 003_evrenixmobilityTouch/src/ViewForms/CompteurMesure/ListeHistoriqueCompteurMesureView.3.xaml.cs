@@ -2,17 +2,14 @@ using Xamarin.Forms;
 using Syncfusion.SfMaps.XForms;
 using Plugin.NFC;
 using AsyncAwaitBestPractices;
-using evrenix.mobility.Touch.App;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.ViewModels;
-using Evrenix.Mobility.Engine.Appli;
 using Plugin.Media;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeHistoriqueCompteurMesureView : ContentPage, IBasePage
     {
         /// <summary>

@@ -1,12 +1,9 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.FlyoutPage;
-using evrenix.mobility.Touch.FlyoutPage.MenuFlyout;
 using SignaturePad.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class FicheDemandeInterventionView : CustomTabbedPage, IBasePage
 	{
 		/// <summary>

@@ -1,12 +1,10 @@
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.IkkoEvents;
 using evrenix.mobility.UIKit;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheDemandeInterventionView : CustomTabbedPage, IBasePage
     {
         /// <summary>

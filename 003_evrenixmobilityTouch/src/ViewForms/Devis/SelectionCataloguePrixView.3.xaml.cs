@@ -3,14 +3,10 @@ using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using evrenix.mobility.Engine;
-using static evrenix.mobility.Touch.Enums.AppEnums;
-using evrenix.mobility.Touch.Input;
 using Acr.UserDialogs;
 using evrenix.mobility.Touch.ViewModels.Devis;
 using Plugin.NFC;
 using System.ComponentModel;
-using evrenix.mobility.UIFeature;
-using evrenix.mobility.Touch.Localization;
 using evrenix.mobility.Touch.Cultures;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
@@ -23,7 +19,6 @@ using evrenix.mobility.Touch.Extensions;
 
 namespace evrenix.mobility.Touch.ViewForms.Devis
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionCataloguePrixView : ContentPage, IBasePage
     {
         SelectionCataloguePrixViewModel vm;

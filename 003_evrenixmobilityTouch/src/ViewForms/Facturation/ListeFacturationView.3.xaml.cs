@@ -1,4 +1,3 @@
-using evrenix.mobility.Engine.DAO;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
@@ -8,13 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Facturation
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeFacturationView : ContentPage
     {
-        public ListeFacturationView()
-        {
-            InitializeComponent();
-        }
 
         public void OnToggleFacturer(object sender, System.EventArgs e)
         {

@@ -1,14 +1,6 @@
-using evrenix.mobility.Touch.Controllers;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.FullTextSearch;
-using evrenix.mobility.Touch.Resources;
-using evrenix.mobility.Touch.Resources.Styles;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewForms.Contact.FormContact;
-using evrenix.mobility.Touch.ViewForms.Parc.ConsignePage;
-using evrenix.mobility.Touch.ViewForms.Parc.FicheParcTourneePage.FicheParcTourneeView;
 using evrenix.mobility.Touch.ViewForms.Parc.FormParc;
-using evrenix.mobility.Touch.ViewForms.Parc.OverView;
 using Microsoft.AppCenter.Analytics;
 using Newtonsoft.Json;
 using Xamarin.Forms;
@@ -17,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FicheParcView : CustomTabbedPage, IBasePage
     {
         /// <summary>

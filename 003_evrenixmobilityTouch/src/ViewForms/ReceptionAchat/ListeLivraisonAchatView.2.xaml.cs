@@ -3,7 +3,6 @@ using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.Extensions;
 using evrenix.mobility.Touch.Services;
-using evrenix.mobility.Touch.ViewForms.VenteScan;
 using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
@@ -11,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeLivraisonAchatView : ContentPage, IBasePage
     {
         /// <summary>

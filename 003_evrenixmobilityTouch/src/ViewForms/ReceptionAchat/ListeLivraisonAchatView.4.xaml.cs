@@ -1,7 +1,5 @@
-using evrenix.mobility.Models;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Template;
 using evrenix.mobility.UIKit;
 using Rg.Plugins.Popup.Services;
 using System;
@@ -10,13 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat;
 
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class ListeLivraisonAchatView : ContentPage, IBasePage
 {
-    public ListeLivraisonAchatView()
-    {
-        InitializeComponent();
-    }
 
     /// <summary>
     /// Looks in the page's own resources first, then falls back to the application resources; a key

@@ -1,16 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using evrenix.mobility.Engine.DbContexts;
-using evrenix.mobility.Engine.Helpers;
-using evrenix.mobility.Engine.Manager.Qualification;
-using evrenix.mobility.Engine.Manager.Referenciel;
 using evrenix.mobility.Touch.CustomControls;
-using evrenix.mobility.Touch.Helpers;
-using evrenix.mobility.Touch.Components;
-using evrenix.mobility.Touch.Components.Tache;
 using evrenix.mobility.Touch.Cultures;
-using evrenix.mobility.Engine.Manager.Adherent;
 using System.Runtime.CompilerServices;
 using evrenix.mobility.Touch.Extensions;
 
@@ -19,7 +11,6 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
     /// <summary>
     /// Cette page affiche la liste des Tâches exercés par un adhérent, ces tâches peuvent être cochées si l'adhérent exerce la tâche ou non
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectionTacheView : ContentPage, IBasePage
     {
         public SelectionTacheView ()

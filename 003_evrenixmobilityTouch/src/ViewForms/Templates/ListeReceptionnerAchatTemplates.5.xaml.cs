@@ -3,13 +3,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.CommunityToolkit.Extensions;
 using evrenix.mobility.Touch.Extensions;
-using evrenix.mobility.Touch.ViewForms.Achat.RecepAchats;
-using evrenix.mobility.Touch.ViewForms.Achat.TiersAchats;
 using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListeReceptionnerAchatTemplates : ResourceDictionary
     {
         /// <summary>
