@@ -183,7 +183,7 @@ namespace core
 
         private byte[] Encode(byte[] inputByteArray)
         {
-            var desKey = new byte[] { 0, 0, 0, 0, 0, 0, 0, 0 };  // Bytes qui définissent la clé d'encodage et de décodage. C'est un tableau de 8 octets.
+            var desKey = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };  // Bytes qui définissent la clé d'encodage et de décodage. C'est un tableau de 8 octets.
             var desIV = new byte[] { 0, 0, 0, 0, 0, 0, 0, 0 };   // Bytes qui définissent le vecteur d'initialisation de la clé d'encodage et de décodage. C'est un tableau de 8 octets.
 
             using (var memoryStream = new MemoryStream())
@@ -200,7 +200,7 @@ namespace core
 
         private byte[] Decode(byte[] inputByteArray)
         {
-            var desKey = new byte[] { 0, 0, 0, 0, 0, 0, 0, 0 };  // Bytes qui définissent la clé d'encodage et de décodage. C'est un tableau de 8 octets.
+            var desKey = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };  // Bytes qui définissent la clé d'encodage et de décodage. C'est un tableau de 8 octets.
             var desIV = new byte[] { 0, 0, 0, 0, 0, 0, 0, 0 };   // Bytes qui définissent le vecteur d'initialisation de la clé d'encodage et de décodage. C'est un tableau de 8 octets.
 
             using (var memoryStream = new System.IO.MemoryStream())

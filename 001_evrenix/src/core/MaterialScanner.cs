@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Android.App;
 using Android.Content;
-using Android.Provider;
 using Android.Views;
 using Android.Widget;
 using evrenix.mobility.Touch.Cultures;

@@ -15,7 +15,7 @@ using engine;
 using engine.Connection;
 
 using AndroidX.Core.App;
-using engine.Sync;
+using static engine.Sync;
 using ZenriVan;
 
 namespace core

@@ -59,7 +59,18 @@ namespace core
         /// <summary>
         /// Indique si le fichier est un document type Microsoft Excel
         /// </summary>
-        Tableur
+        Tableur,
+
+        /// <summary>
+        /// Ouverture du fichier : par l'application la plus proche de son type, par un intent
+        /// propre, d'après son extension, par l'explorateur interne (LauncherAppService), ou en
+        /// binaire (type par défaut de ILauncherAppService.OpenFileAsync)
+        /// </summary>
+        FromClosestOfFileType,
+        FromCustomIntent,
+        FromFileExtension,
+        FromInternalExplorer,
+        Binary
     }
 
 }

@@ -18,7 +18,7 @@ namespace evrenix.mobility.Touch.Services
         /// The progress tuple gives current and max, and the indeterminate flag marks progress with
         /// no known amount.
         /// </summary>
-        void UpdateProgress(string message, (int current, int max, bool indeterminate) progress);
+        void UpdateProgress(string message, (int progress, int progressMax, bool indeterminate) progress);
         void StopProgress();
     }
 }

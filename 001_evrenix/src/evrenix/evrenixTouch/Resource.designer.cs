@@ -12,6 +12,41 @@ namespace evrenix.evrenixTouch
 		{
 			global::Android.Runtime.ResourceIdManager.UpdateIdValues ();
 		}
+
+		public partial class Color
+		{
+			public const int azuraEvrenix = 2131034112;
+			public const int marineEvrenix = 2131034113;
+			public const int placeHolder = 2131034114;
+			public const int white = 2131034115;
+		}
+
+		public partial class Drawable
+		{
+			public const int RedBorderDrawable = 2131165381;
+			public const int bgd_notification = 2131165382;
+			// Read by its number in CustomAutoSuggestBoxRenderer.
+			public const int bordered_editor = 2131165383;
+		}
+
+		public partial class Id
+		{
+			public const int HoursNumberPicker = 2131230720;
+			public const int MinutesNumberPicker = 2131230721;
+			public const int tabIcon = 2131230722;
+			public const int tabLabel = 2131230723;
+		}
+
+		public partial class Layout
+		{
+			public const int TimePickerDialog = 2131492864;
+			public const int customTab = 2131492865;
+		}
+
+		public partial class Mipmap
+		{
+			public const int icon_app_foreground = 2131623936;
+		}
 	}
 }
 #pragma warning restore 1591

@@ -16,7 +16,6 @@ using System;
 using Android.Text.Method;
 using Android.Views;
 using evrenix.evrenixTouch.Tools;
-using Android.Provider;
 
 [assembly: ExportRenderer(typeof(CustomAutoSuggestBox), typeof(CustomAutoSuggestBoxRenderer))]
 namespace evrenix.evrenixTouch.Renderers

@@ -5,12 +5,11 @@ using AndroidX.Core.Content;
 using evrenix.evrenixTouch.Renderers;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Entry), typeof(CustomBorderedEntryRenderer))]
+[assembly: Xamarin.Forms.ExportRenderer(typeof(evrenix.mobility.Touch.CustomControls.CustomBorderedEntry), typeof(CustomBorderedEntryRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
 	/// <summary>
-	/// Every Forms Entry gets the red border drawable as its background, whatever its state,
-	/// because the renderer is exported for the base Entry type.
+	/// Every CustomBorderedEntry gets the red border drawable as its background, whatever its state.
 	/// </summary>
 	public class CustomBorderedEntryRenderer : EntryRenderer
 	{

@@ -14,7 +14,7 @@ using evrenix.mobility.Touch.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(Entry), typeof(CustomDecimalEntryRenderer))]
+[assembly: ExportRenderer(typeof(CustomDecimalEntry), typeof(CustomDecimalEntryRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
     public class CustomDecimalEntryRenderer : EntryRenderer

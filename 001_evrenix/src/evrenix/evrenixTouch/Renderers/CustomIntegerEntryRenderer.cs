@@ -13,7 +13,7 @@ using tools;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(Entry), typeof(CustomIntegerEntryRenderer))]
+[assembly: ExportRenderer(typeof(CustomIntegerEntry), typeof(CustomIntegerEntryRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
     public class CustomIntegerEntryRenderer : EntryRenderer

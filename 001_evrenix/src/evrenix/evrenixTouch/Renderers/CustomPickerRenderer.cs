@@ -14,11 +14,9 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(CustomPicker), typeof(evrenix.evrenixTouch.Renderers.CustomPickerRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
-    /// <summary>
-    /// This file has no ExportRenderer attribute for this renderer.
-    /// </summary>
     public class CustomPickerRenderer : Xamarin.Forms.Platform.Android.AppCompat.PickerRenderer
     {
         public CustomPickerRenderer(Context context) : base(context)

@@ -4,6 +4,7 @@ using Android.Content;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(evrenix.mobility.Touch.CustomControls.CustomTimePicker), typeof(evrenix.evrenixTouch.Renderers.CustomTimePickerRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
     public class CustomTimePickerRenderer : TimePickerRenderer

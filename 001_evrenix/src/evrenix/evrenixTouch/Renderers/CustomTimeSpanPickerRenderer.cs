@@ -12,6 +12,7 @@ using core;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(evrenix.mobility.Touch.CustomControls.CustomTimeSpanPicker), typeof(evrenix.evrenixTouch.Renderers.CustomTimeSpanPickerRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
 	public class CustomTimeSpanPickerRenderer : ViewRenderer<mobility.Touch.CustomControls.CustomTimeSpanPicker, EditText>

@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Content.PM;
 using evrenix.mobility.Touch.Services;
 using Xamarin.Essentials;
-using Java.Util;
 using System.Threading.Tasks;
 using evrenix.mobility.Touch.Cultures;
 using System.Globalization;

@@ -15,7 +15,6 @@ using evrenix.mobility.Touch.Cultures;
 using core;
 using service;
 using tools;
-using AzureNotificationHubClient.Android;
 using Android.Net;
 using AppManagerAccess = core.AppManagerAccess;
 using Application = Android.App.Application;

@@ -1,5 +1,4 @@
 using Android.Content;
-using Android.Gestures;
 using Android.Views;
 using evrenix.mobility.Touch.Core;
 using evrenix.mobility.Touch.Services;
@@ -14,14 +13,10 @@ using Android.Content.Res;
 using evrenix.pelneLio;
 using core;
 using Timer = System.Timers.Timer;
-using Android.Provider;
 using Android.Content.PM;
-using static Android.OS.PowerManager;
 using AndroidX.Core.App;
 using static Xamarin.Essentials.Platform;
-using Java.Util;
 using evrenix.mobility.Touch.Cultures;
-using Permission = Android.Content.PM.Permission;
 
 namespace evrenix.evrenixTouch.Service
 {
