@@ -12,7 +12,6 @@ using System.Runtime;
 
 using engine;
 
-using engine.Connection;
 
 using AndroidX.Core.App;
 using static engine.Sync;

@@ -17,7 +17,7 @@ using Android.Text.Method;
 using Android.Views;
 using evrenix.evrenixTouch.Tools;
 
-[assembly: ExportRenderer(typeof(CustomAutoSuggestBox), typeof(CustomAutoSuggestBoxRenderer))]
+[assembly: ExportRenderer(typeof(CustomAutoSuggestBox), typeof(evrenix.evrenixTouch.Renderers.CustomAutoSuggestBoxRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
     public class CustomAutoSuggestBoxRenderer : AutoSuggestBoxRenderer
