@@ -62,15 +62,23 @@ namespace core
         Tableur,
 
         /// <summary>
-        /// Ouverture du fichier : par l'application la plus proche de son type, par un intent
-        /// propre, d'après son extension, par l'explorateur interne (LauncherAppService), ou en
-        /// binaire (type par défaut de ILauncherAppService.OpenFileAsync)
+        /// Lien (URL), fichier audio, fichier binaire quelconque
+        /// </summary>
+        Url,
+        Audio,
+        Binary,
+
+        /// <summary>
+        /// Comment ouvrir le fichier : par l'application la plus proche de son type, par un
+        /// intent dédié, par son extension ou par l'explorateur interne
         /// </summary>
         FromClosestOfFileType,
         FromCustomIntent,
         FromFileExtension,
         FromInternalExplorer,
-        Binary
+
+        PDF = Pdf,
+        Word = Document
     }
 
 }
