@@ -6,6 +6,7 @@ using data;
 using static engine.Sync;
 using service;
 using System;
+using engine;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -19,6 +20,8 @@ using evrenix.mobility.Touch.ViewForms.Parc;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using DemandeIntervention = dao.DemandeIntervention;
+    using OperationMaintenance = dao.OperationMaintenance;
     using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Static helpers that open, create and drive work orders, keeping the shared factory

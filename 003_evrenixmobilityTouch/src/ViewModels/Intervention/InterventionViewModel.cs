@@ -1,4 +1,5 @@
 using System;
+using engine;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -25,6 +26,7 @@ using dotMorten.Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using Document = dao.Document;
     using Article = dao.Article;
     using LigneDepense = dao.LigneDepense;
     public class InterventionViewModel : evrenix.mobility.Touch.ViewModels.InterventionViewModel

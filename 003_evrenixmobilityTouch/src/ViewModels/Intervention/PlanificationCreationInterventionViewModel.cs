@@ -15,6 +15,7 @@ using Xamarin.Forms;
 
 namespace evrenix.mobility.Touch.ViewModels.Intervention
 {
+    using LigneDepense = dao.LigneDepense;
     /// <summary>
     /// Planning screen for creating a time entry against an existing work order, rather than
     /// replanning through an InterventionViewModel; the base receives null, so its
@@ -182,7 +183,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     }
                     else
                     {
-                        List<Disponibilite> listeDisponibilitesJour = DashBoardFactory.Factory.RecupererDisponibilites(Date.Date, Engine.CurrentUser);
+                        List<Disponibilite> listeDisponibilitesJour = DashBoardFactory.Factory.RecupererDisponibilites(Date.Date, engine.Sync.Engine.CurrentUser);
                         // An empty day only warns; the save still goes ahead.
                         if (listeDisponibilitesJour.Count == 0)
                         {
