@@ -1,5 +1,6 @@
 using core;
 using evrenix.mobility.Touch.Cultures;
+using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using evrenix.mobility.UIKit.Dialogs;
 using dao;
 using data;
@@ -169,7 +170,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
         {
             LivraisonAchatFactory.Factory.Persistent = CurrentBL as DomainObject;
             LivraisonAchatFactory.Factory.LoadDocuments();
-            foreach (var docData in LivraisonAchatFactory.Factory.DocumentsData)
+            foreach (RelDocumentFichier docData in LivraisonAchatFactory.Factory.DocumentsData)
             {
                 // A document not yet synced is read from its local file name. A synced one is read
                 // from the "in_" + unique id + extension file in the update directory.
