@@ -12,7 +12,7 @@ namespace evrenix.mobility.Touch.ViewForms.Pointage
 {
     public partial class ListePointageView : ContentPage, IBasePage
     {
-        private ListePointageView listePointageContentPage;
+        private ContentPage listePointageContentPage;
         private StackLayout content;
         private CustomCleanListView list;
 
