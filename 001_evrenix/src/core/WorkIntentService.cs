@@ -12,10 +12,9 @@ using System.Runtime;
 
 using engine;
 
-using engine.Connection;
 
 using AndroidX.Core.App;
-using engine.Sync;
+using static engine.Sync;
 using ZenriVan;
 
 namespace core

@@ -16,9 +16,8 @@ using System;
 using Android.Text.Method;
 using Android.Views;
 using evrenix.evrenixTouch.Tools;
-using Android.Provider;
 
-[assembly: ExportRenderer(typeof(CustomAutoSuggestBox), typeof(CustomAutoSuggestBoxRenderer))]
+[assembly: ExportRenderer(typeof(CustomAutoSuggestBox), typeof(evrenix.evrenixTouch.Renderers.CustomAutoSuggestBoxRenderer))]
 namespace evrenix.evrenixTouch.Renderers
 {
     public class CustomAutoSuggestBoxRenderer : AutoSuggestBoxRenderer
