@@ -13,6 +13,7 @@ namespace evrenix.mobility.Touch.ViewForms.Article
     {
         public SelectionArticleView()
         {
+            Resources.Add("template-item", CreateArticleItemTemplate());
             InitializeComponent();
         }
 

@@ -8,6 +8,8 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             // Loads the keyed entries from the paired XAML; without it the dictionary stays empty.
             InitializeComponent();
+            // The views built in C# read the family as a plain string: it holds the running platform's value.
+            if (this["FontAwesome"] is Xamarin.Forms.OnPlatform<string> family) this["FontAwesome"] = (string)family;
         }
     }
 }

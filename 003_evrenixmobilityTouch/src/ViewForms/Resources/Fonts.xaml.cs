@@ -17,23 +17,26 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             // Loads the OnPlatform entries declared in Fonts.xaml into this dictionary.
             InitializeComponent();
+            // The views built in C# read these entries as plain sizes and families, so each one
+            // holds the running platform's value.
+            foreach (var key in Keys.ToList())
+            {
+                if (this[key] is OnPlatform<double> size) this[key] = (double)size;
+                else if (this[key] is OnPlatform<string> family) this[key] = (string)family;
+            }
         }
 
         /// <summary>
-        /// Every size getter follows this pattern. The matching double is formatted with ToString
-        /// and parsed back with Double.Parse, both under the current culture. For example, 10 on
-        /// Android comes back as 10.0.
+        /// Every size getter follows this pattern: the running platform's value the dictionary
+        /// holds. For example, 10 on Android.
         /// </summary>
         public static double SmallTextSize
         {
             get
             {
-                // Only the first platform name in each On entry is compared, so an entry listing
-                // several platforms matches only its first one. First throws
-                // InvalidOperationException when no entry matches the running platform. The cast
-                // throws if the key holds anything other than an OnPlatform<double>. The lookup
-                // runs again on every read; nothing is cached.
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("SmallTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                // The cast throws if the key holds anything other than a double. The lookup runs
+                // again on every read; nothing is cached.
+                return (double)App.GetResourceValue("SmallTextSize");
             }
         }
 
@@ -41,7 +44,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("DefaultTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("DefaultTextSize");
             }
         }
 
@@ -49,7 +52,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("MediumTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("MediumTextSize");
             }
         }
 
@@ -59,7 +62,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
             {
                 // This is one of the few sizes that differs by platform: 17 on Android and iOS, 16
                 // on UWP.
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("BelowLargeTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("BelowLargeTextSize");
             }
         }
 
@@ -67,7 +70,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("LargeTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("LargeTextSize");
             }
         }
 
@@ -75,7 +78,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("TextHeaderSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("TextHeaderSize");
             }
         }
 
@@ -83,7 +86,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("ExtraLargeTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("ExtraLargeTextSize");
             }
         }
 
@@ -91,7 +94,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("StrongTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("StrongTextSize");
             }
         }
 
@@ -99,7 +102,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("ButtonTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("ButtonTextSize");
             }
         }
 
@@ -107,7 +110,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("ButtonExtraTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("ButtonExtraTextSize");
             }
         }
 
@@ -115,7 +118,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("FloatingActionButtonTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("FloatingActionButtonTextSize");
             }
         }
 
@@ -123,7 +126,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("FloatingActionButtonDefaultTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("FloatingActionButtonDefaultTextSize");
             }
         }
 
@@ -131,7 +134,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return Double.Parse(((OnPlatform<double>)App.GetResourceValue("FloatingActionButtonSmallTextSize")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString());
+                return (double)App.GetResourceValue("FloatingActionButtonSmallTextSize");
             }
         }
 
@@ -140,9 +143,8 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
             get
             {
                 // Font getters return the platform string unchanged, for example
-                // "FiraSans-Regular.ttf#Fira Sans" on Android. The same matching rules apply, so a
-                // key with no entry for the running platform throws.
-                return ((OnPlatform<string>)App.GetResourceValue("RegularFont")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString();
+                // "FiraSans-Regular.ttf#Fira Sans" on Android.
+                return (string)App.GetResourceValue("RegularFont");
             }
         }
 
@@ -150,7 +152,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return ((OnPlatform<string>)App.GetResourceValue("RegularFontItalic")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString();
+                return (string)App.GetResourceValue("RegularFontItalic");
             }
         }
 
@@ -158,7 +160,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return ((OnPlatform<string>)App.GetResourceValue("SemiBoldFont")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString();
+                return (string)App.GetResourceValue("SemiBoldFont");
             }
         }
 
@@ -166,7 +168,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return ((OnPlatform<string>)App.GetResourceValue("SemiBoldFontItalic")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString();
+                return (string)App.GetResourceValue("SemiBoldFontItalic");
             }
         }
 
@@ -174,7 +176,7 @@ namespace evrenix.mobility.Touch.ViewForms.Resources
         {
             get
             {
-                return ((OnPlatform<string>)App.GetResourceValue("BoldFont")).Platforms.First(x => x.Platform.First() == Device.RuntimePlatform).Value.ToString();
+                return (string)App.GetResourceValue("BoldFont");
             }
         }
     }

@@ -13,14 +13,14 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         private void InitialiserPiece2()
         {
             // Registers the row template under the key "linker"; every style, colour and converter
-            // looked up with this[...] must already be in this dictionary, or the lookup throws
+            // looked up in the application's resources must already be there, or the lookup throws
             // when a row is built.
             this.Add("linker",
                         new DataTemplate(() =>
                         {
                             PancakeView linker = new PancakeView()
                             {
-                                Style = (Style)this["style_list_linker"]
+                                Style = (Style)Application.Current.Resources["style_list_linker"]
                             };
                             Grid.SetColumn(linker, 0);
                             Grid.SetRow(linker, 0);
@@ -42,7 +42,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
                             Frame pv = new Frame()
                             {
-                                Style = (Style)this["style_list_item_frame"],
+                                Style = (Style)Application.Current.Resources["style_list_item_frame"],
                                 HorizontalOptions = LayoutOptions.FillAndExpand
                             };
                             Grid.SetColumn(pv, 1);
@@ -53,7 +53,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
                             SwipeItems sis = new SwipeItems() { Mode = SwipeMode.Reveal };
                             SwipeItemView siv = new SwipeItemView()
                             {
-                                Style = (Style)this["style_swipeViewItem_large"]
+                                Style = (Style)Application.Current.Resources["style_swipeViewItem_large"]
                             };
                             // The row's own binding context is the line, so the delete command is
                             // looked up on the enclosing ListView's context, and the line itself
@@ -63,7 +63,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
                             SwipeView svw = new SwipeView();
 
-                            FlexLayout fl = new FlexLayout() { Style = (Style)this["style_swipeViewItem_FlexLayout"], BackgroundColor = (Color)this["Candy2"] };
+                            FlexLayout fl = new FlexLayout() { Style = (Style)Application.Current.Resources["style_swipeViewItem_FlexLayout"], BackgroundColor = (Color)Application.Current.Resources["Candy2"] };
                             // The trigger compares ReadOnly against the string "True", relying on
                             // the binding's value being converted for comparison; it only dims the
                             // action's colour, and the delete command stays bound either way.
@@ -79,9 +79,9 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
                             Label l = new Label()
                             {
-                                Style = (Style)this["fa-trash-o"],
+                                Style = (Style)Application.Current.Resources["fa-trash-o"],
                                 TextColor = Color.White,
-                                FontSize = (double)this["fa-small"] 
+                                FontSize = (double)Application.Current.Resources["fa-small"] 
                             };
                             // Halving the icon's opacity pairs with the grey background so a
                             // read-only line's action looks disabled.
@@ -104,9 +104,9 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
                             CustomTappedStackLayout cs = new CustomTappedStackLayout()
                             {
-                                Style = (Style)this["style_list_item_stackLayout"],
-                                BackgroundColor = (Color)this["GrisMoyen5"],
-                                TappedBackgroundColor = (Color)this["GrisMoyen6"]
+                                Style = (Style)Application.Current.Resources["style_list_item_stackLayout"],
+                                BackgroundColor = (Color)Application.Current.Resources["GrisMoyen5"],
+                                TappedBackgroundColor = (Color)Application.Current.Resources["GrisMoyen6"]
                             };
                             // As with delete, the open command lives on the ListView's context;
                             // here the parameter is the line's Persistent value rather than the
@@ -117,22 +117,22 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
                             Grid gr2 = new Grid()
                             {
-                                Style = (Style)this["style_list_item_grid"],
+                                Style = (Style)Application.Current.Resources["style_list_item_grid"],
                                 ColumnDefinitions = new ColumnDefinitionCollection() { new ColumnDefinition() { Width = GridLength.Star } },
                                 RowDefinitions = new RowDefinitionCollection() { new RowDefinition() { Height = 40 } }
                             };
 
                             Label l2 = new Label()
                             {
-                                FontFamily = (string)this["SemiBoldFont"],
-                                FontSize = (double)this["MediumTextSize"],
+                                FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
+                                FontSize = (double)Application.Current.Resources["MediumTextSize"],
                                 TextColor = Color.White,
                                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                                 VerticalOptions = LayoutOptions.CenterAndExpand
                             };
                             // The converter capitalises only the first letter of the label for
                             // display; the bound value is left as is.
-                            l2.SetBinding(Label.TextProperty, new Binding("Libelle", converter: (Xamarin.Forms.IValueConverter)this["UpperFirstCharConverter"]));
+                            l2.SetBinding(Label.TextProperty, new Binding("Libelle", converter: (Xamarin.Forms.IValueConverter)Application.Current.Resources["UpperFirstCharConverter"]));
 
                             gr2.Children.Add(l2);
                             cs.Children.Add(gr2);
