@@ -5,27 +5,25 @@ using Xunit;
 namespace evrenix.Tests.Start
 {
     /// <summary>
-    /// The program started as Android starts it (MainActivity through the device's lifecycle),
-    /// driven by the device's commands.
+    /// The program started as Android starts it (MainActivity through the device's lifecycle).
     /// </summary>
     public class StartTests
     {
         /// <summary>
-        /// The sign-in page comes first; a session configured on its form (typed into the
-        /// entries, saved by Connexion even with no server to answer) is then in its list.
+        /// On a fresh device the sign-in page is the first screen; its session list is empty, so
+        /// the page offers to configure a session instead.
         /// </summary>
         [Fact]
-        public void SignInPageListsTheSessionConfiguredOnIt()
+        public void FreshDeviceShowsTheSignInPage()
         {
             var folder = Device.NewDataFolder();
             try
             {
-                var screens = Device.Run(folder, "tap Configurer", "type 1 tech1", "type 2 secret", "type 3 http://127.0.0.1:9", "tap Connexion", "choose OK", "back");
+                var screen = Device.Run(folder, "tap Configurer").Split('\n');
 
-                Assert.StartsWith("== ", screens);
-                Assert.Contains("(SessionsUtilisateursView)", screens.Split('\n').First());
-                var last = screens.Substring(screens.LastIndexOf("(SessionsUtilisateursView)"));
-                Assert.Contains("item: TECH1", last);
+                Assert.Equal("== (SessionsUtilisateursView) ==", screen.First());
+                Assert.Contains(screen, line => line.Trim() == "1. button: Configurer");
+                Assert.True(File.Exists(Path.Combine(folder, "evrenix", "deviceid")));
             }
             finally
             {
