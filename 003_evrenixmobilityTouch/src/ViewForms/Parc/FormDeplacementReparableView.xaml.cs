@@ -1,5 +1,6 @@
 using evrenix.mobility.Touch.ViewModels.Parc;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Parc
@@ -15,6 +16,7 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
         public FormDeplacementReparableView()
         {
             InitializeComponent();
+            ((IDataTemplate)Resources["template-item"]).LoadTemplate = CreateReparableCell;
         }
 
         protected override void OnBindingContextChanged()
