@@ -20,6 +20,13 @@ namespace evrenix.mobility.Touch.ViewForms.Login
             BindingContext = vm;
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // The session list and the sign-in form are read again each time the page shows.
+            (BindingContext as LoginViewModel)?.RefreshPageCommand.Execute(null);
+        }
+
         private object LoadDataTemplate()
         {
             return new bdx { parentValues = new object[] { this } }.LoadDataTemplate();
