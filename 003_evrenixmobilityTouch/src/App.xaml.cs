@@ -90,13 +90,6 @@ namespace evrenix.mobility.Touch
             Resources.MergedDictionaries.Add(new ViewForms.Resources.StylesTouchDI());
             Resources.MergedDictionaries.Add(new ViewForms.Templates.TemplatesSelector());
 
-            // Sizes and fonts stand as OnPlatform values, which an Android build makes plain
-            // values; the pages built in code cast them to double or string, so they are read
-            // once here for this platform.
-            foreach (ResourceDictionary dictionary in Resources.MergedDictionaries)
-                foreach (string key in dictionary.Keys.ToList())
-                    if (dictionary[key]?.GetType() is Type type && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(OnPlatform<>))
-                        dictionary[key] = type.GetMethod("op_Implicit").Invoke(null, new[] { dictionary[key] });
 
             // View models reach the navigation through DependencyService.
             DependencyService.Register<INavigationService, NavigationService>();
