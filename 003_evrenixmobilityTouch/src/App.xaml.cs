@@ -90,7 +90,6 @@ namespace evrenix.mobility.Touch
             Resources.MergedDictionaries.Add(new ViewForms.Resources.StylesTouchDI());
             Resources.MergedDictionaries.Add(new ViewForms.Templates.TemplatesSelector());
 
-
             // View models reach the navigation through DependencyService.
             DependencyService.Register<INavigationService, NavigationService>();
 
