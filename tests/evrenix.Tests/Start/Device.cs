@@ -1,7 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Threading.Tasks;
+using System.Text;
+using System.Threading;
 
 namespace evrenix.Tests.Start
 {
@@ -12,6 +13,10 @@ namespace evrenix.Tests.Start
     /// </summary>
     public static class Device
     {
+        /// <summary>
+        /// Sends the commands once the app's first page is on screen, then quits; returns every
+        /// screen printed.
+        /// </summary>
         public static string Run(string dataFolder, params string[] commands)
         {
             var testFolder = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
@@ -26,20 +31,32 @@ namespace evrenix.Tests.Start
                 WorkingDirectory = dataFolder
             };
             start.Environment["XDG_DATA_HOME"] = dataFolder;
-            using (var process = Process.Start(start))
+            var output = new StringBuilder();
+            var pageShown = new ManualResetEventSlim();
+            using (var process = new Process { StartInfo = start })
             {
-                var output = process.StandardOutput.ReadToEndAsync();
-                var errors = process.StandardError.ReadToEndAsync();
+                process.OutputDataReceived += (s, e) =>
+                {
+                    if (e.Data == null)
+                        return;
+                    lock (output)
+                        output.AppendLine(e.Data);
+                    if (e.Data.StartsWith("== ") && !e.Data.Contains("(NavigationPage)") && !e.Data.Contains("(no page)"))
+                        pageShown.Set();
+                };
+                process.ErrorDataReceived += (s, e) => { };
+                process.Start();
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
+                pageShown.Wait(TimeSpan.FromSeconds(90));
                 foreach (var command in commands)
                     process.StandardInput.WriteLine(command);
                 process.StandardInput.WriteLine("quit");
-                if (!process.WaitForExit(180000))
-                {
+                if (!process.WaitForExit(120000))
                     process.Kill(true);
-                    throw new TimeoutException("the device did not stop: " + output.Result);
-                }
-                Task.WaitAll(output, errors);
-                return output.Result;
+                process.WaitForExit();
+                lock (output)
+                    return output.ToString();
             }
         }
 

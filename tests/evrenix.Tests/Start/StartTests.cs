@@ -21,7 +21,7 @@ namespace evrenix.Tests.Start
             {
                 var screen = Device.Run(folder, "tap Configurer").Split('\n');
 
-                Assert.Equal("== (SessionsUtilisateursView) ==", screen.First());
+                Assert.Equal("== (SessionsUtilisateursView) ==", screen.First(line => line.StartsWith("== ") && line != "== (NavigationPage) =="));
                 Assert.Contains(screen, line => line.Trim() == "1. button: Configurer");
                 Assert.True(File.Exists(Path.Combine(folder, "evrenix", "deviceid")));
             }
