@@ -15,7 +15,7 @@ namespace evrenix.Tests.Start
     {
         /// <summary>
         /// Sends the commands once the app's first page is on screen, then quits; returns every
-        /// screen printed.
+        /// screen printed. "wait TEXT" is not sent: it waits (up to 90 s) until TEXT is printed.
         /// </summary>
         public static string Run(string dataFolder, params string[] commands)
         {
@@ -50,7 +50,16 @@ namespace evrenix.Tests.Start
                 process.BeginErrorReadLine();
                 pageShown.Wait(TimeSpan.FromSeconds(90));
                 foreach (var command in commands)
+                {
+                    if (command.StartsWith("wait "))
+                    {
+                        var until = DateTime.UtcNow.AddSeconds(90);
+                        while (DateTime.UtcNow < until && !Printed(output, command.Substring(5)))
+                            Thread.Sleep(200);
+                        continue;
+                    }
                     process.StandardInput.WriteLine(command);
+                }
                 process.StandardInput.WriteLine("quit");
                 if (!process.WaitForExit(120000))
                     process.Kill(true);
@@ -58,6 +67,12 @@ namespace evrenix.Tests.Start
                 lock (output)
                     return output.ToString();
             }
+        }
+
+        static bool Printed(StringBuilder output, string text)
+        {
+            lock (output)
+                return output.ToString().Contains(text);
         }
 
         public static string NewDataFolder()
