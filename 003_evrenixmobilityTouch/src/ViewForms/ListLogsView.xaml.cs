@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using evrenix.mobility.Touch.ViewModels.Journal;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -9,6 +11,14 @@ namespace evrenix.mobility.Touch.ViewForms
         public ListLogsView()
         {
             InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // LoadLogs reads the log file off the UI thread and hands the list back on it.
+            if (BindingContext is ListLogsViewModel vm)
+                Task.Run(() => vm.LoadLogs());
         }
 
         public void ApplyOnAppearing()
