@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using IOFile = System.IO.File;
 using IODirectory = System.IO.Directory;
 using IOPath = System.IO.Path;
@@ -64,14 +63,7 @@ namespace tools
         /// </summary>
         public static string ToSearchString(string texte)
         {
-            if (string.IsNullOrEmpty(texte)) return string.Empty;
-            string decompose = texte.Normalize(NormalizationForm.FormD);
-            var sb = new StringBuilder(decompose.Length);
-            foreach (char c in decompose)
-            {
-                if (CharUnicodeInfo.GetUnicodeCategory(c) != UnicodeCategory.NonSpacingMark) sb.Append(c);
-            }
-            return sb.ToString().Normalize(NormalizationForm.FormC).ToUpperInvariant();
+            return data.DataContracts.ToSearchString(texte);
         }
 
         /// <summary>
