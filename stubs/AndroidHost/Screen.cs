@@ -275,6 +275,9 @@ namespace AndroidHost
                         lock (gate) popups.Remove(top);
                         top.Cancel();
                     }
+                    // An open flyout's drawer closes first, as Android's flyout renderer does.
+                    else if (CurrentPage(out var shownChain) != null && shownChain.OfType<FlyoutPage>().LastOrDefault(f => f.IsPresented) is FlyoutPage open)
+                        open.IsPresented = false;
                     else
                         activity.OnBackPressed();
                     return null;
@@ -369,11 +372,17 @@ namespace AndroidHost
                     Render(p);
                     p.SendAppearing();
                 }
+                // What the pages just shown change on appearing is printed again once done.
+                if (chain.Except(appeared).Any())
+                    Looper.MainLooper.Post(() => Show(false, false));
                 appeared = chain;
                 text.AppendLine("== " + (string.IsNullOrEmpty(page.Title) ? "" : page.Title + " ") + "(" + page.GetType().Name + ")" + (page.IsBusy ? " [busy]" : "") + " ==");
                 foreach (var p in chain.OfType<TabbedPage>())
                     foreach (var child in p.Children)
                         list.Add(new Item { Kind = child == p.CurrentPage ? "tab*" : "tab", Text = child.Title, Element = child, Tap = () => p.CurrentPage = child });
+                // A flyout's menu opens from the drawer toggle in the action bar, as on Android.
+                foreach (var p in chain.OfType<FlyoutPage>().Where(f => !f.IsPresented && f.IsGestureEnabled))
+                    list.Add(new Item { Kind = "menu", Text = p.Flyout.Title, Element = p.Flyout, Tap = () => p.IsPresented = true });
                 foreach (var p in chain)
                     foreach (var toolbarItem in p.ToolbarItems)
                         list.Add(new Item { Kind = "toolbar", Text = toolbarItem.Text ?? (toolbarItem.IconImageSource as FileImageSource)?.File, Element = toolbarItem, Tap = () => ((IMenuItemController)toolbarItem).Activate() });
