@@ -12,6 +12,18 @@ namespace evrenix.mobility.Touch.ViewForms
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class JournalView : ContentPage, IBasePage
     {
+        public JournalView()
+        {
+            InitializeComponent();
+            BindableLayout.SetItemTemplate(listeFichiers, new DataTemplate(LoadDataTemplate));
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            (BindingContext as ViewModels.Journal.JournalViewModel)?.RefreshPageCommand.Execute(null);
+        }
+
         /// <summary>
         /// Builds the per-entry cell in code: a colour marker above a row holding the
         /// subtitle/title/date label and the italic description. Returned as object so it can be
