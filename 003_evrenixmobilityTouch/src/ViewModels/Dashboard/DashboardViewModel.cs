@@ -123,14 +123,15 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
 
             AppManagerAccess.Manager.BackgroundWork(() =>
             {
-                LoadRecapitulatif();
-                LoadAstreintes();
-
-                // First start: the reference data is pulled once when none is stored.
+                // First start: the reference data is pulled once when none is stored, before the
+                // summary is read from it.
                 if (!engine.Sync.Engine.Running && EvrenixServices.CanConnect && !DataManager.Offline.Has(nameof(CodeLibelle)))
                 {
                     engine.Sync.Engine.SyncAll(true);
                 }
+
+                LoadRecapitulatif();
+                LoadAstreintes();
             }, null);
 
             return base.Init();
