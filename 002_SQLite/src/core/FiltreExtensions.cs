@@ -119,7 +119,7 @@ namespace core
             Type t = SQLite.SQLiteToolbox.Instance.GenerateSQLiteModelType(table.StartsWith("SQLiteModel") ? table.Substring("SQLiteModel".Length) : table);
             var colonnes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
             if (t == null) return colonnes;
-            foreach (PropertyInfo p in t.GetRuntimeProperties().Where(p => p.CanRead && p.CanWrite))
+            foreach (PropertyInfo p in t.GetRuntimeProperties().Where(p => p.CanRead && p.CanWrite && p.GetCustomAttribute<SQLite.IgnoreAttribute>() == null))
                 colonnes[p.Name] = p.PropertyType;
             return colonnes;
         }
