@@ -244,7 +244,7 @@ namespace BinarySyncServer
                 case null:
                     return false;
                 case string s:
-                    return MatchesText(s, term, strict) || (s.Contains('#') && MatchesText(s.Substring(s.LastIndexOf('#') + 1), term, strict));
+                    return MatchesText(s, term, strict) || (s.Contains('#') && MatchesText(s.Substring(s.IndexOf('#') + 1), term, strict));
                 case bool b:
                     return TryBool(term, out bool tb) && tb == b;
                 case DateTime d:

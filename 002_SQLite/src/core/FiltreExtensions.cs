@@ -13,7 +13,9 @@ namespace core
     /// Evaluates a Filtre on the local data, either as a predicate on models or as a SQLite query.
     /// Value syntax, as the callers write it: several values separated by "|" (any of them), "()"
     /// for an empty value, a trailing "!" for an exact value, "%" or "*" as wildcards, otherwise
-    /// the text is a prefix (numbers, booleans and dates compare exactly). InfValue and SupValue
+    /// the text is a prefix (numbers and booleans compare exactly, a date means from that date
+    /// on). A text term also matches the code of a code-list reference, stored "CLASSE#CODE"
+    /// (CodeLibelleHelper): the part after the first "#". InfValue and SupValue
     /// are inclusive bounds; Reverse negates the attribute. A "Quand"/"Qui" attribute reads the
     /// column CodeStatut_Quand / CodeStatut_Qui. "${Utilisateur}" stands for the signed-in user.
     /// Joins keep the objects linked to at least one object of the joined filter: through this
@@ -91,12 +93,21 @@ namespace core
         {
             if (terme == "()")
                 return "(" + colonne + " IS NULL OR " + colonne + " = '')";
+            if (EstTexte(type))
+                return "(" + ConditionValeur(colonne, type, terme) + " OR " + ConditionValeur("substr(" + colonne + ", instr(" + colonne + ", '#') + 1)", type, terme) + ")";
+            return ConditionValeur(colonne, type, terme);
+        }
+
+        private static string ConditionValeur(string colonne, Type type, string terme)
+        {
             if (terme.EndsWith("!"))
                 return colonne + " = " + Parametre(ValeurSql(terme.Substring(0, terme.Length - 1), type));
             if (terme.Contains("%") || terme.Contains("*"))
                 return colonne + " LIKE " + Parametre(terme.Replace('*', '%'));
             if (EstTexte(type))
                 return colonne + " LIKE " + Parametre(EchapperLike(terme) + "%") + " ESCAPE '\\'";
+            if (type == typeof(DateTime) || type == typeof(DateTime?))
+                return colonne + " >= " + Parametre(terme);
             return colonne + " = " + Parametre(ValeurSql(terme, type));
         }
 
@@ -232,6 +243,7 @@ namespace core
             if (terme.EndsWith("!")) return Egal(valeur, terme.Substring(0, terme.Length - 1));
             if (terme.Contains("%") || terme.Contains("*")) return Like(Texte(valeur), terme);
             if (valeur is string s) return s.StartsWith(terme, StringComparison.OrdinalIgnoreCase);
+            if (valeur is DateTime) return Comparer(valeur, terme) >= 0;
             return valeur != null && Egal(valeur, terme);
         }
 
@@ -273,7 +285,7 @@ namespace core
                         PropertyInfo p = Propriete(m.GetType(), nom);
                         if (p == null) return true;
                         object valeur = p.GetValue(m);
-                        bool ok = (termes == null || termes.Any(t => VerifieTerme(valeur, t)))
+                        bool ok = (termes == null || termes.Any(t => VerifieTerme(valeur, t) || (t != "()" && valeur is string s && VerifieTerme(s.Substring(s.IndexOf('#') + 1), t))))
                             && (inf == null || (valeur != null && Comparer(valeur, inf) >= 0))
                             && (sup == null || (valeur != null && Comparer(valeur, sup) <= 0));
                         return reverse ? !ok : ok;

@@ -111,7 +111,7 @@ namespace evrenix.mobility.Touch.ViewModels
             {
                 List<dao.LigneDepense> pointages = DashBoardFactory.Factory.RecupererPointages(jour);
                 List<AgendaGroup> groups = pointages
-                    .Where(p => !p.ToDelete)
+                    .Where(p => !p.ToDelete && p.DateAchatVente.Date == jour)
                     .Select(p => new AgendaDataViewModel { Model = new InterventionModel(p), FeuilleTemps = false })
                     .GroupBy(d => d.Model.GroupPosition)
                     .OrderBy(g => g.Key)
