@@ -159,7 +159,7 @@ namespace evrenix.mobility.Touch
             if (session == null) return null;
 
             var url = session.Url ?? "";
-            var s = Math.Abs(url.GetHashCode()).ToString() + "|" + session.User;
+            var s = EvrenixUtils.HashCode(url) + "|" + session.User;
 
             var md5 = System.Security.Cryptography.MD5.Create();
             var bytes = md5.ComputeHash(Encoding.Default.GetBytes(s));

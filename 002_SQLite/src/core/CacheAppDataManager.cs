@@ -238,7 +238,7 @@ namespace core
                 string url = session?.Url ?? "";
                 // The folder name comes from url hash and user run through MD5 into a Guid;
                 // ClearDataSession must derive it the same way or it will miss the folders.
-                string key = Math.Abs(url.GetHashCode()) + "|" + session.User;
+                string key = EvrenixUtils.HashCode(url) + "|" + session.User;
                 var md5 = System.Security.Cryptography.MD5.Create();
                 var hash = md5.ComputeHash(System.Text.Encoding.Default.GetBytes(key));
                 var uuid = new System.Guid(hash).ToString().ToUpper();
@@ -258,7 +258,7 @@ namespace core
             if (session == null) return;
 
             string url = session?.Url ?? "";
-            string key = Math.Abs(url.GetHashCode()) + "|" + session.User;
+            string key = EvrenixUtils.HashCode(url) + "|" + session.User;
             var md5 = System.Security.Cryptography.MD5.Create();
             var hash = md5.ComputeHash(System.Text.Encoding.Default.GetBytes(key));
             var uuid = new System.Guid(hash).ToString().ToUpper();
