@@ -55,7 +55,7 @@ namespace dao
                         // name such as "historiqueCOMPTEUR_42_".
                         filtreReleves = new Filtre("HistoriqueCompteurMesure", "historiqueCOMPTEUR_" + Persistent.Id + "_" + ParcFactory.Factory.Entity?.Id);
                         filtreReleves.AddFiltreAttribute("ProprieteDesc", null, Persistent.Id + "!");
-                        filtreReleves.AddFiltreAttribute("ElementParc", null, ParcFactory.Factory.Entity?.Id + "!", false);
+                        filtreReleves.AddFiltreAttribute("ElementParc", null, ParcFactory.Factory.Entity?.Id + "!", null, false);
                     }
                     Filtre f = filtreReleves;
                     f.AddFiltreAttribute("DateHeure", SortOrder.Down);
@@ -86,7 +86,7 @@ namespace dao
                     else
                     {
                         filtreHistorique.AddFiltreAttribute("ProprieteDesc", null, Persistent.Id + "!");
-                        filtreHistorique.AddFiltreAttribute("ElementParc", null, ParcFactory.Factory.Entity?.Id + "!", false);
+                        filtreHistorique.AddFiltreAttribute("ElementParc", null, ParcFactory.Factory.Entity?.Id + "!", null, false);
                     }
                 }
                 return filtreHistorique;
