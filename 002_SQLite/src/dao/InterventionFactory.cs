@@ -2441,7 +2441,7 @@ namespace dao
             }
 
             // Personnalisation permettant l'affichage du pop-up CR pour le status Abandonné lors d'une intervention. On gère directement pour l'avoir obligatoire, mais pas en liste déroulante.
-            if (ConfigurationManagerAccess.Manager.GetPersonnalisation("option.intervention.CRObligatoireStatutAbandonne").ToLower() == "true")
+            if (ConfigurationManagerAccess.Manager.GetPersonnalisation("option.intervention.CRObligatoireStatutAbandonne")?.ToLower() == "true")
                 if (statut == Referentiel.Statuts.Intervention.CodeAbandonnee)
                     return true;
 

@@ -361,7 +361,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 // check but has no effect. The type matched against Parametre.TypesArret is the
                 // sub-type when there is one, otherwise the maintenance type, and the rule fires
                 // only when DureeArret is 0.
-                if (ConfigurationManagerAccess.Manager.GetPersonnalisation("option.intervention.dureeArretObligatoire").ToLower() != "non")
+                if (ConfigurationManagerAccess.Manager.GetPersonnalisation("option.intervention.dureeArretObligatoire")?.ToLower() != "non")
                 {
                     if (parametre != null && Entity.TypeMaintenanceId != null
                                           && (parametre?.TypesArret?.Contains(Entity.SousTypeMaintenance != null
@@ -369,14 +369,14 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                                               : Entity.TypeMaintenanceId) ?? false)
                                           && Entity.DureeArret == 0)
                     {
-                        if (ConfigurationManagerAccess.Manager.GetPersonnalisation("option.intervention.dureeArretObligatoire").ToLower() == "toujours")
+                        if (ConfigurationManagerAccess.Manager.GetPersonnalisation("option.intervention.dureeArretObligatoire")?.ToLower() == "toujours")
                         {
                             Toast.Show(Toast.EBadge.Error, Trad.duree_arret_obligatoire.UpperFirstChar());
                             return false;
                         }
                         else
                         {
-                            if (ConfigurationManagerAccess.Manager.GetPersonnalisation("option.intervention.dureeArretObligatoire").ToLower() == "avertissement")
+                            if (ConfigurationManagerAccess.Manager.GetPersonnalisation("option.intervention.dureeArretObligatoire")?.ToLower() == "avertissement")
                             {
                                 Toast.Show(Toast.EBadge.Warning, Trad.duree_arret_conseillee.UpperFirstChar());
                             }
