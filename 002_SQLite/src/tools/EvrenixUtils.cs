@@ -115,10 +115,12 @@ namespace tools
         }
 
         /// <summary>
-        /// A duration as hours and minutes, for example 1h05 or 26h00.
+        /// A duration as hours and minutes, for example 1h05 or 26h00; nothing for TimeSpan.MinValue,
+        /// the duration pickers' "not set yet".
         /// </summary>
         public static string DurationToString(this TimeSpan duree)
         {
+            if (duree == TimeSpan.MinValue) return string.Empty;
             string signe = duree < TimeSpan.Zero ? "-" : string.Empty;
             duree = duree.Duration();
             return signe + ((int)duree.TotalHours).ToString(CultureInfo.InvariantCulture) + "h" + duree.Minutes.ToString("00", CultureInfo.InvariantCulture);
