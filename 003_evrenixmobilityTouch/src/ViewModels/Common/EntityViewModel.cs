@@ -7,8 +7,9 @@ using core;
 namespace evrenix.mobility.Touch.ViewModels.Common
 {
     /// <summary>
-    /// View model of one stored object: Init keeps the object as Entity and copies its fields into
-    /// the view model (BindToView); BindToEntity copies them back before a save.
+    /// View model of one stored object: Init keeps the object as Entity; Load copies its fields
+    /// into the view model (BindToView), once the subclass has loaded what they read (its Init
+    /// calls Load or BindToView itself); BindToEntity copies them back before a save.
     /// </summary>
     public abstract class EntityViewModel<T> : ViewModelBase where T : class
     {
@@ -23,8 +24,13 @@ namespace evrenix.mobility.Touch.ViewModels.Common
         public virtual Task Init(T dao)
         {
             Entity = dao;
-            BindToView();
             return Task.FromResult(true);
+        }
+
+        public override Task Load(bool reload = false)
+        {
+            BindToView();
+            return base.Load(reload);
         }
 
         public virtual void BindToView()
