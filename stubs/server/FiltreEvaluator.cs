@@ -1,6 +1,6 @@
 // Stands in for the back-end's query engine: answers a Filtre, as the client sends it in JSON, by
 // evaluating it on the stored models (shape type, attributes with Value/InfValue/SupValue/Reverse
-// and sorting, joins, Select, NumRow and the ${Utilisateur}, ${Site}, ${Site.X} placeholders).
+// and sorting, joins, Select, NumRow or RowNum and the ${Utilisateur}, ${Site}, ${Site.X} placeholders).
 //
 // Value syntax, as the client writes it: terms joined by '|' are alternatives; a term ending in
 // '!' must match exactly, otherwise it matches the start of the value; '%' is a wildcard; "()"
@@ -61,6 +61,12 @@ namespace BinarySyncServer
             {
                 var a = p.Value as JObject;
                 if (a == null) continue;
+                // RowNum names no field: its SupValue is the number of rows kept after sorting.
+                if (p.Name == "RowNum")
+                {
+                    if (int.TryParse((string)a["SupValue"], out int rows)) r.NumRow = rows;
+                    continue;
+                }
                 r.Criteres.Add(new Critere
                 {
                     Nom = (string)a["PropertyName"] ?? p.Name,
@@ -192,8 +198,14 @@ namespace BinarySyncServer
         {
             string nom = c.Nom;
             if ((nom == "Quand" || nom == "Qui") && !string.IsNullOrEmpty(c.CodeStatut)) nom = c.CodeStatut + "_" + nom;
+            if (Champs.TryGetValue(type.Name.Substring("Model".Length) + "." + nom, out string champ))
+            {
+                if (champ == null) return null;
+                nom = champ;
+            }
             var prop = Property(type, nom);
-            if (prop == null)
+            Func<ModelBase, object> get = prop != null ? prop.GetValue : Calcule(type, nom);
+            if (get == null)
             {
                 // A condition on a property the model doesn't have: no stored model meets it.
                 if (string.IsNullOrEmpty(c.Value) && string.IsNullOrEmpty(c.InfValue) && string.IsNullOrEmpty(c.SupValue)) return null;
@@ -205,12 +217,35 @@ namespace BinarySyncServer
             string[] terms = string.IsNullOrEmpty(value) ? null : value.Split('|');
             return m =>
             {
-                object v = prop.GetValue(m);
+                object v = get(m);
                 bool ok = (terms == null || terms.Any(t => Matches(v, t)))
                           && (string.IsNullOrEmpty(inf) || Compare(v, inf) >= 0)
                           && (string.IsNullOrEmpty(sup) || AtMost(v, sup));
                 return c.Reverse ? !ok : ok;
             };
+        }
+
+        /// <summary>
+        /// Attributes the app names otherwise than the models hold them: the price catalogue's
+        /// ImputationEtablissement is the site a price is for (ClientId; supplier prices have a
+        /// FournisseurId instead); a Ressource holds no site (null), so a condition on one keeps
+        /// them all, as the device's own store does with a column its table lacks.
+        /// </summary>
+        static readonly Dictionary<string, string> Champs = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "RelArticleEtablissement.ImputationEtablissement", "ClientId" },
+            { "Ressource.Etablissement", null },
+        };
+
+        /// <summary>
+        /// Attributes the back-end computes from the stored models: a quote is current
+        /// (DevisCourant) when no stored quote of its number (Code) has a higher index.
+        /// </summary>
+        Func<ModelBase, object> Calcule(Type type, string nom)
+        {
+            if (type != typeof(ModelDevis) || !nom.Equals("DevisCourant", StringComparison.OrdinalIgnoreCase)) return null;
+            var indices = _store.All("Devis").OfType<ModelDevis>().GroupBy(d => d.Code ?? d.Id).ToDictionary(g => g.Key, g => g.Max(d => d.Indice));
+            return m => ((ModelDevis)m).Indice >= indices[((ModelDevis)m).Code ?? m.Id];
         }
 
         static readonly Regex Placeholder = new Regex(@"\$\{(\w+)(?:\.(\w+))?\}");
