@@ -69,6 +69,11 @@ namespace BinarySyncServer
                 var list = (System.Collections.IEnumerable)JsonConvert.DeserializeObject(File.ReadAllText(file), listType, DiskSettings);
                 _models[shape] = list?.Cast<ModelBase>().ToList() ?? new List<ModelBase>();
             }
+            // A joined model (LigneDepense's SousLigneDepenseDB) is the stored one, so its changes
+            // show wherever it is joined.
+            foreach (var model in _models.Values.SelectMany(l => l))
+                foreach (var p in model.GetType().GetProperties().Where(p => p.GetCustomAttribute<ModelDescAttribute>()?.Joined == true))
+                    if (p.GetValue(model) is ModelBase lie) p.SetValue(model, Find(p.GetCustomAttribute<ModelDescAttribute>().ShapeType, lie.Id) ?? lie);
         }
 
         /// <summary>
@@ -171,14 +176,14 @@ namespace BinarySyncServer
 
         /// <summary>
         /// The summary filters, read from recapitulatif.json into ZenriVan's Filtre (Id, Libelle,
-        /// ShapeType, Name and Attributes as the client builds them).
+        /// ShapeType, Name, Categorie and Attributes as the client builds them).
         /// </summary>
         public List<Filtre> FiltresRecapitulatif()
         {
             var res = new List<Filtre>();
             foreach (JObject o in Recapitulatif.OfType<JObject>())
             {
-                var f = new Filtre((string)o["ShapeType"]) { Id = (string)o["Id"], Libelle = (string)o["Libelle"], Name = (string)o["Name"], Recapitulatif = true };
+                var f = new Filtre((string)o["ShapeType"]) { Id = (string)o["Id"], Libelle = (string)o["Libelle"], Name = (string)o["Name"], Categorie = (string)o["Categorie"], Recapitulatif = true };
                 foreach (var p in (o["Attributes"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
                 {
                     var a = p.Value as JObject;

@@ -1,9 +1,13 @@
 // Stands in for the back-end's object update: writes the ModifiedProperties of a
 // ModificationState (property name -> value as text) onto a stored model, converting each value
 // to the property's type. A name without its own property may be a reference whose property ends
-// in "Id" (ImputationPersonne -> ImputationPersonneId).
+// in "Id" (ImputationPersonne -> ImputationPersonneId), or an id sent for a joined model that the
+// model holds whole (SousLigneDepenseId -> SousLigneDepenseDB, the stored SousLigneDepense). A
+// local id of an object created earlier in the same batch is read as its new server id.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using data;
 using Newtonsoft.Json.Linq;
@@ -12,22 +16,40 @@ namespace BinarySyncServer
 {
     public static class ModelProperties
     {
-        public static void Apply(ModelBase model, JObject properties)
+        public static void Apply(ModelBase model, JObject properties, DataStore store, IDictionary<string, string> nouveauxIds)
         {
             if (properties == null) return;
             foreach (var p in properties.Properties())
             {
                 if (p.Name == "Id" || p.Name == "UniqueId") continue;
                 PropertyInfo prop = FiltreEvaluator.Property(model.GetType(), p.Name);
+                string text = p.Value.Type == JTokenType.Null ? null : p.Value.Type == JTokenType.String ? (string)p.Value : p.Value.ToString();
+                if (text != null && nouveauxIds.TryGetValue(text, out string nouvelId)) text = nouvelId;
+                PropertyInfo joint = prop == null && p.Name.EndsWith("Id") ? Joint(model.GetType(), p.Name.Substring(0, p.Name.Length - 2)) : null;
+                if (joint != null)
+                {
+                    ModelBase lie = string.IsNullOrEmpty(text) ? null : store.Find(joint.GetCustomAttribute<ModelDescAttribute>().ShapeType, text);
+                    if (lie != null || string.IsNullOrEmpty(text)) joint.SetValue(model, lie);
+                    else Console.WriteLine($"{model.GetType().Name}.{joint.Name}: {text} introuvable, ignoré");
+                    continue;
+                }
                 if (prop == null || !prop.CanWrite)
                 {
                     Console.WriteLine($"{model.GetType().Name}: propriété inconnue {p.Name}, ignorée");
                     continue;
                 }
-                string text = p.Value.Type == JTokenType.Null ? null : p.Value.Type == JTokenType.String ? (string)p.Value : p.Value.ToString();
                 if (TryConvert(text, prop.PropertyType, out object value)) prop.SetValue(model, value);
                 else Console.WriteLine($"{model.GetType().Name}.{prop.Name}: valeur '{text}' illisible, ignorée");
             }
+        }
+
+        /// <summary>
+        /// The joined model property ("SousLigneDepenseDB") that the model declares for a
+        /// reference name ("SousLigneDepense"); null when it has none.
+        /// </summary>
+        public static PropertyInfo Joint(Type type, string nom)
+        {
+            return type.GetProperties().FirstOrDefault(q => q.Name.StartsWith(nom) && q.Name.EndsWith("DB") && q.GetCustomAttribute<ModelDescAttribute>()?.Joined == true);
         }
 
         static bool TryConvert(string text, Type type, out object value)

@@ -220,6 +220,7 @@ namespace BinarySyncServer
         /// <summary>
         /// Applies each ModificationState: a creation (no Identifiant) makes a new model whose id
         /// comes back in ValeurRetour, an update changes the stored one; their operations then run.
+        /// A later state of the batch may name a created object by its local id (its UniqueId).
         /// Nothing is written when a state refers to an unknown shape type or object.
         /// </summary>
         public EvrenixServiceResult SaveObjects(string user, string body)
@@ -227,15 +228,17 @@ namespace BinarySyncServer
             var states = JArray.Parse(body).OfType<JObject>().ToList();
             lock (_saveLock)
             {
+                var locaux = new HashSet<string>(states.Where(s => string.IsNullOrEmpty((string)s["Identifiant"])).Select(s => (string)s["ModifiedProperties"]?["UniqueId"]).Where(x => x != null));
                 foreach (var s in states)
                 {
                     string shape = (string)s["ShapeType"];
                     if (DataStore.ModelType(shape) == null)
                         return new EvrenixServiceResult { Resultat = false, MessageRetour = "Type inconnu : " + shape };
                     string id = (string)s["Identifiant"];
-                    if (!string.IsNullOrEmpty(id) && _store.Find(shape, id) == null)
+                    if (!string.IsNullOrEmpty(id) && !locaux.Contains(id) && _store.Find(shape, id) == null)
                         return new EvrenixServiceResult { Resultat = false, MessageRetour = "Objet introuvable : " + shape + " " + id };
                 }
+                var nouveauxIds = new Dictionary<string, string>();
                 var ids = new List<string>();
                 foreach (var s in states)
                 {
@@ -250,12 +253,13 @@ namespace BinarySyncServer
                         model.DateCreation = now;
                         model.UserCreationId = user;
                         ids.Add(model.Id);
+                        if ((string)s["ModifiedProperties"]?["UniqueId"] is string local) nouveauxIds[local] = model.Id;
                     }
                     else
                     {
-                        model = _store.Find(shape, id);
+                        model = _store.Find(shape, nouveauxIds.TryGetValue(id, out string nouvelId) ? nouvelId : id);
                     }
-                    ModelProperties.Apply(model, s["ModifiedProperties"] as JObject);
+                    ModelProperties.Apply(model, s["ModifiedProperties"] as JObject, _store, nouveauxIds);
                     // A record is created active, whatever the client's new object held.
                     if (string.IsNullOrEmpty(id)) model.Actif = true;
                     model.DateModif = now;
@@ -340,7 +344,9 @@ namespace BinarySyncServer
 
         /// <summary>
         /// A document's file sent with its save (base64 "fichier", "nomFichier"): kept in files/
-        /// under a new Fichier, which the saved link then points to.
+        /// under a new Fichier, which the saved link then points to. The Fichier is in base
+        /// (EnBase), named with the file's extension (the link's local name gives it when the sent
+        /// name has none), and the copy in files/ carries that extension too.
         /// </summary>
         EvrenixServiceResult StoreFile(string user, ModelRelDocumentFichier rel, string contenu, string nom)
         {
@@ -355,11 +361,14 @@ namespace BinarySyncServer
                 _store.Put("RelDocumentFichier", rel);
             }
             fichier.Nom = string.IsNullOrEmpty(nom) ? fichier.Nom : nom;
+            if (!Path.HasExtension(fichier.Nom)) fichier.Nom += Path.GetExtension(rel.NomFichierLocal);
             fichier.Libelle = fichier.Nom;
+            fichier.EnBase = true;
             fichier.DateModif = DateTime.Now;
             fichier.UserModifId = user;
             Directory.CreateDirectory(Path.Combine(_store.Folder, "files"));
-            File.WriteAllBytes(Path.Combine(_store.Folder, "files", fichier.Id), bytes);
+            foreach (string ancien in Directory.GetFiles(Path.Combine(_store.Folder, "files"), fichier.Id + ".*")) File.Delete(ancien);
+            File.WriteAllBytes(Path.Combine(_store.Folder, "files", fichier.Id + Path.GetExtension(fichier.Nom)), bytes);
             _store.Put("Fichier", fichier);
             return new EvrenixServiceResult { Resultat = true };
         }
@@ -378,6 +387,11 @@ namespace BinarySyncServer
                 return new EvrenixServiceResult { Resultat = false, MessageRetour = "La confirmation ne correspond pas au nouveau mot de passe" };
             _store.Users[user] = nouveau;
             _store.SaveUsers();
+            if (_store.Find("Personne", user) is ModelPersonne personne)
+            {
+                personne.DateChangementMDP = DateTime.Now;
+                _store.Put("Personne", personne);
+            }
             return new EvrenixServiceResult { Resultat = true };
         }
 
