@@ -61,7 +61,7 @@ namespace evrenix.Tests.Server
 			var online = SignIn("TECH1", "tech1");
 			online.Login();
 
-			Filtre recap = online.GetFiltresRecapitulatif().Single();
+			Filtre recap = online.GetFiltresRecapitulatif().Single(f => f.Id == "RECAP-MES-ITV");
 			string[] ids = online.GetObjectsIds(recap);
 
 			Assert.Equal(new[] { "ITV1", "ITV2" }, ids.OrderBy(x => x));
