@@ -137,9 +137,10 @@ namespace engine
                 state == SynchroEventArgs.EState.Stop || state == SynchroEventArgs.EState.Complete || state == SynchroEventArgs.EState.Fail || state == SynchroEventArgs.EState.Error);
 
             // Events go to subscribers when notification is allowed and the call is not
-            // monitoring-only. Authentication, stop, complete and culture-change states are always
-            // sent, so the UI can leave a busy state even when notifications are off.
-            if ((EvrenixServices.CanNotify || allwaysNotify) && !onlyMonitoring || new SynchroEventArgs.EState[] { SynchroEventArgs.EState.FailAuthenticate, SynchroEventArgs.EState.Authenticate, SynchroEventArgs.EState.Stop, SynchroEventArgs.EState.Complete, SynchroEventArgs.EState.CultureChanged }.Contains(state))
+            // monitoring-only. Authentication, password change, stop, complete and culture-change
+            // states are always sent, so the UI can leave a busy state or open the password form
+            // even when notifications are off (they are until a background sync resumes them).
+            if ((EvrenixServices.CanNotify || allwaysNotify) && !onlyMonitoring || new SynchroEventArgs.EState[] { SynchroEventArgs.EState.FailAuthenticate, SynchroEventArgs.EState.Authenticate, SynchroEventArgs.EState.ChangePassword, SynchroEventArgs.EState.Stop, SynchroEventArgs.EState.Complete, SynchroEventArgs.EState.CultureChanged }.Contains(state))
                 SynchroStep?.Invoke(this, new SynchroEventArgs(_stepCount != -1 ? step : -1, message1, message2, state) { ShowProgress = showProgress, KeepCurrentValue = keepCurrentValue });
         }
         /// <summary>
