@@ -217,9 +217,9 @@ namespace engine
 
                                         if (mdpExpDateNextConnexion)
                                         {
-                                            MdpExpired = true;
                                             if (CurrentUser.DateChangementMDP == DateTime.MinValue)
                                             {
+                                                MdpExpired = true;
                                                 bool ret = Dialog.BeginInvokeOnMainThreadAsync(() => Dialog.ShowQuestionAsync(Cultures.Trad.attention, Cultures.Trad.necessaire_reinitialiser_mdp, Cultures.Trad.ok, Cultures.Trad.annuler)).Result;
                                                 if (ret)
                                                 {
