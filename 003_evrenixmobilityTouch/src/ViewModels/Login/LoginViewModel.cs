@@ -337,6 +337,8 @@ namespace evrenix.mobility.Touch.ViewModels.Login
 
         public void RechercheDerniereSession()
         {
+            // The list shows again (after a log-out): a tap on a session signs in anew.
+            IsAuthenticated = false;
             SessionsList = DataManager.AppData.LoadSessions();
 
             SessionUserState derniereSession = null;
@@ -610,12 +612,12 @@ namespace evrenix.mobility.Touch.ViewModels.Login
                 }
 
                 ThreadPool.QueueUserWorkItem(o => {
+                    IsLoading = true;
                     bool success = engine.Sync.Engine.Authenticate(FormulaireModel.Services, "", FormulaireModel.Base, FormulaireModel.User, FormulaireModel.Pwd, true);
+                    IsLoading = false;
 
                     if (success)
                     {
-                        IsLoading = true;
-
                         // On success the typed credentials are cleared from the form so they do
                         // not stay on screen.
                         FormulaireModel.Pwd = "";
