@@ -25,6 +25,21 @@ namespace evrenix.mobility.Touch.ViewForms
         }
 
         /// <summary>
+        /// A sync started from this page (IsLoading set back) ends: the journal is read again, so
+        /// "Derniere synchro" tells of it.
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (BindingContext is ViewModels.Journal.JournalViewModel vm)
+                vm.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(vm.IsLoading) && !vm.IsLoading)
+                        vm.RefreshPageCommand.Execute(null);
+                };
+        }
+
+        /// <summary>
         /// Builds the per-entry cell in code: a colour marker above a row holding the
         /// subtitle/title/date label and the italic description. Returned as object so it can be
         /// handed to a DataTemplate factory.
