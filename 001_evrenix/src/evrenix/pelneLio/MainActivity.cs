@@ -8,6 +8,7 @@ using evrenix.evrenixTouch;
 using evrenix.evrenixTouch.Service;
 using evrenix.evrenixTouch.Tools;
 using evrenix.mobility.Touch;
+using evrenix.mobility.Touch.Services;
 using Service;
 using SQLite;
 using Xamarin.Forms;
@@ -56,6 +57,7 @@ namespace evrenix.pelneLio
             }
 
             LoadApplication(new App());
+            DependencyService.Get<IUserActivityService>().Initialize();
         }
 
         protected override void OnResume()
