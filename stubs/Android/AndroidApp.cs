@@ -85,6 +85,11 @@ namespace Android.App
         {
         }
 
+        /// <summary>A singleTop activity already on top is handed the intent that would have started it again.</summary>
+        protected virtual void OnNewIntent(Intent intent)
+        {
+        }
+
         public virtual void OnBackPressed()
         {
             Finish();
@@ -123,6 +128,7 @@ namespace Android.App
         public void PerformPause() { OnPause(); }
         public void PerformStop() { OnStop(); }
         public void PerformDestroy() { OnDestroy(); }
+        public void PerformNewIntent(Intent intent) { OnNewIntent(intent); }
     }
 
     public abstract class Service : ContextWrapper

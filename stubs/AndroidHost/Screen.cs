@@ -6,6 +6,7 @@
 //   back          the back button
 //   choose text   press the open dialog's button (or item) with that text
 //   scan CODE     the camera scanner reads CODE
+//   link URL      the running app is handed a link (a new VIEW intent)
 //   quit          stop the app
 using System;
 using System.Collections;
@@ -62,6 +63,9 @@ namespace AndroidHost
         volatile bool printed;
         volatile bool commanding;
         volatile bool finished;
+
+        /// <summary>The link the app is started with (the data of its VIEW intent), or null.</summary>
+        public string Link { get; set; }
 
         public Screen(Type activityType)
         {
@@ -177,6 +181,8 @@ namespace AndroidHost
             };
 
             activity = (AActivity)Activator.CreateInstance(activityType);
+            if (Link != null)
+                activity.Intent = new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(Link));
             activity.PerformCreate(null);
             activity.PerformStart();
             activity.PerformResume();
@@ -294,8 +300,14 @@ namespace AndroidHost
                 case "scan":
                     MessagingCenter.Send<object, string>(this, "AndroidHost.Scan", argument);
                     return null;
+                case "link":
+                    // As Android does for a singleTop activity on top: paused, handed the intent, resumed.
+                    activity.PerformPause();
+                    activity.PerformNewIntent(new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(argument)));
+                    activity.PerformResume();
+                    return null;
                 default:
-                    return "commands: tap N|text, type N text, back, choose text, scan CODE, quit";
+                    return "commands: tap N|text, type N text, back, choose text, scan CODE, link URL, quit";
             }
         }
 

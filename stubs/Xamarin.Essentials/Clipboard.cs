@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Essentials.Clipboard, Vibration and AppInfo.ShowSettingsUI: the clipboard
-// is kept in this process; a vibration or the settings screen, which this machine has not, is
+// is kept in this process, what is copied shown on the console; a vibration or the settings screen, which this machine has not, is
 // recorded on the console and in the debug output.
 using System;
 using System.Threading.Tasks;
@@ -13,6 +13,7 @@ namespace Xamarin.Essentials
         public static Task SetTextAsync(string value)
         {
             text = value;
+            Requests.Record("Clipboard", value);
             return Task.CompletedTask;
         }
 

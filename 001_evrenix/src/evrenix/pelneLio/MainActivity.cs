@@ -1,5 +1,7 @@
 using System;
+using System.Threading.Tasks;
 using Android.App;
+using Android.Content;
 using Android.OS;
 using Android.Views;
 using core;
@@ -23,9 +25,10 @@ namespace evrenix.pelneLio
 {
     /// <summary>
     /// The activity Android starts: it sets up Xamarin.Forms and the app's managers, then shows the
-    /// shared App.
+    /// shared App. A link it is opened with (at creation, or on a new intent while it runs) goes
+    /// to AbstractAppManager.OpenUrl.
     /// </summary>
-    [Activity(MainLauncher = true)]
+    [Activity(MainLauncher = true, LaunchMode = LaunchMode.SingleTop)]
     public class MainActivity : FormsAppCompatActivity
     {
         /// <summary>
@@ -58,6 +61,23 @@ namespace evrenix.pelneLio
 
             LoadApplication(new App());
             DependencyService.Get<IUserActivityService>().Initialize();
+            OpenLink(Intent);
+        }
+
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            OpenLink(intent);
+        }
+
+        /// <summary>
+        /// The link's data (a session link the journal makes, corimtouch://OpenSession?Token=…, or
+        /// a ReturnToTouch bridge) is opened off the main thread, as signing in waits on dialogs.
+        /// </summary>
+        void OpenLink(Intent intent)
+        {
+            if (intent?.Data != null)
+                Task.Run(() => AbstractAppManager.Instance.OpenUrl(intent.Data.ToString()));
         }
 
         protected override void OnResume()
