@@ -76,7 +76,8 @@ namespace evrenix.Tests.Start
             return index < 0 ? "" : screens.Substring(index);
         }
 
-        void Start()
+        /// <summary>Starts the server, whose Url is known from then on (Run and SignIn start it).</summary>
+        public void Start()
         {
             if (_server != null)
                 return;
