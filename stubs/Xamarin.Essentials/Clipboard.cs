@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Essentials.Clipboard, Vibration and AppInfo.ShowSettingsUI: the clipboard
-// is kept in this process, what is copied shown on the console; a vibration or the settings screen, which this machine has not, is
-// recorded on the console and in the debug output.
+// is kept in this process, what is copied written on the console; a vibration or the settings
+// screen, which this machine has not, is recorded on the console and in the debug output.
 using System;
 using System.Threading.Tasks;
 

@@ -25,8 +25,8 @@ namespace evrenix.mobility.Touch.ViewForms
         }
 
         /// <summary>
-        /// A sync started from this page (IsLoading set back) ends: the journal is read again, so
-        /// "Derniere synchro" tells of it.
+        /// A job started from this page ends (IsLoading set back: a sync, the logs sent): the journal
+        /// is read again, so "Derniere synchro" tells of the sync it ran.
         /// </summary>
         protected override void OnBindingContextChanged()
         {
