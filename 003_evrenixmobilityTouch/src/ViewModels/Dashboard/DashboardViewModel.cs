@@ -9,9 +9,14 @@ using dao;
 using data;
 using service;
 using evrenix.mobility.Touch.Cultures;
+using evrenix.mobility.Touch.ViewForms.Parc;
 using evrenix.mobility.Touch.ViewModels.Common;
+using evrenix.mobility.Touch.ViewModels.Devis;
+using evrenix.mobility.Touch.ViewModels.Fourniture;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using evrenix.mobility.Touch.ViewModels.Journal;
+using evrenix.mobility.Touch.ViewModels.Parc;
+using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -106,6 +111,11 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
         public ICommand BookMarkCommand { get; private set; }
         public ICommand OpenInformationCommand { get; private set; }
         public ICommand LogOutCommand { get; private set; }
+        public ICommand OpenAgendaCommand { get; private set; }
+        public ICommand OpenParcCommand { get; private set; }
+        public ICommand OpenFournituresCommand { get; private set; }
+        public ICommand OpenDevisCommand { get; private set; }
+        public ICommand OpenReceptionCommand { get; private set; }
 
         public DashboardViewModel() : base()
         {
@@ -113,6 +123,11 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
             BookMarkCommand = new Command<DashboardFiltreItem>(BookMark);
             OpenInformationCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<JournalViewModel>());
             LogOutCommand = new Command(Logout);
+            OpenAgendaCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<AgendaViewModel>());
+            OpenParcCommand = new Command(OpenParc);
+            OpenFournituresCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeFournitureDashboardViewModel>());
+            OpenDevisCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeDevisViewModel>(EModeListDevis.MesDevis, null));
+            OpenReceptionCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeLivraisonAchatViewModel>());
         }
 
         public override Task Init()
@@ -243,6 +258,17 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
         {
             if (item?.Filtre == null) return;
             AbstractAppManager.Instance.PresentContentPage<ListeInterventionViewModel>(EModeListIntervention.Recap, item.Model.Title, item.Filtre, null, null, false);
+        }
+
+        /// <summary>
+        /// The equipment tree from its roots, only looked at: a tapped row opens its sheet.
+        /// </summary>
+        private void OpenParc()
+        {
+            ArboParcViewModel viewModel = new ArboParcViewModel();
+            viewModel.Init(debutEcranV1V2: Trad.parc.UpperFirstChar());
+            ArboParcView view = new ArboParcView { BindingContext = viewModel };
+            MainThread.BeginInvokeOnMainThread(() => App.CurrentPage.Navigation.PushAsync(view));
         }
 
         private async void Logout()
