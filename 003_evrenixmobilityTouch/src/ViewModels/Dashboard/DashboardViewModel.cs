@@ -11,6 +11,7 @@ using service;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewForms.Parc;
 using evrenix.mobility.Touch.ViewModels.Common;
+using evrenix.mobility.Touch.ViewModels.DemandeIntervention;
 using evrenix.mobility.Touch.ViewModels.Devis;
 using evrenix.mobility.Touch.ViewModels.Fourniture;
 using evrenix.mobility.Touch.ViewModels.Intervention;
@@ -252,12 +253,15 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
         }
 
         /// <summary>
-        /// Opens the list of interventions of the filter.
+        /// Opens the list of the filter's requests, or of its interventions.
         /// </summary>
         private void OpenShortcut(DashboardFiltreItem item)
         {
             if (item?.Filtre == null) return;
-            AbstractAppManager.Instance.PresentContentPage<ListeInterventionViewModel>(EModeListIntervention.Recap, item.Model.Title, item.Filtre, null, null, false);
+            if (item.Filtre.ShapeType == nameof(dao.DemandeIntervention))
+                AbstractAppManager.Instance.PresentContentPage<ListeDemandeInterventionViewModel>(item.Filtre.Id, item.Model.Title, item.Filtre, false);
+            else
+                AbstractAppManager.Instance.PresentContentPage<ListeInterventionViewModel>(EModeListIntervention.Recap, item.Model.Title, item.Filtre, null, null, false);
         }
 
         /// <summary>
