@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -151,6 +152,20 @@ namespace evrenix.mobility.Touch.ViewForms.Dashboard
 
                     this.ChangeGridsLayouts();
                 });
+            }
+            else if (e.PropertyName == "AstreintesEnCours")
+            {
+                // When no zone is active, the label keeps its previous text and visibility.
+                if (_currentViewModel.AvecAstreinteEnCours)
+                {
+                    // The text is built off the UI thread and then applied on the main thread.
+                    var astreinteTexte = await Task.Run(() => BuildAstreinteMessage());
+                    MainThread.BeginInvokeOnMainThread(() =>
+                    {
+                        astreinteLabel.FormattedText = astreinteTexte;
+                        astreinteLabel.IsVisible = true;
+                    });
+                }
             }
         }
 

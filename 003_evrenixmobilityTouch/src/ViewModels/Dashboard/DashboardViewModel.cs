@@ -117,6 +117,7 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
         public ICommand OpenFournituresCommand { get; private set; }
         public ICommand OpenDevisCommand { get; private set; }
         public ICommand OpenReceptionCommand { get; private set; }
+        public ICommand OpenAstreintesCommand { get; private set; }
 
         public DashboardViewModel() : base()
         {
@@ -129,6 +130,7 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
             OpenFournituresCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeFournitureDashboardViewModel>());
             OpenDevisCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeDevisViewModel>(EModeListDevis.MesDevis, null));
             OpenReceptionCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeLivraisonAchatViewModel>());
+            OpenAstreintesCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeInterventionAstreinteViewModel>(Trad.interventions_astreinte.UpperFirstChar(), null, null, null));
         }
 
         public override Task Init()
