@@ -152,6 +152,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 		public ICommand OpenMapCommand { get; private set; }
 		public ICommand RefreshCommand { get; private set; }
 		public ICommand SearchCommand { get; private set; }
+		public ICommand AddNewInterventionCommand { get; private set; }
 		#endregion
 
 		public ListeInterventionViewModel()
@@ -164,6 +165,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 			OpenInterventionCommand = new AsyncCommand<InterventionModel>(OpenIntervention);
 			OpenFilterCommand = new Command(OpenSortingSelectionView);
 			OpenMapCommand = new Command(OpenMap);
+			AddNewInterventionCommand = new Command(() => InterventionUtils.Create(Parc ?? (DomainObject)DemandeIntervention));
 			// Paging runs only after a first load, with no other page request in flight, while
 			// there are more pages and paging is allowed for the current mode. The trailing flags
 			// leave the command free to start again while a run is still going, so the IsLODBusy
