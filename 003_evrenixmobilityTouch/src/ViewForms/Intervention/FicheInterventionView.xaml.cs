@@ -237,7 +237,7 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
         }
 
         private void onVisibleSearch(object sender, EventArgs e) {
-            ((DetailInterventionsView)CurrentPage).ChangeSearchbarVisibility();
+            (CurrentPage as DetailInterventionsView)?.ChangeSearchbarVisibility();
         }
 
         protected override void OnSizeAllocated(double width, double height)

@@ -1861,6 +1861,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     DetailInterventionsViewModel = new DetailInterventionsViewModel();
                     DetailInterventionsViewModel.InstanceInterventionViewModel = InstanceInterventionViewModel;
                     DetailInterventionsViewModel.Init(Entity, InstanceInterventionViewModel, statutITV);
+                    MainThread.BeginInvokeOnMainThread(() => RaisePropertyChange(nameof(DetailInterventionsViewModel)));
                 }
             });
         }
