@@ -1,3 +1,4 @@
+using evrenix.mobility.Touch.ViewModels.Intervention;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -9,6 +10,12 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
         public ListeGeolocalisationView()
         {
             InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            (BindingContext as ListeGeolocalisationViewModel)?.LoadCommand.Execute(false);
         }
 
         public void ApplyOnAppearing()
