@@ -15,7 +15,8 @@ namespace evrenix.Tests.Start
     {
         /// <summary>
         /// Sends the commands once the app's first page is on screen, then quits; returns every
-        /// screen printed. "wait TEXT" is not sent: it waits (up to 90 s) until TEXT is printed.
+        /// screen printed. "wait TEXT" is not sent: it waits (up to 90 s) until TEXT is printed;
+        /// "until TEXT" waits until TEXT is printed from then on, asking for the screen each second.
         /// </summary>
         public static string Run(string dataFolder, params string[] commands)
         {
@@ -58,6 +59,22 @@ namespace evrenix.Tests.Start
                             Thread.Sleep(200);
                         continue;
                     }
+                    if (command.StartsWith("until "))
+                    {
+                        // As "wait", for TEXT printed from now on, the screen asked for each
+                        // second: a list filled in the background shows (and can be tapped) from
+                        // the next print on.
+                        var until = DateTime.UtcNow.AddSeconds(90);
+                        int from;
+                        lock (output)
+                            from = output.Length;
+                        while (DateTime.UtcNow < until && !Printed(output, command.Substring(6), from))
+                        {
+                            process.StandardInput.WriteLine("?");
+                            Thread.Sleep(1000);
+                        }
+                        continue;
+                    }
                     process.StandardInput.WriteLine(command);
                 }
                 process.StandardInput.WriteLine("quit");
@@ -69,10 +86,10 @@ namespace evrenix.Tests.Start
             }
         }
 
-        static bool Printed(StringBuilder output, string text)
+        static bool Printed(StringBuilder output, string text, int from = 0)
         {
             lock (output)
-                return output.ToString().Contains(text);
+                return output.ToString(from, output.Length - from).Contains(text);
         }
 
         public static string NewDataFolder()
