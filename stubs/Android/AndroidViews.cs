@@ -1,6 +1,7 @@
 // Stand-in for Mono.Android's views and widgets (Android.Views, Android.Widget, Android.Text,
 // Android.Graphics, Android.Webkit, Android.Resource): plain objects that keep what is set on them
-// and raise their events when the host touches or types into them.
+// and raise their events when the host touches or types into them. One view of the window has the
+// focus at a time: a view taking it takes it from the one that had it.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -76,6 +77,7 @@ namespace Android.Views
 
     public class View : Java.Lang.Object
     {
+        static View focusedView;
         bool focused;
 
         public View(Context context)
@@ -98,6 +100,7 @@ namespace Android.Views
         public int PaddingBottom { get; private set; }
         public bool IsFocused => focused;
         public bool HasOnClickListeners => Click != null;
+        public bool LongClickable => LongClick != null;
 
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
@@ -157,6 +160,8 @@ namespace Android.Views
         {
             if (!focused)
             {
+                focusedView?.ClearFocus();
+                focusedView = this;
                 focused = true;
                 FocusChange?.Invoke(this, new FocusChangeEventArgs(true));
             }
@@ -168,6 +173,8 @@ namespace Android.Views
             if (focused)
             {
                 focused = false;
+                if (focusedView == this)
+                    focusedView = null;
                 FocusChange?.Invoke(this, new FocusChangeEventArgs(false));
             }
         }
@@ -297,6 +304,14 @@ namespace Android.Views
     }
 }
 
+namespace Android.Views.InputMethods
+{
+    public enum ImeAction
+    {
+        Done = 6
+    }
+}
+
 namespace Android.Widget
 {
     using Android.Views;
@@ -333,6 +348,7 @@ namespace Android.Widget
         public IInputFilter[] Filters { get; private set; } = new IInputFilter[0];
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
+        public event EventHandler<EditorActionEventArgs> EditorAction;
 
         public void SetText(string text, BufferType type) { Text = text; }
         public void SetTextSize(ComplexUnitType unit, float size) { TextSize = size; }
@@ -354,6 +370,24 @@ namespace Android.Widget
                     source = filtered;
             }
             Text = Text + source;
+        }
+
+        /// <summary>The keyboard's action key (Done, Next…) pressed on this field.</summary>
+        public void OnEditorAction(Android.Views.InputMethods.ImeAction actionCode)
+        {
+            EditorAction?.Invoke(this, new EditorActionEventArgs(false, actionCode));
+        }
+
+        public class EditorActionEventArgs : EventArgs
+        {
+            public EditorActionEventArgs(bool handled, Android.Views.InputMethods.ImeAction actionId)
+            {
+                Handled = handled;
+                ActionId = actionId;
+            }
+
+            public bool Handled { get; set; }
+            public Android.Views.InputMethods.ImeAction ActionId { get; }
         }
 
         public enum BufferType

@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Forms.Platform.Android's renderers: each one holds its Forms element and a
-// native view kept in step with it (text, hint, taps), as Android's renderers do.
+// native view kept in step with it (text, hint, taps, focus), as Android's renderers do.
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -130,14 +130,41 @@ namespace Xamarin.Forms.Platform.Android
         protected void SetNativeControl(TNativeView control)
         {
             if (Control != null)
+            {
+                Control.FocusChange -= OnNativeFocusChanged;
                 RemoveView(Control);
+            }
             Control = control;
             AddView(control);
+            control.FocusChange += OnNativeFocusChanged;
+        }
+
+        /// <summary>The native view's focus is the element's: Focused and Unfocused follow it.</summary>
+        void OnNativeFocusChanged(object sender, FocusChangeEventArgs e)
+        {
+            if (Element != null)
+                ((IElementController)Element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, e.HasFocus);
+        }
+
+        /// <summary>Focus() and Unfocus() on the element move the native view's focus.</summary>
+        void OnFocusChangeRequested(object sender, VisualElement.FocusRequestArgs e)
+        {
+            if (Control == null)
+                return;
+            e.Result = true;
+            if (e.Focus)
+                Control.RequestFocus();
+            else
+                Control.ClearFocus();
         }
 
         protected override void OnElementChanged(ElementChangedEventArgs<TView> e)
         {
             base.OnElementChanged(e);
+            if (e.OldElement != null)
+                e.OldElement.FocusChangeRequested -= OnFocusChangeRequested;
+            if (e.NewElement != null)
+                e.NewElement.FocusChangeRequested += OnFocusChangeRequested;
             if (Control == null && e.NewElement != null)
             {
                 var control = CreateNativeControl();
@@ -217,6 +244,19 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         protected override EditText CreateNativeControl() => new EditText(Context);
+
+        /// <summary>The keyboard's Done leaves the field, then completes the entry, as Android's entry renderer does.</summary>
+        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
+        {
+            base.OnElementChanged(e);
+            if (Control != null && e.OldElement == null && e.NewElement != null)
+                Control.EditorAction += (s, a) =>
+                {
+                    Control.ClearFocus();
+                    Element?.SendCompleted();
+                    a.Handled = true;
+                };
+        }
     }
 
     public class EditorRenderer : TextRendererBase<Editor, EditText>
