@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.Essentials.Geolocation, GeolocationRequest, GeolocationAccuracy, Location,
 // DistanceUnits and Placemark: the position is the one the host sets from its settings in
-// ANDROIDHOST_LATITUDE / ANDROIDHOST_LONGITUDE (invariant culture); with none set, no position is
-// known and null is answered, as the platform does.
+// ANDROIDHOST_LATITUDE / ANDROIDHOST_LONGITUDE, with the fix's altitude (metres) and accuracy (metres)
+// in ANDROIDHOST_ALTITUDE / ANDROIDHOST_ACCURACY when set (invariant culture); with no position set,
+// none is known and null is answered, as the platform does.
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
@@ -21,7 +22,12 @@ namespace Xamarin.Essentials
             if (!double.TryParse(latitude, NumberStyles.Float, CultureInfo.InvariantCulture, out var lat)
                 || !double.TryParse(longitude, NumberStyles.Float, CultureInfo.InvariantCulture, out var lng))
                 return null;
-            return new Location(lat, lng) { Timestamp = DateTimeOffset.UtcNow };
+            return new Location(lat, lng) { Timestamp = DateTimeOffset.UtcNow, Altitude = ReadHostValue("ANDROIDHOST_ALTITUDE"), Accuracy = ReadHostValue("ANDROIDHOST_ACCURACY") };
+        }
+
+        static double? ReadHostValue(string variable)
+        {
+            return double.TryParse(Environment.GetEnvironmentVariable(variable), NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : (double?)null;
         }
     }
 
