@@ -2,10 +2,14 @@
 // printed: its title, then each visible element numbered (labels, buttons, entries, pickers,
 // switches, list items, toolbar items, tappable views), then any open dialog. Commands:
 //   tap N|text    touch element N (or the first whose text matches)
-//   type N text   type text into element N (into the open dialog's field if N is left out)
+//   hold N|text   touch element N and hold (a long press)
+//   swipe left|right N|text   swipe element N's row that way: its swipe items show, to tap
+//   type N text   type text into element N, then the keyboard's Done (no text clears it; into
+//                 the open dialog's field if N is left out)
 //   back          the back button
 //   choose text   press the open dialog's button (or item) with that text
 //   scan CODE     the camera scanner reads CODE
+//   nfc ID        an NFC tag with that id (hexadecimal) comes to the reader
 //   quit          stop the app
 using System;
 using System.Collections;
@@ -16,6 +20,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Android.OS;
+using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
@@ -55,6 +60,8 @@ namespace AndroidHost
         readonly List<string> toasts = new List<string>();
         readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> itemViews = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
         AActivity activity;
+        SwipeView swiped;
+        SwipeItems revealed;
         List<Item> items = new List<Item>();
         List<Page> appeared = new List<Page>();
         TextWriter output;
@@ -208,7 +215,37 @@ namespace AndroidHost
                     time.Minute = value.Minutes;
                 };
             }
+            else if (NumberPickers(dialog.View) is var pickers && pickers.Count > 0)
+            {
+                // A dialog of number pickers (a duration): "2:30" sets each in turn to the value it shows.
+                popup.Input = () => string.Join(":", pickers.Select(p => p.DisplayedValues?.ElementAtOrDefault(p.Value - p.MinValue) ?? p.Value.ToString()));
+                popup.SetInput = text =>
+                {
+                    var parts = text.Split(':');
+                    for (int i = 0; i < pickers.Count && i < parts.Length; i++)
+                    {
+                        var picker = pickers[i];
+                        var part = parts[i].Trim();
+                        int value = picker.DisplayedValues == null ? (int.TryParse(part, out var n) ? n : -1)
+                            : picker.MinValue + Array.FindIndex(picker.DisplayedValues, d => d == part || (int.TryParse(d, out var a) && int.TryParse(part, out var b) && a == b));
+                        // A value the picker doesn't show is not taken, as on Android.
+                        if (value >= picker.MinValue && value <= picker.MaxValue)
+                            picker.Value = value;
+                    }
+                };
+            }
             return popup;
+        }
+
+        static List<Android.Widget.NumberPicker> NumberPickers(AView view)
+        {
+            var found = new List<Android.Widget.NumberPicker>();
+            if (view is Android.Widget.NumberPicker picker)
+                found.Add(picker);
+            else if (view is Android.Views.ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    found.AddRange(NumberPickers(group.GetChildAt(i)));
+            return found;
         }
 
         void Open(Popup popup)
@@ -267,6 +304,22 @@ namespace AndroidHost
                         return "nothing happens";
                     item.Tap();
                     return null;
+                case "hold":
+                    var held = Find(argument);
+                    if (held == null)
+                        return "no element " + argument;
+                    var hold = Row(held) is Element row ? HoldWithin(row) : HoldThrough(held.Element);
+                    if (hold == null)
+                        return "nothing happens";
+                    activity.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0));
+                    hold();
+                    activity.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0));
+                    return null;
+                case "swipe":
+                    return Swipe(argument);
+                case "nfc":
+                    MessagingCenter.Send<object, string>(this, "AndroidHost.Nfc", argument);
+                    return null;
                 case "type":
                     return Type(argument, top);
                 case "back":
@@ -295,7 +348,7 @@ namespace AndroidHost
                     MessagingCenter.Send<object, string>(this, "AndroidHost.Scan", argument);
                     return null;
                 default:
-                    return "commands: tap N|text, type N text, back, choose text, scan CODE, quit";
+                    return "commands: tap N|text, hold N|text, swipe left|right N|text, type N text, back, choose text, scan CODE, nfc ID, quit";
             }
         }
 
@@ -316,10 +369,13 @@ namespace AndroidHost
                 return null;
             }
             var item = Find(parts[0]);
-            if (item == null || parts.Length < 2)
+            if (item == null || parts[0].Length == 0)
                 return "usage: type N text";
-            var text = parts[1];
+            var text = parts.Length > 1 ? parts[1] : string.Empty;
             var element = item.Element;
+            // A finger can't change what a label or a button says.
+            if (element is Label || element is Button)
+                return "element " + parts[0] + " takes no text";
             var control = Control(element);
             if (control is Android.Widget.EditText edit)
             {
@@ -347,8 +403,14 @@ namespace AndroidHost
                     return "element " + parts[0] + " takes no text";
                 property.SetValue(element, text);
             }
+            // The keyboard's Done: the entry renderer leaves the field and completes it.
             if (element is Entry entry)
-                entry.SendCompleted();
+            {
+                if (control is Android.Widget.EditText done)
+                    done.OnEditorAction(Android.Views.InputMethods.ImeAction.Done);
+                else
+                    entry.SendCompleted();
+            }
             else if (element is SearchBar search)
                 search.OnSearchButtonPressed();
             return null;
@@ -501,8 +563,14 @@ namespace AndroidHost
                 return null;
             var renderer = element is VisualElement v ? Platform.GetRenderer(v) : null;
             var control = Control(element);
+            var tap = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+            // A native click listener and a tap gesture on the same view both run, as on Android.
             if ((control != null && control.HasOnClickListeners) || (renderer?.View != null && renderer.View.HasOnClickListeners))
-                return () => TouchNative(element);
+                return () =>
+                {
+                    TouchNative(element);
+                    tap?.SendTapped((View)element);
+                };
             switch (element)
             {
                 case Button button:
@@ -520,13 +588,127 @@ namespace AndroidHost
                 case SearchBar _:
                     return () => ((VisualElement)element).Focus();
             }
-            if (element is View view)
+            if (tap != null)
+                return () => tap.SendTapped((View)element);
+            return null;
+        }
+
+        /// <summary>
+        /// What a long press on the element does: its native view's long-click listener (as 001's
+        /// renderers register it), else TouchEffect's LongPressCommand; null when it takes none.
+        /// </summary>
+        static Action HoldOf(Element element)
+        {
+            if (element is VisualElement visual && !visual.IsEnabled)
+                return null;
+            var renderer = element is VisualElement v ? Platform.GetRenderer(v) : null;
+            foreach (var view in new[] { Control(element), renderer?.View })
+                if (view != null && view.LongClickable && view.Enabled)
+                    return () =>
+                    {
+                        view.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0));
+                        view.PerformLongClick();
+                        view.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0));
+                    };
+            if (TouchEffect.GetLongPressCommand(element) is System.Windows.Input.ICommand command)
+                return () =>
+                {
+                    var parameter = TouchEffect.GetLongPressCommandParameter(element) ?? TouchEffect.GetCommandParameter(element);
+                    if (command.CanExecute(parameter))
+                        command.Execute(parameter);
+                };
+            return null;
+        }
+
+        /// <summary>The view of a list row (or group header) line, whose own views take its touches.</summary>
+        static Element Row(Item item)
+        {
+            if (item.Element is ViewCell cell)
+                return cell.View;
+            return item.Kind == "item" ? item.Element : null;
+        }
+
+        /// <summary>The long press goes to the element or its nearest parent that takes one.</summary>
+        static Action HoldThrough(Element element)
+        {
+            for (var e = element; e != null && !(e is Page); e = e.Parent)
             {
-                var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
-                if (tap != null)
-                    return () => tap.SendTapped(view);
+                var hold = HoldOf(e);
+                if (hold != null)
+                    return hold;
             }
             return null;
+        }
+
+        /// <summary>On a list row, the long press goes to the first of its views that takes one.</summary>
+        static Action HoldWithin(Element element)
+        {
+            return HoldOf(element) ?? ((IElementController)element).LogicalChildren.Select(HoldWithin).FirstOrDefault(h => h != null);
+        }
+
+        /// <summary>
+        /// Swipes the row of element N: "left" (the finger moving left) reveals the SwipeView's
+        /// right items, "right" its left items. Revealed items are listed under the row; in
+        /// Execute mode the first visible one runs at once.
+        /// </summary>
+        string Swipe(string argument)
+        {
+            var parts = argument.Split(new[] { ' ' }, 2);
+            var item = parts.Length > 1 && (parts[0] == "left" || parts[0] == "right") ? Find(parts[1]) : null;
+            if (item == null)
+                return "usage: swipe left|right N|text";
+            var swipeView = Row(item) is Element row ? Within<SwipeView>(row) : item.Element;
+            while (swipeView != null && !(swipeView is SwipeView))
+                swipeView = swipeView.Parent;
+            if (swipeView == null || !((SwipeView)swipeView).IsEnabled)
+                return "nothing happens";
+            var view = (SwipeView)swipeView;
+            var items = parts[0] == "left" ? view.RightItems : view.LeftItems;
+            if (items == null || !items.Any(i => i.IsVisible))
+                return "nothing happens";
+            CloseSwipe();
+            swiped = view;
+            revealed = items;
+            ((ISwipeViewController)view).IsOpen = true;
+            if (items.Mode == SwipeMode.Execute)
+                Invoke(items.First(i => i.IsVisible));
+            return null;
+        }
+
+        static T Within<T>(Element element) where T : Element
+        {
+            return element as T ?? ((IElementController)element).LogicalChildren.Select(Within<T>).FirstOrDefault(e => e != null);
+        }
+
+        void Invoke(ISwipeItem swipeItem)
+        {
+            if (revealed?.SwipeBehaviorOnInvoked != SwipeBehaviorOnInvoked.RemainOpen)
+                CloseSwipe();
+            swipeItem.OnInvoked();
+        }
+
+        void CloseSwipe()
+        {
+            if (swiped != null)
+                ((ISwipeViewController)swiped).IsOpen = false;
+            swiped = null;
+            revealed = null;
+        }
+
+        /// <summary>A swipe item's text, else its icon's file.</summary>
+        static string SwipeText(ISwipeItem swipeItem)
+        {
+            if (swipeItem is SwipeItem menuItem)
+                return menuItem.Text ?? (menuItem.IconImageSource as FileImageSource)?.File;
+            var texts = Texts((Element)swipeItem);
+            return texts.Length > 0 ? texts : ImageFile((Element)swipeItem);
+        }
+
+        static string ImageFile(Element element)
+        {
+            if (element is Image image)
+                return (image.Source as FileImageSource)?.File;
+            return ((IElementController)element).LogicalChildren.Select(ImageFile).FirstOrDefault(f => f != null);
         }
 
         /// <summary>The touch on an element that takes none goes to the nearest parent that does.</summary>
@@ -613,6 +795,9 @@ namespace AndroidHost
 
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 Walk(child, list, inItem);
+            if (element == swiped && revealed != null)
+                foreach (var swipeItem in revealed.Where(i => i.IsVisible).ToList())
+                    list.Add(new Item { Kind = "swipe", Text = SwipeText(swipeItem), Element = (Element)swipeItem, Tap = () => Invoke(swipeItem) });
         }
 
         void WalkList(ListView listView, List<Item> list)
@@ -630,8 +815,13 @@ namespace AndroidHost
                 for (int g = 0; g < templated.Count && shownCount < 100; g++)
                 {
                     var group = templated.GetGroup(g);
+                    // A group's header row shows its views, which take touches as any row's do.
                     if (group.HeaderContent != null)
+                    {
                         list.Add(new Item { Kind = "group", Text = Texts(group.HeaderContent), Element = group.HeaderContent });
+                        if (group.HeaderContent is ViewCell header && header.View != null)
+                            Walk(header.View, list, true);
+                    }
                     for (int i = 0; i < group.Count && shownCount < 100; i++, shownCount++)
                     {
                         int groupIndex = g, index = i;

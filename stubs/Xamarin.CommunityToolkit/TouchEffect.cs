@@ -1,8 +1,9 @@
 // Stand-in for Xamarin.CommunityToolkit.Effects.TouchEffect: the attached settings the app sets in
 // XAML and code. A touch on the view runs TouchEffect.Command with its CommandParameter, through a
 // Xamarin.Forms tap gesture on the view, so the host's tap reaches it; at rest the view takes the
-// NormalBackgroundColor. The long press, press colour and animation settings are kept for the
-// platform, which has no long press nor animation here.
+// NormalBackgroundColor. The host's long press (`hold`) runs LongPressCommand with its
+// LongPressCommandParameter, else the CommandParameter, as the toolkit does. The press colour and
+// animation settings are kept for the platform, which has no animation here.
 using System.Windows.Input;
 using Xamarin.Forms;
 
