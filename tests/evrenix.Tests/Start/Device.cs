@@ -15,7 +15,9 @@ namespace evrenix.Tests.Start
     {
         /// <summary>
         /// Sends the commands once the app's first page is on screen, then quits; returns every
-        /// screen printed. "wait TEXT" is not sent: it waits (up to 90 s) until TEXT is printed.
+        /// screen printed. "wait TEXT" is not sent: it waits (up to 90 s) until TEXT is printed;
+        /// nor is "sleep S", which waits S seconds (a list loading in the background shows at the
+        /// next command).
         /// </summary>
         public static string Run(string dataFolder, params string[] commands)
         {
@@ -56,6 +58,11 @@ namespace evrenix.Tests.Start
                         var until = DateTime.UtcNow.AddSeconds(90);
                         while (DateTime.UtcNow < until && !Printed(output, command.Substring(5)))
                             Thread.Sleep(200);
+                        continue;
+                    }
+                    if (command.StartsWith("sleep "))
+                    {
+                        Thread.Sleep(TimeSpan.FromSeconds(double.Parse(command.Substring(6), System.Globalization.CultureInfo.InvariantCulture)));
                         continue;
                     }
                     process.StandardInput.WriteLine(command);

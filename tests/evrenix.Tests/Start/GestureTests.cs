@@ -1,0 +1,173 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace evrenix.Tests.Start
+{
+    /// <summary>
+    /// What a finger and the phone give the app, each through a job that needs it, from the start:
+    /// a long press, a swipe, a tap taken by both a native click and a tap gesture, the keyboard's
+    /// focus and Done, an emptied field, a GPS fix, a duration typed into its picker.
+    /// </summary>
+    public class GestureTests
+    {
+        /// <summary>
+        /// The home page's menu with its summary filters. Rows loaded in the background show at
+        /// the next command: "look", which the device answers with its commands, prints the screen
+        /// again.
+        /// </summary>
+        static readonly string[] OpenMenu = { "sleep 5", "tap Favoris", "sleep 2", "look" };
+
+        /// <summary>The menu's "Mes interventions en cours" (5), then the sheet of NumITV1 (8).</summary>
+        static readonly string[] OpenNumItv1 = OpenMenu.Concat(new[] { "tap 5", "sleep 4", "look", "tap 8", "wait Recap (ContentPage)", "sleep 3", "look" }).ToArray();
+
+        static string[] Then(params string[] commands) => OpenNumItv1.Concat(commands).ToArray();
+
+        /// <summary>Two reading reports on NumITV1, the first with one meter reading to do.</summary>
+        static SignedIn WithReports(SignedIn device) => device
+            .Add("config.json", "{ \"affichage.onglet.releves\": \"true\" }")
+            .Add("CodeLibelle.json", "[{ \"Id\": \"TYPE_RAPPORT_RELEVE#CHAUF\", \"Code\": \"CHAUF\", \"Libelle\": \"Relevés chaufferie\", \"ClasseId\": \"TYPE_RAPPORT_RELEVE\", \"Actif\": true }]")
+            .Add("Parametre.json", "[{ \"Id\": \"PARAM1\", \"Actif\": true }]")
+            .Add("RapportReleve.json", "[{ \"Id\": \"RR1\", \"InterventionId\": \"ITV1\", \"TypeRapportReleveId\": \"TYPE_RAPPORT_RELEVE#CHAUF\", \"Actif\": true },"
+                + " { \"Id\": \"RR2\", \"InterventionId\": \"ITV1\", \"TypeRapportReleveId\": \"TYPE_RAPPORT_RELEVE#CHAUF\", \"Actif\": true }]")
+            .Add("HistoriqueCompteurMesure.json", "[{ \"Id\": \"HCM1\", \"InterventionId\": \"ITV1\", \"RapportId\": \"RR1\", \"CompteurMesureId\": \"CPT1\", \"ElementParcId\": \"PARC2\", \"NumeroOrdre\": 1, \"DateHeure\": \"2026-12-14T08:00:00\", \"Actif\": true }]")
+            .Add("CompteurMesure.json", "[{ \"Id\": \"CPT1\", \"Libelle\": \"Compteur gaz\", \"CodeParc\": \"00020001\", \"ElementParcId\": \"PARC2\", \"ValeurLue\": 1000, \"DateHeureReleve\": \"2026-11-14T08:00:00\", \"Actif\": true }]");
+
+        /// <summary>A value the app saved in the device's local store.</summary>
+        static T Stored<T>(SignedIn device, string query)
+        {
+            var store = Directory.GetFiles(Path.Combine(device.DeviceFolder, "evrenix", "synchro"), "evrenix.db3", SearchOption.AllDirectories)
+                .OrderBy(File.GetLastWriteTimeUtc).Last();
+            using var connection = new SQLite.SQLiteConnection(store);
+            return connection.ExecuteScalar<T>(query);
+        }
+
+        /// <summary>
+        /// A long press on a summary filter of the menu (CustomTappedStackLayoutRenderer's long
+        /// click, BookMarkCommand) puts it among the home page's bookmarks.
+        /// </summary>
+        [Fact]
+        public void HoldingAFilterOfTheMenuBookmarksItOnTheHomePage()
+        {
+            using var device = new SignedIn();
+
+            var screens = device.SignIn(OpenMenu.Concat(new[] { "hold Mes interventions en cours", "sleep 3", "back" }).ToArray());
+
+            Assert.Contains("Mes interventions en cours", SignedIn.After(screens, "Paul Martin (DashboardViewDetail)"));
+        }
+
+        /// <summary>
+        /// On the sign-in page, the saved session's long press offers its menu, whose Reconnecter
+        /// opens the form for it; the Parametrer link, a layout with both a native click and a tap
+        /// gesture, opens the server settings.
+        /// </summary>
+        [Fact]
+        public void TheSavedSessionTakesALongPressAndParametrerATap()
+        {
+            using var device = new SignedIn();
+            device.SignIn();
+
+            var screens = device.Run("tap Parametrer", "back", "hold 2", "choose Reconnecter");
+
+            Assert.Contains("4. entry: " + device.Url, SignedIn.After(screens, "Parametrer (ServerConfigurer)"));
+            Assert.Contains("choose: [Reconnecter session] [Configurer] [Supprimer donnees session] [Supprimer session] [Annuler]", screens);
+            Assert.Contains("2. entry: TECH1", SignedIn.After(screens, "(FormulaireLogin)"));
+        }
+
+        /// <summary>
+        /// Emptying the user field and signing in is refused by the app; a label takes no text.
+        /// </summary>
+        [Fact]
+        public void AnEmptiedUserIsRefusedAndALabelTakesNoText()
+        {
+            using var device = new SignedIn();
+            device.SignIn();
+
+            var screens = device.Run("tap 2", "type 2", "type 1 Nom", "type 4 tech1", "tap Connexion");
+
+            Assert.Contains("> element 1 takes no text", screens);
+            Assert.Contains("~~ Error: Error code user empty", screens);
+        }
+
+        /// <summary>
+        /// A photo taken on the sheet is a document of the intervention; a long press on it
+        /// (TouchEffect's LongPressCommand, PressedMenuCommand) offers to delete it.
+        /// </summary>
+        [Fact]
+        public void HoldingADocumentOffersToDeleteIt()
+        {
+            using var device = new SignedIn();
+            File.WriteAllBytes(Path.Combine(device.DeviceFolder, "photo.jpg"), new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+            File.WriteAllText(Path.Combine(device.DeviceFolder, "androidhost.json"), "{ \"cameraFile\": \"photo.jpg\" }");
+
+            var screens = device.SignIn(Then("tap appareil_photo", "tap Prendre une photo", "wait (ImageEditorView", "tap Valider", "wait Document ajout", "sleep 2", "look",
+                "tap Documents", "wait (ListeDocumentView", "sleep 3", "look", "hold .jpg"));
+
+            Assert.Contains("!! Document\n   choose: [Supprimer] [Annuler]", SignedIn.After(screens, "(ListeDocumentView)").Replace("\r", ""));
+        }
+
+        /// <summary>
+        /// Swiping a reading report's row to the right shows its delete item; once confirmed, the
+        /// report is gone from the list.
+        /// </summary>
+        [Fact]
+        public void SwipingAReadingReportDeletesIt()
+        {
+            using var device = WithReports(new SignedIn());
+
+            var screens = device.SignIn(Then("tap Rapports releves", "wait (ListeRapportRelevesView", "sleep 3", "look", "swipe right 7", "tap 8", "choose Ok", "sleep 3", "look"));
+
+            Assert.Contains("  8. swipe: ", screens);
+            Assert.Contains("Confirm delete rapport releve message", screens);
+            Assert.Single(SignedIn.After(screens, "(ListeRapportRelevesView)").Split('\n'), line => line.Contains("group:"));
+        }
+
+        /// <summary>
+        /// A meter reading typed as 1250 is saved as 1250: the entry (CustomDecimalEntry) commits
+        /// its value when it loses the focus that typing gave it.
+        /// </summary>
+        [Fact]
+        public void AMeterReadingTypedIsSavedWithThatValue()
+        {
+            using var device = WithReports(new SignedIn());
+
+            var screens = device.SignIn(Then("tap Rapports releves", "wait (ListeRapportRelevesView", "sleep 3", "look", "tap 5", "wait (FormReleveCompteurView",
+                "type 12 1250", "tap Enregistrer", "sleep 3", "look"));
+
+            Assert.Contains("12. entry: 1250", screens);
+            Assert.Equal(1250.0, Stored<double>(device, "select ValeurLue from SQLiteModelHistoriqueCompteurMesure where Id = 'HCM1'"));
+        }
+
+        /// <summary>
+        /// A GPS fix saved on the sheet keeps the altitude and accuracy the device's settings give.
+        /// </summary>
+        [Fact]
+        public void AGpsFixIsSavedWithItsAltitudeAndAccuracy()
+        {
+            using var device = new SignedIn();
+            File.WriteAllText(Path.Combine(device.DeviceFolder, "androidhost.json"), "{ \"latitude\": \"48.8566\", \"longitude\": \"2.3522\", \"altitude\": \"35.5\", \"accuracy\": \"12\" }");
+
+            var screens = device.SignIn(Then("tap kebab", "tap Save gps", "wait (GeolocalisationView", "tap Enregistrer", "sleep 3", "look"));
+
+            Assert.Contains("(12m)", SignedIn.After(screens, "(GeolocalisationView)"));
+            Assert.Equal(35.5, Stored<double>(device, "select Altitude from SQLiteModelGeoPositionnement"));
+        }
+
+        /// <summary>
+        /// On the planning page (the sheet's Planifier, for its time entry), the duration picker's
+        /// dialog takes a typed duration.
+        /// </summary>
+        [Fact]
+        public void ADurationTypedIntoThePlanningPickerIsTaken()
+        {
+            using var device = new SignedIn()
+                .Add("config.json", "{ \"affichage.intervention.action.demarrerpointage\": \"true\" }")
+                .Add("LigneDepense.json", "[{ \"Id\": \"PTG1\", \"ImputationInterventionId\": \"ITV1\", \"ImputationPersonneId\": \"TECH1\", \"TypeMouvementId\": \"TYPE_MOUVEMENT#T40\", \"DateAchatVente\": \"2026-12-14T08:00:00\", \"QuantiteAchatVente\": 2, \"Actif\": true }]");
+
+            var screens = device.SignIn(Then("tap kebab", "tap Planifier", "wait (PlanificationView", "tap 0h00", "type 2:30", "choose Valider"));
+
+            Assert.Contains("   input: 2:30", screens);
+            Assert.Contains("picker: 2h30", SignedIn.After(screens, "(PlanificationView)"));
+        }
+    }
+}
