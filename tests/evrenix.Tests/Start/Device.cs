@@ -16,7 +16,8 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// Sends the commands once the app's first page is on screen, then quits; returns every
         /// screen printed. "wait TEXT" is not sent: it waits (up to 90 s) until TEXT is printed;
-        /// "until TEXT" waits until TEXT is printed from then on, asking for the screen each second.
+        /// "until TEXT" waits until TEXT is printed from then on, asking for the screen each second;
+        /// "sleep S" waits S seconds (a list loading in the background shows at the next command).
         /// </summary>
         public static string Run(string dataFolder, params string[] commands)
         {
@@ -73,6 +74,11 @@ namespace evrenix.Tests.Start
                             process.StandardInput.WriteLine("?");
                             Thread.Sleep(1000);
                         }
+                        continue;
+                    }
+                    if (command.StartsWith("sleep "))
+                    {
+                        Thread.Sleep(TimeSpan.FromSeconds(double.Parse(command.Substring(6), System.Globalization.CultureInfo.InvariantCulture)));
                         continue;
                     }
                     process.StandardInput.WriteLine(command);
