@@ -23,7 +23,7 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 TextColor = Color.Black,
-                FontSize = (Application.Current.Resources["MediumTextSize"] as OnIdiom<double>),
+                FontSize = (double)Application.Current.Resources["MediumTextSize"],
                 HorizontalTextAlignment = TextAlignment.End,
                 FontFamily = Application.Current.Resources["SemiBoldFont"] as string
             };

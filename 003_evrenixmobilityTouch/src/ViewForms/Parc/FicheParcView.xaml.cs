@@ -39,6 +39,8 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
 			}
 
             SetTabColors();
+            BindableLayout.SetItemTemplate(menuPhoto, new DataTemplate(LoadActionItemTemplate));
+            BindableLayout.SetItemTemplate(menuPlus, new DataTemplate(LoadActionItemTemplate));
         }
         
         
