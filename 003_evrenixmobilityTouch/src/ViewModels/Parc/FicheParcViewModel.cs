@@ -45,7 +45,8 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
             }
         }
 
-        public FormEditParcViewModel FormParcViewModel { get; private set; }
+        private FormEditParcViewModel _formParcViewModel;
+        public FormEditParcViewModel FormParcViewModel { get => _formParcViewModel; private set => SetProperty(ref _formParcViewModel, value); }
 
         private bool _contextualMenuIsOpen;
         public bool ContextualMenuIsOpen
@@ -1626,8 +1627,9 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
             {
                 if (Entity != null)
                 {
-                    FormParcViewModel = new FormEditParcViewModel();
-                    FormParcViewModel.Init(Entity);
+                    var formParcViewModel = new FormEditParcViewModel();
+                    formParcViewModel.Init(Entity);
+                    MainThread.BeginInvokeOnMainThread(() => FormParcViewModel = formParcViewModel);
                 }
             });
         }
