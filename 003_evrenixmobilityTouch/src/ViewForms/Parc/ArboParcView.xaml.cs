@@ -7,6 +7,12 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ArboParcView : ContentPage, IBasePage
     {
+        public ArboParcView()
+        {
+            InitializeComponent();
+            listeParcs.ItemTemplate = CreateParcItemTemplate();
+        }
+
         /// <summary>
         /// Looks in the page's own resources first, then in the application's. A missing key in
         /// both throws, and so does a value that is not a T.
