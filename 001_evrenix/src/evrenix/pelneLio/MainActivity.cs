@@ -16,6 +16,7 @@ using SQLite;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Dependency(typeof(KeyboardService))]
 [assembly: Dependency(typeof(LauncherAppService))]
 [assembly: Dependency(typeof(MapService))]
 [assembly: Dependency(typeof(NotificationService))]
