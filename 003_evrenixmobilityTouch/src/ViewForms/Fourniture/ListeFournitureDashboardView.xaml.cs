@@ -219,6 +219,13 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
         }
 
         #endregion
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            (BindingContext as ListeFournitureDashboardViewModel)?.LoadData();
+        }
+
         public void ApplyOnAppearing()
         {
             OnAppearing();
