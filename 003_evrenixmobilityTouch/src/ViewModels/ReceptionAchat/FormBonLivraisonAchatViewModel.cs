@@ -866,7 +866,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
                         {
                             Filtre commandLinesFilter = new Filtre("LigneCommandeAchat");
                             commandLinesFilter.AddFiltreAttribute("IdentifiantId", string.Join("|", commandLinesIds));
-                            DataManager.Offline.Append("LigneLivraisonAchat", DataManager.Online.GetObjects<DomainObject>(commandLinesFilter));
+                            DataManager.Offline.Append("LigneCommandeAchat", DataManager.Online.GetObjects<DomainObject>(commandLinesFilter));
                         }
 
                         LoadReceiptLines();
