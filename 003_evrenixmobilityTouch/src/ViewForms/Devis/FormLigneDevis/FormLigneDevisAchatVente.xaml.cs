@@ -7,9 +7,21 @@ namespace evrenix.mobility.Touch.ViewForms.Devis.FormLigneDevis
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormLigneDevisAchatVente : ContentView
     {
+        private readonly FormLigneDevisViewModel _currentViewModel;
+
         public FormLigneDevisAchatVente(FormLigneDevisViewModel vm)
         {
             InitializeComponent();
+            _currentViewModel = vm;
+        }
+
+        /// <summary>
+        /// A quantity, price or discount taken by its field (on leaving it or on the keyboard's
+        /// action key) recomputes the line's amount.
+        /// </summary>
+        private void OnValeurModifiee(object sender, System.EventArgs e)
+        {
+            _currentViewModel?.CalculateMontantCommand.Execute(null);
         }
     }
 }
