@@ -24,11 +24,12 @@ namespace evrenix.evrenixTouch.InputFilters
     }
 
     /// <summary>
-    /// Same rule as above, but also allows a dot and a space.
+    /// Same rule as above, but also allows a space and the decimal separator, a dot or the comma
+    /// a French keyboard types (CustomDecimalEntry reads both as the decimal point).
     /// </summary>
     public class NumberSpecialCharacterInputFilter : Java.Lang.Object, Android.Text.IInputFilter
     {
-        private string acceptCharacterSet = "0123456789.- ";
+        private string acceptCharacterSet = "0123456789.,- ";
         public Java.Lang.ICharSequence FilterFormatted(Java.Lang.ICharSequence source, int start, int end, Android.Text.ISpanned dest, int dstart, int dend)
         {
             if (source != null && !acceptCharacterSet.Contains(source?.ToString() ?? "") && source.Length() < 2)
