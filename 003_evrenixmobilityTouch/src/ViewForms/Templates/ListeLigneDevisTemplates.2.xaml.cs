@@ -135,6 +135,17 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
                             l2.SetBinding(Label.TextProperty, new Binding("Libelle", converter: (Xamarin.Forms.IValueConverter)Application.Current.Resources["UpperFirstCharConverter"]));
 
                             gr2.Children.Add(l2);
+
+                            // Under the label, as the XAML's row (listeFilleDataTemplate) shows them:
+                            // the quantity times the unit price, then the amount in the currency.
+                            gr2.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
+                            gr2.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
+                            Label l3 = new Label() { Style = (Style)this["style_response"], TextColor = Color.White };
+                            l3.SetBinding(Label.TextProperty, new Binding("Description"));
+                            gr2.Children.Add(l3, 0, 1);
+                            Label l4 = new Label() { Style = (Style)this["style_response"], TextColor = Color.White };
+                            l4.SetBinding(Label.TextProperty, new MultiBinding() { Bindings = { new Binding("Montant", converter: (Xamarin.Forms.IValueConverter)Application.Current.Resources["DecimalToStringConverter"]), new Binding("Statut") }, StringFormat = "{0} {1}" });
+                            gr2.Children.Add(l4, 0, 2);
                             cs.Children.Add(gr2);
                             svw.Content = cs;
                             pv.Content = svw;
