@@ -7,9 +7,20 @@ namespace evrenix.mobility.Touch.ViewForms.Devis.FormDevis
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormDevisLibelleInterlocuteurDate : ContentView
     {
+        private readonly FormDevisViewModel _currentViewModel;
+
         public FormDevisLibelleInterlocuteurDate(FormDevisViewModel vm)
         {
             InitializeComponent();
+            _currentViewModel = vm;
+        }
+
+        private void OnModificationLibelle(object sender, TextChangedEventArgs e)
+        {
+            // The binding's first fill is the quote's own Libelle, no edit: only a change shows the
+            // save and cancel buttons, as FormLigneInfoView does.
+            if (_currentViewModel?.Entity != null && _currentViewModel.Entity.Libelle != e.NewTextValue)
+                _currentViewModel.HasModificationFormulaire = true;
         }
     }
 }
