@@ -19,6 +19,13 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             BindingContext = viewModel;
         }
 
+        /// <summary>
+        /// The page NavigationService builds for SelectionPersonneViewModel, which binds it after.
+        /// </summary>
+        public SelectionPersonneView() : this(null)
+        {
+        }
+
         #endregion
 
         #region Evènements
