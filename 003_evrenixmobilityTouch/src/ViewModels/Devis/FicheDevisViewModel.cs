@@ -685,8 +685,8 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
         }
 
         /// <summary>
-        /// A callback from the email screen. A value that is not a string becomes null, which is
-        /// passed on as the extra addresses. A created quote becomes sent; a quote already past
+        /// A callback from the email screen: the addresses are the first of the strings it answers
+        /// (an empty string when none is added). A created quote becomes sent; a quote already past
         /// created gets its version index raised by one instead.
         /// </summary>
         public bool EmailsComplementairesCompleted(object o)
@@ -694,7 +694,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
             string emailsComplementaire = string.Empty;
             try
             {
-                emailsComplementaire = o as string;
+                emailsComplementaire = o is string[] parametres ? parametres[0] : o as string;
             }
             catch { }
             Devis devis = (Devis)DevisFactory.Factory.Persistent;
