@@ -22,10 +22,10 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
             if (modele.Persistent != null)
             {
                 ElementParc elementParcPersistent = modele.Persistent as ElementParc;
-                // The type id is stored prefixed with "TYPE-ELEMENT-PARC#", so the bare code is
-                // prefixed before comparing; repair workshops and stores are destinations.
-                if (elementParcPersistent != null && (elementParcPersistent.TypeElementParcId == "TYPE-ELEMENT-PARC#" + CodeLibelles.TypeElementParc.CodeAtelierReparation
-                    || elementParcPersistent.TypeElementParcId == "TYPE-ELEMENT-PARC#" + CodeLibelles.TypeElementParc.CodeMagasin))
+                // Repair workshops and stores are destinations: the type's id is the code list's own
+                // (class#code), as the referential's ObjAtelierReparation and ObjMagasin give it.
+                if (elementParcPersistent != null && (elementParcPersistent.TypeElementParcId == CodeLibelles.TypeElementParc.ObjAtelierReparation.Id
+                    || elementParcPersistent.TypeElementParcId == CodeLibelles.TypeElementParc.ObjMagasin.Id))
                 {
                     return TemplateDestinationReparable;
                 }
