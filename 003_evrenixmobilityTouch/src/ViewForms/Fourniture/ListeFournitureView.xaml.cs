@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using evrenix.mobility.Touch.ViewModels.Fourniture;
 
 namespace evrenix.mobility.Touch.ViewForms.Fourniture
 {
@@ -9,6 +10,20 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
         public ListeFournitureView()
         {
             InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            (BindingContext as ListeFournitureViewModel)?.LoadData();
+        }
+
+        /// <summary>
+        /// A row opens its supply (the row's Persistent) through the view model's command.
+        /// </summary>
+        private void OnFournitureTapped(object sender, ItemTappedEventArgs e)
+        {
+            (BindingContext as ListeFournitureViewModel)?.OpenFournitureCommand.Execute((e.Item as FournitureModel)?.Persistent);
         }
 
         public void ApplyOnAppearing()
