@@ -231,9 +231,12 @@ namespace evrenix.mobility.Touch.ViewModels.Article
             return FiltrerAsync();
         }
 
+        /// <summary>
+        /// The switch's two-way binding has already set FiltrerSurEquipement when its Toggled
+        /// handler calls this, so the list is filtered again whatever the flag holds.
+        /// </summary>
         public void OnModificationFilterSurEquipement(bool filtrer)
         {
-            if (filtrer == _filtrerSurEquipement) return;
             FiltrerSurEquipement = filtrer;
             _ = FiltrerAsync();
         }
