@@ -11,5 +11,13 @@ namespace evrenix.mobility.Touch.ViewForms.Achat.FormDepense
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The amount follows the typed price and quantity (the +/- buttons change the text too).
+        /// </summary>
+        private void OnMontantChanged(object sender, TextChangedEventArgs e)
+        {
+            (BindingContext as FormDepenseViewModel)?.CalculateMontantCommand.Execute(null);
+        }
     }
 }
