@@ -19,6 +19,8 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention
         public ListeDemandeInterventionView()
         {
             InitializeComponent();
+            // The XAML's row template is an empty cell; the row is the one LoadDataTemplate builds.
+            Resources["template-item"] = new DataTemplate(LoadDataTemplate);
         }
 
         protected override void OnBindingContextChanged()
