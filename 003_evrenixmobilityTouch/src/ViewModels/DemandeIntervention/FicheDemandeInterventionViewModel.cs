@@ -470,13 +470,9 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
             ParcFactory.Factory.CodeParc = Entity?.CodeParc ?? string.Empty;
             ParcFactory.Factory.Adresse = Entity?.Adresse;
             // This reads Entity.Statut.Id without a null check, so Init needs a request that has a
-            // status. The plus menu is hidden for every status except in progress and taken into
-            // account.
-            if (Entity.Statut.Id != Statuts.DemandeIntervention.CodeEnCours && Entity.Statut.Id != Statuts.DemandeIntervention.CodePriseEnCompte)
-            {
-
-                MenuPlusIsVisible = false;
-            }
+            // status. The plus menu is shown only in progress and taken into account, so a status
+            // change (RefreshView runs Init again) shows or hides it.
+            MenuPlusIsVisible = Entity.Statut.Id == Statuts.DemandeIntervention.CodeEnCours || Entity.Statut.Id == Statuts.DemandeIntervention.CodePriseEnCompte;
             DemandeInterventionFactory.Factory.Persistent = Entity;
 
             if (Entity != null)
@@ -490,6 +486,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
             RaisePropertyChange(nameof(ColorPriorite));
             RaisePropertyChange(nameof(ColorTextPriorite));
             RaisePropertyChange(nameof(PrioriteLibelle));
+            RaisePropertyChange(nameof(NumeroDemandeIntervention));
             return result;
         }
         #region Messages
