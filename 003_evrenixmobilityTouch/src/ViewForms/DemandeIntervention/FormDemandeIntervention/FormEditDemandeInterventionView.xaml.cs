@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeIntervention;
 
 namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeIntervention
 {
@@ -9,6 +10,16 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeInterv
         public FormEditDemandeInterventionView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The sheet hands the form its view model when the tab is first shown; the maintenance
+        /// types are loaded then (the priority is chosen through SelectPrioriteCommand).
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            (BindingContext as FormEditDemandeInterventionViewModel)?.LoadTypesMaintenanceCommand.Execute(null);
         }
 
         public void ApplyOnAppearing()
