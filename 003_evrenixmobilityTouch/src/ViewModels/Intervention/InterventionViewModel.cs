@@ -213,9 +213,10 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 InterventionUtils.GetEntity(intervention?.GetUniqueId(), ref intervention, ref pointage, false);
             }
 
-            // A missing or already completed entry is replaced by an empty placeholder model, so
-            // PointageAssocie itself is never null after Init.
-            PointageAssocie = pointage == null || pointage.Realise
+            // A missing entry is replaced by an empty placeholder model, so PointageAssocie itself
+            // is never null after Init. A completed entry is kept: it is the report the sheet's
+            // Signer entry asks for.
+            PointageAssocie = pointage == null
                 ? new PointageModel(null) {Tag = "()", SubTitle = ""}
                 : new PointageModel(pointage);
 
