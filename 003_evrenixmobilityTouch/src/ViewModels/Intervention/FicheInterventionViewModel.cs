@@ -1396,9 +1396,9 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 string filePath = Tools.Path.Combine(folder, typeof(EvrenixUtils).GetField("FILENAME_MODELE_RAPPORT_INTERVENTION_" + cultureShortName).GetValue(null).ToString());
 
                 string[] splitFilePath = filePath.Split('/');
-                // Takes the seventh "/" segment of the full path, so it depends on the depth of
-                // the documents folder.
-                string[] splitFileName = splitFilePath[6].Split('.');
+                // The file's own name, the path's last "/" segment (the seventh on Android,
+                // wherever the documents folder sits).
+                string[] splitFileName = splitFilePath[splitFilePath.Length - 1].Split('.');
 
                 string fileName = splitFileName[0].Replace(' ', '_');
 
