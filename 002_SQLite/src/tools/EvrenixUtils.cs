@@ -275,22 +275,24 @@ namespace tools
 
         #region Fichiers
         /// <summary>
-        /// Local name of a document's file: "in_" + file id + the extension of its name, or the
-        /// name itself when wanted.
+        /// Local path of a document's file, in the update directory: "in_" + file id + the
+        /// extension of its name; or the name itself when wanted.
         /// </summary>
         public static string GetDocumentFilename(Fichier fichier, bool nomOriginal)
         {
             if (fichier == null) return null;
             string nom = fichier.Nom ?? string.Empty;
-            return nomOriginal && !string.IsNullOrEmpty(nom) ? Tools.GetValideFileName(nom) : "in_" + fichier.Id + Path.GetExtension(nom);
+            return nomOriginal && !string.IsNullOrEmpty(nom) ? Tools.GetValideFileName(nom) : Path.Combine(AppManagerAccess.Manager.UpdateDirectory, "in_" + fichier.Id + Path.GetExtension(nom));
         }
 
         /// <summary>
-        /// Local name of a document's file, where the synchronisation puts it (SyncFile).
+        /// Local path of a document's file once the synchronisation has put it on the device
+        /// (SyncFile); null while it is not there, so the callers download it first.
         /// </summary>
         public static string GetDocumentFilename(RelDocumentFichier document)
         {
-            return GetDocumentFilename(document?.Fichier, false);
+            string path = GetDocumentFilename(document?.Fichier, false);
+            return File.Exists(path) ? path : null;
         }
 
         /// <summary>

@@ -136,6 +136,7 @@ namespace evrenix.mobility.Touch.ViewModels.Common
                 if (rel.Fichier != null && (!File.Exists(chemin) || new FileInfo(chemin).Length == 0))
                 {
                     engine.Sync.Engine.SyncFile(rel.Fichier);
+                    chemin = tools.EvrenixUtils.GetDocumentFilename(rel);
                 }
 
                 MainThread.BeginInvokeOnMainThread(() =>
