@@ -15,28 +15,23 @@ namespace evrenix.Tests.Start
         static readonly string[] OpenItv1 = { "tap Favoris", "until tap: (2) · Mes interventions en cours", "tap 5", "until tap: NumITV1", "tap 8", "until label: Chaudière en panne" };
 
         /// <summary>
-        /// The sheet of ITV1 stays open; its time entries (stored TYPE_MOUVEMENT#T40, filtered by
-        /// the code T40) are listed; a reading of its report opens.
+        /// The sheet of ITV1 stays open; its time entries (the seed's and one added, stored
+        /// TYPE_MOUVEMENT#T40, filtered by the code T40) are listed; a reading of its report opens.
         /// </summary>
         [Fact]
         public void AnInterventionShowsItsTimeEntriesAndAReadingOfItsReportOpens()
         {
             using var device = new SignedIn();
-            device.Add("LigneDepense.json", "[" + Pointage("PTG1", "09:00", 1.5) + ", " + Pointage("PTG2", "14:00", 2) + "]")
-                .Add("config.json", "{ \"affichage.onglet.releves\": \"true\" }")
-                .Add("CodeLibelle.json", "[{ \"Id\": \"TYPE_RAPPORT_RELEVE#RAPP1\", \"Code\": \"RAPP1\", \"Libelle\": \"Rapport de visite\", \"ClasseId\": \"TYPE_RAPPORT_RELEVE\", \"Actif\": true }]")
-                .Add("RapportReleve.json", "[{ \"Id\": \"RR1\", \"Libelle\": \"Visite\", \"InterventionId\": \"ITV1\", \"TypeRapportReleveId\": \"TYPE_RAPPORT_RELEVE#RAPP1\", \"Actif\": true }]")
-                .Add("CompteurMesure.json", "[{ \"Id\": \"CPT1\", \"Libelle\": \"Compteur gaz\", \"ElementParcId\": \"PARC2\", \"ValeurLue\": 1200, \"Actif\": true }]")
-                .Add("HistoriqueCompteurMesure.json", "[{ \"Id\": \"HCM1\", \"Libelle\": \"Compteur gaz\", \"InterventionId\": \"ITV1\", \"RapportId\": \"RR1\", \"CompteurMesureId\": \"CPT1\", \"NumeroOrdre\": 1, \"Actif\": true }]")
-                .Add("Parametre.json", "[{ \"Id\": \"PARAM1\", \"Libelle\": \"Parametres\", \"Actif\": true }]");
+            device.Add("LigneDepense.json", "[" + Pointage("PTG11", "09:00", 1.5) + "]")
+                .Add("config.json", "{ \"affichage.onglet.releves\": \"true\" }");
 
-            var screens = device.SignIn(OpenItv1.Concat(new[] { "tap Pointages", "until DUREE · 2h00", "back", "tap Rapports releves",
-                "until tap: Compteur gaz", "tap 4", "wait (FormReleveCompteurView)" }).ToArray());
+            var screens = device.SignIn(OpenItv1.Concat(new[] { "tap Pointages", "until DUREE · 1h30", "back", "tap Rapports releves",
+                "until tap: Compteur gaz chaudière", "tap 5", "wait (FormReleveCompteurView)" }).ToArray());
 
             var pointages = SignedIn.After(screens, "(ListePointageView)");
             Assert.Contains("DUREE · 1h30", pointages);
             Assert.Contains("DUREE · 2h00", pointages);
-            Assert.Contains("label: Compteur gaz - (CPT1)", SignedIn.After(screens, "Releve compteur (FormReleveCompteurView)"));
+            Assert.Contains("label: Compteur gaz chaudière - (CPT1)", SignedIn.After(screens, "Releve compteur (FormReleveCompteurView)"));
         }
 
         /// <summary>

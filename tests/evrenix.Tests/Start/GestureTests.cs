@@ -23,15 +23,10 @@ namespace evrenix.Tests.Start
 
         static string[] Then(params string[] commands) => OpenNumItv1.Concat(commands).ToArray();
 
-        /// <summary>Two reading reports on NumITV1, the first with one meter reading to do.</summary>
+        /// <summary>Two reading reports on NumITV1: the seed's, with its meter readings to do, and an empty one.</summary>
         static SignedIn WithReports(SignedIn device) => device
             .Add("config.json", "{ \"affichage.onglet.releves\": \"true\" }")
-            .Add("CodeLibelle.json", "[{ \"Id\": \"TYPE_RAPPORT_RELEVE#CHAUF\", \"Code\": \"CHAUF\", \"Libelle\": \"Relevés chaufferie\", \"ClasseId\": \"TYPE_RAPPORT_RELEVE\", \"Actif\": true }]")
-            .Add("Parametre.json", "[{ \"Id\": \"PARAM1\", \"Actif\": true }]")
-            .Add("RapportReleve.json", "[{ \"Id\": \"RR1\", \"InterventionId\": \"ITV1\", \"TypeRapportReleveId\": \"TYPE_RAPPORT_RELEVE#CHAUF\", \"Actif\": true },"
-                + " { \"Id\": \"RR2\", \"InterventionId\": \"ITV1\", \"TypeRapportReleveId\": \"TYPE_RAPPORT_RELEVE#CHAUF\", \"Actif\": true }]")
-            .Add("HistoriqueCompteurMesure.json", "[{ \"Id\": \"HCM1\", \"InterventionId\": \"ITV1\", \"RapportId\": \"RR1\", \"CompteurMesureId\": \"CPT1\", \"ElementParcId\": \"PARC2\", \"NumeroOrdre\": 1, \"DateHeure\": \"2026-12-14T08:00:00\", \"Actif\": true }]")
-            .Add("CompteurMesure.json", "[{ \"Id\": \"CPT1\", \"Libelle\": \"Compteur gaz\", \"CodeParc\": \"00020001\", \"ElementParcId\": \"PARC2\", \"ValeurLue\": 1000, \"DateHeureReleve\": \"2026-11-14T08:00:00\", \"Actif\": true }]");
+            .Add("RapportReleve.json", "[{ \"Id\": \"RR2\", \"InterventionId\": \"ITV1\", \"TypeRapportReleveId\": \"TYPE_RAPPORT_RELEVE#MENSUEL\", \"Actif\": true }]");
 
         /// <summary>A value the app saved in the device's local store.</summary>
         static T Stored<T>(SignedIn device, string query)
@@ -115,9 +110,9 @@ namespace evrenix.Tests.Start
         {
             using var device = WithReports(new SignedIn());
 
-            var screens = device.SignIn(Then("tap Rapports releves", "wait (ListeRapportRelevesView", "sleep 3", "look", "swipe right 7", "tap 8", "choose Ok", "sleep 3", "look"));
+            var screens = device.SignIn(Then("tap Rapports releves", "wait (ListeRapportRelevesView", "sleep 3", "look", "swipe right 9", "tap 10", "choose Ok", "sleep 3", "look"));
 
-            Assert.Contains("  8. swipe: ", screens);
+            Assert.Contains(" 10. swipe: ", screens);
             Assert.Contains("Confirm delete rapport releve message", screens);
             Assert.Single(SignedIn.After(screens, "(ListeRapportRelevesView)").Split('\n'), line => line.Contains("group:"));
         }
@@ -135,7 +130,7 @@ namespace evrenix.Tests.Start
                 "type 12 1250", "tap Enregistrer", "sleep 3", "look"));
 
             Assert.Contains("12. entry: 1250", screens);
-            Assert.Equal(1250.0, Stored<double>(device, "select ValeurLue from SQLiteModelHistoriqueCompteurMesure where Id = 'HCM1'"));
+            Assert.Equal(1250.0, Stored<double>(device, "select ValeurLue from SQLiteModelHistoriqueCompteurMesure where Id = 'REL3'"));
         }
 
         /// <summary>
@@ -162,7 +157,7 @@ namespace evrenix.Tests.Start
         {
             using var device = new SignedIn()
                 .Add("config.json", "{ \"affichage.intervention.action.demarrerpointage\": \"true\" }")
-                .Add("LigneDepense.json", "[{ \"Id\": \"PTG1\", \"ImputationInterventionId\": \"ITV1\", \"ImputationPersonneId\": \"TECH1\", \"TypeMouvementId\": \"TYPE_MOUVEMENT#T40\", \"DateAchatVente\": \"2026-12-14T08:00:00\", \"QuantiteAchatVente\": 2, \"Actif\": true }]");
+                .Add("LigneDepense.json", "[{ \"Id\": \"PTG21\", \"ImputationInterventionId\": \"ITV1\", \"ImputationPersonneId\": \"TECH1\", \"TypeMouvementId\": \"TYPE_MOUVEMENT#T40\", \"DateAchatVente\": \"2026-12-14T08:00:00\", \"QuantiteAchatVente\": 2, \"Actif\": true }]");
 
             var screens = device.SignIn(Then("tap kebab", "tap Planifier", "wait (PlanificationView", "tap 0h00", "type 2:30", "choose Valider"));
 

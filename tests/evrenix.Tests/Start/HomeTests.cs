@@ -35,18 +35,17 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
-        /// A summary line whose filter is on DemandeIntervention opens the request list.
+        /// A summary line whose filter is on DemandeIntervention (the seed's Demandes à traiter)
+        /// opens the request list.
         /// </summary>
         [Fact]
         public void ASummaryOfRequestsOpensTheRequestList()
         {
             using var device = new SignedIn();
-            device.Add("recapitulatif.json", "[{ \"Id\": \"RECAP-MES-DI\", \"Libelle\": \"Mes demandes\", \"ShapeType\": \"DemandeIntervention\", \"Attributes\": { \"Demandeur\": { \"Value\": \"${Utilisateur}!\" } } }]")
-                .Add("DemandeIntervention.json", "[" + Demande("DI1", "Fuite au plafond") + ", " + Demande("DI2", "Porte bloquée") + "]");
 
-            var screens = device.SignIn("tap Favoris", "until tap: (2) · Mes demandes", "tap 7", "wait (ListeDemandeInterventionView)");
+            var screens = device.SignIn("tap Favoris", "until tap: (2) · Demandes à traiter", "tap 10", "wait (ListeDemandeInterventionView)");
 
-            Assert.Contains("label: Mes demandes", SignedIn.After(screens, "(ListeDemandeInterventionView)"));
+            Assert.Contains("label: Demandes à traiter", SignedIn.After(screens, "(ListeDemandeInterventionView)"));
         }
 
         /// <summary>
