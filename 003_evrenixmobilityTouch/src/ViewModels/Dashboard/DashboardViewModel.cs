@@ -9,9 +9,15 @@ using dao;
 using data;
 using service;
 using evrenix.mobility.Touch.Cultures;
+using evrenix.mobility.Touch.ViewForms.Parc;
 using evrenix.mobility.Touch.ViewModels.Common;
+using evrenix.mobility.Touch.ViewModels.DemandeIntervention;
+using evrenix.mobility.Touch.ViewModels.Devis;
+using evrenix.mobility.Touch.ViewModels.Fourniture;
 using evrenix.mobility.Touch.ViewModels.Intervention;
 using evrenix.mobility.Touch.ViewModels.Journal;
+using evrenix.mobility.Touch.ViewModels.Parc;
+using evrenix.mobility.Touch.ViewModels.ReceptionAchat;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -106,6 +112,12 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
         public ICommand BookMarkCommand { get; private set; }
         public ICommand OpenInformationCommand { get; private set; }
         public ICommand LogOutCommand { get; private set; }
+        public ICommand OpenAgendaCommand { get; private set; }
+        public ICommand OpenParcCommand { get; private set; }
+        public ICommand OpenFournituresCommand { get; private set; }
+        public ICommand OpenDevisCommand { get; private set; }
+        public ICommand OpenReceptionCommand { get; private set; }
+        public ICommand OpenAstreintesCommand { get; private set; }
 
         public DashboardViewModel() : base()
         {
@@ -113,6 +125,12 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
             BookMarkCommand = new Command<DashboardFiltreItem>(BookMark);
             OpenInformationCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<JournalViewModel>());
             LogOutCommand = new Command(Logout);
+            OpenAgendaCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<AgendaViewModel>());
+            OpenParcCommand = new Command(OpenParc);
+            OpenFournituresCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeFournitureDashboardViewModel>());
+            OpenDevisCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeDevisViewModel>(EModeListDevis.MesDevis, null));
+            OpenReceptionCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeLivraisonAchatViewModel>());
+            OpenAstreintesCommand = new Command(() => AbstractAppManager.Instance.PresentContentPage<ListeInterventionAstreinteViewModel>(Trad.interventions_astreinte.UpperFirstChar(), null, null, null));
         }
 
         public override Task Init()
@@ -237,12 +255,26 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
         }
 
         /// <summary>
-        /// Opens the list of interventions of the filter.
+        /// Opens the list of the filter's requests, or of its interventions.
         /// </summary>
         private void OpenShortcut(DashboardFiltreItem item)
         {
             if (item?.Filtre == null) return;
-            AbstractAppManager.Instance.PresentContentPage<ListeInterventionViewModel>(EModeListIntervention.Recap, item.Model.Title, item.Filtre, null, null, false);
+            if (item.Filtre.ShapeType == nameof(dao.DemandeIntervention))
+                AbstractAppManager.Instance.PresentContentPage<ListeDemandeInterventionViewModel>(item.Filtre.Id, item.Model.Title, item.Filtre, false);
+            else
+                AbstractAppManager.Instance.PresentContentPage<ListeInterventionViewModel>(EModeListIntervention.Recap, item.Model.Title, item.Filtre, null, null, false);
+        }
+
+        /// <summary>
+        /// The equipment tree from its roots, only looked at: a tapped row opens its sheet.
+        /// </summary>
+        private void OpenParc()
+        {
+            ArboParcViewModel viewModel = new ArboParcViewModel();
+            viewModel.Init(debutEcranV1V2: Trad.parc.UpperFirstChar());
+            ArboParcView view = new ArboParcView { BindingContext = viewModel };
+            MainThread.BeginInvokeOnMainThread(() => App.CurrentPage.Navigation.PushAsync(view));
         }
 
         private async void Logout()
