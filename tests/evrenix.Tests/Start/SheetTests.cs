@@ -32,6 +32,27 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// An expense keeps its purchase type, its amount follows price × quantity on screen, and
+        /// the line reaches the server at the next sync.
+        /// </summary>
+        [Fact]
+        public void ExpenseKeepsItsTypeAndAmountUpToTheServer()
+        {
+            using var device = new SignedIn()
+                .Add("DemandeAchat.json", "[{ Id: 'SHEET-DA1', Libelle: 'Joint special', StatutId: 'DACREEE', QuantiteAchatVente: 2, ImputationInterventionId: 'ITV1', Actif: true }]")
+                .Add("CodeLibelle.json", "[{ Id: 'TYPE_ACHAT_VENTE#ADI', Code: 'ADI', Libelle: 'Achat direct', ClasseId: 'TYPE_ACHAT_VENTE', Actif: true }, { Id: 'TYPE_ACHAT_VENTE#AMO', Code: 'AMO', Libelle: 'Achat service', ClasseId: 'TYPE_ACHAT_VENTE', Actif: true }]");
+
+            var screens = device.SignIn(Then("until tap: Fournitures", "tap Fournitures", "until button: Saisir une depense", "tap Saisir une depense", "until entry: 1",
+                "tap 2", "choose Achat direct", "type 8 Peage", "tap +", "tap 14", "choose Unité", "type 16 12.5", "until label: 25", "tap Enregistrer",
+                "until Modifications enregistrees", "back", "back", "back", "back", "tap Favoris", "tap Information", "tap Synchroniser", "sleep 10", "tap Synchroniser", "sleep 5"));
+
+            Assert.Contains("label: 25", screens);
+            var line = Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "LigneDepense.json"))).Single(l => (string)l["Libelle"] == "Peage");
+            Assert.Equal("TYPE_ACHAT_VENTE#ADI", (string)line["TypeAchatVenteId"]);
+            Assert.Equal(25m, (decimal)line["Montant"]);
+        }
+
+        /// <summary>
         /// Started then completed, the intervention offers Signer; without signature models the
         /// embedded report template is merged and shown in the PDF viewer, whose save without a
         /// drawn signature is refused.
