@@ -32,6 +32,24 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// Choosing an article for a request: the equipment filter (on at first, nothing matches)
+        /// switched off lists the catalogue; the free article's unit picker offers the units.
+        /// </summary>
+        [Fact]
+        public void ArticleChoiceReloadsWithoutTheEquipmentFilterAndOffersUnits()
+        {
+            using var device = new SignedIn()
+                .Add("DemandeAchat.json", "[{ Id: 'SHEET-DA1', Libelle: 'Joint special', StatutId: 'DACREEE', QuantiteAchatVente: 2, ImputationInterventionId: 'ITV1', Actif: true }]");
+
+            var screens = device.SignIn(Then("until tap: Fournitures", "tap Fournitures", "until button: Demander article", "tap Demander article", "until switch: on",
+                "tap 4", "until · ART1", "tap Article libre", "until label: UNITE", "tap 27"));
+
+            Assert.Contains("label: Aucun element", screens);
+            Assert.Contains("switch: off", screens);
+            Assert.Contains("[Cancel] [Unité]", screens);
+        }
+
+        /// <summary>
         /// An expense keeps its purchase type, its amount follows price × quantity on screen, and
         /// the line reaches the server at the next sync.
         /// </summary>
