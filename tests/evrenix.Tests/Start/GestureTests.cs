@@ -118,7 +118,7 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
-        /// A meter reading typed as 1250 is saved as 1250: the entry (CustomDecimalEntry) commits
+        /// A meter reading typed as 185000 is saved as 185000: the entry (CustomDecimalEntry) commits
         /// its value when it loses the focus that typing gave it.
         /// </summary>
         [Fact]
@@ -127,10 +127,10 @@ namespace evrenix.Tests.Start
             using var device = WithReports(new SignedIn());
 
             var screens = device.SignIn(Then("tap Rapports releves", "wait (ListeRapportRelevesView", "sleep 3", "look", "tap 5", "wait (FormReleveCompteurView",
-                "type 12 1250", "tap Enregistrer", "sleep 3", "look"));
+                "type 12 185000", "tap Enregistrer", "sleep 3", "look"));
 
-            Assert.Contains("12. entry: 1250", screens);
-            Assert.Equal(1250.0, Stored<double>(device, "select ValeurLue from SQLiteModelHistoriqueCompteurMesure where Id = 'REL3'"));
+            Assert.Contains("12. entry: 185000", screens);
+            Assert.Equal(185000.0, Stored<double>(device, "select ValeurLue from SQLiteModelHistoriqueCompteurMesure where Id = 'REL3'"));
         }
 
         /// <summary>
