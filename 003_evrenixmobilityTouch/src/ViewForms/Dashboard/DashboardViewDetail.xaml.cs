@@ -153,6 +153,13 @@ namespace evrenix.mobility.Touch.ViewForms.Dashboard
                     this.ChangeGridsLayouts();
                 });
             }
+            else if (e.PropertyName == "BookMarksDataSource")
+            {
+                // A null source is ignored; an empty one collapses the row.
+                if (_currentViewModel.BookMarksDataSource == null)
+                    return;
+                MainThread.BeginInvokeOnMainThread(UpdateFavorisRowBackground);
+            }
             else if (e.PropertyName == "AstreintesEnCours")
             {
                 // When no zone is active, the label keeps its previous text and visibility.
