@@ -52,13 +52,17 @@ namespace Rg.Plugins.Popup.Services
         static INavigation Navigation
             => Application.Current?.MainPage?.Navigation ?? throw new InvalidOperationException("No main page to show the popup on");
 
-        // A modal page can only leave from the top of the modal stack.
+        // A modal page can only leave from the top of the modal stack: the pages above it leave
+        // first and come back once it is gone, so any popup of the list can be closed.
         async Task Remove(PopupPage page, bool animate)
         {
-            if (Navigation.ModalStack.LastOrDefault() != page)
-                throw new InvalidOperationException("The popup is not the page on top, it cannot be closed");
+            var above = new List<Page>();
+            while (Navigation.ModalStack.LastOrDefault() != page)
+                above.Insert(0, await Navigation.PopModalAsync(false));
             popupStack.Remove(page);
             await Navigation.PopModalAsync(animate);
+            foreach (var modal in above)
+                await Navigation.PushModalAsync(modal, false);
         }
 
         // A popup the host closed itself (its back key pops the modal page) leaves the list first.

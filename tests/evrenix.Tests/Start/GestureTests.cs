@@ -164,5 +164,25 @@ namespace evrenix.Tests.Start
             Assert.Contains("   input: 2:30", screens);
             Assert.Contains("picker: 2h30", SignedIn.After(screens, "(PlanificationView)"));
         }
+
+        /// <summary>
+        /// On the equipment form, the serial number's scan offers NFC (ScannerPopup, then
+        /// NFCPopup); the tag read fills the field with its serial number, which is saved and
+        /// reaches the server at the next sync.
+        /// </summary>
+        [Fact]
+        public void AnNfcTagFillsTheEquipmentsSerialNumber()
+        {
+            using var device = new SignedIn();
+
+            var screens = device.SignIn("until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 6", "until tap: CTA salle polyvalente", "tap 2",
+                "wait Recap (ContentPage)", "tap Formulaire", "until image button: scan.png", "tap 7", "wait (ScannerPopup)", "tap Libelle nfc", "wait (NFCPopup)",
+                "nfc 04A1B2C3", "until entry: 04A1B2C3", "tap Enregistrer", "wait Modifications enregistrees", "back", "sleep 2", "back", "sleep 2",
+                "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)", "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser");
+
+            Assert.Contains("6. entry: 04A1B2C3", SignedIn.After(screens, "(NFCPopup)"));
+            var parc = Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "ElementParc.json"))).Last(e => (string)e["Id"] == "PARC6");
+            Assert.Equal("04A1B2C3", (string)parc["NumeroSerie"]);
+        }
     }
 }
