@@ -111,7 +111,8 @@ namespace dao
         public Activite ActiviteSelectionnee { get => _activite != null ? _activite.Activite : null; }
         public LigneDepense Pointage { get => _activite != null ? _activite.Pointage : null; }
         public List<LigneDepense> Data { get => _pointages; }
-        public DateTime DateCourante { get; set; }
+        /// <summary>The working day: today until an action or a screen sets another.</summary>
+        public DateTime DateCourante { get; set; } = DateTime.Today;
         #endregion
 
         #region ActiviteObject

@@ -631,7 +631,8 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         /// Checks the required fields and complements, saves the intervention, its new photos and
         /// complements. In report mode a status that requires a report asks for it when empty, and
         /// the status is then applied: Terminée/Abandonnée through TerminerIntervention, any other
-        /// through MajIntervention, on the sheet's view model when there is one.
+        /// through MajIntervention, on the sheet's view model when there is one. A new intervention
+        /// with a load to plan then opens its planning.
         /// </summary>
         public async Task<bool> Submit()
         {
@@ -692,6 +693,10 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
                 Toast.Show(Toast.EBadge.Information, Trad.modifications_enregistrees.UpperFirstChar());
                 (InstanceInterventionViewModel ?? this).NotifyRefresh(false);
+                // A new intervention with a load to plan (its own, or the setting's) is planned
+                // at once, as InterventionUtils.Create does for a maintenance operation.
+                if (CreationMode && (Entity.ChargeAPlanifier > 0 || ConfigurationManagerAccess.Manager.GetDecimalPersonnalisation("option.intervention.chargePlanificationDI") > 0))
+                    PlanificationPostCreationIntervention();
                 return true;
             }
             finally
