@@ -11,6 +11,7 @@
 //   scan CODE     the camera scanner reads CODE
 //   link URL      the running app is handed a link (a new VIEW intent)
 //   nfc ID        an NFC tag with that id (hexadecimal) comes to the reader
+//   sign N|text   a finger draws a stroke on the signature pad N
 //   quit          stop the app
 using System;
 using System.Collections;
@@ -326,6 +327,13 @@ namespace AndroidHost
                 case "nfc":
                     MessagingCenter.Send<object, string>(this, "AndroidHost.Nfc", argument);
                     return null;
+                case "sign":
+                    // A finger's stroke across the pad, added to its strokes as the pad records one.
+                    if (!(Find(argument)?.Element is SignaturePad.Forms.SignaturePadView pad))
+                        return "no signature pad " + argument;
+                    double w = pad.Width > 0 ? pad.Width : 300, h = pad.Height > 0 ? pad.Height : 100;
+                    pad.Strokes = pad.Strokes.Append(new[] { new Point(w * 0.1, h * 0.6), new Point(w * 0.3, h * 0.3), new Point(w * 0.5, h * 0.7), new Point(w * 0.7, h * 0.3), new Point(w * 0.9, h * 0.5) }).ToList();
+                    return null;
                 case "type":
                     return Type(argument, top);
                 case "back":
@@ -360,7 +368,7 @@ namespace AndroidHost
                     activity.PerformResume();
                     return null;
                 default:
-                    return "commands: tap N|text, hold N|text, swipe left|right N|text, type N text, back, choose text, scan CODE, nfc ID, link URL, quit";
+                    return "commands: tap N|text, hold N|text, swipe left|right N|text, type N text, back, choose text, scan CODE, nfc ID, sign N|text, link URL, quit";
             }
         }
 
@@ -777,6 +785,9 @@ namespace AndroidHost
                     return;
                 case TimePicker time:
                     Add("time", Shown(DateTime.Today.Add(time.Time).ToString(time.Format)));
+                    return;
+                case SignaturePad.Forms.SignaturePadView pad:
+                    Add("signature pad", pad.IsBlank ? "blank" : pad.Strokes.Count() + " stroke(s)");
                     return;
                 case Switch toggle:
                     Add("switch", toggle.IsToggled ? "on" : "off");
