@@ -529,9 +529,17 @@ namespace Android.Content
             }
         }
 
-        /// <summary>No other application is installed on this device: nothing handles the intent.</summary>
+        /// <summary>
+        /// A file or link to view (ACTION_VIEW with data) goes to the device's viewer, which prints
+        /// the intent; no other application is installed, so nothing handles any other intent.
+        /// </summary>
         public virtual void StartActivity(Intent intent)
         {
+            if (intent.Action == Intent.ActionView && intent.Data != null)
+            {
+                System.Console.WriteLine("[Activity] " + intent);
+                return;
+            }
             throw new ActivityNotFoundException("No Activity found to handle " + intent);
         }
     }

@@ -103,7 +103,7 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// Documents: a PDF of the server not yet on the device is downloaded when tapped, then
-        /// handed to Android to open (the device has no app for it, so Android refuses it).
+        /// handed to the device's viewer (an ACTION_VIEW intent of its type).
         /// </summary>
         [Fact]
         public void ServerDocumentIsDownloadedAndOpened()
@@ -115,11 +115,12 @@ namespace evrenix.Tests.Start
             File.WriteAllText(Path.Combine(device.ServerFolder, "files", "FICPDF.pdf"), "%PDF-1.4\n% Notice pompe\n%%EOF\n");
 
             var screens = device.SignIn("tap Favoris", "until Mes interventions en cours", "tap 5", "until NumITV1 · Chaudière", "tap 8", "until tap: Documents", "tap Documents",
-                "until tap: notice-pompe.pdf", "tap 7", "until Error ouverture fichier");
+                "until tap: notice-pompe.pdf", "tap 7", "until [Activity]");
 
             var downloaded = Directory.GetFiles(Path.Combine(device.DeviceFolder, "evrenix", "update"), "in_FICPDF.pdf", SearchOption.AllDirectories);
             Assert.Contains("% Notice pompe", File.ReadAllText(Assert.Single(downloaded)));
-            Assert.Contains("~~ Warning: Error ouverture fichier", screens);
+            Assert.Contains("[Activity] Intent { act=android.intent.action.VIEW dat=file://", screens);
+            Assert.Contains("in_ficpdf.pdf typ=application/pdf }", screens);
         }
 
         /// <summary>
