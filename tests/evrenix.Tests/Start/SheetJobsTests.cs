@@ -132,10 +132,6 @@ namespace evrenix.Tests.Start
         public void RequestListSheetAndForm()
         {
             using var device = new SignedIn()
-                .Add("Statut.json", "[{ Id: 'DIPRISEENCOMPTE', Code: 'DIPRISEENCOMPTE', Libelle: 'Prise en compte', Classe: 'DI', Actif: true }, "
-                    + "{ Id: 'DIREFUSEE', Code: 'DIREFUSEE', Libelle: 'Refusée', Classe: 'DI', Actif: true }, { Id: 'DIABANDONNEE', Code: 'DIABANDONNEE', Libelle: 'Abandonnée', Classe: 'DI', Actif: true }]")
-                .Add("CodeLibelle.json", "[{ Id: 'PRIORITE_ITV#P1', Code: 'P1', Libelle: 'Urgente', ClasseId: 'PRIORITE_ITV', NumeroOrdre: 1, Actif: true }, "
-                    + "{ Id: 'PRIORITE_ITV#P2', Code: 'P2', Libelle: 'Normale', ClasseId: 'PRIORITE_ITV', NumeroOrdre: 2, Actif: true }]")
                 .Add("DemandeIntervention.json", "[{ Id: 'DI7', DateCreation: '2026-12-13T09:00:00', Libelle: 'Fuite vanne', StatutId: 'DIENVOYEE', PrioriteId: 'PRIORITE_ITV#P1', "
                     + "TypeMaintenanceId: 'TYPE_MAINTENANCE#CUR', AdresseId: 'CLI1', ParcId: 'PARC3', DemandeurId: 'DEM1', DestinataireId: 'TECH1', Actif: true }]");
 
