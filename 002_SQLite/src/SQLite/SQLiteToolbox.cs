@@ -230,10 +230,15 @@ namespace SQLite
         public int InsertMultipleRows(List<SQLiteModelBase> rows, bool async, bool createTable, bool allowReplaceIfExists)
         {
             if (rows == null || rows.Count == 0) return 0;
+            // One insert at a time: the connection's transaction (a savepoint) is not shared
+            // between threads.
             Func<int> insert = () =>
             {
-                if (createTable) CreateNewTable(rows[0].GetType());
-                return Connection.InsertAll(rows, allowReplaceIfExists ? "OR REPLACE" : "OR IGNORE", true);
+                lock (_verrou)
+                {
+                    if (createTable) CreateNewTable(rows[0].GetType());
+                    return Connection.InsertAll(rows, allowReplaceIfExists ? "OR REPLACE" : "OR IGNORE", true);
+                }
             };
             if (!async) return insert();
             lock (_pendingTransactions)
