@@ -530,12 +530,14 @@ namespace Android.Content
         }
 
         /// <summary>
-        /// A file or link to view (ACTION_VIEW with data) goes to the device's viewer, which prints
-        /// the intent; no other application is installed, so nothing handles any other intent.
+        /// A file to view (ACTION_VIEW on a file or content uri) goes to the device's file viewer,
+        /// which prints the intent; no other application is installed, so nothing handles any
+        /// other intent.
         /// </summary>
         public virtual void StartActivity(Intent intent)
         {
-            if (intent.Action == Intent.ActionView && intent.Data != null)
+            var data = intent.Data?.ToString() ?? string.Empty;
+            if (intent.Action == Intent.ActionView && (data.StartsWith("file:") || data.StartsWith("content:")))
             {
                 System.Console.WriteLine("[Activity] " + intent);
                 return;

@@ -36,7 +36,7 @@ namespace evrenix.Tests.Start
         /// menu is opened unless the page went back to it).
         /// </summary>
         static readonly string[] Sync = { "back", "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)",
-            "tap Synchroniser", "wait busy: ...", "until 6. button: Synchroniser" };
+            "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser" };
 
         /// <summary>The server's stored record of that id, or its last record (the newest) with no id.</summary>
         static JObject Stored(SignedIn device, string file, string id = null)
@@ -91,7 +91,7 @@ namespace evrenix.Tests.Start
         {
             using var device = WithPompe(new SignedIn());
 
-            var screens = device.SignIn(OpenPompe.Concat(new[] { "tap Formulaire", "until editor: [Note]", "type 36 Joint de pompe à changer", "until button: Enregistrer",
+            var screens = device.SignIn(OpenPompe.Concat(new[] { "tap Formulaire", "until editor: [Note]", "type 38 Joint de pompe à changer", "until button: Enregistrer",
                 "tap Enregistrer", "sleep 2", "back" }).Concat(Sync).ToArray());
 
             Assert.Contains("label: NUMERO SERIE", SignedIn.After(screens, "Formulaire (FormEditParcView)"));
@@ -119,16 +119,13 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// A free reading of the equipment (a description with a reading nature) opens its
-        /// history, which lists its readings. The quote statuses the sheet's quote filter names
-        /// (replaced, partly ordered and settled) are in the referential, as a back-end has them.
+        /// history, which lists its readings.
         /// </summary>
         [Fact]
         public void AFreeReadingOfTheEquipmentShowsItsHistory()
         {
             using var device = WithPompe(new SignedIn());
-            device.Add("Statut.json", "[{ \"Id\": \"DEVREMPLACE\", \"Code\": \"DEVREMPLACE\", \"Libelle\": \"Remplacé\", \"Classe\": \"DEV\", \"Actif\": true }, "
-                    + "{ \"Id\": \"DEVCMDPARTSOLD\", \"Code\": \"DEVCMDPARTSOLD\", \"Libelle\": \"Commande partielle soldée\", \"Classe\": \"DEV\", \"Actif\": true }]")
-                .Add("NatureReleve.json", "[{ \"Id\": \"NR9\", \"Code\": \"LIBRE\", \"Libelle\": \"Relevé libre\", \"Actif\": true }]")
+            device.Add("NatureReleve.json", "[{ \"Id\": \"NR9\", \"Code\": \"LIBRE\", \"Libelle\": \"Relevé libre\", \"Actif\": true }]")
                 .Add("ProprieteDesc.json", "[{ \"Id\": \"PD9\", \"Code\": \"TDEP\", \"Libelle\": \"Température départ\", \"NatureReleveId\": \"NR9\", \"Actif\": true }]")
                 .Add("HistoriqueCompteurMesure.json", "[" + ReleveLibre("HR1", 3, 55.5) + ", " + ReleveLibre("HR2", 1, 61.25) + "]");
 
