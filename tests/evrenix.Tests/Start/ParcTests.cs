@@ -148,7 +148,7 @@ namespace evrenix.Tests.Start
             using var device = new SignedIn().Add("LigneCommandeAchat.json", "[{ \"Id\": \"LCMD3\", \"EnteteId\": \"CMD1\", \"Numero\": \"2\", \"NumeroOrdre\": 2, \"Libelle\": \"Courroie SPZ 1250\", "
                 + "\"ArticleId\": \"ART2\", \"QuantiteAchatVente\": 3, \"PrixUnitaire\": 12.5, \"StatutId\": \"LCMDANREC\", \"UniteAchatVenteId\": \"U\", \"MagasinId\": \"MAG1\", \"Actif\": true }]");
 
-            var screens = device.SignIn("tap Reception", "until tap: Num bl  77812", "tap 5", "wait (FormBonLivraisonAchatView)", "until button: Enregistrer", "tap +",
+            var screens = device.SignIn("tap Favoris", "until tap: (2) · Mes interventions en cours", "back", "tap Reception", "until tap: Num bl  77812", "tap 5", "wait (FormBonLivraisonAchatView)", "until button: Enregistrer", "tap +",
                 "tap plus.png", "until tap: Nouvelle ligne reception", "tap Nouvelle ligne reception", "wait (ListeCommandeAchatView)", "until tap: COURROIE SPZ 1250",
                 "tap 4", "tap Valider", "until label: Courroie SPZ 1250", "tap Enregistrer", "sleep 6");
 
