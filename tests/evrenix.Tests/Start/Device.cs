@@ -17,7 +17,9 @@ namespace evrenix.Tests.Start
         /// Sends the commands once the app's first page is on screen, then quits; returns every
         /// screen printed. "wait TEXT" is not sent: it waits (up to 90 s) until TEXT is printed;
         /// "until TEXT" waits until TEXT is printed from then on, asking for the screen each second;
-        /// "sleep S" waits S seconds (a list loading in the background shows at the next command).
+        /// "sleep S" waits S seconds (a list loading in the background shows at the next command);
+        /// "synced" waits (up to 90 s) until the app's log tells a sync complete (the home page
+        /// shows while the first one still runs).
         /// </summary>
         public static string Run(string dataFolder, params string[] commands)
         {
@@ -76,6 +78,13 @@ namespace evrenix.Tests.Start
                         }
                         continue;
                     }
+                    if (command == "synced")
+                    {
+                        var until = DateTime.UtcNow.AddSeconds(90);
+                        while (DateTime.UtcNow < until && !Logged(Path.Combine(dataFolder, "evrenix", "log.txt"), "Complete [Info]"))
+                            Thread.Sleep(500);
+                        continue;
+                    }
                     if (command.StartsWith("sleep "))
                     {
                         Thread.Sleep(TimeSpan.FromSeconds(double.Parse(command.Substring(6), System.Globalization.CultureInfo.InvariantCulture)));
@@ -96,6 +105,19 @@ namespace evrenix.Tests.Start
         {
             lock (output)
                 return output.ToString(from, output.Length - from).Contains(text);
+        }
+
+        static bool Logged(string log, string text)
+        {
+            try
+            {
+                using var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete));
+                return reader.ReadToEnd().Contains(text);
+            }
+            catch (IOException)
+            {
+                return false;
+            }
         }
 
         public static string NewDataFolder()

@@ -151,7 +151,7 @@ namespace evrenix.Tests.Start
                 .Add("LigneDepense.json", "[{ \"Id\": \"LD1\", \"ImputationInterventionId\": \"ITV1\", \"ImputationPersonneId\": \"TECH1\", \"TypeMouvementId\": \"TYPE_MOUVEMENT#T40\", "
                     + "\"DateAchatVente\": \"" + DateTime.Today.ToString("yyyy-MM-dd") + "T08:00:00\", \"QuantiteAchatVente\": 2, \"Actif\": true }]");
 
-            var screens = device.SignIn("tap Favoris", "until tap: (2) · Mes interventions en cours", "back", "tap Agenda", "wait (AgendaView", "until item: Fp déroulement a faire");
+            var screens = device.SignIn("tap Agenda", "wait (AgendaView", "until item: Fp déroulement a faire");
 
             Assert.Contains("item: Fp déroulement a faire", screens);
             Assert.DoesNotContain("FP_DéroulementAFaire", screens);

@@ -148,7 +148,7 @@ namespace evrenix.Tests.Start
             using var device = new SignedIn().Add("LigneCommandeAchat.json", "[{ \"Id\": \"LCMD3\", \"EnteteId\": \"CMD1\", \"Numero\": \"2\", \"NumeroOrdre\": 2, \"Libelle\": \"Courroie SPZ 1250\", "
                 + "\"ArticleId\": \"ART2\", \"QuantiteAchatVente\": 3, \"PrixUnitaire\": 12.5, \"StatutId\": \"LCMDANREC\", \"UniteAchatVenteId\": \"U\", \"MagasinId\": \"MAG1\", \"Actif\": true }]");
 
-            var screens = device.SignIn("tap Favoris", "until tap: (2) · Mes interventions en cours", "back", "tap Reception", "until tap: Num bl  77812", "tap 5", "wait (FormBonLivraisonAchatView)", "until button: Enregistrer", "tap +",
+            var screens = device.SignIn("tap Reception", "until tap: Num bl  77812", "tap 5", "wait (FormBonLivraisonAchatView)", "until button: Enregistrer", "tap +",
                 "tap plus.png", "until tap: Nouvelle ligne reception", "tap Nouvelle ligne reception", "wait (ListeCommandeAchatView)", "until tap: COURROIE SPZ 1250",
                 "tap 4", "tap Valider", "until label: Courroie SPZ 1250", "tap Enregistrer", "sleep 6");
 
@@ -158,15 +158,14 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
-        /// The home page's Fournitures tile, once the first sync has filled the menu, lists the
-        /// supplies of the days by store.
+        /// The home page's Fournitures tile lists the supplies of the days by store.
         /// </summary>
         [Fact]
         public void TheSuppliesPageListsTheSuppliesByStore()
         {
             using var device = new SignedIn();
 
-            var screens = SignedIn.After(device.SignIn("tap Favoris", "until tap: (2) · Mes interventions en cours", "back", "tap Fournitures",
+            var screens = SignedIn.After(device.SignIn("tap Fournitures",
                 "wait (ListeFournitureDashboardView)", "until item: ART2"), "(ListeFournitureDashboardView)");
 
             Assert.Contains("group: VÉHICULE PAUL MARTIN", screens);

@@ -60,13 +60,13 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
-        /// Signs TECH1 in on the device (as the README's first run), waits for the home page, then
-        /// takes the commands; returns every screen printed.
+        /// Signs TECH1 in on the device (as the README's first run), waits for the home page and the
+        /// end of the first sync, then takes the commands; returns every screen printed.
         /// </summary>
         public string SignIn(params string[] commands)
         {
             Start();
-            return Device.Run(DeviceFolder, new[] { "tap Configurer", "type 2 TECH1", "type 4 tech1", "type 6 " + Url, "tap Connexion", "wait (DashboardView" }.Concat(commands).ToArray());
+            return Device.Run(DeviceFolder, new[] { "tap Configurer", "type 2 TECH1", "type 4 tech1", "type 6 " + Url, "tap Connexion", "wait (DashboardView", "synced" }.Concat(commands).ToArray());
         }
 
         /// <summary>The screens printed after the last one that starts with the title.</summary>
