@@ -114,6 +114,8 @@ namespace core
             CultureInfo.DefaultThreadCurrentCulture = cultureInfo;
             CultureInfo.DefaultThreadCurrentUICulture = cultureInfo;
             EvrenixUtils.CurrentCulture = cultureInfo;
+            // The screens read the main thread's culture, which InitPortable set to the device's.
+            Xamarin.Essentials.MainThread.BeginInvokeOnMainThread(() => { Thread.CurrentThread.CurrentCulture = cultureInfo; Thread.CurrentThread.CurrentUICulture = cultureInfo; });
         }
 
         public void ApplyPersonnalisation(string[] properties)

@@ -134,8 +134,8 @@ namespace evrenix.Tests.Start
                 "tap 2", "wait maps activity not found", "tap Carte", "wait (MapView)" }).ToArray());
 
             var liste = SignedIn.After(screens, "Positions gps (ListeGeolocalisationView)");
-            Assert.Contains("tap: Entrée du bâtiment A 48.86 / 2.35", liste);
-            Assert.Contains("tap: Chaufferie 48.86 / 2.35", liste);
+            Assert.Contains("tap: Entrée du bâtiment A 48,86 / 2,35", liste);
+            Assert.Contains("tap: Chaufferie 48,86 / 2,35", liste);
             Assert.Contains("Erreur maps activity not found", screens);
             Assert.Contains("(MapView) ==", screens);
         }

@@ -133,8 +133,8 @@ namespace evrenix.Tests.Start
                 "tap 3", "wait (ListeHistoriqueReleveLibreView)", "until item:" }).ToArray());
 
             var history = SignedIn.After(screens, "(ListeHistoriqueReleveLibreView)");
-            Assert.Contains("55.5", history);
-            Assert.Contains("61.25", history);
+            Assert.Contains("55,5", history);
+            Assert.Contains("61,25", history);
         }
 
         /// <summary>
@@ -169,8 +169,8 @@ namespace evrenix.Tests.Start
                 "wait (ListeFournitureDashboardView)", "until item: ART2"), "(ListeFournitureDashboardView)");
 
             Assert.Contains("group: VÉHICULE PAUL MARTIN", screens);
-            Assert.Contains("· RECEPTION · Qte · 2.00", screens);
-            Assert.Contains("· COMMANDE · Qte · 8.00", screens);
+            Assert.Contains("· RECEPTION · Qte · 2,00", screens);
+            Assert.Contains("· COMMANDE · Qte · 8,00", screens);
         }
 
         /// <summary>The quote list's D26-0102 (the second quote), its sheet shown.</summary>
@@ -191,7 +191,7 @@ namespace evrenix.Tests.Start
                 "choose Unité", "tap Enregistrer", "until tap: 3 Lignes devis", "tap 3 Lignes devis", "until item: Joint torique", "back", "sleep 1", "back" }).Concat(Sync).ToArray());
 
             Assert.Contains("label: 10,0", SignedIn.After(screens, "(FormLigneDevisView)"));
-            Assert.Contains("item: Joint torique · 4.00 U x 2.50 · 10", screens);
+            Assert.Contains("item: Joint torique · 4,00 U x 2,50 · 10", screens);
             var line = Stored(device, "LigneDevis.json");
             Assert.Equal("Joint torique", (string)line["Libelle"]);
             Assert.Equal(2.5, (double)line["PrixUnitaire"]);

@@ -61,7 +61,7 @@ namespace evrenix.Tests.Start
                 .Add("CodeLibelle.json", "[{ Id: 'TYPE_ACHAT_VENTE#ADI', Code: 'ADI', Libelle: 'Achat direct', ClasseId: 'TYPE_ACHAT_VENTE', Actif: true }, { Id: 'TYPE_ACHAT_VENTE#AMO', Code: 'AMO', Libelle: 'Achat service', ClasseId: 'TYPE_ACHAT_VENTE', Actif: true }]");
 
             var screens = device.SignIn(Then("until tap: Fournitures", "tap Fournitures", "until button: Saisir une depense", "tap Saisir une depense", "until entry: 1",
-                "tap 2", "choose Achat direct", "type 8 Peage", "tap +", "tap 14", "choose Unité", "type 16 12.5", "until label: 25", "tap Enregistrer",
+                "tap 2", "choose Achat direct", "type 8 Peage", "tap +", "tap 14", "choose Unité", "type 16 12,5", "until label: 25", "tap Enregistrer",
                 "until Modifications enregistrees", "back", "back", "back", "back", "tap Favoris", "tap Information", "tap Synchroniser", "sleep 10", "tap Synchroniser", "sleep 5"));
 
             Assert.Contains("label: 25", screens);

@@ -400,18 +400,13 @@ namespace evrenix.mobility.Touch.ViewModels.Login
                 }
             }
 
-            // When password saving is turned off, the cleared password only affects the in-memory
-            // session used to fill the form.
-            if (!ConfigurationManagerAccess.Manager.GetBoolValue("sauvegarderPassword", true) && derniereSession != null)
-            {
-                derniereSession.Mdp = "";
-            }
-
             FormulaireModel = new LoginModel
             {
                 Base = derniereSession?.Base ?? "",
                 User = derniereSession?.User ?? "",
-                Pwd = derniereSession?.Mdp ?? "",
+                // When password saving is turned off, the password is cleared in the form only: the
+                // list's session keeps none, so a tap on it asks for the password.
+                Pwd = ConfigurationManagerAccess.Manager.GetBoolValue("sauvegarderPassword", true) ? derniereSession?.Mdp ?? "" : "",
                 Services = derniereSession?.Url ?? "",
                 Title = derniereSession?.Libelle ?? "",
                 Domain = domain,
