@@ -227,7 +227,7 @@ namespace evrenix.mobility.Touch.ViewModels.Login
 
                 // With no password known, the form is prefilled from the session and shown;
                 // FromSession routes the form's Connexion to a direct authentication.
-                if (session?.Mdp == null)
+                if (string.IsNullOrEmpty(session?.Mdp))
                 {
                     FromFormulaire = false;
                     FormulaireModel.User = session?.User ?? "";
@@ -400,13 +400,18 @@ namespace evrenix.mobility.Touch.ViewModels.Login
                 }
             }
 
+            // When password saving is turned off, the cleared password only affects the in-memory
+            // session used to fill the form.
+            if (!ConfigurationManagerAccess.Manager.GetBoolValue("sauvegarderPassword", true) && derniereSession != null)
+            {
+                derniereSession.Mdp = "";
+            }
+
             FormulaireModel = new LoginModel
             {
                 Base = derniereSession?.Base ?? "",
                 User = derniereSession?.User ?? "",
-                // When password saving is turned off, the password is cleared in the form only: the
-                // list's session keeps none, so a tap on it asks for the password.
-                Pwd = ConfigurationManagerAccess.Manager.GetBoolValue("sauvegarderPassword", true) ? derniereSession?.Mdp ?? "" : "",
+                Pwd = derniereSession?.Mdp ?? "",
                 Services = derniereSession?.Url ?? "",
                 Title = derniereSession?.Libelle ?? "",
                 Domain = domain,
