@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates
@@ -11,6 +12,14 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         {
             InitializeComponent();
             InitialiserPiece4();
+            // Each value field is built in code, from the loaders the pieces of this class hold.
+            ((IDataTemplate)this["proprieteDesc-bool-template"]).LoadTemplate = new bac { parentValues = new object[] { this } }.LoadDataTemplate;
+            ((IDataTemplate)this["proprieteDesc-int-template"]).LoadTemplate = TemplateLabel.CreateContent;
+            ((IDataTemplate)this["proprieteDesc-decimal-template"]).LoadTemplate = LoadDecimalTemplate;
+            ((IDataTemplate)this["proprieteDesc-string-template"]).LoadTemplate = new baf { parentValues = new object[] { this }, root = this }.LoadDataTemplate;
+            ((IDataTemplate)this["proprieteDesc-text-template"]).LoadTemplate = new bag { root = this }.LoadDataTemplate;
+            ((IDataTemplate)this["proprieteDesc-datetime-template"]).LoadTemplate = CreateDateTimeTemplate;
+            ((IDataTemplate)this["proprieteDesc-enum-template"]).LoadTemplate = new bai { parentValues = new object[] { this }, root = this }.LoadDataTemplate;
         }
 
         /// <summary>
