@@ -11,6 +11,13 @@ namespace evrenix.mobility.Touch.ViewForms.Personne
             InitializeComponent();
         }
 
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            if (BindingContext is ViewModels.Personne.FormPersonneViewModel viewModel)
+                await viewModel.LoadCivilites();
+        }
+
         public void ApplyOnAppearing()
         {
             OnAppearing();

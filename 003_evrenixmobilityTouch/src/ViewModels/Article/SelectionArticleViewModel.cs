@@ -8,6 +8,7 @@ using data;
 using engine;
 using evrenix.mobility.Touch.Cultures;
 using evrenix.mobility.Touch.ViewForms.Achat.FormDemandeArticle;
+using evrenix.mobility.Touch.ViewForms.Achat.FormSortieStock;
 using evrenix.mobility.Touch.ViewModels.Achat;
 using evrenix.mobility.Touch.ViewModels.Common;
 using tools;
@@ -259,7 +260,12 @@ namespace evrenix.mobility.Touch.ViewModels.Article
             if (_callBack != null)
                 _callBack(article);
             else
-                AjouterSortie(article, _interventionLibre);
+            {
+                // The stock-out is charged to what the caller gave (the equipment of its sheet).
+                FormSortieStockViewModel viewModel = new FormSortieStockViewModel();
+                if (viewModel.Create(_parent, article, string.Empty, !_interventionLibre))
+                    MainThread.BeginInvokeOnMainThread(async () => await App.CurrentPage.Navigation.PushAsync(new FormSortieStockView { BindingContext = viewModel }));
+            }
         }
 
         /// <summary>
