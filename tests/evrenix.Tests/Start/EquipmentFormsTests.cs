@@ -15,14 +15,12 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// Pompe de relevage (PARC7, under the seed's Lycée Ampère PARC5): a coded, active machine
         /// charged directly, so its plus menu offers Sortir article; Julien Roux (DEM2) is its
-        /// responsible and its caretaker; the civilities a contact takes.
+        /// responsible and its caretaker.
         /// </summary>
         static SignedIn WithPompe(SignedIn device) => device
             .Add("ElementParc.json", "[{ \"Id\": \"PARC7\", \"CodeParc\": \"00030002\", \"Libelle\": \"Pompe de relevage\", \"TypeElementParcId\": \"TYPE_ELEMENT_PARC#TECHMACHIN\", "
                 + "\"AdresseId\": \"CLI2\", \"PereId\": \"PARC5\", \"Niveau\": 2, \"PersonneResponsableId\": \"DEM2\", \"ImputationDirecteAutorisee\": 1, \"Actif\": true }]")
-            .Add("CodeLibelle.json", "[{ \"Id\": \"ROLE_USAGER#GARD\", \"Code\": \"GARD\", \"Libelle\": \"Gardien\", \"ClasseId\": \"ROLE_USAGER\", \"Actif\": true }, "
-                + "{ \"Id\": \"CIVILITE#M\", \"Code\": \"M\", \"Libelle\": \"Monsieur\", \"ClasseId\": \"CIVILITE\", \"Actif\": true }, "
-                + "{ \"Id\": \"CIVILITE#MME\", \"Code\": \"MME\", \"Libelle\": \"Madame\", \"ClasseId\": \"CIVILITE\", \"Actif\": true }]")
+            .Add("CodeLibelle.json", "[{ \"Id\": \"ROLE_USAGER#GARD\", \"Code\": \"GARD\", \"Libelle\": \"Gardien\", \"ClasseId\": \"ROLE_USAGER\", \"Actif\": true }]")
             .Add("RelUsager.json", "[{ \"Id\": \"RU1\", \"ElementParcId\": \"PARC7\", \"UsagerId\": \"DEM2\", \"RoleUsagerId\": \"ROLE_USAGER#GARD\", \"NumeroOrdre\": 1, \"Actif\": true }]");
 
         /// <summary>The Parc tile's tree, Lycée Ampère's arrow (6), then Pompe de relevage (4).</summary>
