@@ -1,3 +1,5 @@
+using System.Linq;
+using evrenix.mobility.Touch.ViewForms.Dashboard;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -5,7 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Agenda
 {
     /// <summary>
     /// The agenda page: the application menu in the flyout and AgendaViewDetail in a navigation
-    /// page; its binding context is the AgendaViewModel.
+    /// page; its binding context is the AgendaViewModel, the menu's is the home page's.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AgendaView : FlyoutPage
@@ -13,6 +15,8 @@ namespace evrenix.mobility.Touch.ViewForms.Agenda
         public AgendaView()
         {
             InitializeComponent();
+            // The menu shows the home page's user, summary, Information and log-out, none of which the agenda's view model has.
+            MasterPage.BindingContext = Application.Current.MainPage.Navigation.NavigationStack.OfType<DashboardView>().FirstOrDefault()?.BindingContext;
         }
     }
 }

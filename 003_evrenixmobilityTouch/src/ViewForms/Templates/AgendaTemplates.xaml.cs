@@ -10,6 +10,8 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         {
             // Loads the XAML styles and templates; lookups by key find nothing before this runs.
             InitializeComponent();
+            // The agenda's time entry row, opened by a tap and deleted by a long press; the agenda's list is a CollectionView, so it takes the cell's view.
+            Add("agenda-template-pointage", new DataTemplate(() => ((ViewCell)new PointageCellTemplate { parentValues = new object[] { this } }.LoadDataTemplate()).View));
         }
     }
 }
