@@ -306,22 +306,21 @@ namespace BinarySyncServer
         #region Operations
 
         /// <summary>
-        /// Records the operation in operations.json, then does what the client reads back: a
-        /// password change, paged requests, the list of files changed since their download.
+        /// Records the operation in operations.json (a name given several times keeps each value,
+        /// in order, as an array), then does what the client reads back: a password change, paged
+        /// requests, the list of files changed since their download, a move of equipment.
         /// </summary>
         public EvrenixServiceResult RunOperation(string user, string operationId, JObject state, ModelBase persistent)
         {
             operationId = string.IsNullOrEmpty(operationId) ? (string)state["Operation"] : operationId;
-            var parametres = new Dictionary<string, string>();
-            foreach (JObject p in (state["Parametres"] as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
-                parametres[(string)p["Nom"] ?? ""] = (string)p["Value"];
+            var parametres = ((state["Parametres"] as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>()).ToLookup(p => (string)p["Nom"] ?? "", p => (string)p["Value"]);
             _store.RecordOperation(new JObject
             {
                 ["Date"] = DateTime.Now,
                 ["Utilisateur"] = user,
                 ["Operation"] = operationId,
                 ["Objet"] = persistent?.Id,
-                ["Parametres"] = JObject.FromObject(parametres),
+                ["Parametres"] = new JObject(parametres.Select(g => new JProperty(g.Key, g.Count() == 1 ? g.First() : new JArray(g)))),
             });
 
             switch (operationId)
@@ -335,6 +334,10 @@ namespace BinarySyncServer
                     lock (_requetesPaginees) return new EvrenixServiceResult { Resultat = _requetesPaginees.Remove(Param(parametres, "requeteId")) };
                 case "operation.fichier.majMobilite":
                     return new EvrenixServiceResult { Resultat = true, ValeurRetour = FichiersModifies(Param(parametres, "remoteFiles")) };
+                case "operation.ElementParcWeb.deplacer":
+                    return Deplacer(user, Objet(Param(parametres, "origine")), Objet(Param(parametres, "destination")));
+                case "operation.elementParc.transfertReparableAtelierMobilite":
+                    return TransfertAteliers(user, parametres["elementParc"].Select(v => (v ?? "").Split('|', StringSplitOptions.RemoveEmptyEntries)).ToList());
                 default:
                     if (persistent is ModelRelDocumentFichier rel && Param(parametres, "fichier") is string contenu)
                         return StoreFile(user, rel, contenu, Param(parametres, "nomFichier"));
@@ -373,12 +376,63 @@ namespace BinarySyncServer
             return new EvrenixServiceResult { Resultat = true };
         }
 
-        static string Param(Dictionary<string, string> parametres, string nom)
+        static string Param(ILookup<string, string> parametres, string nom)
         {
-            return parametres.TryGetValue(nom, out string v) ? v : null;
+            return parametres[nom].FirstOrDefault();
         }
 
-        EvrenixServiceResult ChangePassword(string user, Dictionary<string, string> parametres)
+        /// <summary>The stored object a persistent parameter names ("ElementParc.PARC7"); null when none.</summary>
+        ModelBase Objet(string reference)
+        {
+            int dot = reference?.IndexOf('.') ?? -1;
+            return dot < 0 ? null : _store.Find(reference.Substring(0, dot), reference.Substring(dot + 1));
+        }
+
+        /// <summary>
+        /// Moves the equipment under its destination, as the app did locally (PereId), with a code
+        /// of its own under the destination's (the next free 4-digit number, where the app's
+        /// "0000" marked the move as pending) and its level; its descendants follow (code prefix,
+        /// level). The new code comes back in ValeurRetour: the client reloads the moved branch.
+        /// </summary>
+        EvrenixServiceResult Deplacer(string user, ModelBase origine, ModelBase destination)
+        {
+            if (!(origine is ModelElementParc parc) || !(destination is ModelElementParc pere) || (pere.CodeParc ?? "").StartsWith(parc.CodeParc ?? ""))
+                return new EvrenixServiceResult { Resultat = false, MessageRetour = "Déplacement impossible" };
+            var tous = _store.All("ElementParc").Cast<ModelElementParc>().ToList();
+            int numero = 1;
+            while (tous.Any(e => e != parc && e.CodeParc == pere.CodeParc + numero.ToString("0000"))) numero++;
+            string ancien = parc.CodeParc, code = pere.CodeParc + numero.ToString("0000");
+            int decalage = pere.Niveau + 1 - parc.Niveau;
+            parc.PereId = pere.Id;
+            foreach (var e in tous.Where(e => e.CodeParc != null && e.CodeParc.StartsWith(ancien)))
+            {
+                e.CodeParc = code + e.CodeParc.Substring(ancien.Length);
+                e.Niveau += decalage;
+                e.DateModif = DateTime.Now;
+                e.UserModifId = user;
+                _store.Put("ElementParc", e);
+            }
+            return new EvrenixServiceResult { Resultat = true, ValeurRetour = code };
+        }
+
+        /// <summary>
+        /// The repairables sent to the workshops: the first "elementParc" lists the workshops, the
+        /// second the repairables ("ElementParc.Id|..."), row by row; each repairable is moved under
+        /// its row's workshop.
+        /// </summary>
+        EvrenixServiceResult TransfertAteliers(string user, List<string[]> listes)
+        {
+            if (listes.Count < 2 || listes[0].Length == 0)
+                return new EvrenixServiceResult { Resultat = false, MessageRetour = "Atelier ou réparable manquant" };
+            for (int i = 0; i < listes[1].Length; i++)
+            {
+                var res = Deplacer(user, Objet(listes[1][i]), Objet(listes[0][Math.Min(i, listes[0].Length - 1)]));
+                if (!res.Resultat) return res;
+            }
+            return new EvrenixServiceResult { Resultat = true };
+        }
+
+        EvrenixServiceResult ChangePassword(string user, ILookup<string, string> parametres)
         {
             string nouveau = Param(parametres, "nouveauMDP");
             if (_store.Users[user] != (Param(parametres, "ancienMDP") ?? ""))
