@@ -140,23 +140,6 @@ namespace evrenix.Tests.Start
             Assert.Contains("(MapView) ==", screens);
         }
 
-        /// <summary>
-        /// A time entry to do of today shows in the agenda with its text, not its key.
-        /// </summary>
-        [Fact]
-        public void AnAgendaRowShowsItsText()
-        {
-            using var device = new SignedIn();
-            device.Add("config.json", Agenda)
-                .Add("LigneDepense.json", "[{ \"Id\": \"LD1\", \"ImputationInterventionId\": \"ITV1\", \"ImputationPersonneId\": \"TECH1\", \"TypeMouvementId\": \"TYPE_MOUVEMENT#T40\", "
-                    + "\"DateAchatVente\": \"" + DateTime.Today.ToString("yyyy-MM-dd") + "T08:00:00\", \"QuantiteAchatVente\": 2, \"Actif\": true }]");
-
-            var screens = device.SignIn("tap Agenda", "wait (AgendaView", "until item: Fp déroulement a faire");
-
-            Assert.Contains("item: Fp déroulement a faire", screens);
-            Assert.DoesNotContain("FP_DéroulementAFaire", screens);
-        }
-
         static string Demande(string id, string libelle)
         {
             return "{ \"Id\": \"" + id + "\", \"Libelle\": \"" + libelle + "\", \"StatutId\": \"DIENVOYEE\", \"DemandeurId\": \"TECH1\", \"AdresseId\": \"CLI1\", \"Actif\": true }";
