@@ -398,11 +398,14 @@ namespace Xamarin.Forms.Platform.Android.AppCompat
         protected override EditText CreateNativeControl()
         {
             var text = new EditText(Context) { KeyListener = null };
+            // The element is focused while the list shows, as Xamarin.Forms' renderer does (Focused, Unfocused).
+            EventHandler<DialogClickEventArgs> unfocus = (d, a) => ((IElementController)Element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
             text.Click += (s, e) =>
             {
+                ((IElementController)Element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
                 var builder = new global::Android.App.AlertDialog.Builder(Context).SetTitle(Element.Title);
-                builder.SetItems(Element.Items.ToArray(), (d, a) => Element.SelectedIndex = a.Which);
-                builder.SetNegativeButton("Cancel", null);
+                builder.SetItems(Element.Items.ToArray(), (d, a) => { Element.SelectedIndex = a.Which; unfocus(d, a); });
+                builder.SetNegativeButton("Cancel", unfocus);
                 builder.Show();
             };
             return text;

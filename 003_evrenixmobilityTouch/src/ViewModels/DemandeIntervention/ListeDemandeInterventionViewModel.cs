@@ -454,7 +454,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
 
             if ((model.DemandeIntervention.Parc?.Libelle).ToSearchString().Contains(searchR)) return true;
             if (model.DemandeIntervention.DescriptifDemande.ToSearchString().Contains(searchR)) return true;
-            if (model.DemandeIntervention.Parc?.Appellation.ToUpper().Contains(search.ToUpper()) ?? false) return true;
+            if (model.DemandeIntervention.Parc?.Appellation?.ToUpper().Contains(search.ToUpper()) ?? false) return true;
             if ((model.DemandeIntervention.Adresse?.AdresseComplete).ToSearchString().Contains(searchR)) return true;
             if (model.Client.ToSearchString().Contains(searchR)) return true;
             return false;
