@@ -22,12 +22,12 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         }
 
         /// <summary>
-        /// Any other supply row: title, description and quantity.
+        /// Any other supply row: title, description, quantity caption and quantity.
         /// </summary>
         private object CreateDefaultTemplate()
         {
             var layout = new StackLayout { Padding = new Thickness(10), Spacing = 2, BackgroundColor = Color.White };
-            foreach (var path in new[] { "Title", "Description", "QuantiteLabel" })
+            foreach (var path in new[] { "Title", "Description", "QuantiteLabel", "Quantite" })
             {
                 var label = new Label
                 {
