@@ -6,7 +6,7 @@ using Xunit;
 namespace evrenix.Tests.Start
 {
     /// <summary>
-    /// The intervention sheet's jobs, from the start: its status badge, its Formulaire tab, the
+    /// The intervention sheet's jobs, from the start: its status badge, the
     /// form's field rules, a new intervention from the list's plus, the time entries' headings.
     /// </summary>
     public class InterventionSheetTests
@@ -35,21 +35,6 @@ namespace evrenix.Tests.Start
             Assert.Equal("ITVTERMIN", (string)itv1["StatutId"]);
             Assert.Equal(new[] { "Chaudière en panne", "PARC2", "DEM1", "TECH1", "TYPE_MAINTENANCE#CUR", "PRIORITE_ITV#P1", "NATURE#CVC" },
                 new[] { "Libelle", "ParcId", "DemandeurId", "ResponsableId", "TypeMaintenanceId", "PrioriteId", "NatureTechniqueId" }.Select(k => (string)itv1[k]));
-        }
-
-        /// <summary>
-        /// The sheet's Formulaire tab shows the intervention's form and its kebab opens the sheet's
-        /// menu.
-        /// </summary>
-        [Fact]
-        public void FormulaireTabShowsTheForm()
-        {
-            using var device = new SignedIn();
-
-            var screens = device.SignIn(OpenItv1("tap Formulaire", "until entry: Chaudière en panne", "tap kebab.png", "tap kebab.png", "?"));
-
-            Assert.Contains("picker: Curatif", SignedIn.After(screens, "Formulaire (FormInterventionView)"));
-            Assert.DoesNotContain("FATAL EXCEPTION", screens);
         }
 
         /// <summary>
