@@ -16,8 +16,8 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
     using Article = dao.Article;
 
     /// <summary>
-    /// The price catalogue a quote line is taken from: the catalogue prices, and the client prices
-    /// of the quote's client, of the articles held on the device, narrowed by the search text. The
+    /// The price catalogue a quote line is taken from: the sale prices the sync brought for the
+    /// user's site, of the articles held on the device, narrowed by the search text. The
     /// chosen row (article and price) goes to the caller's callback once the page is left.
     /// </summary>
     public class SelectionCataloguePrixViewModel : ViewModelBase
@@ -67,15 +67,11 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
 
             _catalogue = await Task.Run(() =>
             {
-                string clientId = DevisFactory.Factory.Entity?.ClientId;
                 string devise = DevisFactory.Factory.Entity?.Devise?.Libelle ?? EvrenixUtils.GetDeviseDeBase()?.Libelle ?? string.Empty;
 
                 var models = new List<ArticleModel>();
                 foreach (CustomRelArticleEtablissement rel in AbstractSQLOfflineDataManager.Instance.ToolBox.QueryDataGeneric<CustomRelArticleEtablissement>(RequetePrix))
                 {
-                    // Catalogue prices, and the client prices of the quote's client only.
-                    if (!string.IsNullOrEmpty(rel.ClientId) && rel.ClientId != clientId) continue;
-
                     Article article = DataManager.Offline.GetObject<Article>(nameof(Article), rel.ArticleId);
                     if (article == null) continue;
 
