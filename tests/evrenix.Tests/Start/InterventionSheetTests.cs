@@ -13,7 +13,7 @@ namespace evrenix.Tests.Start
     {
         static readonly string[] OpenList = { "tap Favoris", "until tap: (2) · Mes interventions en cours", "tap 5", "until tap: NumITV1" };
 
-        static string[] OpenItv1(params string[] commands) => OpenList.Concat(new[] { "tap 8", "until label: Chaudière en panne" }).Concat(commands).ToArray();
+        static string[] OpenItv1(params string[] commands) => OpenList.Concat(new[] { "tap NumITV1 · Chaudière en panne · PREVU A · Clinique du Parc", "until label: Chaudière en panne" }).Concat(commands).ToArray();
 
         static JArray Stored(SignedIn device, string file) => JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, file)));
 
