@@ -1877,7 +1877,6 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 {
                     FormInterventionViewModel = new FormInterventionViewModel(InstanceInterventionViewModel);
                     this.FormInterventionViewModel.Init(InstanceInterventionViewModel.Entity);
-                    MainThread.BeginInvokeOnMainThread(() => RaisePropertyChange(nameof(FormInterventionViewModel)));
                 }
             });
         }
