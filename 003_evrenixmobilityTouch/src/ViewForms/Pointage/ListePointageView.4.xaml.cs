@@ -83,12 +83,11 @@ namespace evrenix.mobility.Touch.ViewForms.Pointage
     			FontSize = (double)Resource ("DefaultTextSize")
     		};
     		// The default heading is the "planned" text. The trigger below replaces it with the
-    		// "completed" text only when State equals the string "0". Because the trigger compares
-    		// against a string, a State of another type would not match.
+    		// "completed" text only when State equals ListPointageState.DONE ("1").
     		dateTitle.SetBinding (Label.TextProperty, new Binding (".", converter: toUpperConverter, source: Trad.prevu_le));
     		DataTrigger realiseTrigger = new DataTrigger (typeof (Label)) {
     			Binding = new Binding ("State"),
-    			Value = "0"
+    			Value = "1"
     		};
     		realiseTrigger.Setters.Add (new Setter {
     			Property = Label.TextProperty,

@@ -1877,6 +1877,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 {
                     FormInterventionViewModel = new FormInterventionViewModel(InstanceInterventionViewModel);
                     this.FormInterventionViewModel.Init(InstanceInterventionViewModel.Entity);
+                    MainThread.BeginInvokeOnMainThread(() => RaisePropertyChange(nameof(FormInterventionViewModel)));
                 }
             });
         }

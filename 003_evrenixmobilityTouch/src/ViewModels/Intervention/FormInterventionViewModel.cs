@@ -202,6 +202,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             ActionCodeSoutStaut = actionCodeSousStatut;
 
             Task task = base.Init(intervention);
+            BindToView();
 
             Termes = DataManager.Offline.GetObjects<RelTerme>(Filtres.GetRelTermesInterventionFiltre(), 0)
                 .Where(x => x.Terme != null).Select(x => x.Terme).Cast<DomainObject>().ToList();
@@ -271,7 +272,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             {
                 var dico = new Dictionary<string, string>();
                 // A trailing "Id" is dropped so the names match the fields of the rules.
-                foreach (var prop in typeof(ModelIntervention).GetRuntimeProperties())
+                foreach (var prop in typeof(data.ModelIntervention).GetRuntimeProperties())
                 {
                     var key = prop.Name;
                     if (key.EndsWith("Id"))

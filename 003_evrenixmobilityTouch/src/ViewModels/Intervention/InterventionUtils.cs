@@ -133,6 +133,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         public static async Task Create(DomainObject parentObject)
         {
             dao.Intervention itv = DomainObjectFactory.NewObject<dao.Intervention>();
+            itv.Statut = Referentiel.Statuts.Intervention.ObjAFaire;
             if (parentObject is ElementParc parc)
             {
                 itv.Libelle = "";

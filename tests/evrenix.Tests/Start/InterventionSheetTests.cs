@@ -1,0 +1,103 @@
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace evrenix.Tests.Start
+{
+    /// <summary>
+    /// The intervention sheet's jobs, from the start: its status badge, its Formulaire tab, the
+    /// form's field rules, a new intervention from the list's plus, the time entries' headings.
+    /// </summary>
+    public class InterventionSheetTests
+    {
+        /// <summary>Favoris, then Mes interventions en cours (5), until its rows show.</summary>
+        static readonly string[] OpenList = { "tap Favoris", "until tap: (2) · Mes interventions en cours", "tap 5", "until tap: NumITV1" };
+
+        /// <summary>The journal's sync, done when no count of changes to send is left (Synchroniser is 5th again).</summary>
+        static readonly string[] Synchronise = { "until button: Information", "tap Information", "wait (JournalView)", "tap Synchroniser", "until 5. button: Synchroniser" };
+
+        /// <summary>Back to the home page (so many pages up), then the journal's sync.</summary>
+        static string[] Sync(int backs) => Enumerable.Repeat("back", backs).Append("tap Favoris").Concat(Synchronise).ToArray();
+
+        static JObject Stored(SignedIn device, string file, string id) =>
+            (JObject)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, file))).Single(o => (string)o["Id"] == id);
+
+        /// <summary>
+        /// Terminée chosen on the status badge of an intervention with no task nor reading left
+        /// finishes it and keeps its other fields, on the server after the sync.
+        /// </summary>
+        [Fact]
+        public void StatusBadgeFinishesTheInterventionKeepingItsFields()
+        {
+            using var device = new SignedIn()
+                .Add("Intervention.json", "[{ Id: 'ITV9', Numero: 1009, Libelle: 'Fuite radiateur', StatutId: 'ITVAFAIRE', TypeMaintenanceId: 'TYPE_MAINTENANCE#CUR', NatureTechniqueId: 'NATURE#CVC', "
+                    + "PrioriteId: 'PRIORITE_ITV#P1', AdresseId: 'CLI1', ParcId: 'PARC2', DemandeurId: 'DEM1', ResponsableId: 'TECH1', DateOuverture: '2026-12-10T09:00:00', "
+                    + "DebutPrevu: '2026-12-14T07:00:00', FinPrevu: '2026-12-14T08:00:00', Actif: true }]");
+
+            var screens = device.SignIn(new[] { "tap Favoris", "until tap: (3) · Mes interventions en cours", "tap 5", "until 6. tap: NumITV9", "tap 6", "until 9. tap: A FAIRE",
+                "tap 9", "wait Select statut intervention", "choose Terminée", "wait Ask terminer intervention", "choose Valider", "wait Ask redemarrez equipement", "choose Non",
+                "until 9. tap: TERMINÉE" }.Concat(Sync(2)).ToArray());
+
+            var itv9 = Stored(device, "Intervention.json", "ITV9");
+            Assert.Equal(new[] { "ITVTERMIN", "Fuite radiateur", "PARC2", "DEM1", "TECH1", "TYPE_MAINTENANCE#CUR", "PRIORITE_ITV#P1", "NATURE#CVC" },
+                new[] { "StatutId", "Libelle", "ParcId", "DemandeurId", "ResponsableId", "TypeMaintenanceId", "PrioriteId", "NatureTechniqueId" }.Select(k => (string)itv9[k]));
+        }
+
+        /// <summary>
+        /// The sheet's Formulaire tab shows the form (its kebab toggles the sheet's menu); a request
+        /// edited there reaches the server. The time entries read PREVU LE when planned and
+        /// REALISE LE when done.
+        /// </summary>
+        [Fact]
+        public void FormulaireTabSavesAnEditAndTimeEntriesReadTheirState()
+        {
+            using var device = new SignedIn()
+                .Add("LigneDepense.json", "[{ Id: 'PTG11', DateAchatVente: '2026-12-13T09:00:00', QuantiteAchatVente: 1.5, ImputationPersonneId: 'TECH1', ImputationInterventionId: 'ITV1', "
+                    + "TypeMouvementId: 'TYPE_MOUVEMENT#T40', Realise: true, Actif: true }]");
+
+            var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until 3. tab: Formulaire", "tap Formulaire", "until editor: Plus d'eau chaude au bâtiment A",
+                "type Plus Radiateurs froids au bâtiment A", "tap kebab.png", "tap kebab.png", "until button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
+                "tap Recap", "until tap: Pointages", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
+
+            var pointages = SignedIn.After(screens, "(ListePointageView)");
+            Assert.Contains("item: PREVU LE · 14/12/2026", pointages);
+            Assert.Contains("item: REALISE LE · 13/12/2026", pointages);
+            Assert.Equal("Radiateurs froids au bâtiment A", (string)Stored(device, "Intervention.json", "ITV1")["DescriptifDemande"]);
+        }
+
+        /// <summary>
+        /// The form's field rules apply: with the internal comment hidden and the label and the
+        /// maintenance type required, the list's plus opens a form without the comment (its two
+        /// lines gone, the save button is 44th) that refuses to save empty.
+        /// </summary>
+        [Fact]
+        public void FieldRulesHideAndRequireTheirFields()
+        {
+            using var device = new SignedIn()
+                .Add("options.json", "{ \"intervention.Libelle.required\": \"true\", \"intervention.TypeMaintenance.required\": \"true\", \"intervention.CommentaireInterne.visible\": \"false\" }");
+
+            var screens = device.SignIn(OpenList.Concat(new[] { "tap plus", "until 44. button: Enregistrer", "tap Enregistrer", "wait Erreur validation message" }).ToArray());
+
+            Assert.DoesNotContain("COMMENTAIRE INTERNE", SignedIn.After(screens, "Formulaire (FormInterventionView)"));
+            Assert.Contains("~~ Error: Erreur validation message", screens);
+        }
+
+        /// <summary>
+        /// A new intervention saved from the list's plus starts A faire and reaches the server at
+        /// the sync.
+        /// </summary>
+        [Fact]
+        public void NewInterventionFromTheListStartsAFaire()
+        {
+            using var device = new SignedIn();
+
+            var screens = device.SignIn(OpenList.Concat(new[] { "tap plus", "until 46. button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
+                "back" }).Concat(Synchronise).ToArray());
+
+            Assert.DoesNotContain("Erreur sur l'appel", screens);
+            var added = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Intervention.json"))).Single(i => !new[] { "ITV1", "ITV2", "ITV3" }.Contains((string)i["Id"]));
+            Assert.Equal("ITVAFAIRE", (string)added["StatutId"]);
+        }
+    }
+}
