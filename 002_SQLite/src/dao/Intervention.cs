@@ -72,6 +72,8 @@ namespace dao
         public decimal ChargeAPlanifier { get { return _chargeAPlanifier; } set { SetValue(ref _chargeAPlanifier, value, "ChargeAPlanifier"); } }
         private decimal _dureeArret;
         public decimal DureeArret { get { return _dureeArret; } set { SetValue(ref _dureeArret, value, "DureeArret"); } }
+        private DateTime _debutReel;
+        public DateTime DebutReel { get { return _debutReel; } set { SetValue(ref _debutReel, value, "DebutReel"); } }
         private DateTime _finReel;
         public DateTime FinReel { get { return _finReel; } set { SetValue(ref _finReel, value, "FinReel"); } }
         private DateTime _debutPrevu;
@@ -771,6 +773,7 @@ namespace dao
             _chargePrevu = model.ChargePrevu;
             _chargeAPlanifier = model.ChargeAPlanifier;
             _dureeArret = model.DureeArret;
+            _debutReel = model.DebutReel;
             _finReel = model.FinReel;
             _debutPrevu = model.DebutPrevu;
             _finPrevu = model.FinPrevu;

@@ -57,8 +57,7 @@ namespace evrenix.Tests.Start
         public void ExpenseKeepsItsTypeAndAmountUpToTheServer()
         {
             using var device = new SignedIn()
-                .Add("DemandeAchat.json", "[{ Id: 'SHEET-DA1', Libelle: 'Joint special', StatutId: 'DACREEE', QuantiteAchatVente: 2, ImputationInterventionId: 'ITV1', Actif: true }]")
-                .Add("CodeLibelle.json", "[{ Id: 'TYPE_ACHAT_VENTE#ADI', Code: 'ADI', Libelle: 'Achat direct', ClasseId: 'TYPE_ACHAT_VENTE', Actif: true }, { Id: 'TYPE_ACHAT_VENTE#AMO', Code: 'AMO', Libelle: 'Achat service', ClasseId: 'TYPE_ACHAT_VENTE', Actif: true }]");
+                .Add("DemandeAchat.json", "[{ Id: 'SHEET-DA1', Libelle: 'Joint special', StatutId: 'DACREEE', QuantiteAchatVente: 2, ImputationInterventionId: 'ITV1', Actif: true }]");
 
             var screens = device.SignIn(Then("until tap: Fournitures", "tap Fournitures", "until button: Saisir une depense", "tap Saisir une depense", "until entry: 1",
                 "tap 2", "choose Achat direct", "type 8 Peage", "tap +", "tap 14", "choose Unité", "type 16 12,5", "until label: 25", "tap Enregistrer",

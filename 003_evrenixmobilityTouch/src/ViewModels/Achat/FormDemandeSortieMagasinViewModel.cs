@@ -140,6 +140,8 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
 
       try
       {
+        // The typed quantity is the one checked.
+        QuantiteDemande = QuantiteAchatVente;
         if (!CheckMandatory())
         {
           Toast.Show(Toast.EBadge.Error, Trad.erreur_validation_message.UpperFirstChar());

@@ -13,9 +13,10 @@ namespace evrenix.mobility.Touch.ViewForms.Achat.FormDepense
         }
 
         /// <summary>
-        /// The amount follows the typed price and quantity (the +/- buttons change the text too).
+        /// The amount follows the price and quantity taken by their field (on leaving it, and
+        /// after the +/- buttons).
         /// </summary>
-        private void OnMontantChanged(object sender, TextChangedEventArgs e)
+        private void OnMontantChanged(object sender, System.EventArgs e)
         {
             (BindingContext as FormDepenseViewModel)?.CalculateMontantCommand.Execute(null);
         }
