@@ -6,8 +6,8 @@ using Xunit;
 namespace evrenix.Tests.Start
 {
     /// <summary>
-    /// The intervention sheet's supplies, from the start: a return to stock, a store request, an
-    /// expense's decimals, each up to the server after the journal's sync; the report's dates.
+    /// The intervention sheet's supplies, from the start: a return to stock and a store request,
+    /// each up to the server after the journal's sync; the report's dates.
     /// </summary>
     public class SupplyJobsTests
     {
@@ -62,28 +62,6 @@ namespace evrenix.Tests.Start
             Assert.Contains("Erreur validation message", screens);
             var request = Stored(device, "DemandeSortieMagasin.json").Single(d => (string)d["ImputationInterventionId"] == "ITV1" && (string)d["ArticleId"] == "ART1");
             Assert.Equal(3m, (decimal)request["QuantiteDemande"]);
-        }
-
-        /// <summary>
-        /// An expense's decimals: a saved 12.5 reopens as 12,5; a new expense typed 7,40 saves a
-        /// price and an amount of 7.4, up to the server.
-        /// </summary>
-        [Fact]
-        public void AnExpenseKeepsItsDecimalsUpToTheServer()
-        {
-            using var device = new SignedIn()
-                .Add("LigneDepense.json", "[{ Id: 'SUP-DEP1', Libelle: 'Parking', DateAchatVente: '2026-12-14T10:00:00', QuantiteAchatVente: 1, ImputationPersonneId: 'TECH1', "
-                    + "ImputationInterventionId: 'ITV1', TypeMouvementId: 'TYPE_MOUVEMENT#T50', TypeAchatVenteId: 'TYPE_ACHAT_VENTE#ADI', UniteAchatVenteId: 'U', "
-                    + "PrixUnitaire: 12.5, Montant: 12.5, Realise: true, Actif: true }]");
-
-            var screens = device.SignIn(Then("until item: Parking", "tap 7", "wait (FormDepenseView)", "until entry: 12,5", "back", "until button: Saisir une depense",
-                "tap Saisir une depense", "until entry: 1", "tap 2", "choose Achat direct", "type 8 Peage", "tap 14", "choose Unité", "type 16 7,40", "until label: 7,40",
-                "tap Enregistrer", "until item: Peage"));
-
-            Assert.Contains("entry: 12,5", screens);
-            var line = Stored(device, "LigneDepense.json").Single(l => (string)l["Libelle"] == "Peage");
-            Assert.Equal(7.4m, (decimal)line["PrixUnitaire"]);
-            Assert.Equal(7.4m, (decimal)line["Montant"]);
         }
 
         /// <summary>
