@@ -145,7 +145,7 @@ namespace BinarySyncServer
             lock (_lock)
             {
                 var ids = new HashSet<string>(_models.TryGetValue(shape, out var list) ? list.Select(m => m.Id) : new string[0], StringComparer.OrdinalIgnoreCase);
-                string prefix = shape.ToUpperInvariant() + "-";
+                string prefix = shape.ToUpperInvariant();
                 int n = ids.Count + 1;
                 while (ids.Contains(prefix + n)) n++;
                 return prefix + n;
