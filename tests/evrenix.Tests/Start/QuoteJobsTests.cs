@@ -1,3 +1,6 @@
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace evrenix.Tests.Start
@@ -8,25 +11,33 @@ namespace evrenix.Tests.Start
     public class QuoteJobsTests
     {
         /// <summary>
-        /// A created quote of Clinique du Parc: the price catalogue lists the sale prices the sync
-        /// brought for the user's site (PRIX1, PRIX2), not the supplier price PRIX3; PRIX1 chosen
-        /// prefills the line.
+        /// A created quote of Clinique du Parc (one line of 8,50 on Chaudière gaz, a stale total of
+        /// 10): the price catalogue lists the sale prices the sync brought for the user's site
+        /// (PRIX1, PRIX2), not the supplier price PRIX3; PRIX1 chosen prefills the line, which is
+        /// saved and, after the journal's sync, is on the server with the quote's total 50,50.
         /// </summary>
         [Fact]
         public void TheCatalogueListsTheSitesPricesAndAChosenPricePrefillsTheLine()
         {
             using var device = new SignedIn()
                 .Add("Devis.json", "[{ Id: 'DEV8', DateCreation: '2026-12-10T14:00:00', Code: 'D26-0108', Indice: 1, Libelle: 'Ballon eau chaude', ClientId: 'CLI1', InterlocuteurId: 'DEM1', "
-                    + "VendeurId: 'TECH1', TypeDevisId: 'TYPE_DEVIS#TRAVAUX', StatutId: 'DEVCREE', DateValidite: '2027-01-10T00:00:00', Actif: true }]");
+                    + "VendeurId: 'TECH1', TypeDevisId: 'TYPE_DEVIS#TRAVAUX', StatutId: 'DEVCREE', Montant: 10.0, DateValidite: '2027-01-10T00:00:00', Actif: true }]")
+                .Add("LigneDevis.json", "[{ Id: 'LDV8', EnteteId: 'DEV8', NumeroOrdre: 1, Libelle: 'Joint de bride', ImputationParcId: 'PARC2', CodeImputationParc: '00020001', TypeLigneId: 'TYPE_LDEVIS#TEXTE', "
+                    + "TypeAchatVenteId: 'TYPE_ACHAT_VENTE#VPI', UniteAchatVenteId: 'U', QuantiteAchatVente: 2, PrixUnitaire: 4.25, Montant: 8.5, StatutId: 'LDEVCREE', Actif: true }]");
 
             var screens = device.SignIn("tap Devis", "until tap: Clinique du Parc · Ballon eau chaude", "sleep 2", "tap 8", "until image button: plus.png", "sleep 2",
-                "tap plus.png", "until tap: Nouvelle ligne catalogue", "tap Nouvelle ligne catalogue", "until tap: Filtre F7", "tap Filtre F7 592x592", "until entry: 42");
+                "tap plus.png", "until tap: Nouvelle ligne catalogue", "tap Nouvelle ligne catalogue", "until tap: Filtre F7", "tap Filtre F7 592x592", "until entry: 42",
+                "tap Enregistrer", "until tap: 2 Lignes devis", "back", "back", "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)",
+                "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser");
 
             var catalogue = SignedIn.After(screens, "(SelectionCataloguePrixView)");
             Assert.Contains("item: Electrode d'allumage · 24,50", catalogue);
             Assert.Contains("item: Filtre F7 592x592 · 42,00", catalogue);
             Assert.DoesNotContain("18,40", catalogue);
             Assert.Contains("entry: Filtre poche F7 592x592x600", SignedIn.After(screens, "(FormLigneDevisView)"));
+            var stored = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "LigneDevis.json")));
+            Assert.Contains(stored, l => (string)l["EnteteId"] == "DEV8" && (string)l["Libelle"] == "Filtre F7 592x592" && (decimal)l["PrixUnitaire"] == 42m);
+            Assert.Equal(50.5m, (decimal)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Devis.json"))).Single(d => (string)d["Id"] == "DEV8")["Montant"]);
         }
     }
 }

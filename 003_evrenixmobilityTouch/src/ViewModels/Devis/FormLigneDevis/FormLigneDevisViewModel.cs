@@ -230,7 +230,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis.FormLigneDevis
                 }
 
                 var perso = LoadPersonnalisation("LigneDevis", dico, "");
-                Personnalisation.Load(perso);
+                MainThread.InvokeOnMainThreadAsync(() => Personnalisation.Load(perso)).Wait();
                 
                 _persoLoaded = true;
                 
@@ -464,7 +464,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis.FormLigneDevis
                                                     (l as LigneDevis).Mere == null).Sum(l => (l as LigneDevis).Montant);
                         ((ModelDevis)Entity.Entete.Model).MontantTTC = 0;
 
-                        DataManager.Offline.Append("Devis", Entity.Entete);
+                        Entity.Entete.Save();
                     }
 
                     Toast.Show(Toast.EBadge.INFO, Trad.modifications_enregistrees.UpperFirstChar());
