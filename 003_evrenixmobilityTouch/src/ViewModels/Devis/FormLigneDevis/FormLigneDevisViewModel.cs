@@ -230,7 +230,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis.FormLigneDevis
                 }
 
                 var perso = LoadPersonnalisation("LigneDevis", dico, "");
-                MainThread.InvokeOnMainThreadAsync(() => Personnalisation.Load(perso)).Wait();
+                Personnalisation.Load(perso);
                 
                 _persoLoaded = true;
                 
