@@ -119,8 +119,8 @@ namespace evrenix.Tests.Start
 
             var downloaded = Directory.GetFiles(Path.Combine(device.DeviceFolder, "evrenix", "update"), "in_FICPDF.pdf", SearchOption.AllDirectories);
             Assert.Contains("% Notice pompe", File.ReadAllText(Assert.Single(downloaded)));
-            Assert.Contains("[Activity] Intent { act=android.intent.action.VIEW dat=file://", screens);
-            Assert.Contains("in_ficpdf.pdf typ=application/pdf }", screens);
+            var viewed = System.Text.RegularExpressions.Regex.Match(screens, @"\[Activity\] Intent \{ act=android.intent.action.VIEW dat=file://(\S+) typ=application/pdf \}");
+            Assert.Equal(Path.GetFullPath(downloaded[0]), viewed.Groups[1].Value);
         }
 
         /// <summary>
