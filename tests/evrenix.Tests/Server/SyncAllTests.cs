@@ -50,7 +50,7 @@ namespace evrenix.Tests.Server
 
 			Sync.Engine.SyncAll();
 
-			Assert.StartsWith("LIGNEDEPENSE-", pointage.Id);
+			Assert.Matches("^LIGNEDEPENSE[0-9]+$", pointage.Id);
 			Assert.Null(DataManager.Offline.GetObject<LigneDepense>("LigneDepense", localId));
 			var stored = DataManager.Offline.GetObject<LigneDepense>("LigneDepense", pointage.Id);
 			Assert.Equal(1.5m, stored.QuantiteAchatVente);
