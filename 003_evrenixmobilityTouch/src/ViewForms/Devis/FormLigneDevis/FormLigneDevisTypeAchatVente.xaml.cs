@@ -135,7 +135,9 @@ namespace evrenix.mobility.Touch.ViewForms.Devis.FormLigneDevis
                 },
                 BackgroundColor = Color.Transparent,
                 Style = Resource<Style>("style_list_item_grid_icon"),
-                RowDefinitions = { new RowDefinition { Height = GridLength.Auto } },
+                // A collection of its own: the style's one is shared by the grids on screen, and
+                // this section is built on a worker thread.
+                RowDefinitions = new RowDefinitionCollection { new RowDefinition { Height = GridLength.Auto } },
                 Padding = new Thickness(0),
                 Margin = new Thickness(0),
                 HorizontalOptions = LayoutOptions.FillAndExpand
