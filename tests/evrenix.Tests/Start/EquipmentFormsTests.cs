@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static evrenix.Tests.Start.ParcTests;
 
 namespace evrenix.Tests.Start
 {
@@ -22,20 +23,6 @@ namespace evrenix.Tests.Start
                 + "\"AdresseId\": \"CLI2\", \"PereId\": \"PARC5\", \"Niveau\": 2, \"PersonneResponsableId\": \"DEM2\", \"ImputationDirecteAutorisee\": 1, \"Actif\": true }]")
             .Add("CodeLibelle.json", "[{ \"Id\": \"ROLE_USAGER#GARD\", \"Code\": \"GARD\", \"Libelle\": \"Gardien\", \"ClasseId\": \"ROLE_USAGER\", \"Actif\": true }]")
             .Add("RelUsager.json", "[{ \"Id\": \"RU1\", \"ElementParcId\": \"PARC7\", \"UsagerId\": \"DEM2\", \"RoleUsagerId\": \"ROLE_USAGER#GARD\", \"NumeroOrdre\": 1, \"Actif\": true }]");
-
-        /// <summary>The Parc tile's tree, Lycée Ampère's arrow (6), then Pompe de relevage (4).</summary>
-        static readonly string[] OpenPompe = { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 6", "until tap: Pompe de relevage", "tap 4",
-            "wait Recap (ContentPage)", "until image button: plus.png" };
-
-        /// <summary>From a page one level under the home page: the journal's sync, done.</summary>
-        static readonly string[] Sync = { "back", "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)",
-            "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser" };
-
-        /// <summary>The server's stored record of that id, or its last record (the newest) with no id.</summary>
-        static JObject Stored(SignedIn device, string file, string id = null)
-        {
-            return (JObject)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, file))).Last(o => id == null || (string)o["Id"] == id);
-        }
 
         /// <summary>
         /// The contact's form refuses a save with no civility; with one chosen and its office and

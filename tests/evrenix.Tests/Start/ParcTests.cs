@@ -24,7 +24,7 @@ namespace evrenix.Tests.Start
             .Add("RelUsager.json", "[{ \"Id\": \"RU1\", \"ElementParcId\": \"PARC7\", \"UsagerId\": \"DEM2\", \"RoleUsagerId\": \"ROLE_USAGER#GARD\", \"NumeroOrdre\": 1, \"Actif\": true }]");
 
         /// <summary>The Parc tile's tree, Lycée Ampère's arrow (6), then Pompe de relevage (4).</summary>
-        static readonly string[] OpenPompe = { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 6", "until tap: Pompe de relevage", "tap 4",
+        internal static readonly string[] OpenPompe = { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 6", "until tap: Pompe de relevage", "tap 4",
             "wait Recap (ContentPage)", "until image button: plus.png" };
 
         /// <summary>The menu's "Mes interventions en cours" (5), then the sheet of NumITV1 (8).</summary>
@@ -35,11 +35,11 @@ namespace evrenix.Tests.Start
         /// From a page one level under the home page or the menu: the journal's sync, done (the
         /// menu is opened unless the page went back to it).
         /// </summary>
-        static readonly string[] Sync = { "back", "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)",
+        internal static readonly string[] Sync = { "back", "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)",
             "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser" };
 
         /// <summary>The server's stored record of that id, or its last record (the newest) with no id.</summary>
-        static JObject Stored(SignedIn device, string file, string id = null)
+        internal static JObject Stored(SignedIn device, string file, string id = null)
         {
             return (JObject)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, file))).Last(o => id == null || (string)o["Id"] == id);
         }

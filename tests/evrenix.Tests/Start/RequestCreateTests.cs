@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static evrenix.Tests.Start.ParcTests;
 
 namespace evrenix.Tests.Start
 {
@@ -19,10 +20,6 @@ namespace evrenix.Tests.Start
             .Add("ElementParc.json", "[{ \"Id\": \"PARC7\", \"CodeParc\": \"00030002\", \"Libelle\": \"Pompe de relevage\", \"TypeElementParcId\": \"TYPE_ELEMENT_PARC#TECHMACHIN\", "
                 + "\"AdresseId\": \"CLI2\", \"PereId\": \"PARC5\", \"Niveau\": 2, \"Actif\": true }]")
             .Add("config.json", "{ \"synchro.demandeIntervention.saisieLibre\": \"true\" }");
-
-        /// <summary>The Parc tile's tree, Lycée Ampère's arrow (6), then Pompe de relevage (4).</summary>
-        static readonly string[] OpenPompe = { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 6", "until tap: Pompe de relevage", "tap 4",
-            "wait Recap (ContentPage)", "until image button: plus.png" };
 
         /// <summary>From a page one level under the home page: the journal's sync, done.</summary>
         static readonly string[] Sync = { "back", "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)",
