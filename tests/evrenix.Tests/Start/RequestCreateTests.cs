@@ -28,7 +28,8 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// The create form's priority row opens the priority choice; the request reaches the
         /// server with the chosen priority under an id with no '-', so its sheet shows its number,
-        /// not "Non synchronise".
+        /// not "Non synchronise"; addressed to TECH1, it is counted in the menu's Demandes à
+        /// traiter and listed there once synchronised.
         /// </summary>
         [Fact]
         public void ANewRequestKeepsItsPriorityAndShowsItsServerNumber()
@@ -37,8 +38,8 @@ namespace evrenix.Tests.Start
 
             var screens = device.SignIn(OpenPompe.Concat(new[] { "tap plus.png", "until tap: Creer demande di", "tap Creer demande di", "until tap: Select priorite",
                 "tap 6", "wait [Curatif]", "choose Curatif", "tap 12", "wait (SelectionCodeLibelleView)", "until tap: Normale", "tap 6", "until picker: Curatif",
-                "type 17 Fuite pompe", "tap Enregistrer", "until tap: ENVOYÉE", "back", "until image button: plus.png", "back", "until tap: Pompe de relevage" })
-                .Concat(Sync).ToArray());
+                "tap 31", "until tap: Paul Martin", "tap 7", "until tap: Paul Martin · ", "type 17 Fuite pompe", "tap Enregistrer", "until tap: ENVOYÉE", "back", "until image button: plus.png", "back", "until tap: Pompe de relevage" })
+                .Concat(Sync).Concat(new[] { "back", "until tap: (3) · Demandes à traiter", "tap 5", "wait (ListeDemandeInterventionView)", "until Fuite pompe" }).ToArray());
 
             var request = (JObject)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "DemandeIntervention.json"))).Last();
             Assert.Equal("Fuite pompe", (string)request["Libelle"]);
@@ -46,6 +47,7 @@ namespace evrenix.Tests.Start
             Assert.DoesNotContain("-", (string)request["Id"]);
             Assert.Contains("label: Num" + (string)request["Id"], screens);
             Assert.DoesNotContain("label: Non synchronise", screens);
+            Assert.Contains("tap: Fuite pompe", SignedIn.After(screens, "(ListeDemandeInterventionView)"));
         }
     }
 }

@@ -156,6 +156,14 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
         }
 
         /// <summary>
+        /// A sync ended: the summary is read again, its counts and the filters its rows hand on.
+        /// </summary>
+        public override void NotifyStop()
+        {
+            AppManagerAccess.Manager.BackgroundWork(LoadRecapitulatif, null);
+        }
+
+        /// <summary>
         /// Agenda when the user has one, stock and equipment always, quotes and deliveries with
         /// the right to add their lines.
         /// </summary>
