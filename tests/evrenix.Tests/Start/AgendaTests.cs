@@ -29,8 +29,9 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// The rows show each entry (its intervention) and its duration; a tap opens the entry's
-        /// form, whose change (done, the switch 14) is saved, and a long press deletes the other
-        /// once confirmed; both reach the server at the journal's sync, opened from the agenda's menu.
+        /// form, whose change (1h10 and done, the switch 14) is saved and shown by its row on the
+        /// way back, and a long press deletes the other once confirmed; both reach the server at
+        /// the journal's sync, opened from the agenda's menu.
         /// </summary>
         [Fact]
         public void TheAgendasRowsShowTheEntriesATapOpensOneAndALongPressDeletesOne()
@@ -38,15 +39,18 @@ namespace evrenix.Tests.Start
             using var device = WithEntries(new SignedIn());
 
             var screens = device.SignIn(OpenAgenda.Concat(new[] { "until Entretien annuel CTA · 0h30", "tap 17", "wait (FormPointageView)",
-                "until picker: Taux normal", "tap 14", "tap Enregistrer", "wait Modifications enregistrees", "until Entretien annuel CTA · 0h30",
+                "until picker: Taux normal", "tap 8", "type 1:10", "choose Valider", "tap 14", "tap Enregistrer", "wait Modifications enregistrees",
+                "until item: Chaudière en panne · 1h10 · Realise", "until Entretien annuel CTA · 0h30",
                 "hold Entretien annuel CTA · 0h30", "wait Supprimer pointage", "choose Ok", "wait Pointage supprime",
                 "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)", "tap Synchroniser", "until 5. button: Synchroniser" }).ToArray());
 
             Assert.Contains("item: Chaudière en panne · 1h30", screens);
             Assert.DoesNotContain("Fp déroulement", screens, StringComparison.OrdinalIgnoreCase);
             Assert.Contains("== Pointage (FormPointageView) ==", screens);
+            Assert.Contains("item: Chaudière en panne · 1h10 · Realise", screens.Substring(0, screens.IndexOf("Supprimer pointage")));
             var stored = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "LigneDepense.json")));
             Assert.True((bool?)stored.Single(o => (string)o["Id"] == "PTG11")["Realise"]);
+            Assert.Equal(70, Math.Round((double)stored.Single(o => (string)o["Id"] == "PTG11")["QuantiteAchatVente"] * 60));
             Assert.DoesNotContain(stored, o => (string)o["Id"] == "PTG12");
         }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using evrenix.mobility.Touch.ViewForms.Dashboard;
+using evrenix.mobility.Touch.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -17,6 +18,13 @@ namespace evrenix.mobility.Touch.ViewForms.Agenda
             InitializeComponent();
             // The menu shows the home page's user, summary, Information and log-out, none of which the agenda's view model has.
             MasterPage.BindingContext = Application.Current.MainPage.Navigation.NavigationStack.OfType<DashboardView>().FirstOrDefault()?.BindingContext;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // The day is read again each time the page shows, so a row edited in its form shows its new values.
+            (BindingContext as AgendaViewModel)?.LoadPage();
         }
     }
 }
