@@ -100,6 +100,9 @@ namespace BinarySyncServer
             return File.Exists(path) ? JArray.Parse(File.ReadAllText(path)) : new JArray();
         }
 
+        /// <summary>The shape types stored.</summary>
+        public List<string> Shapes { get { lock (_lock) return _models.Keys.ToList(); } }
+
         /// <summary>A snapshot of the stored models of a shape type.</summary>
         public List<ModelBase> All(string shape)
         {

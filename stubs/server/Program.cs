@@ -221,6 +221,7 @@ namespace BinarySyncServer
         /// Applies each ModificationState: a creation (no Identifiant) makes a new model whose id
         /// comes back in ValeurRetour, an update changes the stored one; their operations then run.
         /// A later state of the batch may name a created object by its local id (its UniqueId).
+        /// A saved delivery line counts on its order line.
         /// Nothing is written when a state refers to an unknown shape type or object.
         /// </summary>
         public EvrenixServiceResult SaveObjects(string user, string body)
@@ -265,6 +266,12 @@ namespace BinarySyncServer
                     model.DateModif = now;
                     model.UserModifId = user;
                     _store.Put(shape, model);
+                    // A delivery line counts on the order line it names, which has received what its delivery lines hold.
+                    if (model is ModelLigneLivraisonAchat livree && _store.Find("LigneCommandeAchat", livree.LigneCommandeId) is ModelLigneCommandeAchat commandee)
+                    {
+                        commandee.QuantiteReceptionnee = _store.All(shape).Cast<ModelLigneLivraisonAchat>().Where(l => l.LigneCommandeId == commandee.Id).Sum(l => l.QuantiteAchatVente);
+                        Modifie(user, "LigneCommandeAchat", commandee);
+                    }
                     foreach (JObject op in (s["Operations"] as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
                     {
                         var res = RunOperation(user, (string)op["Operation"], op, model);
@@ -308,7 +315,8 @@ namespace BinarySyncServer
         /// <summary>
         /// Records the operation in operations.json (a name given several times keeps each value,
         /// in order, as an array), then does what the client reads back: a password change, paged
-        /// requests, the list of files changed since their download, a move of equipment.
+        /// requests, the list of files changed since their download, a return to stock, a move of
+        /// equipment.
         /// </summary>
         public EvrenixServiceResult RunOperation(string user, string operationId, JObject state, ModelBase persistent)
         {
@@ -334,6 +342,14 @@ namespace BinarySyncServer
                     lock (_requetesPaginees) return new EvrenixServiceResult { Resultat = _requetesPaginees.Remove(Param(parametres, "requeteId")) };
                 case "operation.fichier.majMobilite":
                     return new EvrenixServiceResult { Resultat = true, ValeurRetour = FichiersModifies(Param(parametres, "remoteFiles")) };
+                case "operation.achatWeb.enregistrerSortie.enregistrer":
+                    // A return to stock: its quantity is returned on the issue line it names.
+                    if (Objet(Param(parametres, "sortie")) is ModelLigneDepense sortie && persistent is ModelLigneDepense retour)
+                    {
+                        sortie.QuantiteReintegree += retour.QuantiteAchatVente;
+                        Modifie(user, "LigneDepense", sortie);
+                    }
+                    return new EvrenixServiceResult { Resultat = true };
                 case "operation.ElementParcWeb.deplacer":
                     return Deplacer(user, Objet(Param(parametres, "origine")), Objet(Param(parametres, "destination")));
                 case "operation.elementParc.transfertReparableAtelierMobilite":
@@ -392,7 +408,8 @@ namespace BinarySyncServer
         /// Moves the equipment under its destination, as the app did locally (PereId), with a code
         /// of its own under the destination's (the next free 4-digit number, where the app's
         /// "0000" marked the move as pending) and its level; its descendants follow (code prefix,
-        /// level). The new code comes back in ValeurRetour: the client reloads the moved branch.
+        /// level), and so do the other records that carry its code. The new code comes back in
+        /// ValeurRetour: the client reloads the moved branch.
         /// </summary>
         EvrenixServiceResult Deplacer(string user, ModelBase origine, ModelBase destination)
         {
@@ -412,7 +429,23 @@ namespace BinarySyncServer
                 e.UserModifId = user;
                 _store.Put("ElementParc", e);
             }
+            // The records that carry the branch's code (its counters, ...) follow it.
+            foreach (string shape in _store.Shapes)
+                foreach (var m in _store.All(shape))
+                    if (m.GetType().GetProperty("CodeParc") is var p && p?.GetValue(m) is string c && c.StartsWith(ancien))
+                    {
+                        p.SetValue(m, code + c.Substring(ancien.Length));
+                        Modifie(user, shape, m);
+                    }
             return new EvrenixServiceResult { Resultat = true, ValeurRetour = code };
+        }
+
+        /// <summary>Stores a record the server changed, dated so that the next sync brings it.</summary>
+        void Modifie(string user, string shape, ModelBase model)
+        {
+            model.DateModif = DateTime.Now;
+            model.UserModifId = user;
+            _store.Put(shape, model);
         }
 
         /// <summary>

@@ -21,8 +21,9 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// Pompe de relevage (with its Moteur de pompe) moved from Lycée Ampère to Clinique du Parc:
-        /// the server puts it, with a code of its own, under its new parent, its child following;
-        /// a second sync keeps it there.
+        /// the server puts it, with a code of its own, under its new parent, its child and its
+        /// counter following; a second sync keeps it there, and a device signed in after it finds
+        /// the counter on its sheet.
         /// </summary>
         [Fact]
         public void AMovedEquipmentStaysUnderItsNewParent()
@@ -30,7 +31,9 @@ namespace evrenix.Tests.Start
             using var device = new SignedIn().Add("ElementParc.json", "[{ \"Id\": \"PARC7\", \"CodeParc\": \"00030002\", \"Libelle\": \"Pompe de relevage\", "
                 + "\"TypeElementParcId\": \"TYPE_ELEMENT_PARC#TECHMACHIN\", \"AdresseId\": \"CLI2\", \"PereId\": \"PARC5\", \"Niveau\": 2, \"Actif\": true }, "
                 + "{ \"Id\": \"PARC9\", \"CodeParc\": \"000300020001\", \"Libelle\": \"Moteur de pompe\", \"TypeElementParcId\": \"TYPE_ELEMENT_PARC#TECHMACHIN\", "
-                + "\"AdresseId\": \"CLI2\", \"PereId\": \"PARC7\", \"Niveau\": 3, \"Actif\": true }]");
+                + "\"AdresseId\": \"CLI2\", \"PereId\": \"PARC7\", \"Niveau\": 3, \"Actif\": true }]")
+                .Add("CompteurMesure.json", "[{ \"Id\": \"CPT9\", \"Libelle\": \"Heures de marche pompe\", \"CodeParc\": \"00030002\", \"ElementParcId\": \"PARC7\", "
+                + "\"TypeCompteurId\": \"TYPE_COMPTEUR#CPT\", \"UniteComptageMesureId\": \"UNITE_COMPTEUR#KWH\", \"SuiviHistorique\": true, \"ValeurLue\": 1250, \"Actif\": true }]");
 
             var screens = device.SignIn(new[] { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 6", "until tap: Pompe de relevage", "tap 4",
                 "wait Recap (ContentPage)", "until image button: plus.png", "tap plus.png", "until tap: Deplacer equipement", "tap Deplacer equipement",
@@ -42,6 +45,11 @@ namespace evrenix.Tests.Start
             Assert.Equal("00020004", (string)Stored(device, "PARC7")["CodeParc"]);
             Assert.Equal("PARC7", (string)Stored(device, "PARC9")["PereId"]);
             Assert.Equal("000200040001", (string)Stored(device, "PARC9")["CodeParc"]);
+            Directory.Delete(device.DeviceFolder, true);
+            Directory.CreateDirectory(device.DeviceFolder);
+            var after = device.SignIn("until tap: Parc", "tap Parc", "until tap: Clinique du Parc", "tap 3", "until tap: Pompe de relevage", "tap 6",
+                "wait Recap (ContentPage)", "until tap: Compteurs", "tap Compteurs", "wait (ListeCompteurMesureView)", "until item: Heures de marche pompe");
+            Assert.Contains("item: Heures de marche pompe", SignedIn.After(after, "(ListeCompteurMesureView)"));
         }
 
         /// <summary>

@@ -140,7 +140,8 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// The delivery note BL 77812 opens (its form's keyboard service is there); a received
         /// quantity raised, a line added from the supplier's order lines (plus, Nouvelle ligne
-        /// reception), and the save reaches the server.
+        /// reception), and the save reaches the server, which counts each delivery line on its
+        /// order line: a device signed in after it lists the order line as received.
         /// </summary>
         [Fact]
         public void TheDeliveryNoteTakesAQuantityAndAnOrderLine()
@@ -155,6 +156,13 @@ namespace evrenix.Tests.Start
             Assert.Contains("item: FILTRE F7 592X592", SignedIn.After(screens, "(ListeCommandeAchatView)"));
             Assert.Equal(5, (double)Stored(device, "LigneLivraisonAchat.json", "LLIV1")["QuantiteAchatVente"]);
             Assert.Equal("LCMD3", (string)Stored(device, "LigneLivraisonAchat.json")["LigneCommandeId"]);
+            Assert.Equal(5, (double)Stored(device, "LigneCommandeAchat.json", "LCMD1")["QuantiteReceptionnee"]);
+            Assert.Equal(3, (double)Stored(device, "LigneCommandeAchat.json", "LCMD3")["QuantiteReceptionnee"]);
+            Directory.Delete(device.DeviceFolder, true);
+            Directory.CreateDirectory(device.DeviceFolder);
+            Assert.Contains("item: FILTRE F7 592X592 · Receptionnee · 5,00 / 8,00", device.SignIn("tap Reception", "until tap: Num bl  77812", "tap 5",
+                "wait (FormBonLivraisonAchatView)", "until button: Enregistrer", "tap plus.png", "until tap: Nouvelle ligne reception", "tap Nouvelle ligne reception",
+                "wait (ListeCommandeAchatView)", "until · Receptionnee · 5,00 / 8,00"));
         }
 
         /// <summary>

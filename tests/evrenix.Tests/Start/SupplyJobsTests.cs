@@ -25,7 +25,8 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// A stock issue of 3 swiped to Reintegrer: the typed 2 is returned to stock (a T21 line),
-        /// the issue shows what is left and both reach the server.
+        /// the issue shows what is left and both reach the server, which counts the return on the
+        /// issue line: a device signed in after the sync shows what is left.
         /// </summary>
         [Fact]
         public void AReturnToStockKeepsTheTypedQuantityUpToTheServer()
@@ -43,6 +44,10 @@ namespace evrenix.Tests.Start
             var retour = Stored(device, "LigneDepense.json").Single(l => (string)l["TypeMouvementId"] == "TYPE_MOUVEMENT#T21");
             Assert.Equal(2m, (decimal)retour["QuantiteAchatVente"]);
             Assert.Equal("ART1", (string)retour["ArticleId"]);
+            Assert.Equal(2m, (decimal)Stored(device, "LigneDepense.json").Single(l => (string)l["Id"] == "SUP-SOR1")["QuantiteReintegree"]);
+            Directory.Delete(device.DeviceFolder, true);
+            Directory.CreateDirectory(device.DeviceFolder);
+            Assert.Contains("ETAGÈRE 1 · SORTIE · Qte · 1,00", device.SignIn(OpenSupplies.Concat(new[] { "until ETAGÈRE 1 · SORTIE · Qte · 1,00" }).ToArray()));
         }
 
         /// <summary>
