@@ -26,7 +26,8 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// A stock issue of 3 swiped to Reintegrer: the typed 2 is returned to stock (a T21 line),
         /// the issue shows what is left and both reach the server, which counts the return on the
-        /// issue line: a device signed in after the sync shows what is left.
+        /// issue line: a device signed in after the sync shows what is left, and only that can be
+        /// returned.
         /// </summary>
         [Fact]
         public void AReturnToStockKeepsTheTypedQuantityUpToTheServer()
@@ -47,7 +48,10 @@ namespace evrenix.Tests.Start
             Assert.Equal(2m, (decimal)Stored(device, "LigneDepense.json").Single(l => (string)l["Id"] == "SUP-SOR1")["QuantiteReintegree"]);
             Directory.Delete(device.DeviceFolder, true);
             Directory.CreateDirectory(device.DeviceFolder);
-            Assert.Contains("ETAGÈRE 1 · SORTIE · Qte · 1,00", device.SignIn(OpenSupplies.Concat(new[] { "until ETAGÈRE 1 · SORTIE · Qte · 1,00" }).ToArray()));
+            var after = device.SignIn(OpenSupplies.Concat(new[] { "until ETAGÈRE 1 · SORTIE · Qte · 1,00", "swipe left 4", "until swipe: Reintegrer", "tap Reintegrer",
+                "wait (FormReintegrationStockView)", "until label: QUANTITE MAX A REINTEGRER" }).ToArray());
+            Assert.Contains("ETAGÈRE 1 · SORTIE · Qte · 1,00", after);
+            Assert.Matches(@"label: QUANTITE MAX A REINTEGRER\s+\d+\. label: 1\r?\n", SignedIn.After(after, "(FormReintegrationStockView)"));
         }
 
         /// <summary>

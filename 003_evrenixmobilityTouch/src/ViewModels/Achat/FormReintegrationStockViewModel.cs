@@ -157,9 +157,9 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 currentDepense.ImputationEtablissement = ligneDepenseSortie.ImputationEtablissement;
                 currentDepense.LigneDepenseSortie = ligneDepenseSortie;
                 currentDepense.TypeMouvement = Referentiel.CodeLibelles.TypeMouvement.ObjT21ReintegrationEnStock;
-                // Copied only so Init can compute the returnable maximum; Init then resets the
-                // quantity to 0.
-                currentDepense.QuantiteAchatVente = ligneDepenseSortie.QuantiteAchatVente;
+                // Copied only so Init can compute the returnable maximum (what was issued and not
+                // yet returned); Init then resets the quantity to 0.
+                currentDepense.QuantiteAchatVente = ligneDepenseSortie.QuantiteAchatVente - ligneDepenseSortie.QuantiteReintegree;
                 currentDepense.UniteAchatVente = ligneDepenseSortie.UniteAchatVente;
                 currentDepense.DateAchatVente = EvrenixUtils.RoundDateTime(DateTime.Now);
 
