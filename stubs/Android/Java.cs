@@ -52,26 +52,9 @@ namespace Java.IO
 {
     public class File : Java.Lang.Object
     {
-        /// <summary>
-        /// The device's storage, as Android's shared storage, ignores case: a path names the
-        /// existing file or folder whose name differs from it only in case.
-        /// </summary>
         public File(string path)
         {
-            Path = Resolve(path);
-        }
-
-        static string Resolve(string path)
-        {
-            if (string.IsNullOrEmpty(path) || System.IO.File.Exists(path) || System.IO.Directory.Exists(path))
-                return path;
-            string parent = System.IO.Path.GetDirectoryName(path), name = System.IO.Path.GetFileName(path);
-            if (string.IsNullOrEmpty(parent) || !System.IO.Directory.Exists(parent = Resolve(parent)))
-                return path;
-            foreach (var entry in System.IO.Directory.EnumerateFileSystemEntries(parent))
-                if (string.Equals(System.IO.Path.GetFileName(entry), name, StringComparison.OrdinalIgnoreCase))
-                    return entry;
-            return System.IO.Path.Combine(parent, name);
+            Path = path;
         }
 
         public string Path { get; }

@@ -103,7 +103,7 @@ namespace evrenix.evrenixTouch.Service
                     || applicationContentType == EApplicationContentType.FromInternalExplorer)
                 {
                     Android.Util.Log.Info(AppManagerAccess.Manager.Name, "Ouverture du fichier " + filePath);
-                    Java.IO.File file = new Java.IO.File(filePath.ToLower());
+                    Java.IO.File file = new Java.IO.File(filePath);
                     file.SetReadable(true);
                     string mimeType = string.Empty;
                     string fileExtension = MimeTypeMap.GetFileExtensionFromUrl(Regex.Replace(filePath, @"\s+", ""));
