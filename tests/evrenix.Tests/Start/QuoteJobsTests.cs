@@ -13,8 +13,9 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// A created quote of Clinique du Parc (one line of 8,50 on Chaudière gaz, a stale total of
         /// 10): the price catalogue lists the sale prices the sync brought for the user's site
-        /// (PRIX1, PRIX2), not the supplier price PRIX3; PRIX1 chosen prefills the line, which is
-        /// saved and, after the journal's sync, is on the server with the quote's total 50,50.
+        /// (PRIX1, PRIX2), not the supplier price PRIX3; PRIX2 chosen prefills the line with its
+        /// discount of 5 % (the seed's fraction 0,05) and its amount 23,28, which is saved and,
+        /// after the journal's sync, is on the server with the quote's total 31,78.
         /// </summary>
         [Fact]
         public void TheCatalogueListsTheSitesPricesAndAChosenPricePrefillsTheLine()
@@ -26,7 +27,7 @@ namespace evrenix.Tests.Start
                     + "TypeAchatVenteId: 'TYPE_ACHAT_VENTE#VPI', UniteAchatVenteId: 'U', QuantiteAchatVente: 2, PrixUnitaire: 4.25, Montant: 8.5, StatutId: 'LDEVCREE', Actif: true }]");
 
             var screens = device.SignIn("tap Devis", "until tap: Clinique du Parc · Ballon eau chaude", "sleep 2", "tap 8", "until image button: plus.png", "sleep 2",
-                "tap plus.png", "until tap: Nouvelle ligne catalogue", "tap Nouvelle ligne catalogue", "until tap: Filtre F7", "tap Filtre F7 592x592", "until entry: 42",
+                "tap plus.png", "until tap: Nouvelle ligne catalogue", "tap Nouvelle ligne catalogue", "until tap: Electrode", "tap Electrode d'allumage", "until entry: 24,5",
                 "tap Enregistrer", "until tap: 2 Lignes devis", "back", "back", "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)",
                 "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser");
 
@@ -34,10 +35,12 @@ namespace evrenix.Tests.Start
             Assert.Contains("item: Electrode d'allumage · 24,50", catalogue);
             Assert.Contains("item: Filtre F7 592x592 · 42,00", catalogue);
             Assert.DoesNotContain("18,40", catalogue);
-            Assert.Contains("entry: Filtre poche F7 592x592x600", SignedIn.After(screens, "(FormLigneDevisView)"));
+            var line = SignedIn.After(screens, "(FormLigneDevisView)");
+            Assert.Contains("entry: Electrode d'allumage brûleur gaz", line);
+            Assert.Contains("label: 23,28", line);
             var stored = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "LigneDevis.json")));
-            Assert.Contains(stored, l => (string)l["EnteteId"] == "DEV8" && (string)l["Libelle"] == "Filtre F7 592x592" && (decimal)l["PrixUnitaire"] == 42m);
-            Assert.Equal(50.5m, (decimal)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Devis.json"))).Single(d => (string)d["Id"] == "DEV8")["Montant"]);
+            Assert.Contains(stored, l => (string)l["EnteteId"] == "DEV8" && (string)l["Libelle"] == "Electrode d'allumage" && (decimal)l["Remise"] == 0.05m && (decimal)l["Montant"] == 23.28m);
+            Assert.Equal(31.78m, (decimal)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Devis.json"))).Single(d => (string)d["Id"] == "DEV8")["Montant"]);
         }
     }
 }
