@@ -794,6 +794,8 @@ namespace Service
 								// Mise a jour de l'Id Available
 								obj.Id = newId;
                                 obj.NewId = null;
+                                // The quote page's factory holds the quote by its temporary id: it follows the new one.
+                                if (DevisFactory.Factory.PersistentId == localId) { DevisFactory.Factory.Persistent.Id = newId; DevisFactory.Factory.PersistentId = newId; }
                             }
 
                             ModelBase objetrecupere = null;

@@ -6,7 +6,7 @@ using Xunit;
 namespace evrenix.Tests.Start
 {
     /// <summary>
-    /// The quote's jobs, from the start: a line taken from the price catalogue.
+    /// The quote's jobs, from the start: a line taken from the price catalogue, a new quote's line.
     /// </summary>
     public class QuoteJobsTests
     {
@@ -41,6 +41,33 @@ namespace evrenix.Tests.Start
             var stored = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "LigneDevis.json")));
             Assert.Contains(stored, l => (string)l["EnteteId"] == "DEV8" && (string)l["Libelle"] == "Electrode d'allumage" && (decimal)l["Remise"] == 0.05m && (decimal)l["Montant"] == 23.28m);
             Assert.Equal(31.78m, (decimal)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Devis.json"))).Single(d => (string)d["Id"] == "DEV8")["Montant"]);
+        }
+
+        /// <summary>
+        /// A quote created on the device for Lycée Ampère (the address its own client), saved and
+        /// uploaded, then given a free line of 2 x 15: its page shows the line and the number the
+        /// server gave it, and after the journal's sync the server holds the line under it and the
+        /// quote's total 30.
+        /// </summary>
+        [Fact]
+        public void ANewQuoteShowsItsLineNumberAndTotalOnceUploaded()
+        {
+            using var device = new SignedIn();
+            var etablissements = Path.Combine(device.ServerFolder, "Etablissement.json");
+            File.WriteAllText(etablissements, File.ReadAllText(etablissements).Replace("\"Id\": \"CLI2\",", "\"Id\": \"CLI2\", \"EtablissementClientId\": \"CLI2\","));
+
+            var screens = device.SignIn(new[] { "tap Devis", "until tap: Lycée Ampère · Filtres CTA", "tap plus.png", "until tap: Creer devis", "tap 10", "until tap: Lycée Ampère", "tap 5",
+                "until label: CLIENT", "type 4 Remplacement pompe relevage", "tap Enregistrer", "wait Modifications enregistrees", "sleep 5", "tap plus.png",
+                "until tap: Nouvelle ligne libre", "tap Nouvelle ligne libre", "until label: PRIX UNITAIRE", "type 11 Deplacement technicien", "type 20 2", "type 25 15", "tap 23",
+                "choose Unité", "tap Enregistrer", "until tap: 1 Lignes devis", "back" }.Concat(ParcTests.Sync).ToArray());
+
+            var devis = ParcTests.Stored(device, "Devis.json");
+            Assert.Equal("Remplacement pompe relevage", (string)devis["Libelle"]);
+            Assert.Contains("label: Num" + (string)devis["Id"], SignedIn.After(screens, "Informations (ContentPage)"));
+            Assert.Equal(30m, (decimal)devis["Montant"]);
+            var line = ParcTests.Stored(device, "LigneDevis.json");
+            Assert.Equal((string)devis["Id"], (string)line["EnteteId"]);
+            Assert.Equal(30m, (decimal)line["Montant"]);
         }
     }
 }
