@@ -5,7 +5,7 @@ using Xunit;
 namespace evrenix.Tests.Start
 {
     /// <summary>
-    /// A quote's existing line, from the start: opened again and again.
+    /// A quote's existing line, from the start: opened again and again, edited field by field.
     /// </summary>
     public class QuoteLineTests
     {
@@ -33,6 +33,35 @@ namespace evrenix.Tests.Start
             Assert.Contains("entry: 42", line);
             Assert.Contains("label: 336", line);
             Assert.Contains("== (ListeLignesDevisView)", line);
+        }
+
+        /// <summary>
+        /// The line of a created quote of Clinique du Parc (Joint de bride, 2 x 4,25 on Chaudière
+        /// gaz): a typed label, quantity, price and discount each offer Enregistrer and are saved in
+        /// turn; after the journal's sync the server holds them (the discount as a fraction), the
+        /// line's amount 3 x 5 less 10 % and the quote's total.
+        /// </summary>
+        [Fact]
+        public void TypedValuesOfAnExistingLineOfferEnregistrerAndReachTheServer()
+        {
+            using var device = new SignedIn()
+                .Add("Devis.json", "[{ Id: 'DEV8', DateCreation: '2026-12-10T14:00:00', Code: 'D26-0108', Indice: 1, Libelle: 'Ballon eau chaude', ClientId: 'CLI1', InterlocuteurId: 'DEM1', "
+                    + "VendeurId: 'TECH1', TypeDevisId: 'TYPE_DEVIS#TRAVAUX', StatutId: 'DEVCREE', Montant: 8.5, DateValidite: '2027-01-10T00:00:00', Actif: true }]")
+                .Add("LigneDevis.json", "[{ Id: 'LDV8', EnteteId: 'DEV8', NumeroOrdre: 1, Libelle: 'Joint de bride', ImputationParcId: 'PARC2', CodeImputationParc: '00020001', TypeLigneId: 'TYPE_LDEVIS#TEXTE', "
+                    + "TypeAchatVenteId: 'TYPE_ACHAT_VENTE#VPI', UniteAchatVenteId: 'U', QuantiteAchatVente: 2, PrixUnitaire: 4.25, Montant: 8.5, StatutId: 'LDEVCREE', Actif: true }]");
+            string[] Edit(string row, string typed) => new[] { "until 2. tap: " + row, "tap 2", "until label: PRIX UNITAIRE", "type " + typed, "until button: Enregistrer", "tap Enregistrer" };
+
+            var screens = device.SignIn(new[] { "tap Devis", "until tap: Clinique du Parc · Ballon eau chaude", "sleep 2", "tap 8", "until tap: 1 Lignes devis", "tap 1 Lignes devis" }
+                .Concat(Edit("Joint de bride · 2,00", "11 Joint de bride DN50")).Concat(Edit("Joint de bride DN50 · 2,00", "20 3")).Concat(Edit("Joint de bride DN50 · 3,00 U x 4,25", "25 5"))
+                .Concat(Edit("Joint de bride DN50 · 3,00 U x 5,00", "27 10")).Concat(new[] { "until 2. tap: Joint de bride DN50 · 3,00 U x 5,00", "back", "sleep 1", "back" }).Concat(ParcTests.Sync).ToArray());
+
+            var line = ParcTests.Stored(device, "LigneDevis.json", "LDV8");
+            Assert.Equal("Joint de bride DN50", (string)line["Libelle"]);
+            Assert.Equal(3m, (decimal)line["QuantiteAchatVente"]);
+            Assert.Equal(5m, (decimal)line["PrixUnitaire"]);
+            Assert.Equal(0.1m, (decimal)line["Remise"]);
+            Assert.Equal(13.5m, (decimal)line["Montant"]);
+            Assert.Equal(13.5m, (decimal)ParcTests.Stored(device, "Devis.json", "DEV8")["Montant"]);
         }
     }
 }

@@ -17,11 +17,14 @@ namespace evrenix.mobility.Touch.ViewForms.Devis.FormLigneDevis
 
         /// <summary>
         /// A quantity, price or discount taken by its field (on leaving it or on the keyboard's
-        /// action key) recomputes the line's amount.
+        /// action key) recomputes the line's amount; the binding's first fill is the line's own
+        /// price and discount, no edit: only a change offers Enregistrer.
         /// </summary>
         private void OnValeurModifiee(object sender, System.EventArgs e)
         {
             _currentViewModel?.CalculateMontantCommand.Execute(null);
+            if (_currentViewModel?.Entity != null && (_currentViewModel.PrixUnitaire != _currentViewModel.Entity.PrixUnitaire || _currentViewModel.Remise != _currentViewModel.Entity.Remise * 100))
+                _currentViewModel.HasModificationFormulaire = true;
         }
     }
 }
