@@ -7,7 +7,8 @@ namespace evrenix.Tests.Start
 {
     /// <summary>
     /// The intervention sheet's jobs, from the start: its status badge, its Formulaire tab, the
-    /// form's field rules, a new intervention from the list's plus, the time entries' headings.
+    /// form's field rules, a new intervention from the list's plus, the time entries' headings and
+    /// descriptions.
     /// </summary>
     public class InterventionSheetTests
     {
@@ -64,6 +65,30 @@ namespace evrenix.Tests.Start
             Assert.Contains("item: PREVU LE · 14/12/2026", pointages);
             Assert.Contains("item: REALISE LE · 13/12/2026", pointages);
             Assert.Equal("Radiateurs froids au bâtiment A", (string)Stored(device, "Intervention.json", "ITV1")["DescriptifDemande"]);
+        }
+
+        /// <summary>
+        /// A time entry offers DESCRIPTIF DEMANDE and COMPTE RENDU on an internal activity (ITV9),
+        /// where the report typed reaches the server with the activity, and not on an
+        /// intervention's entry (ITV1's PTG1, opened last).
+        /// </summary>
+        [Fact]
+        public void TimeEntryOffersTheDescriptionsOnlyOnAnInternalActivity()
+        {
+            using var device = new SignedIn()
+                .Add("Intervention.json", "[{ Id: 'ITV9', Numero: 1009, Libelle: 'Formation sécurité', TypeInterventionId: 'TYPE_INTERVENTION#ACT', StatutId: 'ITVAFAIRE', AdresseId: 'CLI1', "
+                    + "ParcId: 'PARC2', ResponsableId: 'TECH1', DateOuverture: '2026-12-10T09:00:00', DebutPrevu: '2026-12-14T07:00:00', FinPrevu: '2026-12-14T08:00:00', Actif: true }]")
+                .Add("LigneDepense.json", "[{ Id: 'PTG9', DateAchatVente: '2026-12-13T08:00:00', QuantiteAchatVente: 1, ImputationPersonneId: 'TECH1', ImputationInterventionId: 'ITV9', "
+                    + "TypeMouvementId: 'TYPE_MOUVEMENT#T40', Actif: true }]");
+
+            var screens = device.SignIn(new[] { "tap Favoris", "until tap: (3) · Mes interventions en cours", "tap 5", "until 6. tap: NumITV9", "tap 6", "until tap: Pointages",
+                "tap Pointages", "until DUREE", "tap 3", "until 20. editor", "type 20 Thermocouple remplacé, essai OK", "tap Enregistrer", "wait Modifications enregistrees",
+                "back", "back", "until 10. tap: NumITV1", "tap 10", "until tap: Pointages", "tap Pointages", "until DUREE", "tap 3", "until button: Enregistrer" }
+                .Concat(Sync(4)).ToArray());
+
+            Assert.Contains("label: COMPTE RENDU", screens);
+            Assert.DoesNotContain("DESCRIPTIF DEMANDE", SignedIn.After(screens, "Pointage (FormPointageView)"));
+            Assert.Equal("Thermocouple remplacé, essai OK", (string)Stored(device, "Intervention.json", "ITV9")["DescriptifCompteRendu"]);
         }
 
         /// <summary>
