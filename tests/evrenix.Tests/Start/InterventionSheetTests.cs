@@ -46,9 +46,9 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
-        /// The sheet's Formulaire tab shows the form (its kebab toggles the sheet's menu); a request
-        /// edited there reaches the server. The time entries read PREVU LE when planned and
-        /// REALISE LE when done.
+        /// The sheet's Formulaire tab shows the form; a request edited there reaches the server; its
+        /// kebab opens the sheet's menu (on the Recap tab). The time entries read PREVU LE when
+        /// planned and REALISE LE when done.
         /// </summary>
         [Fact]
         public void FormulaireTabSavesAnEditAndTimeEntriesReadTheirState()
@@ -58,9 +58,10 @@ namespace evrenix.Tests.Start
                     + "TypeMouvementId: 'TYPE_MOUVEMENT#T40', Realise: true, Actif: true }]");
 
             var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until 3. tab: Formulaire", "tap Formulaire", "until editor: Plus d'eau chaude au bâtiment A",
-                "type Plus Radiateurs froids au bâtiment A", "tap kebab.png", "tap kebab.png", "until button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
-                "tap Recap", "until tap: Pointages", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
+                "type Plus Radiateurs froids au bâtiment A", "until button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
+                "tap kebab.png", "tap Recap", "until tap: Demarrer", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
 
+            Assert.Contains("tap: Changer parc", screens);
             var pointages = SignedIn.After(screens, "(ListePointageView)");
             Assert.Contains("item: PREVU LE · 14/12/2026", pointages);
             Assert.Contains("item: REALISE LE · 13/12/2026", pointages);

@@ -707,13 +707,14 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         }
 
         /// <summary>
-        /// The form has no menu of its own: the sheet's menu opens or closes.
+        /// The form has no menu of its own: the sheet's menu opens or closes (the sheet view
+        /// model's own MenuVisible and MenuIsOpen, which hide the base's and which the page binds).
         /// </summary>
         public void OnMenuClicked()
         {
-            InterventionViewModel instance = InstanceInterventionViewModel ?? this;
+            var instance = (FicheInterventionViewModel)InstanceInterventionViewModel;
             instance.MenuVisible = !instance.MenuVisible;
-            instance.MenuIsOpen = instance.MenuVisible || instance.ContextualMenuIsOpen;
+            instance.RaisePropertyChange(nameof(instance.MenuIsOpen));
         }
 
         #endregion
