@@ -111,19 +111,23 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// A new intervention saved from the list's plus starts A faire and reaches the server at
-        /// the sync.
+        /// the sync; listed once the list is synchronised, it opens with no equipment (no error)
+        /// and gets one through Changer parc, up to the server.
         /// </summary>
         [Fact]
         public void NewInterventionFromTheListStartsAFaire()
         {
             using var device = new SignedIn();
 
-            var screens = device.SignIn(OpenList.Concat(new[] { "tap plus", "until 46. button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
-                "back" }).Concat(Synchronise).ToArray());
+            var screens = device.SignIn(OpenList.Concat(new[] { "tap plus", "until 46. button: Enregistrer", "tap Select responsable", "until tap: Paul Martin", "tap 7",
+                "until 47. button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees", "back" }).Concat(Synchronise).Concat(new[] { "back", "tap 5",
+                "until tap: NumITV1", "tap kebab.png", "until tap: Synchroniser", "tap Synchroniser", "until 10. tap: NumINTERVENTION", "tap 10", "until tap: PARC",
+                "tap kebab.png", "until tap: Changer parc", "tap Changer parc", "until tap: Lycée Ampère", "tap 3", "until tap: Chaudière gaz bâtiment A", "tap 4", "until label: Chaudière gaz bâtiment A" })
+                .Concat(Sync(2)).ToArray());
 
             Assert.DoesNotContain("Erreur sur l'appel", screens);
             var added = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Intervention.json"))).Single(i => !new[] { "ITV1", "ITV2", "ITV3" }.Contains((string)i["Id"]));
-            Assert.Equal("ITVAFAIRE", (string)added["StatutId"]);
+            Assert.Equal(new[] { "ITVAFAIRE", "PARC2" }, new[] { (string)added["StatutId"], (string)added["ParcId"] });
         }
     }
 }

@@ -664,6 +664,9 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
         private async void LoadMarcheArret()
         {
+            // An intervention with no equipment (one created from the list) has no running rate.
+            if (Entity.Parc == null)
+                return;
             await Task.Run(() =>
             {
                 //Asynchrone car bloque l'affichage quelques instants
@@ -2487,7 +2490,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     bool changeParcAutorise = Entity != null && string.IsNullOrEmpty(Entity.OperationMaintenanceId) && Entity.DI == null;
 
                     ArboParcViewModel viewModel = new ArboParcViewModel();
-                    viewModel.Init(null, null, Entity.Parc.Id, Entity, null, changeParcAutorise, false, false
+                    viewModel.Init(null, null, Entity.Parc?.Id, Entity, null, changeParcAutorise, false, false
                         , PreciseParcSelected, null, Trad.demande.ToUpper()
                         , StringExtensions.UpperFirstChar(Trad.selection_parc));
 
