@@ -47,8 +47,8 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// The sheet's Formulaire tab shows the form; a request edited there reaches the server; its
-        /// kebab opens the sheet's menu (on the Recap tab). The time entries read PREVU LE when
-        /// planned and REALISE LE when done.
+        /// kebab opens the sheet's menu there. The time entries read PREVU LE when planned and
+        /// REALISE LE when done.
         /// </summary>
         [Fact]
         public void FormulaireTabSavesAnEditAndTimeEntriesReadTheirState()
@@ -59,9 +59,9 @@ namespace evrenix.Tests.Start
 
             var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until 3. tab: Formulaire", "tap Formulaire", "until editor: Plus d'eau chaude au bâtiment A",
                 "type Plus Radiateurs froids au bâtiment A", "until button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
-                "tap kebab.png", "tap Recap", "until tap: Demarrer", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
+                "tap kebab.png", "until tap: Changer parc", "tap Recap", "until tap: Pointages", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
 
-            Assert.Contains("tap: Changer parc", screens);
+            Assert.Matches(@"== Formulaire \(FormInterventionView\) ==((?!\n== )[\s\S])*tap: Changer parc", screens);
             var pointages = SignedIn.After(screens, "(ListePointageView)");
             Assert.Contains("item: PREVU LE · 14/12/2026", pointages);
             Assert.Contains("item: REALISE LE · 13/12/2026", pointages);
