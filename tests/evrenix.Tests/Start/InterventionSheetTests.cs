@@ -7,7 +7,8 @@ namespace evrenix.Tests.Start
 {
     /// <summary>
     /// The intervention sheet's jobs, from the start: its status badge, its Formulaire tab, the
-    /// form's field rules, a new intervention from the list's plus, the time entries' headings.
+    /// form's field rules, a new intervention from the list's plus, the time entries' headings and
+    /// descriptions.
     /// </summary>
     public class InterventionSheetTests
     {
@@ -45,8 +46,8 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
-        /// The sheet's Formulaire tab shows the form (its kebab toggles the sheet's menu); a request
-        /// edited there reaches the server. The time entries read PREVU LE when planned and
+        /// The sheet's Formulaire tab shows the form; a request edited there reaches the server; its
+        /// kebab opens the sheet's menu there. The time entries read PREVU LE when planned and
         /// REALISE LE when done.
         /// </summary>
         [Fact]
@@ -57,13 +58,38 @@ namespace evrenix.Tests.Start
                     + "TypeMouvementId: 'TYPE_MOUVEMENT#T40', Realise: true, Actif: true }]");
 
             var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until 3. tab: Formulaire", "tap Formulaire", "until editor: Plus d'eau chaude au bâtiment A",
-                "type Plus Radiateurs froids au bâtiment A", "tap kebab.png", "tap kebab.png", "until button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
-                "tap Recap", "until tap: Pointages", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
+                "type Plus Radiateurs froids au bâtiment A", "until button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
+                "tap kebab.png", "until tap: Changer parc", "tap Recap", "until tap: Pointages", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
 
+            Assert.Matches(@"== Formulaire \(FormInterventionView\) ==((?!\n== )[\s\S])*tap: Changer parc", screens);
             var pointages = SignedIn.After(screens, "(ListePointageView)");
             Assert.Contains("item: PREVU LE · 14/12/2026", pointages);
             Assert.Contains("item: REALISE LE · 13/12/2026", pointages);
             Assert.Equal("Radiateurs froids au bâtiment A", (string)Stored(device, "Intervention.json", "ITV1")["DescriptifDemande"]);
+        }
+
+        /// <summary>
+        /// A time entry offers DESCRIPTIF DEMANDE and COMPTE RENDU on an internal activity (ITV9),
+        /// where the report typed reaches the server with the activity, and not on an
+        /// intervention's entry (ITV1's PTG1, opened last).
+        /// </summary>
+        [Fact]
+        public void TimeEntryOffersTheDescriptionsOnlyOnAnInternalActivity()
+        {
+            using var device = new SignedIn()
+                .Add("Intervention.json", "[{ Id: 'ITV9', Numero: 1009, Libelle: 'Formation sécurité', TypeInterventionId: 'TYPE_INTERVENTION#ACT', StatutId: 'ITVAFAIRE', AdresseId: 'CLI1', "
+                    + "ParcId: 'PARC2', ResponsableId: 'TECH1', DateOuverture: '2026-12-10T09:00:00', DebutPrevu: '2026-12-14T07:00:00', FinPrevu: '2026-12-14T08:00:00', Actif: true }]")
+                .Add("LigneDepense.json", "[{ Id: 'PTG9', DateAchatVente: '2026-12-13T08:00:00', QuantiteAchatVente: 1, ImputationPersonneId: 'TECH1', ImputationInterventionId: 'ITV9', "
+                    + "TypeMouvementId: 'TYPE_MOUVEMENT#T40', Actif: true }]");
+
+            var screens = device.SignIn(new[] { "tap Favoris", "until tap: (3) · Mes interventions en cours", "tap 5", "until 6. tap: NumITV9", "tap 6", "until tap: Pointages",
+                "tap Pointages", "until DUREE", "tap 3", "until 20. editor", "type 20 Thermocouple remplacé, essai OK", "tap Enregistrer", "wait Modifications enregistrees",
+                "back", "back", "until 10. tap: NumITV1", "tap 10", "until tap: Pointages", "tap Pointages", "until DUREE", "tap 3", "until button: Enregistrer" }
+                .Concat(Sync(4)).ToArray());
+
+            Assert.Contains("label: COMPTE RENDU", screens);
+            Assert.DoesNotContain("DESCRIPTIF DEMANDE", SignedIn.After(screens, "Pointage (FormPointageView)"));
+            Assert.Equal("Thermocouple remplacé, essai OK", (string)Stored(device, "Intervention.json", "ITV9")["DescriptifCompteRendu"]);
         }
 
         /// <summary>
@@ -85,19 +111,23 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// A new intervention saved from the list's plus starts A faire and reaches the server at
-        /// the sync.
+        /// the sync; listed once the list is synchronised, it opens with no equipment (no error)
+        /// and gets one through Changer parc, up to the server.
         /// </summary>
         [Fact]
         public void NewInterventionFromTheListStartsAFaire()
         {
             using var device = new SignedIn();
 
-            var screens = device.SignIn(OpenList.Concat(new[] { "tap plus", "until 46. button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
-                "back" }).Concat(Synchronise).ToArray());
+            var screens = device.SignIn(OpenList.Concat(new[] { "tap plus", "until 46. button: Enregistrer", "tap Select responsable", "until tap: Paul Martin", "tap 7",
+                "until 47. button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees", "back" }).Concat(Synchronise).Concat(new[] { "back", "tap 5",
+                "until tap: NumITV1", "tap kebab.png", "until tap: Synchroniser", "tap Synchroniser", "until 10. tap: NumINTERVENTION", "tap 10", "until tap: PARC",
+                "tap kebab.png", "until tap: Changer parc", "tap Changer parc", "until tap: Lycée Ampère", "tap 3", "until tap: Chaudière gaz bâtiment A", "tap 4", "until label: Chaudière gaz bâtiment A" })
+                .Concat(Sync(2)).ToArray());
 
             Assert.DoesNotContain("Erreur sur l'appel", screens);
             var added = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Intervention.json"))).Single(i => !new[] { "ITV1", "ITV2", "ITV3" }.Contains((string)i["Id"]));
-            Assert.Equal("ITVAFAIRE", (string)added["StatutId"]);
+            Assert.Equal(new[] { "ITVAFAIRE", "PARC2" }, new[] { (string)added["StatutId"], (string)added["ParcId"] });
         }
     }
 }
