@@ -60,7 +60,8 @@ namespace evrenix.Tests.Start
 
             var screens = device.SignIn("until Astreinte Sud", "tap Message astreinte", "wait (ListeInterventionAstreinteView)");
 
-            Assert.Contains("label: Message astreinte dashboard : Astreinte Nord, Astreinte Sud", screens);
+            // The seed's own period (AST1, 14/12/2026 from 18:00) is named first while it runs.
+            Assert.Matches("label: Message astreinte dashboard : (Astreinte semaine, )?Astreinte Nord, Astreinte Sud", screens);
             Assert.Contains("== (ListeInterventionAstreinteView) ==", screens);
         }
 

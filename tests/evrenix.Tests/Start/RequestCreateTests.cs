@@ -39,7 +39,7 @@ namespace evrenix.Tests.Start
             var screens = device.SignIn(OpenPompe.Concat(new[] { "tap plus.png", "until tap: Creer demande di", "tap Creer demande di", "until tap: Select priorite",
                 "tap 6", "wait [Curatif]", "choose Curatif", "tap 12", "wait (SelectionCodeLibelleView)", "until tap: Normale", "tap 6", "until picker: Curatif",
                 "tap 31", "until tap: Paul Martin", "tap 7", "until tap: Paul Martin · ", "type 17 Fuite pompe", "tap Enregistrer", "until tap: ENVOYÉE", "back", "until image button: plus.png", "back", "until tap: Pompe de relevage" })
-                .Concat(Sync).Concat(new[] { "back", "until tap: (3) · Demandes à traiter", "tap 5", "wait (ListeDemandeInterventionView)", "until Fuite pompe" }).ToArray());
+                .Concat(Sync).Concat(new[] { "back", "until tap: (3) · Demandes à traiter", "tap 10", "wait (ListeDemandeInterventionView)", "until Fuite pompe" }).ToArray());
 
             var request = (JObject)JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "DemandeIntervention.json"))).Last();
             Assert.Equal("Fuite pompe", (string)request["Libelle"]);

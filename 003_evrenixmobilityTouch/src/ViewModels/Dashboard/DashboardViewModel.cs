@@ -191,7 +191,10 @@ namespace evrenix.mobility.Touch.ViewModels.Dashboard
         /// </summary>
         private void LoadRecapitulatif()
         {
-            List<Filtre> filtres = DataManager.AppData.GetFiltres().FindAll(f => f.Recapitulatif);
+            // A reload keeps each row where it was shown: a sync stores the summary again, which
+            // lists it in another order.
+            var vus = RecapitulatifData.SelectMany(g => g).Select(i => i.Filtre.Id).ToList();
+            List<Filtre> filtres = DataManager.AppData.GetFiltres().FindAll(f => f.Recapitulatif).OrderBy(f => vus.IndexOf(f.Id) is int i && i >= 0 ? i : int.MaxValue).ToList();
             var favoris = LireFavoris();
 
             var items = filtres.Select(f => new DashboardFiltreItem
