@@ -44,8 +44,8 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
-        /// A quote created on the device for Lycée Ampère (the address its own client), saved and
-        /// uploaded, then given a free line of 2 x 15: its page shows the line and the number the
+        /// A quote created on the device for Lycée Ampère (the seed's address its own client), saved
+        /// and uploaded, then given a free line of 2 x 15: its page shows the line and the id the
         /// server gave it, and after the journal's sync the server holds the line under it and the
         /// quote's total 30.
         /// </summary>
@@ -53,14 +53,13 @@ namespace evrenix.Tests.Start
         public void ANewQuoteShowsItsLineNumberAndTotalOnceUploaded()
         {
             using var device = new SignedIn();
-            var etablissements = Path.Combine(device.ServerFolder, "Etablissement.json");
-            File.WriteAllText(etablissements, File.ReadAllText(etablissements).Replace("\"Id\": \"CLI2\",", "\"Id\": \"CLI2\", \"EtablissementClientId\": \"CLI2\","));
 
             var screens = device.SignIn(new[] { "tap Devis", "until tap: Lycée Ampère · Filtres CTA", "tap plus.png", "until tap: Creer devis", "tap 10", "until tap: Lycée Ampère", "tap 5",
                 "until label: CLIENT", "type 4 Remplacement pompe relevage", "tap Enregistrer", "wait Modifications enregistrees", "sleep 5", "tap plus.png",
                 "until tap: Nouvelle ligne libre", "tap Nouvelle ligne libre", "until label: PRIX UNITAIRE", "type 11 Deplacement technicien", "type 20 2", "type 25 15", "tap 23",
                 "choose Unité", "tap Enregistrer", "until tap: 1 Lignes devis", "back" }.Concat(ParcTests.Sync).ToArray());
 
+            Assert.Contains("label: Lycée Ampère / Lyon", SignedIn.After(screens, "Formulaire (FormDevisView)"));
             var devis = ParcTests.Stored(device, "Devis.json");
             Assert.Equal("Remplacement pompe relevage", (string)devis["Libelle"]);
             Assert.Contains("label: Num" + (string)devis["Id"], SignedIn.After(screens, "Informations (ContentPage)"));
