@@ -221,7 +221,7 @@ namespace BinarySyncServer
         /// Applies each ModificationState: a creation (no Identifiant) makes a new model whose id
         /// comes back in ValeurRetour, an update changes the stored one; their operations then run.
         /// A later state of the batch may name a created object by its local id (its UniqueId).
-        /// A saved delivery line counts on its order line.
+        /// A saved delivery line counts on its order line; a created quote is numbered.
         /// Nothing is written when a state refers to an unknown shape type or object.
         /// </summary>
         public EvrenixServiceResult SaveObjects(string user, string body)
@@ -263,6 +263,7 @@ namespace BinarySyncServer
                     ModelProperties.Apply(model, s["ModifiedProperties"] as JObject, _store, nouveauxIds);
                     // A record is created active, whatever the client's new object held.
                     if (string.IsNullOrEmpty(id)) model.Actif = true;
+                    if (string.IsNullOrEmpty(id) && model is ModelDevis devis) NumeroteDevis(devis);
                     model.DateModif = now;
                     model.UserModifId = user;
                     _store.Put(shape, model);
@@ -280,6 +281,20 @@ namespace BinarySyncServer
                 }
                 return new EvrenixServiceResult { Resultat = true, ValeurRetour = string.Join(";", ids) };
             }
+        }
+
+        /// <summary>
+        /// A created quote with no number gets the next one of its year ("D26-0103" after the
+        /// highest stored "D26-"), at index 1 when it has none.
+        /// </summary>
+        void NumeroteDevis(ModelDevis devis)
+        {
+            if (!string.IsNullOrEmpty(devis.Code)) return;
+            string prefixe = "D" + devis.DateCreation.ToString("yy", CultureInfo.InvariantCulture) + "-";
+            int numero = _store.All("Devis").OfType<ModelDevis>().Select(d => d.Code ?? "").Where(c => c.StartsWith(prefixe))
+                .Select(c => int.TryParse(c.Substring(prefixe.Length), out int n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
+            devis.Code = prefixe + numero.ToString("0000", CultureInfo.InvariantCulture);
+            if (devis.Indice == 0) devis.Indice = 1;
         }
 
         /// <summary>

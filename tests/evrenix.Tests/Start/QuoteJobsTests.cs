@@ -46,8 +46,9 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// A quote created on the device for Lycée Ampère (the seed's address its own client), saved
         /// and uploaded, then given a free line of 2 x 15: its page shows the line and the id the
-        /// server gave it, and after the journal's sync the server holds the line under it and the
-        /// quote's total 30.
+        /// server gave it, and after the journal's sync the server holds the line under it, the
+        /// quote's total 30 and its number D26-0103 at index 1, which a device signed in after
+        /// the sync lists.
         /// </summary>
         [Fact]
         public void ANewQuoteShowsItsLineNumberAndTotalOnceUploaded()
@@ -62,11 +63,16 @@ namespace evrenix.Tests.Start
             Assert.Contains("label: Lycée Ampère / Lyon", SignedIn.After(screens, "Formulaire (FormDevisView)"));
             var devis = ParcTests.Stored(device, "Devis.json");
             Assert.Equal("Remplacement pompe relevage", (string)devis["Libelle"]);
+            Assert.Equal("D26-0103 1", devis["Code"] + " " + devis["Indice"]);
             Assert.Contains("label: Num" + (string)devis["Id"], SignedIn.After(screens, "Informations (ContentPage)"));
             Assert.Equal(30m, (decimal)devis["Montant"]);
             var line = ParcTests.Stored(device, "LigneDevis.json");
             Assert.Equal((string)devis["Id"], (string)line["EnteteId"]);
             Assert.Equal(30m, (decimal)line["Montant"]);
+            Directory.Delete(device.DeviceFolder, true);
+            Directory.CreateDirectory(device.DeviceFolder);
+            var after = device.SignIn("until tap: Devis", "tap Devis", "until item: Lycée Ampère · Remplacement pompe relevage");
+            Assert.Contains("item: Lycée Ampère · Remplacement pompe relevage · 30,00 · D26-0103 · Créé", SignedIn.After(after, "(ListeDevisView)"));
         }
     }
 }
