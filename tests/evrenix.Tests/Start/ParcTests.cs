@@ -118,6 +118,26 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// The sheet's intervention history and basket (ListeHistoriquePanierIntervention, a
+        /// CollectionView): each row shows its intervention, and a tap opens it.
+        /// </summary>
+        [Fact]
+        public void TheEquipmentsHistoryAndBasketOpenTheirInterventions()
+        {
+            using var device = WithPompe(new SignedIn()).Add("config.json", "{ \"synchro.parc.nbPuitsITV\": \"10\", \"synchro.parc.nbHistoriqueITV\": \"10\" }")
+                .Add("Intervention.json", "[{ \"Id\": \"ITV8\", \"Libelle\": \"Joint remplacé\", \"StatutId\": \"ITVTERMIN\", \"AdresseId\": \"CLI2\", \"ParcId\": \"PARC7\", \"CodeParc\": \"00030002\", \"FinReel\": \"2026-11-12T11:00:00\", \"Actif\": true }, "
+                    + "{ \"Id\": \"ITV9\", \"Libelle\": \"Pompe bruyante\", \"StatutId\": \"ITVAFAIRE\", \"AdresseId\": \"CLI2\", \"ParcId\": \"PARC7\", \"CodeParc\": \"00030002\", \"Actif\": true }]");
+
+            var screens = device.SignIn(OpenPompe.Concat(new[] { "until tap: Historique interventions", "tap Historique interventions", "until tap: NumITV8", "tap 4",
+                "until label: Joint remplacé", "back", "back", "until tap: Panier itvs", "tap Panier itvs", "until tap: NumITV9", "tap 4", "until label: Pompe bruyante" }).ToArray());
+
+            Assert.Contains("tap: NumITV8 · Joint remplacé · 12/11/2026", screens);
+            Assert.Matches(@"label: NumITV8\s+\d+\.\s+label: Joint remplacé", screens);
+            Assert.Contains("tap: NumITV9 · Pompe bruyante", screens);
+            Assert.Matches(@"label: NumITV9\s+\d+\.\s+label: Pompe bruyante", SignedIn.After(screens, "Recap (ContentPage)"));
+        }
+
+        /// <summary>
         /// A free reading of the equipment (a description with a reading nature) opens its
         /// history, which lists its readings.
         /// </summary>
