@@ -111,8 +111,8 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// A new intervention saved from the list's plus starts A faire and reaches the server at
-        /// the sync; listed once the list is synchronised, it opens with no equipment (no error)
-        /// and gets one through Changer parc, up to the server.
+        /// the sync; listed once the list is synchronised, it opens with no equipment (no error, its
+        /// PARC row opens nothing) and gets one through Changer parc, up to the server.
         /// </summary>
         [Fact]
         public void NewInterventionFromTheListStartsAFaire()
@@ -121,7 +121,7 @@ namespace evrenix.Tests.Start
 
             var screens = device.SignIn(OpenList.Concat(new[] { "tap plus", "until 46. button: Enregistrer", "tap Select responsable", "until tap: Paul Martin", "tap 7",
                 "until 47. button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees", "back" }).Concat(Synchronise).Concat(new[] { "back", "tap 5",
-                "until tap: NumITV1", "tap kebab.png", "until tap: Synchroniser", "tap Synchroniser", "until 10. tap: NumINTERVENTION", "tap 10", "until tap: PARC",
+                "until tap: NumITV1", "tap kebab.png", "until tap: Synchroniser", "tap Synchroniser", "until 10. tap: NumINTERVENTION", "tap 10", "until label: PARC", "tap PARC",
                 "tap kebab.png", "until tap: Changer parc", "tap Changer parc", "until tap: Lycée Ampère", "tap 3", "until tap: Chaudière gaz bâtiment A", "tap 4", "until label: Chaudière gaz bâtiment A" })
                 .Concat(Sync(2)).ToArray());
 
