@@ -26,7 +26,8 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// Terminée chosen on the status badge of an intervention with no task nor reading left
-        /// finishes it and keeps its other fields, on the server after the sync.
+        /// finishes it and keeps its other fields and the equipment given by Changer parc, on the
+        /// server after the sync.
         /// </summary>
         [Fact]
         public void StatusBadgeFinishesTheInterventionKeepingItsFields()
@@ -37,18 +38,19 @@ namespace evrenix.Tests.Start
                     + "DebutPrevu: '2026-12-14T07:00:00', FinPrevu: '2026-12-14T08:00:00', Actif: true }]");
 
             var screens = device.SignIn(new[] { "tap Favoris", "until tap: (3) · Mes interventions en cours", "tap 5", "until 6. tap: NumITV9", "tap 6", "until 9. tap: A FAIRE",
+                "tap kebab.png", "until tap: Changer parc", "tap Changer parc", "until tap: Tableau électrique TGBT", "tap 6", "until label: Tableau électrique TGBT",
                 "tap 9", "wait Select statut intervention", "choose Terminée", "wait Ask terminer intervention", "choose Valider", "wait Ask redemarrez equipement", "choose Non",
                 "until 9. tap: TERMINÉE" }.Concat(Sync(2)).ToArray());
 
             var itv9 = Stored(device, "Intervention.json", "ITV9");
-            Assert.Equal(new[] { "ITVTERMIN", "Fuite radiateur", "PARC2", "DEM1", "TECH1", "TYPE_MAINTENANCE#CUR", "PRIORITE_ITV#P1", "NATURE#CVC" },
+            Assert.Equal(new[] { "ITVTERMIN", "Fuite radiateur", "PARC4", "DEM1", "TECH1", "TYPE_MAINTENANCE#CUR", "PRIORITE_ITV#P1", "NATURE#CVC" },
                 new[] { "StatutId", "Libelle", "ParcId", "DemandeurId", "ResponsableId", "TypeMaintenanceId", "PrioriteId", "NatureTechniqueId" }.Select(k => (string)itv9[k]));
         }
 
         /// <summary>
-        /// The sheet's Formulaire tab shows the form; a request edited there reaches the server; its
-        /// kebab opens the sheet's menu there. The time entries read PREVU LE when planned and
-        /// REALISE LE when done.
+        /// The sheet's Formulaire tab shows the form; its kebab opens the sheet's menu there, whose
+        /// Changer parc shows on the form; a request edited there reaches the server with that
+        /// equipment. The time entries read PREVU LE when planned and REALISE LE when done.
         /// </summary>
         [Fact]
         public void FormulaireTabSavesAnEditAndTimeEntriesReadTheirState()
@@ -58,14 +60,17 @@ namespace evrenix.Tests.Start
                     + "TypeMouvementId: 'TYPE_MOUVEMENT#T40', Realise: true, Actif: true }]");
 
             var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until 3. tab: Formulaire", "tap Formulaire", "until editor: Plus d'eau chaude au bâtiment A",
-                "type Plus Radiateurs froids au bâtiment A", "until button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees",
-                "tap kebab.png", "until tap: Changer parc", "tap Recap", "until tap: Pointages", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
+                "tap kebab.png", "until tap: Changer parc", "tap Changer parc", "until tap: Tableau électrique TGBT", "tap 6", "until label: Tableau électrique TGBT",
+                "tap Formulaire", "until label: Tableau électrique TGBT", "type Plus Radiateurs froids au bâtiment A", "until button: Enregistrer", "tap Enregistrer",
+                "wait Modifications enregistrees", "tap Recap", "until tap: Pointages", "tap Pointages", "until DUREE · 1h30" }).Concat(Sync(3)).ToArray());
 
             Assert.Matches(@"== Formulaire \(FormInterventionView\) ==((?!\n== )[\s\S])*tap: Changer parc", screens);
+            Assert.Matches(@"== Formulaire \(FormInterventionView\) ==((?!\n== )[\s\S])*label: Tableau électrique TGBT", screens);
             var pointages = SignedIn.After(screens, "(ListePointageView)");
             Assert.Contains("item: PREVU LE · 14/12/2026", pointages);
             Assert.Contains("item: REALISE LE · 13/12/2026", pointages);
-            Assert.Equal("Radiateurs froids au bâtiment A", (string)Stored(device, "Intervention.json", "ITV1")["DescriptifDemande"]);
+            var itv1 = Stored(device, "Intervention.json", "ITV1");
+            Assert.Equal(new[] { "Radiateurs froids au bâtiment A", "PARC4", "00020003" }, new[] { "DescriptifDemande", "ParcId", "CodeParc" }.Select(k => (string)itv1[k]));
         }
 
         /// <summary>

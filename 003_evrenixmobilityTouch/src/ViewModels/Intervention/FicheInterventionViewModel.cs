@@ -893,6 +893,13 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         {
             base.RefreshPage();
             RefreshView(false);
+            // The form keeps its own copy of the equipment, which its save writes back: it takes
+            // the one the sheet holds now (a changed equipment).
+            if (FormInterventionViewModel != null)
+            {
+                FormInterventionViewModel.Parc = Entity.ParcId;
+                FormInterventionViewModel.ParcLibelle = Entity.Parc?.Libelle ?? "";
+            }
         }
 
         /// <summary>
