@@ -8,7 +8,7 @@ namespace evrenix.Tests.Start
     /// <summary>
     /// The intervention sheet's jobs, from the start: its status badge, its Formulaire tab, the
     /// form's field rules, a new intervention from the list's plus, the time entries' headings and
-    /// descriptions.
+    /// descriptions, a bonus.
     /// </summary>
     public class InterventionSheetTests
     {
@@ -128,6 +128,23 @@ namespace evrenix.Tests.Start
             Assert.DoesNotContain("Erreur sur l'appel", screens);
             var added = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Intervention.json"))).Single(i => !new[] { "ITV1", "ITV2", "ITV3" }.Contains((string)i["Id"]));
             Assert.Equal(new[] { "ITVAFAIRE", "PARC2" }, new[] { (string)added["StatutId"], (string)added["ParcId"] });
+        }
+
+        /// <summary>
+        /// Ajouter prime on ITV1's plus: Prime de panier at 8,75 reaches the server; the form
+        /// offers no NOTE, which the line does not keep.
+        /// </summary>
+        [Fact]
+        public void ABonusReachesTheServerFromAFormWithoutNote()
+        {
+            using var device = new SignedIn().Add("ElementPaye.json", "[{ Id: 'EP1', Libelle: 'Prime de panier', TypeElementPayeId: 'TYPE_ELEMENT_PAYE#PRIME', Actif: true }]");
+
+            var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until image button: plus.png", "sleep 2", "tap plus.png", "until tap: Ajouter prime", "tap Ajouter prime",
+                "wait (FormPrimeView)", "tap 2", "choose Prime de panier", "type 8 8,75", "tap Enregistrer", "wait Modifications enregistrees" }).Concat(Sync(2)).ToArray());
+
+            Assert.DoesNotContain("NOTE", SignedIn.After(screens, "Primes frais (FormPrimeView)"));
+            var prime = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "LigneDepense.json"))).Single(l => (string)l["ElementPayeId"] == "EP1");
+            Assert.Equal(new[] { "Prime de panier", "8.75" }, new[] { (string)prime["Libelle"], (string)prime["Montant"] });
         }
     }
 }

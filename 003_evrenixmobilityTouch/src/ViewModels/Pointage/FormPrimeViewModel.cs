@@ -17,7 +17,7 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
 {
     /// <summary>
     /// Entry of a bonus or an expense (a pay item) of the current user on an intervention: the pay
-    /// item, its date, its quantity or its amount, and a note.
+    /// item, its date, its quantity or its amount.
     /// </summary>
     public class FormPrimeViewModel : LigneDepense.LigneDepenseViewModel
     {
@@ -33,13 +33,6 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
         {
             get => _elementPayeIndex;
             set => SetProperty(ref _elementPayeIndex, value);
-        }
-
-        private string _note = string.Empty;
-        public string Note
-        {
-            get => _note;
-            set => SetProperty(ref _note, value);
         }
 
         private bool _readonly = false;
@@ -61,7 +54,6 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
             Title = Trad.primes_frais.UpperFirstChar();
             var ret = base.Init(prime);
             Readonly = prime?.ImputationIntervention != null && InterventionFactory.Factory.IsReadOnly(prime.ImputationIntervention) != InterventionFactory.InterventionReadOnly.Not;
-            Note = prime?.Note ?? string.Empty;
 
             ElementsPayeDataSource = DataManager.Offline.GetObjects<DomainObject>(Filtres.GetElementsPayesFiltre())
                 .Select(e => new ModelItem(e) { Title = e.Libelle })
@@ -102,7 +94,6 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
             }
 
             BindToEntity();
-            Entity.Note = Note;
             Entity.Libelle = Entity.ElementPaye?.Libelle;
             Entity.TypeMouvement = CodeLibelles.TypeMouvement.ObjT41ElementPaye;
             if (Entity.DateAchatVente == DateTime.MinValue)
