@@ -22,8 +22,8 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// Pompe de relevage (with its Moteur de pompe) moved from Lycée Ampère to Clinique du Parc:
         /// the server puts it, with a code of its own, under its new parent, its child and its
-        /// counter following; a second sync keeps it there, and a device signed in after it finds
-        /// the counter on its sheet.
+        /// counter following; a second sync keeps it there; the moving device, and a device signed
+        /// in after it, find the counter on its sheet.
         /// </summary>
         [Fact]
         public void AMovedEquipmentStaysUnderItsNewParent()
@@ -36,11 +36,13 @@ namespace evrenix.Tests.Start
                 + "\"TypeCompteurId\": \"TYPE_COMPTEUR#CPT\", \"UniteComptageMesureId\": \"UNITE_COMPTEUR#KWH\", \"SuiviHistorique\": true, \"ValeurLue\": 1250, \"Actif\": true }]");
 
             var screens = device.SignIn(new[] { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 6", "until tap: Pompe de relevage", "tap 4",
-                "wait Recap (ContentPage)", "until image button: plus.png", "tap plus.png", "until tap: Deplacer equipement", "tap Deplacer equipement",
+                "wait Recap (ContentPage)", "until image button: plus.png", "until tap: Compteurs", "tap plus.png", "until tap: Deplacer equipement", "tap Deplacer equipement",
                 "until tap: Clinique du Parc", "tap 2", "wait Confirmez deplacement parc", "choose Oui", "wait Deplacement effectue",
-                "back", "sleep 1", "back", "sleep 2", "tap Favoris" }.Concat(Sync).Concat(Sync.Skip(3)).ToArray());
+                "back", "sleep 1", "back", "sleep 2", "tap Favoris" }.Concat(Sync).Concat(Sync.Skip(3)).Concat(new[] { "back", "sleep 2", "back",
+                "until tap: Parc", "tap Parc", "until tap: Clinique du Parc", "tap 3", "until tap: Pompe de relevage", "tap 6", "wait Recap (ContentPage)", "until tap: Compteurs" }).ToArray());
 
             Assert.Contains("Success: Deplacement effectue", screens);
+            Assert.Contains("tap: Compteurs", SignedIn.After(screens, "Recap (ContentPage)"));
             Assert.Equal("PARC1", (string)Stored(device, "PARC7")["PereId"]);
             Assert.Equal("00020004", (string)Stored(device, "PARC7")["CodeParc"]);
             Assert.Equal("PARC7", (string)Stored(device, "PARC9")["PereId"]);

@@ -1494,6 +1494,9 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                     // suffix is what LoadDeplacementParc and the menu checks look for.
                     model.CodeParc = dao.ParcFactory.Factory.Origine.Pere.CodeParc + "0000";
                     data.DataManager.Offline.Append(dao.ParcFactory.Factory.Origine.ShapeType, model);
+                    // The factory's filters were built on the old code: clearing its id makes the
+                    // next sheet of this record rebuild them.
+                    dao.ParcFactory.Factory.PersistentId = null;
 
                     var destination = (dao.ElementParc)elementParcDestination;
                     destination.FilsLoaded = false;
