@@ -221,7 +221,7 @@ namespace BinarySyncServer
         /// Applies each ModificationState: a creation (no Identifiant) makes a new model whose id
         /// comes back in ValeurRetour, an update changes the stored one; their operations then run.
         /// A later state of the batch may name a created object by its local id (its UniqueId).
-        /// A saved delivery line counts on its order line.
+        /// A saved delivery line counts on its order line; a done reading dates its counter's last value.
         /// Nothing is written when a state refers to an unknown shape type or object.
         /// </summary>
         public EvrenixServiceResult SaveObjects(string user, string body)
@@ -266,11 +266,13 @@ namespace BinarySyncServer
                     model.DateModif = now;
                     model.UserModifId = user;
                     _store.Put(shape, model);
-                    // A delivery line counts on the order line it names, which has received what its delivery lines hold.
-                    if (model is ModelLigneLivraisonAchat livree && _store.Find("LigneCommandeAchat", livree.LigneCommandeId) is ModelLigneCommandeAchat commandee)
+                    if (model is ModelLigneLivraisonAchat livree) Receptionne(user, livree.LigneCommandeId);
+                    // A done reading not older than its counter's last one becomes the counter's last value and date.
+                    if (model is ModelHistoriqueCompteurMesure releve && releve.ReleveFait && _store.Find("CompteurMesure", releve.CompteurMesureId) is ModelCompteurMesure compteur && releve.DateHeure >= compteur.DateHeureReleve)
                     {
-                        commandee.QuantiteReceptionnee = _store.All(shape).Cast<ModelLigneLivraisonAchat>().Where(l => l.LigneCommandeId == commandee.Id).Sum(l => l.QuantiteAchatVente);
-                        Modifie(user, "LigneCommandeAchat", commandee);
+                        compteur.DateHeureReleve = releve.DateHeure;
+                        compteur.ValeurLue = releve.ValeurLue;
+                        Modifie(user, "CompteurMesure", compteur);
                     }
                     foreach (JObject op in (s["Operations"] as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
                     {
@@ -284,13 +286,16 @@ namespace BinarySyncServer
 
         /// <summary>
         /// Deletes the stored object of a SuppressionState and leaves a "D" HistoryTrace, which
-        /// the client's next sync reads to delete its copy.
+        /// the client's next sync reads to delete its copy. A deleted delivery line is taken off
+        /// its order line's count.
         /// </summary>
         public bool Delete(string user, JObject state)
         {
             string shape = (string)state["ShapeType"];
             string id = (string)state["Identifiant"] ?? (string)state["Id"];
+            var supprime = DataStore.ModelType(shape) == null ? null : _store.Find(shape, id);
             if (DataStore.ModelType(shape) == null || !_store.Remove(shape, id)) return false;
+            if (supprime is ModelLigneLivraisonAchat livree) Receptionne(user, livree.LigneCommandeId);
             var trace = new ModelHistoryTrace
             {
                 Id = _store.NewId("HistoryTrace"),
@@ -408,8 +413,8 @@ namespace BinarySyncServer
         /// Moves the equipment under its destination, as the app did locally (PereId), with a code
         /// of its own under the destination's (the next free 4-digit number, where the app's
         /// "0000" marked the move as pending) and its level; its descendants follow (code prefix,
-        /// level), and so do the other records that carry its code. The new code comes back in
-        /// ValeurRetour: the client reloads the moved branch.
+        /// level), and so do the other records that carry its code and the quotes charged to it.
+        /// The new code comes back in ValeurRetour: the client reloads the moved branch.
         /// </summary>
         EvrenixServiceResult Deplacer(string user, ModelBase origine, ModelBase destination)
         {
@@ -437,7 +442,27 @@ namespace BinarySyncServer
                         p.SetValue(m, code + c.Substring(ancien.Length));
                         Modifie(user, shape, m);
                     }
+            // A quote charged to the branch ("A#B#", each code followed by '#') takes its codes' new form.
+            foreach (var devis in _store.All("Devis").Cast<ModelDevis>().Where(d => d.ImputationsCodeParc != null))
+            {
+                string codes = string.Join("#", devis.ImputationsCodeParc.Split('#').Select(c => c.StartsWith(ancien) ? code + c.Substring(ancien.Length) : c));
+                if (codes != devis.ImputationsCodeParc)
+                {
+                    devis.ImputationsCodeParc = codes;
+                    Modifie(user, "Devis", devis);
+                }
+            }
             return new EvrenixServiceResult { Resultat = true, ValeurRetour = code };
+        }
+
+        /// <summary>A delivery line counts on the order line it names, which has received what its delivery lines hold.</summary>
+        void Receptionne(string user, string ligneCommandeId)
+        {
+            if (_store.Find("LigneCommandeAchat", ligneCommandeId) is ModelLigneCommandeAchat commandee)
+            {
+                commandee.QuantiteReceptionnee = _store.All("LigneLivraisonAchat").Cast<ModelLigneLivraisonAchat>().Where(l => l.LigneCommandeId == commandee.Id).Sum(l => l.QuantiteAchatVente);
+                Modifie(user, "LigneCommandeAchat", commandee);
+            }
         }
 
         /// <summary>Stores a record the server changed, dated so that the next sync brings it.</summary>

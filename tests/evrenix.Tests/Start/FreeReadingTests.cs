@@ -6,8 +6,9 @@ using Xunit;
 namespace evrenix.Tests.Start
 {
     /// <summary>
-    /// Free readings (property descriptions with a reading nature) typed in a reading report of
-    /// NumITV1, through the app as it starts, signed in as TECH1 on records added to the seed.
+    /// Free readings (property descriptions with a reading nature) and a meter reading typed in a
+    /// reading report of NumITV1, through the app as it starts, signed in as TECH1 on records added
+    /// to the seed.
     /// </summary>
     public class FreeReadingTests
     {
@@ -44,6 +45,33 @@ namespace evrenix.Tests.Start
             var readings = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "HistoriqueCompteurMesure.json")));
             Assert.Equal(42, (int)readings.Single(r => (string)r["ProprieteDescId"] == "PD1")["ValeurInt"]);
             Assert.Equal("Joint usé", (string)readings.Single(r => (string)r["ProprieteDescId"] == "PD2")["ValeurString"]);
+        }
+
+        /// <summary>
+        /// CPT31's reading in RAP1 typed as 2181 reaches the server, which makes it the counter's
+        /// last one: a device signed in after the sync shows it as the previous reading and refuses
+        /// a lower one.
+        /// </summary>
+        [Fact]
+        public void AMeterReadingBecomesItsCountersLastOne()
+        {
+            string[] open = { "tap Favoris", "until tap: (2) · Mes interventions en cours", "tap 5", "until tap: NumITV1", "tap 8", "wait Recap (ContentPage)",
+                "until image button: plus.png", "tap Rapports releves", "wait (ListeRapportRelevesView", "until tap: Heures brûleur", "tap 9", "wait (FormReleveCompteurView" };
+            using var device = new SignedIn()
+                .Add("CompteurMesure.json", "[{ \"Id\": \"CPT31\", \"Libelle\": \"Heures brûleur\", \"CodeParc\": \"00020001\", \"ElementParcId\": \"PARC2\", \"TypeCompteurId\": \"TYPE_COMPTEUR#CPT\", "
+                    + "\"UniteComptageMesureId\": \"UNITE_COMPTEUR#KWH\", \"SensValeurRelevee\": true, \"BorneMax\": 999999, \"LimiteCompteur\": 999999, \"ValeurLue\": 2115, \"DateHeureReleve\": \"" + System.DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd") + "T09:00:00\", \"Actif\": true }]")
+                .Add("HistoriqueCompteurMesure.json", "[{ \"Id\": \"REL31\", \"Libelle\": \"Heures brûleur\", \"CompteurMesureId\": \"CPT31\", \"ElementParcId\": \"PARC2\", "
+                    + "\"InterventionId\": \"ITV1\", \"RapportId\": \"RAP1\", \"NumeroOrdre\": 3, \"Actif\": true }]");
+
+            device.SignIn(open.Concat(new[] { "until 12. entry: 0", "type 12 2181", "tap Enregistrer", "until 9. tap: Heures brûleur", "back", "sleep 2", "back", "sleep 2", "back",
+                "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)", "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser" }).ToArray());
+
+            Assert.Equal(2181, (int)ParcTests.Stored(device, "CompteurMesure.json", "CPT31")["ValeurLue"]);
+            Directory.Delete(device.DeviceFolder, true);
+            Directory.CreateDirectory(device.DeviceFolder);
+            var form = SignedIn.After(device.SignIn(open.Concat(new[] { "until 11. entry: 2181", "type 11 2150", "tap Enregistrer", "wait ~~" }).ToArray()), "Releve compteur (FormReleveCompteurView)");
+            Assert.Contains("tap: Releve precedent · 2\u202f181,000 kWh", form);
+            Assert.Contains("~~ Error: Dernier releve a le 2181", form);
         }
     }
 }

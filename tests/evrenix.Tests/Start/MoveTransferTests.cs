@@ -22,8 +22,8 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// Pompe de relevage (with its Moteur de pompe) moved from Lycée Ampère to Clinique du Parc:
         /// the server puts it, with a code of its own, under its new parent, its child and its
-        /// counter following; a second sync keeps it there, and a device signed in after it finds
-        /// the counter on its sheet.
+        /// counter and the quote charged to it following; a second sync keeps it there, and a device
+        /// signed in after it finds the counter and the quote on its sheet.
         /// </summary>
         [Fact]
         public void AMovedEquipmentStaysUnderItsNewParent()
@@ -33,7 +33,9 @@ namespace evrenix.Tests.Start
                 + "{ \"Id\": \"PARC9\", \"CodeParc\": \"000300020001\", \"Libelle\": \"Moteur de pompe\", \"TypeElementParcId\": \"TYPE_ELEMENT_PARC#TECHMACHIN\", "
                 + "\"AdresseId\": \"CLI2\", \"PereId\": \"PARC7\", \"Niveau\": 3, \"Actif\": true }]")
                 .Add("CompteurMesure.json", "[{ \"Id\": \"CPT9\", \"Libelle\": \"Heures de marche pompe\", \"CodeParc\": \"00030002\", \"ElementParcId\": \"PARC7\", "
-                + "\"TypeCompteurId\": \"TYPE_COMPTEUR#CPT\", \"UniteComptageMesureId\": \"UNITE_COMPTEUR#KWH\", \"SuiviHistorique\": true, \"ValeurLue\": 1250, \"Actif\": true }]");
+                + "\"TypeCompteurId\": \"TYPE_COMPTEUR#CPT\", \"UniteComptageMesureId\": \"UNITE_COMPTEUR#KWH\", \"SuiviHistorique\": true, \"ValeurLue\": 1250, \"Actif\": true }]")
+                .Add("Devis.json", "[{ \"Id\": \"DEV4\", \"DateCreation\": \"" + System.DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd") + "T10:00:00\", \"Code\": \"D26-0103\", \"Indice\": 1, "
+                + "\"Libelle\": \"Révision pompe\", \"ClientId\": \"CLI2\", \"StatutId\": \"DEVCREE\", \"ImputationsCodeParc\": \"00020001#00030002#000300020001#\", \"Actif\": true }]");
 
             var screens = device.SignIn(new[] { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 6", "until tap: Pompe de relevage", "tap 4",
                 "wait Recap (ContentPage)", "until image button: plus.png", "tap plus.png", "until tap: Deplacer equipement", "tap Deplacer equipement",
@@ -45,10 +47,12 @@ namespace evrenix.Tests.Start
             Assert.Equal("00020004", (string)Stored(device, "PARC7")["CodeParc"]);
             Assert.Equal("PARC7", (string)Stored(device, "PARC9")["PereId"]);
             Assert.Equal("000200040001", (string)Stored(device, "PARC9")["CodeParc"]);
+            Assert.Equal("00020001#00020004#000200040001#", (string)ParcTests.Stored(device, "Devis.json", "DEV4")["ImputationsCodeParc"]);
             Directory.Delete(device.DeviceFolder, true);
             Directory.CreateDirectory(device.DeviceFolder);
             var after = device.SignIn("until tap: Parc", "tap Parc", "until tap: Clinique du Parc", "tap 3", "until tap: Pompe de relevage", "tap 6",
-                "wait Recap (ContentPage)", "until tap: Compteurs", "tap Compteurs", "wait (ListeCompteurMesureView)", "until item: Heures de marche pompe");
+                "wait Recap (ContentPage)", "until tap: Devis", "until tap: Compteurs", "tap Compteurs", "wait (ListeCompteurMesureView)", "until item: Heures de marche pompe");
+            Assert.Contains("tap: Devis", SignedIn.After(after, "Recap (ContentPage)"));
             Assert.Contains("item: Heures de marche pompe", SignedIn.After(after, "(ListeCompteurMesureView)"));
         }
 

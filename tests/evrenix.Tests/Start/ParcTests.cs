@@ -140,18 +140,23 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// The delivery note BL 77812 opens (its form's keyboard service is there); a received
         /// quantity raised, a line added from the supplier's order lines (plus, Nouvelle ligne
-        /// reception), and the save reaches the server, which counts each delivery line on its
-        /// order line: a device signed in after it lists the order line as received.
+        /// reception), another deleted, and the save and the sync reach the server, which counts
+        /// each delivery line on its order line: a device signed in after it lists the order lines
+        /// as received, the deleted line no more counted.
         /// </summary>
         [Fact]
         public void TheDeliveryNoteTakesAQuantityAndAnOrderLine()
         {
             using var device = new SignedIn().Add("LigneCommandeAchat.json", "[{ \"Id\": \"LCMD3\", \"EnteteId\": \"CMD1\", \"Numero\": \"2\", \"NumeroOrdre\": 2, \"Libelle\": \"Courroie SPZ 1250\", "
-                + "\"ArticleId\": \"ART2\", \"QuantiteAchatVente\": 3, \"PrixUnitaire\": 12.5, \"StatutId\": \"LCMDANREC\", \"UniteAchatVenteId\": \"U\", \"MagasinId\": \"MAG1\", \"Actif\": true }]");
+                + "\"ArticleId\": \"ART2\", \"QuantiteAchatVente\": 3, \"PrixUnitaire\": 12.5, \"StatutId\": \"LCMDANREC\", \"UniteAchatVenteId\": \"U\", \"MagasinId\": \"MAG1\", \"Actif\": true }, "
+                + "{ \"Id\": \"LCMD5\", \"EnteteId\": \"CMD1\", \"Numero\": \"3\", \"NumeroOrdre\": 3, \"Libelle\": \"Joint de porte\", \"ArticleId\": \"ART2\", \"QuantiteAchatVente\": 5, "
+                + "\"QuantiteReceptionnee\": 2, \"StatutId\": \"LCMDANREC\", \"UniteAchatVenteId\": \"U\", \"MagasinId\": \"MAG1\", \"Actif\": true }]")
+                .Add("LigneLivraisonAchat.json", "[{ \"Id\": \"LLIV5\", \"EnteteId\": \"LIV1\", \"Numero\": \"2\", \"NumeroOrdre\": 2, \"Libelle\": \"Joint de porte\", \"ArticleId\": \"ART2\", "
+                + "\"QuantiteAchatVente\": 2, \"StatutId\": \"LLIVACREEE\", \"LigneCommandeId\": \"LCMD5\", \"CommandeId\": \"CMD1\", \"UniteAchatVenteId\": \"U\", \"MagasinId\": \"MAG1\", \"Actif\": true }]");
 
-            var screens = device.SignIn("tap Reception", "until tap: Num bl  77812", "tap 5", "wait (FormBonLivraisonAchatView)", "until button: Enregistrer", "tap +",
-                "tap plus.png", "until tap: Nouvelle ligne reception", "tap Nouvelle ligne reception", "wait (ListeCommandeAchatView)", "until tap: COURROIE SPZ 1250",
-                "tap 4", "tap Valider", "until label: Courroie SPZ 1250", "tap Enregistrer", "sleep 6");
+            var screens = device.SignIn(new[] { "tap Reception", "until tap: Num bl  77812", "tap 5", "wait (FormBonLivraisonAchatView)", "until label: Joint de porte", "tap 15",
+                "wait Ligne reception supprimee", "tap +", "tap plus.png", "until tap: Nouvelle ligne reception", "tap Nouvelle ligne reception", "wait (ListeCommandeAchatView)",
+                "until tap: COURROIE SPZ 1250", "tap 4", "tap Valider", "until label: Courroie SPZ 1250", "tap Enregistrer", "sleep 6", "back" }.Concat(Sync).ToArray());
 
             Assert.Contains("item: FILTRE F7 592X592", SignedIn.After(screens, "(ListeCommandeAchatView)"));
             Assert.Equal(5, (double)Stored(device, "LigneLivraisonAchat.json", "LLIV1")["QuantiteAchatVente"]);
@@ -160,9 +165,10 @@ namespace evrenix.Tests.Start
             Assert.Equal(3, (double)Stored(device, "LigneCommandeAchat.json", "LCMD3")["QuantiteReceptionnee"]);
             Directory.Delete(device.DeviceFolder, true);
             Directory.CreateDirectory(device.DeviceFolder);
-            Assert.Contains("item: FILTRE F7 592X592 · Receptionnee · 5,00 / 8,00", device.SignIn("tap Reception", "until tap: Num bl  77812", "tap 5",
-                "wait (FormBonLivraisonAchatView)", "until button: Enregistrer", "tap plus.png", "until tap: Nouvelle ligne reception", "tap Nouvelle ligne reception",
-                "wait (ListeCommandeAchatView)", "until · Receptionnee · 5,00 / 8,00"));
+            var after = device.SignIn("tap Reception", "until tap: Num bl  77812", "tap 5", "wait (FormBonLivraisonAchatView)", "until button: Enregistrer", "tap plus.png",
+                "until tap: Nouvelle ligne reception", "tap Nouvelle ligne reception", "wait (ListeCommandeAchatView)", "until · Receptionnee · 5,00 / 8,00");
+            Assert.Contains("item: FILTRE F7 592X592 · Receptionnee · 5,00 / 8,00", after);
+            Assert.Contains("item: JOINT DE PORTE · Receptionnee · 0,00 / 5,00", after);
         }
 
         /// <summary>
