@@ -63,8 +63,8 @@ namespace evrenix.Tests.Start
                 .Add("HistoriqueCompteurMesure.json", "[{ \"Id\": \"REL31\", \"Libelle\": \"Heures brûleur\", \"CompteurMesureId\": \"CPT31\", \"ElementParcId\": \"PARC2\", "
                     + "\"InterventionId\": \"ITV1\", \"RapportId\": \"RAP1\", \"NumeroOrdre\": 3, \"Actif\": true }]");
 
-            device.SignIn(open.Concat(new[] { "until 12. entry: 0", "type 12 2181", "tap Enregistrer", "until 9. tap: Heures brûleur", "back", "sleep 2", "back", "sleep 2", "back",
-                "sleep 2", "tap Favoris", "until button: Information", "tap Information", "wait (JournalView)", "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser" }).ToArray());
+            device.SignIn(open.Concat(new[] { "until 12. entry: 0", "type 12 2181", "tap Enregistrer", "until 9. tap: Heures brûleur", "back", "sleep 2", "back", "sleep 2" })
+                .Concat(ParcTests.Sync).ToArray());
 
             Assert.Equal(2181, (int)ParcTests.Stored(device, "CompteurMesure.json", "CPT31")["ValeurLue"]);
             Directory.Delete(device.DeviceFolder, true);
