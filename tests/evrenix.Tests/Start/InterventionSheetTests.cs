@@ -145,11 +145,12 @@ namespace evrenix.Tests.Start
             using var device = new SignedIn().Add("ElementPaye.json", "[{ Id: 'EP1', Libelle: 'Prime de panier', TypeElementPayeId: 'TYPE_ELEMENT_PAYE#PRIME', Actif: true }]");
 
             var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until image button: plus.png", "sleep 2", "tap plus.png", "until tap: Ajouter prime", "tap Ajouter prime",
-                "wait (FormPrimeView)", "tap 2", "choose Prime de panier", "type 8 8,75", "tap Enregistrer", "wait Modifications enregistrees" }).Concat(Sync(2)).ToArray());
+                "wait (FormPrimeView)", "tap 2", "choose Prime de panier", "type 6 2,5", "type 8 12,40", "type 8", "tap Enregistrer", "wait Modifications enregistrees" }).Concat(Sync(2)).ToArray());
 
             Assert.DoesNotContain("NOTE", SignedIn.After(screens, "Primes frais (FormPrimeView)"));
             var prime = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "LigneDepense.json"))).Single(l => (string)l["ElementPayeId"] == "EP1");
-            Assert.Equal(new[] { "Prime de panier", "8.75" }, new[] { (string)prime["Libelle"], (string)prime["Montant"] });
+            // The emptied MONTANT is stored as 0 (left out of the server's file), not as the 12,40 typed before.
+            Assert.Equal(new[] { "Prime de panier", "2.5", null }, new[] { (string)prime["Libelle"], (string)prime["QuantiteAchatVente"], (string)prime["Montant"] });
         }
     }
 }
