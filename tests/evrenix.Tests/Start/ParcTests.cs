@@ -135,6 +135,8 @@ namespace evrenix.Tests.Start
             Assert.Matches(@"label: NumITV8\s+\d+\.\s+label: Joint remplacé", screens);
             Assert.Contains("tap: NumITV9 · Pompe bruyante", screens);
             Assert.Matches(@"label: NumITV9\s+\d+\.\s+label: Pompe bruyante", SignedIn.After(screens, "Recap (ContentPage)"));
+            Assert.Contains("== Historique (ListeHistoriquePanierIntervention) ==", screens);
+            Assert.Contains("== Panier (ListeHistoriquePanierIntervention) ==", screens);
         }
 
         /// <summary>

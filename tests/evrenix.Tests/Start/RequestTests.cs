@@ -29,14 +29,19 @@ namespace evrenix.Tests.Start
             Assert.Contains("label: Aucun element", SignedIn.After(screens, "(ListeDemandeInterventionView)"));
         }
 
-        /// <summary>A created request's status badge offers the statuses it moves to.</summary>
+        /// <summary>
+        /// A created request's interventions, two of them, list under their own title; its status
+        /// badge offers the statuses it moves to.
+        /// </summary>
         [Fact]
         public void ACreatedRequestOffersItsNextStatuses()
         {
-            using var device = new SignedIn();
+            using var device = new SignedIn().Add("Intervention.json", "[{ \"Id\": \"ITV8\", \"Libelle\": \"Départ éclairage\", \"StatutId\": \"ITVAFAIRE\", \"AdresseId\": \"CLI1\", \"DIId\": \"DI2\", \"Actif\": true }, "
+                + "{ \"Id\": \"ITV9\", \"Libelle\": \"Serrage TGBT\", \"StatutId\": \"ITVAFAIRE\", \"AdresseId\": \"CLI1\", \"DIId\": \"DI2\", \"Actif\": true }]");
 
-            var screens = device.SignIn(OpenList.Concat(new[] { "tap 5", "until tap: CRÉÉE", "tap CRÉÉE", "wait choose:" }).ToArray());
+            var screens = device.SignIn(OpenList.Concat(new[] { "tap 5", "until tap: Interventions", "tap Interventions", "until tap: NumITV9", "back", "until tap: CRÉÉE", "tap CRÉÉE", "wait choose:" }).ToArray());
 
+            Assert.Contains("== Interventions (ListeHistoriquePanierIntervention) ==", screens);
             Assert.Contains("[Envoyée] [A valider] [Abandonnée]", screens);
         }
     }
