@@ -119,22 +119,22 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// The sheet's intervention history and basket (ListeHistoriquePanierIntervention, a
-        /// CollectionView): each row shows its intervention, and a tap opens it.
+        /// CollectionView), on the seed's settings: Tableau électrique TGBT's history lists its
+        /// finished ITV3, Chaudière gaz bâtiment A's basket its open ITV1, and a tap opens it.
         /// </summary>
         [Fact]
         public void TheEquipmentsHistoryAndBasketOpenTheirInterventions()
         {
-            using var device = WithPompe(new SignedIn()).Add("config.json", "{ \"synchro.parc.nbPuitsITV\": \"10\", \"synchro.parc.nbHistoriqueITV\": \"10\" }")
-                .Add("Intervention.json", "[{ \"Id\": \"ITV8\", \"Libelle\": \"Joint remplacé\", \"StatutId\": \"ITVTERMIN\", \"AdresseId\": \"CLI2\", \"ParcId\": \"PARC7\", \"CodeParc\": \"00030002\", \"FinReel\": \"2026-11-12T11:00:00\", \"Actif\": true }, "
-                    + "{ \"Id\": \"ITV9\", \"Libelle\": \"Pompe bruyante\", \"StatutId\": \"ITVAFAIRE\", \"AdresseId\": \"CLI2\", \"ParcId\": \"PARC7\", \"CodeParc\": \"00030002\", \"Actif\": true }]");
+            using var device = new SignedIn();
 
-            var screens = device.SignIn(OpenPompe.Concat(new[] { "until tap: Historique interventions", "tap Historique interventions", "until tap: NumITV8", "tap 4",
-                "until label: Joint remplacé", "back", "back", "until tap: Panier itvs", "tap Panier itvs", "until tap: NumITV9", "tap 4", "until label: Pompe bruyante" }).ToArray());
+            var screens = device.SignIn("until tap: Parc", "tap Parc", "until tap: Clinique du Parc", "tap 3", "until tap: Tableau électrique TGBT", "tap 6",
+                "until tap: Historique interventions", "tap Historique interventions", "until tap: NumITV3", "tap 4", "until label: Contrôle TGBT", "back", "back", "back",
+                "until tap: Chaudière gaz bâtiment A", "tap 4", "until tap: Panier itvs", "tap Panier itvs", "until tap: NumITV1", "tap 4", "until label: Chaudière en panne");
 
-            Assert.Contains("tap: NumITV8 · Joint remplacé · 12/11/2026", screens);
-            Assert.Matches(@"label: NumITV8\s+\d+\.\s+label: Joint remplacé", screens);
-            Assert.Contains("tap: NumITV9 · Pompe bruyante", screens);
-            Assert.Matches(@"label: NumITV9\s+\d+\.\s+label: Pompe bruyante", SignedIn.After(screens, "Recap (ContentPage)"));
+            Assert.Contains("tap: NumITV3 · Contrôle TGBT · 25/11/2026", screens);
+            Assert.Matches(@"label: NumITV3\s+\d+\.\s+label: Contrôle TGBT", screens);
+            Assert.Contains("tap: NumITV1 · Chaudière en panne", screens);
+            Assert.Matches(@"label: NumITV1\s+\d+\.\s+label: Chaudière en panne", SignedIn.After(screens, "Recap (ContentPage)"));
         }
 
         /// <summary>
