@@ -75,8 +75,9 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// A time entry offers DESCRIPTIF DEMANDE and COMPTE RENDU on an internal activity (ITV9),
-        /// where the report typed reaches the server with the activity, and not on an
-        /// intervention's entry (ITV1's PTG1, opened last).
+        /// where the report typed shows on the Formulaire tab and reaches the server with the
+        /// activity finished on its status badge, and not on an intervention's entry (ITV1's PTG1,
+        /// opened last).
         /// </summary>
         [Fact]
         public void TimeEntryOffersTheDescriptionsOnlyOnAnInternalActivity()
@@ -89,10 +90,12 @@ namespace evrenix.Tests.Start
 
             var screens = device.SignIn(new[] { "tap Favoris", "until tap: (3) · Mes interventions en cours", "tap 5", "until 6. tap: NumITV9", "tap 6", "until tap: Pointages",
                 "tap Pointages", "until DUREE", "tap 3", "until 20. editor", "type 20 Thermocouple remplacé, essai OK", "tap Enregistrer", "wait Modifications enregistrees",
-                "back", "back", "until 10. tap: NumITV1", "tap 10", "until tap: Pointages", "tap Pointages", "until DUREE", "tap 3", "until button: Enregistrer" }
+                "back", "tap Formulaire", "until label: COMPTE RENDU", "tap Recap", "until 9. tap: A FAIRE", "tap 9", "wait Select statut intervention", "choose Terminée",
+                "wait Ask terminer intervention", "choose Valider", "wait Ask redemarrez equipement", "choose Non", "until 9. tap: TERMINÉE",
+                "back", "until 10. tap: NumITV1", "tap 10", "until tap: Pointages", "tap Pointages", "until DUREE", "tap 3", "until button: Enregistrer" }
                 .Concat(Sync(4)).ToArray());
 
-            Assert.Contains("label: COMPTE RENDU", screens);
+            Assert.Matches(@"== Formulaire \(FormInterventionView\) ==((?!\n== )[\s\S])*editor: Thermocouple remplacé, essai OK", screens);
             Assert.DoesNotContain("DESCRIPTIF DEMANDE", SignedIn.After(screens, "Pointage (FormPointageView)"));
             Assert.Equal("Thermocouple remplacé, essai OK", (string)Stored(device, "Intervention.json", "ITV9")["DescriptifCompteRendu"]);
         }

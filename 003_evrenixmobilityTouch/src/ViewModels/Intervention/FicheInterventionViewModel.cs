@@ -838,8 +838,11 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                         ((data.ModelIntervention)Entity.Model).StatutId = interventionOffline.Statut?.Id;
                         Entity.SousStatut = interventionOffline.SousStatut;
                         ((data.ModelIntervention)Entity.Model).SousStatutId = interventionOffline.SousStatut?.Id;
-                        // When there were no prior edits, the change flags raised by the status
-                        // copy are cleared.
+                        // A time entry opened from the list saves the descriptions on its own copy.
+                        Entity.DescriptifDemande = interventionOffline.DescriptifDemande;
+                        Entity.DescriptifCompteRendu = interventionOffline.DescriptifCompteRendu;
+                        // When there were no prior edits, the change flags raised by these copies
+                        // are cleared.
                         if (!hasModifications)
                         {
                             Entity.ModifiedProperty.Clear();
@@ -881,6 +884,9 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                         FormInterventionViewModel.Init(InterventionFactory.Factory.Entity);
                         FormInterventionViewModel.ComplementsLoaded = false;
                     }
+                    // Otherwise the form takes the descriptions a time entry saved meanwhile.
+                    else
+                        FormInterventionViewModel?.TakeDescriptifs();
                 }
                 finally
                 {

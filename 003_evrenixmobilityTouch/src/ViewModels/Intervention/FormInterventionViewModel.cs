@@ -141,6 +141,11 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         private List<ModelItem> _prioriteDataSource = new List<ModelItem>();
         public List<ModelItem> PrioriteDataSource { get => _prioriteDataSource; set => SetProperty(ref _prioriteDataSource, value); }
 
+        /// <summary>
+        /// The descriptions as the form read them from the intervention (see TakeDescriptifs).
+        /// </summary>
+        private string[] _descriptifsLus;
+
         private List<ModelItem> _listDemandeurs = new List<ModelItem>();
         private List<ModelItem> _listResponsables = new List<ModelItem>();
 
@@ -233,6 +238,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             if (Entity == null)
                 return;
 
+            _descriptifsLus = new[] { Entity.DescriptifDemande, Entity.DescriptifCompteRendu };
             DateOuvertureTime = Entity.DateOuverture.TimeOfDay;
             DateButeeTime = Entity.DateButee.TimeOfDay;
             DateRemiseEnServiceTime = Entity.DateRemiseEnService.TimeOfDay;
@@ -257,6 +263,19 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             if (DateButee.Year > 1901) Entity.DateButee = DateButee.Date.Add(DateButeeTime);
             if (DateRemiseEnService.Year > 1901) Entity.DateRemiseEnService = DateRemiseEnService.Date.Add(DateRemiseEnServiceTime);
             Entity.Responsable = string.IsNullOrEmpty(Responsable) ? null : (dao.Personne)DomainObjectFactory.GetObject<dao.Personne>(Responsable);
+        }
+
+        /// <summary>
+        /// A description the intervention got since the form read it (a time entry on an internal
+        /// activity saves both) replaces the form's, which its save would write back; one the
+        /// intervention kept leaves the form's own edit.
+        /// </summary>
+        public void TakeDescriptifs()
+        {
+            if (Entity == null || _descriptifsLus == null)
+                return;
+            if (Entity.DescriptifDemande != _descriptifsLus[0]) DescriptifDemande = _descriptifsLus[0] = Entity.DescriptifDemande;
+            if (Entity.DescriptifCompteRendu != _descriptifsLus[1]) DescriptifCompteRendu = _descriptifsLus[1] = Entity.DescriptifCompteRendu;
         }
 
         /// <summary>
