@@ -45,6 +45,26 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// Creer contact on Lycée Ampère (PARC5) with a role and no NOM is refused and stays open;
+        /// with the NOM typed, the person and its role link reach the server at the next sync.
+        /// </summary>
+        [Fact]
+        public void ARefusedContactSavesNoRoleLinkUntilItsNameIsTyped()
+        {
+            using var device = new SignedIn().Add("options.json", "{ \"operation.personne.enregistrerPersonneSite\": \"true\" }")
+                .Add("CodeLibelle.json", "[{ \"Id\": \"ROLE_USAGER_PARC#GEST\", \"Code\": \"GEST\", \"Libelle\": \"Gestionnaire technique\", \"ClasseId\": \"ROLE_USAGER_PARC\", \"Actif\": true }]");
+
+            device.SignIn(new[] { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 5", "wait Recap (ContentPage)", "until image button: plus.png",
+                "tap plus.png", "until tap: Creer contact", "tap Creer contact", "wait (FormPersonneView)", "until button: Enregistrer", "tap 2", "wait [Monsieur]",
+                "choose Monsieur", "type 6 Karim", "tap 8", "until tap: Gestionnaire technique", "tap 4", "until tap: Gestionnaire technique ·", "tap Enregistrer",
+                "wait Erreur validation message", "sleep 2", "type 4 Benali", "tap Enregistrer", "until label: CONTACTS", "back" }.Concat(Sync).ToArray());
+
+            var contact = Stored(device, "Personne.json");
+            Assert.Equal("Benali", (string)contact["Nom"]);
+            Assert.Equal((string)contact["Id"], (string)Stored(device, "RelUsager.json")["UsagerId"]);
+        }
+
+        /// <summary>
         /// Sortir article from the equipment's plus menu: the stock-out of the chosen article is
         /// charged to the equipment, on the server after the next sync.
         /// </summary>

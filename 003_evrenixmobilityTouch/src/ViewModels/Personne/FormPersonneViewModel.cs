@@ -234,10 +234,12 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
         public override bool Save()
         {
             bool t = base.Save();
+            if (!t && !CheckMandatory()) return false;
 
-            // An existing link that has changed is saved, or deleted if its role was cleared. A
-            // new link is created only when there was none, a role is chosen and an equipment item
-            // is known. The link result overrides the result of base.Save.
+            // A form that its check refuses saves no link. Otherwise an existing link that has
+            // changed is saved, or deleted if its role was cleared. A new link is created only
+            // when there was none, a role is chosen and an equipment item is known. The link
+            // result overrides the result of base.Save.
             if (RelUsager != null && RelUsager.HaveChanged)
             {
                 if (RelUsager.RoleUsager != null)
