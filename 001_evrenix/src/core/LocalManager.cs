@@ -66,7 +66,9 @@ namespace core
                 }
                 catch (Exception exception)
                 {
-                    return new T();
+                    Android.Util.Log.Error(AppManagerAccess.Manager.Name, "Lecture du fichier " + filename);
+                    Android.Util.Log.Verbose(AppManagerAccess.Manager.Name, exception.Message);
+                    throw;
                 }
             }
             return new T();
