@@ -42,6 +42,9 @@ namespace evrenix.evrenixTouch.Renderers
         {
             base.OnElementChanged(e);
 
+            if (e.NewElement == null)
+                return;
+
             if (e.NewElement.GetType() == typeof(CustomAuthenticationView))
             {
                 Control.SetWebViewClient(new Callback(this));
@@ -143,6 +146,8 @@ namespace evrenix.evrenixTouch.Renderers
                                     knowCookie.Add(c.Name);
                                     container.Add(c);
                                 }
+                                else
+                                    continue;
 
                                 if (c.Name.Equals("SamlSession", StringComparison.OrdinalIgnoreCase))
                                 {
@@ -175,7 +180,7 @@ namespace evrenix.evrenixTouch.Renderers
                                         ((CustomAuthenticationView)_renderer.Element).OnLoggedOut(url, null);
                                     }
 
-                                    break;
+                                    continue;
                                 }
                             }
                         }
@@ -192,7 +197,7 @@ namespace evrenix.evrenixTouch.Renderers
                             {
                                 Method = Method.GET,
                             };
-                            var xCms = restClient.Execute(request);
+                            var xCms = System.Threading.Tasks.Task.Run(() => restClient.Execute(request));
                             Android.Webkit.CookieManager.Instance.RemoveAllCookies(null);
                             view.ClearCache(false); ;
                         }
