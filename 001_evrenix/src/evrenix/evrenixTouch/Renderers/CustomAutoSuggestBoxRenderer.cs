@@ -54,6 +54,9 @@ namespace evrenix.evrenixTouch.Renderers
                 }
             }
             
+            if (Control == null)
+                return;
+
             //Make textchanged event only once
             if (!_filtersSetted)
                 Control.TextChanged += OnTextChanged;
