@@ -657,6 +657,9 @@ namespace Android.Graphics.Drawables
     public class Drawable : Java.Lang.Object
     {
         public ColorStateList TintList { get; set; }
+
+        /// <summary>Resources.GetDrawable builds a new drawable each time here, so none shares its state.</summary>
+        public Drawable Mutate() => this;
     }
 
     public class ColorDrawable : Drawable

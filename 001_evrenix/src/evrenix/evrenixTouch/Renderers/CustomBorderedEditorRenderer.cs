@@ -74,7 +74,7 @@ namespace evrenix.evrenixTouch.Renderers
                     };
 
                     var strokeColorStateList = new Android.Content.Res.ColorStateList(states, colors);
-                    var shape = (Android.Graphics.Drawables.GradientDrawable)rectShape;
+                    var shape = (Android.Graphics.Drawables.GradientDrawable)rectShape.Mutate();
                     shape.SetStroke(3, strokeColorStateList);
                     Control.Background = shape;
                 }
