@@ -130,7 +130,7 @@ namespace evrenix.evrenixTouch.Service
             if (placemark == null)
                 throw new ArgumentNullException(nameof(placemark));
             
-            return System.Uri.EscapeDataString(placemark.Thoroughfare + "+" + placemark.Locality + "+" + placemark.AdminArea + "+" + placemark.PostalCode + "+" + placemark.CountryName);
+            return placemark.Thoroughfare + " " + placemark.Locality + " " + placemark.AdminArea + " " + placemark.PostalCode + " " + placemark.CountryName;
         }
 
         static void StartIntent(string uri)
