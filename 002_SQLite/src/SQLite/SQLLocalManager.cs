@@ -579,6 +579,7 @@ namespace SQLite
             //sqliteRawResults == null -> getin a revoyé une erreur
             if (resultAsList.Count < minNbForQuery || sqliteRawResults == null)
             {
+                if (sqliteRawResults == null) sqliteRawResults = new List<SQLiteModelBase>();
                 for (int i = 0; i < resultAsList.Count; i++)
                 {
                     if (resultAsList[i] == null) continue;
