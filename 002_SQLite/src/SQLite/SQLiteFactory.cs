@@ -51,6 +51,7 @@ namespace SQLite
                 catch (Exception ex)
                 {
                     Diagnostic.Log(Diagnostic.ELevelLog.Warn, "SQLiteObjectsGeneration", ex.Message, ex);
+                    throw;
                 }
                 //On retourne la liste SQlite contenant des type dérivé de ModelBase (SQLList)
                 return SQliteRows;
@@ -98,6 +99,7 @@ namespace SQLite
                 catch (Exception ex)
                 {
                     Diagnostic.Log(Diagnostic.ELevelLog.Warn, "SQLServerObjectsGeneration", ex.Message, ex);
+                    throw;
                 }
                 return sqlServerRows;
             }
