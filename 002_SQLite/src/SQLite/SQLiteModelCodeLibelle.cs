@@ -76,8 +76,8 @@ namespace SQLite
             // the database would only ever give null here.
             child.ClasseId = ClasseId;
             // Throws a JsonException if the stored text is not valid JSON for EvrenixVisibility;
-            // a null column is not valid input for DeserializeObject.
-            child.EvrenixVisibilityCondition = Newtonsoft.Json.JsonConvert.DeserializeObject<data.EvrenixVisibility>(EvrenixVisibilityCondition, SQLiteModelBase.JsonSettings);
+            // a null column is not valid input for DeserializeObject, so it maps to a null condition.
+            child.EvrenixVisibilityCondition = EvrenixVisibilityCondition == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<data.EvrenixVisibility>(EvrenixVisibilityCondition, SQLiteModelBase.JsonSettings);
         }
     }
 }
