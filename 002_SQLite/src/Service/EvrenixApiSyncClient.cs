@@ -453,7 +453,7 @@ namespace Service
                         {
                             EvrenixServices.UseExpirationToken = false;
                             ((IDataServiceBase)DataManager.Online).RebuildToken();
-                            Ping();
+                            return Ping();
                         }
                         else
                             throw new CommunicationException(response.StatusDescription);
@@ -723,9 +723,11 @@ namespace Service
             request.Method = Method.GET;
             request.AddParameter("fileId", fileId, ParameterType.QueryString);
             request.AddParameter("nom", nom, ParameterType.QueryString);
-            // This bypasses DownloadData, so the secure "Call" rewrite is never applied to it and
-            // the result is raw, undecoded bytes.
-            return _restClientFile.DownloadData(request);
+            // DownloadData applies the secure "Call" rewrite; in secure mode the bytes are decoded.
+            var buffer = DownloadData(request, true);
+            if (SecureSync && buffer != null && buffer.Length > 0)
+                buffer = AppManagerAccess.Manager?.DecodeUserData(buffer);
+            return buffer;
         }
 
         public virtual ModelUpdateDocResult CheckLatestVersion(string version)
