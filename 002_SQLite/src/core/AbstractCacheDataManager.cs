@@ -183,8 +183,8 @@ namespace core
             {
                 foreach (var data in models)
                 {
-                    // Entries are removed here by Id, while Append stores them by UniqueId.
-                    cache[_shapeType].Remove(data.Id);
+                    // Entries are removed here by UniqueId, the same key Append stores them by.
+                    cache[_shapeType].Remove(data.UniqueId);
                 }
             }
 
@@ -243,6 +243,11 @@ namespace core
             }
 
             var fromFile = modelsFromFiles(shapetype);
+            if (fromFile == null)
+            {
+                fromFile = new Dictionary<string, ModelBase>();
+                cache[shapetype.Contains(".") ? shapetype.Split('.')[0] : shapetype] = fromFile;
+            }
             // When the caller passes the cached dictionary itself, the merge is skipped because it
             // is already up to date.
             if (models != fromFile)
