@@ -30,7 +30,7 @@ namespace core
             if (liste == null || liste.Count == 0) return;
             // The whole shape file is read into memory, changed, then written back in full, so
             // each call costs a full read and write.
-            Dictionary<string, data.ModelBase> models = modelsFromFiles(shapetype);
+            Dictionary<string, data.ModelBase> models = modelsFromFiles(shapetype) ?? new Dictionary<string, data.ModelBase>();
             foreach (data.ModelBase m in liste)
             {
                 // Keyed by Id, so a model whose Id is already stored replaces it, and a duplicate
@@ -59,7 +59,7 @@ namespace core
             // A shape type such as "A.B" is read from the file of "A", so all subtypes share one
             // file.
             Dictionary<string, data.ModelBase> Dic = modelsFromFiles(filtre.ShapeType);
-            if (filtre.Results != null)
+            if (filtre.Results != null && Dic != null)
             {
                 // Known result ids short-circuit the filter expression, and nb is not applied on
                 // this path.
