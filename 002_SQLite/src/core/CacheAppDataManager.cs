@@ -108,8 +108,8 @@ namespace core
         }
 
         /// <summary>
-        /// User config is read first, then common entries are merged in: a common key is added when
-        /// missing, and overrides a user value only when the common value is non-empty.
+        /// Common config is read first, then user entries are merged in: a user key is added when
+        /// missing, and overrides a common value only when the user value is non-empty.
         /// </summary>
         public virtual IDictionary<string, string> GetConfigProperties()
         {
@@ -120,8 +120,8 @@ namespace core
                     select entry;
             foreach (var entry in p)
             {
-                // Example: user {a:"1"} and common {a:"", b:"2"} give {a:"1", b:"2"}; common
-                // {a:"3"} would replace a with "3".
+                // Example: user {a:"1"} and common {a:"", b:"2"} give {a:"1", b:"2"}; user
+                // {a:""} would keep the common value of a.
                 config[entry.Key] = entry.Value;
             }
 
@@ -314,16 +314,19 @@ namespace core
             else
             {
                 var filtres = GetFiltres();
+                var removed = new List<Filtre>();
                 foreach (var f in filtres.ToArray())
                 {
                     if (DomainObject.ALIVE_DATA.Contains(f.ShapeType))
                     {
                         filtres.Remove(f);
+                        removed.Add(f);
                     }
                 }
 
-                // The kept filters are appended over the existing set, so entries that were
-                // dropped remain on file.
+                // The dropped filters are removed from the stored set and the kept filters are
+                // appended back.
+                RemoveFiltres(removed);
                 SaveFiltres(filtres);
             }
 
