@@ -129,6 +129,10 @@ namespace core
 
         public override int GetHashCode()
         {
+            // Same key order as Equals, so equal items share a hash code.
+            if (!string.IsNullOrEmpty(SortKey)) return SortKey.GetHashCode();
+            if (Tag != null) return Tag.GetHashCode();
+            if (Id != null) return Id.GetHashCode();
             return base.GetHashCode();
         }
 
