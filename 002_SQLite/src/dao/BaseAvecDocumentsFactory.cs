@@ -76,7 +76,7 @@ namespace dao {
                 if ((aDoc.Document != null && string.IsNullOrEmpty(aDoc.Document.Url))) {
                     //Le document est en liaison avec un 'Document' qui n'a pas le champ URL rempli, il faut aller chercher le fichier sur le serveur
                     if (OnLine) {
-                        Engine.RecupererDocumentFichier("RelDocumentFichier", new[] { aDoc.DocumentId }.ToList());
+                        Engine.RecupererDocumentFichier("Document", new[] { aDoc.DocumentId }.ToList());
                     }
 
                     Filtre filtre = new Filtre("RelDocumentFichier");
@@ -208,7 +208,7 @@ namespace dao {
                     foreach (RelDocumentFichier relDocumentFichier in DocumentsData) {
                         // Counts earlier photos by prefix; the count is not used in the name,
                         // which is taken from the clock.
-                        if (relDocumentFichier.NomFichierLocal.StartsWith(racine) || ((relDocumentFichier.Fichier != null) && (relDocumentFichier.Fichier.Nom != null) && relDocumentFichier.Fichier.Nom.StartsWith(racine))) {
+                        if (((relDocumentFichier.NomFichierLocal != null) && relDocumentFichier.NomFichierLocal.StartsWith(racine)) || ((relDocumentFichier.Fichier != null) && (relDocumentFichier.Fichier.Nom != null) && relDocumentFichier.Fichier.Nom.StartsWith(racine))) {
                             nbSnapShot++;
                         }
                     }
@@ -347,7 +347,7 @@ namespace dao {
             } else if ((doc != null) && doc.GetUniqueId().Contains("-")) { //Fichier créé en local
                 string FromfileUpdate = Tools.Path.Combine(AppManagerAccess.Manager.UpdateDirectory, doc.NomFichierLocal);
                 string ext = Path.GetExtension(FromfileUpdate).ToLower();
-                string localOldName = oldName + ext;
+                string localOldName = doc.NomFichierLocal;
                 string localNewName = newName + ext;
                 ((ModelRelDocumentFichier)doc.Model).NomFichierLocal = localNewName;
                 doc.NomFichierLocal = localNewName;
