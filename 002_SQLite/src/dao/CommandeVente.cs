@@ -852,10 +852,12 @@ namespace dao
             ModelCommandeVente model = (ModelCommandeVente)modelBase;
             _numero = model.Numero;
             _note = model.Note;
-            // Only ids are copied for links. Already cached linked objects stay as they are, and a
+            // Only ids are copied for links. Cached linked objects are cleared, and a
             // getter fetches only while its cached field is null.
             _statutId = model.StatutId;
+            _statut = null;
             _sousStatutId = model.SousStatutId;
+            _sousStatut = null;
             _refExterne = model.RefExterne;
             _controleQualite = model.ControleQualite;
             _commandeOuverte = model.CommandeOuverte;
@@ -872,26 +874,41 @@ namespace dao
             _montantDevise = model.MontantDevise;
             _tauxDevise = model.TauxDevise;
             _responsableAffaireId = model.ResponsableAffaireId;
+            _responsableAffaire = null;
             _interlocuteurTechniqueId = model.InterlocuteurTechniqueId;
+            _interlocuteurTechnique = null;
             _interlocuteurAchatId = model.InterlocuteurAchatId;
+            _interlocuteurAchat = null;
             _commercialId = model.CommercialId;
+            _commercial = null;
             _deviseId = model.DeviseId;
+            _devise = null;
             _incotermId = model.IncotermId;
+            _incoterm = null;
             _conditionsPaiementId = model.ConditionsPaiementId;
+            _conditionsPaiement = null;
             _siteGestionnaireId = model.SiteGestionnaireId;
+            _siteGestionnaire = null;
             _adresseLivraisonId = model.AdresseLivraisonId;
+            _adresseLivraison = null;
             _clientId = model.ClientId;
+            _client = null;
             _cMDVCREEE_QuiId = model.CMDVCREEE_QuiId;
+            _cMDVCREEE_Qui = null;
             // Nullable timestamps keep null from the model, so a step without a recorded time
             // stays null.
             _cMDVCREEE_Quand = model.CMDVCREEE_Quand;
             _cMDVARE_QuiId = model.CMDVARE_QuiId;
+            _cMDVARE_Qui = null;
             _cMDVARE_Quand = model.CMDVARE_Quand;
             _cMDVENCOUR_QuiId = model.CMDVENCOUR_QuiId;
+            _cMDVENCOUR_Qui = null;
             _cMDVENCOUR_Quand = model.CMDVENCOUR_Quand;
             _cMDVSM_QuiId = model.CMDVSM_QuiId;
+            _cMDVSM_Qui = null;
             _cMDVSM_Quand = model.CMDVSM_Quand;
             _cMDVSR_QuiId = model.CMDVSR_QuiId;
+            _cMDVSR_Qui = null;
             _cMDVSR_Quand = model.CMDVSR_Quand;
             // The inherited fields are filled here from the model, after base.Load.
             _dateCreation = model.DateCreation;
