@@ -268,11 +268,8 @@ namespace dao
                     itv = (Intervention)o;
                     if (itv.ZoneAstreinte == null || !nbPaZones.ContainsKey(itv.ZoneAstreinteId))
                         continue;
-                    // Skips when the status is historised, when it is not abandoned, or when it is
-                    // not finished; since a status cannot be both abandoned and finished, every
-                    // status meets one of these tests, so every Intervention row is skipped here
-                    // and only LigneDepense rows reach the count.
-                    if (itv.Statut.Id == Referentiel.Statuts.Intervention.CodeHistorisee || itv.Statut.Id != Referentiel.Statuts.Intervention.CodeAbandonnee || itv.Statut.Id != Referentiel.Statuts.Intervention.CodeTerminee)
+                    // Skips when the status is historised, abandoned or finished.
+                    if (itv.Statut.Id == Referentiel.Statuts.Intervention.CodeHistorisee || itv.Statut.Id == Referentiel.Statuts.Intervention.CodeAbandonnee || itv.Statut.Id == Referentiel.Statuts.Intervention.CodeTerminee)
                         continue;
                     nbPaZones[itv.ZoneAstreinte.Id]++;
                     if (itv.Statut.Code != Referentiel.Statuts.Intervention.CodeAFaire)
