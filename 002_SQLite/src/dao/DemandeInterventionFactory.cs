@@ -436,7 +436,7 @@ namespace dao
             // requirement is a marker tag in the type's Note, matched case-insensitively.
             if (di.TypeMaintenance != null && di.SousTypeMaintenance == null && core.ConfigurationManagerAccess.Manager.GetBoolPersonnalisation("option.di.sousTypeMaintenance", false))
             {
-                var match = Regex.Match(di.TypeMaintenance.Note, "<SousTypeMaintenanceObligatoire/>", RegexOptions.IgnoreCase);
+                var match = Regex.Match(di.TypeMaintenance.Note ?? string.Empty, "<SousTypeMaintenanceObligatoire/>", RegexOptions.IgnoreCase);
                 return match.Success;
             }
             else
@@ -465,9 +465,9 @@ namespace dao
                     //Géolocalisattion GeoPostionnement
                     var geoPositionnement = DomainObjectFactory.NewObject<GeoPositionnement>();
                     geoPositionnement.NewId = geoPositionnement.GetUniqueId();
-                    // Altitude.Value throws when the fix has no altitude. That happens after the
-                    // address has already been saved, so the position record is then not created.
-                    geoPositionnement.Altitude = (decimal)loc.Altitude.Value;
+                    // Altitude is set only when the fix has one; otherwise it keeps its default.
+                    if (loc.Altitude.HasValue)
+                        geoPositionnement.Altitude = (decimal)loc.Altitude.Value;
                     geoPositionnement.DemandeIntervention = di;
                     geoPositionnement.Latitude = (decimal)loc.Latitude;
                     geoPositionnement.Longitude = (decimal)loc.Longitude;
