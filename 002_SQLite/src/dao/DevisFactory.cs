@@ -136,7 +136,7 @@ public class DevisFactory : BaseAvecDocumentsFactory<Devis> {
             }
 
             LignesDataSorted = new List<LigneDevis>();
-            itemsSorted.OrderBy(x => x.SortKey).ToList().ForEach(x => LignesDataSorted.Add(x.Persistent as LigneDevis));
+            itemsSorted.OrderBy(x => x.SortKey.Length).ThenBy(x => x.SortKey, StringComparer.Ordinal).ToList().ForEach(x => LignesDataSorted.Add(x.Persistent as LigneDevis));
 
         } catch (Exception ex) {
             // Any failure is logged and swallowed; the return value below reflects only whether
