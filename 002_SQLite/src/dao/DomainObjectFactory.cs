@@ -142,6 +142,12 @@ public abstract class DomainObjectFactory {
         return true;
     }
 
+    private static T ReadStoredObject<T>(string shapetype, string identifiant) where T : DomainObject {
+        if (DataManager.Offline != null)
+            return DataManager.Offline.GetObject<T>(shapetype, identifiant);
+        return (T)(object)DataManager.Online.GetObject<T>(shapetype, identifiant);
+    }
+
     public static T GetObject<T>(string identifiant) where T : DomainObject {
         if (string.IsNullOrEmpty(identifiant))
             return null;
@@ -161,16 +167,16 @@ public abstract class DomainObjectFactory {
             string key = shapetype + "." + identifiant;
             if (createdObjects.ContainsKey(key)) {
                 retour = (DomainObject)createdObjects[key];
-                // A cached object already created on the server is reread from the offline store
-                // under its real Id.
+                // A cached object already created on the server is reread from the offline store,
+                // or online when there is none, under its real Id.
                 if (!retour.ToCreate) {
-                    return DataManager.Offline.GetObject<T>(shapetype, retour.Id);
+                    return ReadStoredObject<T>(shapetype, retour.Id);
                 } else {
                     return (T)(object)retour;
                 }
 
             } else if (tranformedNewId.ContainsKey(identifiant)) {
-                return DataManager.Offline.GetObject<T>(shapetype, tranformedNewId[identifiant]);
+                return ReadStoredObject<T>(shapetype, tranformedNewId[identifiant]);
             }
         }
 
@@ -191,13 +197,13 @@ public abstract class DomainObjectFactory {
             if (createdObjects.ContainsKey(key)) {
                 retour = createdObjects[key];
                 if (!retour.ToCreate) {
-                    return DataManager.Offline.GetObject<DomainObject>(shapetype, retour.Id);
+                    return ReadStoredObject<DomainObject>(shapetype, retour.Id);
                 } else {
                     return retour;
                 }
 
             } else if (tranformedNewId.ContainsKey(identifiant)) {
-                return DataManager.Offline.GetObject<DomainObject>(shapetype, tranformedNewId[identifiant]);
+                return ReadStoredObject<DomainObject>(shapetype, tranformedNewId[identifiant]);
             }
         }
 
