@@ -938,7 +938,7 @@ ElementParc(string id) : base(id)
             List<ElementParc> chemin = null;
             if (this.Pere != null) 
             {
-                chemin = this.Pere.Chemin;
+                chemin = new List<ElementParc>(this.Pere.Chemin);
             }
 
             if (chemin == null) chemin = new List<ElementParc>();
