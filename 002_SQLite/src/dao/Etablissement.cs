@@ -1388,9 +1388,8 @@ namespace dao
         {
             get
             {
-                // Adresse1 must not be null here, because Replace is called on it directly. The
-                // other address builders accept a null first line.
-                string str = Adresse1.Replace(",", "");
+                // A null first line is treated as empty, as the other address builders do.
+                string str = (Adresse1 ?? string.Empty).Replace(",", "");
                 if (!string.IsNullOrEmpty(Ville))
                     str += "+" + Ville.Replace(",", "");
                 if (!string.IsNullOrEmpty(CodePostal))
