@@ -304,6 +304,10 @@ namespace dao
         _numeroFacture = data.NumeroFacture;
         // Only ids are copied; linked objects stay null and load on first read.
         this._statutId = data.StatutId;
+        _statut = null;
+        _devise = null;
+        _modeReglement = null;
+        _client = null;
         _dateFacture = data.DateFacture;
         _dateEcheance = data.DateEcheance;
         _deviseId = data.DeviseId;
