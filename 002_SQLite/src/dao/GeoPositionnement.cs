@@ -314,8 +314,8 @@ namespace dao
 
 	    /// <summary>
 	    /// Copies the record's columns and the five link ids, then calls AfterLoad. The record must
-	    /// be a ModelGeoPositionnement. Cached linked objects are not cleared here, so a reload
-	    /// with new ids can keep returning objects cached before.
+	    /// be a ModelGeoPositionnement. Cached linked objects are cleared here, so a reload
+	    /// with new ids looks them up again.
 	    /// </summary>
 	    public override void Load( ModelBase modelBase )
         { 
@@ -336,6 +336,11 @@ namespace dao
 			_typePositionId = model.TypePositionId;
 			_demandeInterventionId = model.DemandeInterventionId;
 			_parcId = model.ParcId;
+			_personne = null;
+			_intervention = null;
+			_typePosition = null;
+			_demandeIntervention = null;
+			_parc = null;
 	        _dateCreation = model.DateCreation;
 	        _dateModif = model.DateModif;
 	        _dateDerniereSynchro = model.DateDerniereSynchro;
