@@ -54,9 +54,9 @@ namespace dao
                     // GetProperty return null and the call throws.
                     var reelPropriete1Value = ligneDepense1.GetType().GetProperty(attributName).GetValue(ligneDepense1, null);
                     var reelPropriete2Value = ligneDepense2.GetType().GetProperty(attributName).GetValue(ligneDepense2, null);
-                    // A null value on the first entry throws NullReferenceException here and sends
+                    // A property missing on the entry throws NullReferenceException above and sends
                     // the comparison to the catch block below.
-                    if (!reelPropriete1Value.Equals(reelPropriete2Value))
+                    if (!Equals(reelPropriete1Value, reelPropriete2Value))
                     {
                         return false;
                     }
@@ -69,7 +69,7 @@ namespace dao
                     {
                         var reelPropriete1Value = ligneDepense1.SousLigneDepense.GetType().GetProperty(attributName).GetValue(ligneDepense1.SousLigneDepense, null);
                         var reelPropriete2Value = ligneDepense2.SousLigneDepense.GetType().GetProperty(attributName).GetValue(ligneDepense2.SousLigneDepense, null);
-                        if (!reelPropriete1Value.Equals(reelPropriete2Value))
+                        if (!Equals(reelPropriete1Value, reelPropriete2Value))
                         {
                             return false;
                         }
@@ -141,7 +141,7 @@ namespace dao
                     imputAdresse = pointage.ImputationIntervention.Adresse.Nom;
                     // Only the first two characters of the postal code are kept, or fewer if the
                     // code is shorter.
-                    imputItvCodePostal = pointage.ImputationIntervention.Adresse?.CodePostal.Substring(0, Math.Min(pointage.ImputationIntervention.Adresse.CodePostal.Length, 2)) ;
+                    imputItvCodePostal = pointage.ImputationIntervention.Adresse.CodePostal?.Substring(0, Math.Min(pointage.ImputationIntervention.Adresse.CodePostal.Length, 2)) ;
                     imputItvVille = pointage.ImputationIntervention.Adresse.Ville;
                 }
 
