@@ -652,7 +652,7 @@ namespace dao
             {
                 // Uses currency formatting for grouping, two decimals and the negative pattern,
                 // with the symbol cleared so only the number is printed.
-                var nfNoSymbol = EvrenixUtils.CurrentCulture.NumberFormat;
+                var nfNoSymbol = (System.Globalization.NumberFormatInfo)EvrenixUtils.CurrentCulture.NumberFormat.Clone();
                 nfNoSymbol.CurrencySymbol = string.Empty;
                 // Info and lot lines print no unit price.
                 return this.TypeLigneId != Referentiel.CodeLibelles.TypeLigneDevis.ObjInfo.Id
@@ -669,7 +669,7 @@ namespace dao
         {
             get
             {
-                var nfNoSymbol = EvrenixUtils.CurrentCulture.NumberFormat;
+                var nfNoSymbol = (System.Globalization.NumberFormatInfo)EvrenixUtils.CurrentCulture.NumberFormat.Clone();
                 nfNoSymbol.CurrencySymbol = string.Empty;
                 // The net unit price is the price less the discount fraction, e.g. 200 with a
                 // Remise of 0.15 gives 200 − 30 = 170.
@@ -700,7 +700,7 @@ namespace dao
         {
             get
             {
-                var nfNoSymbol = EvrenixUtils.CurrentCulture.NumberFormat;
+                var nfNoSymbol = (System.Globalization.NumberFormatInfo)EvrenixUtils.CurrentCulture.NumberFormat.Clone();
                 nfNoSymbol.CurrencySymbol = string.Empty;
                 // Only info lines leave the amount blank; lot lines still print their amount.
                 return this.TypeLigneId != Referentiel.CodeLibelles.TypeLigneDevis.ObjInfo.Id
