@@ -668,27 +668,37 @@ namespace dao
 				// Only the Ids of linked records are copied. Each linked object is fetched by its
 				// getter on first access.
 				_fournisseurId = model.FournisseurId;
+				_fournisseur = null;
 				_referenceBL = model.ReferenceBL;
 				_dateLivraison = model.DateLivraison;
 				_note = model.Note;
 				_receptionneurId = model.ReceptionneurId;
+				_receptionneur = null;
 				_statutId = model.StatutId;
+				_statut = null;
 				_sousStatutId = model.SousStatutId;
+				_sousStatut = null;
 				_retour = model.Retour;
 				_refExterne = model.RefExterne;
 				_dateTransfert = model.DateTransfert;
 				_deviseId = model.DeviseId;
+				_devise = null;
 				_siteGestionnaireId = model.SiteGestionnaireId;
+				_siteGestionnaire = null;
 				_montant = model.Montant;
 				_montantDevise = model.MontantDevise;
 				_tauxDevise = model.TauxDevise;
 				_lIVAVALIDEE_QuiId = model.LIVAVALIDEE_QuiId;
+				_lIVAVALIDEE_Qui = null;
 				_lIVAVALIDEE_Quand = model.LIVAVALIDEE_Quand;
 				_lIVACREEE_QuiId = model.LIVACREEE_QuiId;
+				_lIVACREEE_Qui = null;
 				_lIVACREEE_Quand = model.LIVACREEE_Quand;
 				_lIVASOLDM_QuiId = model.LIVASOLDM_QuiId;
+				_lIVASOLDM_Qui = null;
 				_lIVASOLDM_Quand = model.LIVASOLDM_Quand;
 				_lIVASOLDF_QuiId = model.LIVASOLDF_QuiId;
+				_lIVASOLDF_Qui = null;
 				_lIVASOLDF_Quand = model.LIVASOLDF_Quand;
 				_dateCreation = modelBase.DateCreation;
             _dateModif = modelBase.DateModif;
