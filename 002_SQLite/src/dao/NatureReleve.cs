@@ -106,7 +106,7 @@ namespace dao
 
         /// <summary>
         /// This copies the stored model without change tracking. Any TypeConsigne cached from an
-        /// earlier load is kept.
+        /// earlier load is dropped and resolved again from the loaded id.
         /// </summary>
         public override void Load(data.ModelBase modelBase)
         {
@@ -117,6 +117,7 @@ namespace dao
             this._releveObligatoire = obj.ReleveObligatoire;
             this._duplicationRapport = obj.DuplicationRapport;
             this._typeConsigneId = obj.TypeConsigneId;    
+            this._typeConsigne = null;
             this._dateCreation = obj.DateCreation;
             this._dateModif = obj.DateModif;
             this._dateDerniereSynchro = obj.DateDerniereSynchro;
