@@ -36,7 +36,7 @@ namespace dao
                     filtreProprietes.Name = "propOperationMaintenance";
 
                     // Filter on the valued properties of the current persistent operation, built
-                    // once and reused on later reads.
+                    // on first read and reused until the next load.
                     filtreProprietes.AddFiltreAttribute("Shapetype", null, "OperationMaintenance");
                     filtreProprietes.AddFiltreAttribute("Identifiant", null, PersistentId + "!");
                 }
@@ -346,6 +346,7 @@ namespace dao
         /// </summary>
         public bool LoadProprietes()
         {
+            filtreProprietes = null;
             if (OnLine)
             {
                 var proprietesDataOnline = ((IDataManager)DataManager.Online).GetObjects(FiltreProprietes);
