@@ -576,8 +576,8 @@ namespace dao
             _aDIArticleStockeAutorise=(bool)model.ADIArticleStockeAutorise;
             _qteReceptionInfQteCmde=(bool)model.QteReceptionInfQteCmde;
 
-            // Only ids are copied here. Cached objects already resolved are not reset, so on an
-            // object that has already been read they can stay out of step with the new ids.
+            // Ids are copied here and cached objects are reset, so the getters resolve the new
+            // ids on their next read.
             _roleTechPrincipalId = model.RoleTechPrincipalId;
             _roleTechSuppleantId = model.RoleTechSuppleantId;
             _deviseDeBaseId = model.DeviseDeBaseId;
@@ -587,6 +587,15 @@ namespace dao
             _natureRelevePoseId = model.NatureRelevePoseId;
             _natureReleveDeposeId = model.NatureReleveDeposeId;
             _natureReleveDefautId = model.NatureReleveDefautId;
+            _roleTechPrincipal = null;
+            _roleTechSuppleant = null;
+            _deviseDeBase = null;
+            _sousStatutDIITVPlanifiee = null;
+            _sousStatutDIITVCreee = null;
+            _statutCreationITV = null;
+            _natureRelevePose = null;
+            _natureReleveDepose = null;
+            _natureReleveDefaut = null;
             //Attributs de base
             _dateCreation = model.DateCreation;
             _dateModif = model.DateModif;
