@@ -735,6 +735,11 @@ namespace dao
         }
         public bool LoadContacts()
         {
+            if (Entity != null && Entity.Adresse == null)
+            {
+                contactsData = new List<DomainObject>();
+                return false;
+            }
             // Contacts share the seven-day (10080 minutes) trail period with users.
             if (OnLine || (EvrenixServices.CanConnect && SQLite.SQLLocalManager.IsExpiredSyncTrail(10080, "ElementParc", Entity.CodeParc, Enums.ESyncTrailName.Contact.ToString())))
             {
@@ -1051,9 +1056,8 @@ namespace dao
                     {                        
                         Filtre identifiantFiltre = new Filtre(typeof(ElementParc).Name);                        
                         identifiantFiltre.AddFiltreAttribute("IdentifiantId", null, getIdAdd + "!");                        
-                        // A new Etablissement is stored in Adresse, but the method returns the
-                        // original value, which is null here.
-                        Adresse = new Etablissement(getLibelleAdd, getCodeAdd);
+                        // A new Etablissement is stored in Adresse and returned.
+                        etablissement = Adresse = new Etablissement(getLibelleAdd, getCodeAdd);
                     }
                 }                
             }
