@@ -149,10 +149,9 @@ namespace dao
             if (OnLine)
                 DataManager.Offline.Append(FiltreHistorique.ShapeType, DataManager.Online.GetObjects(FiltreHistorique, 0));
             List<HistoriqueCompteurMesure> data = DataManager.Offline.GetObjects<HistoriqueCompteurMesure>(FiltreHistorique, 0) ?? new List<HistoriqueCompteurMesure>();
-            // historiqueData is assigned only for a CompteurMesure, so for other types it keeps
-            // its previous value and Count throws if it was never set.
-            if (Persistent is CompteurMesure)
-                historiqueData = data.OrderByDescending(x => x.DateHeure).ToList();
+            // historiqueData is replaced on every call, newest first, for a CompteurMesure as for
+            // any other type.
+            historiqueData = data.OrderByDescending(x => x.DateHeure).ToList();
             return historiqueData.Count > 0;
         }
 
