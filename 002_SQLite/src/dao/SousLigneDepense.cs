@@ -287,9 +287,9 @@ namespace dao
                     // shown.
                     if (date != DateTime.MinValue)
                     {
-                        // This check compares Statut.Id with code constants, while Working and
-                        // Going compare Statut.Code.
-                        if (Statut.Id == data.Referentiel.Statuts.Pointage.CodeSP50EnTrajet || Statut.Id == data.Referentiel.Statuts.Pointage.CodeSP60SurSite)
+                        // This check compares Statut.Code with code constants, as Working and
+                        // Going do.
+                        if (Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP50EnTrajet || Statut.Code == data.Referentiel.Statuts.Pointage.CodeSP60SurSite)
                         {
                             ret += " " + depuis;
                         }
