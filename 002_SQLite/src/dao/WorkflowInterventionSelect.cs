@@ -359,7 +359,7 @@ namespace dao
                 }
                 if (!defaut)
                 {
-                    this.Pointage.SousLigneDepense.SP50_Quand = debutTrajet;
+                    if (this.Pointage.SousLigneDepense != null) this.Pointage.SousLigneDepense.SP50_Quand = debutTrajet;
                     this.Activite.EnTrajet(debutTrajet);
                     dureeTemp = tools.EvrenixUtils.RoundDateTime(DateTime.Now).Subtract(this.Activite.DebutTrajet);
                 }
