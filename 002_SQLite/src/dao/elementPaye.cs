@@ -163,11 +163,14 @@ namespace dao {
             _montantForfaitaire = model.MontantForfaitaire;
             _montantPlafond = model.MontantPlafond;
             _interventionObligatoire = model.InterventionObligatoire;
-            // Only ids are copied; the CodeLibelle references stay as they were and are fetched on
+            // Only ids are copied; the CodeLibelle references are cleared and fetched on
             // the next read.
             _modeSaisieMontantId = model.ModeSaisieMontantId;
             _typeElementPayeId = model.TypeElementPayeId;
             _typeAchatVenteId = model.TypeAchatVenteId;
+            _modeSaisieMontant = null;
+            _typeElementPaye = null;
+            _typeAchatVente = null;
             _dateCreation = model.DateCreation;
             _dateModif = model.DateModif;
             _dateDerniereSynchro = model.DateDerniereSynchro;
