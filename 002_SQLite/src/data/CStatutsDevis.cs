@@ -39,8 +39,8 @@ namespace data
             /// </summary>
             public bool IsStatutAuthorized(dao.Statut ancienStatut, dao.Statut nouveauStatut, bool lignesPresentes)
             {
-                // Two missing statuses are never a valid change.
-                if (ancienStatut == null && nouveauStatut == null)
+                // A missing new status is never a valid change.
+                if (nouveauStatut == null)
                     return false;
                 
                 // Keeping the same code is always allowed.
