@@ -795,7 +795,7 @@ namespace engine
                 if (listIds != null)
                     filtre.AddFiltreAttribute("ImputationPersonne",
                                               null,
-                                              listIds.Aggregate((a, b) => a + '|' + b));
+                                              listIds.Count > 0 ? listIds.Aggregate((a, b) => a + '|' + b) : Sync.Engine.CurrentUserCode + '!');
             }
             else
             {
