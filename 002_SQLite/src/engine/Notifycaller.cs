@@ -21,7 +21,7 @@ namespace engine
         public void Notify(int nb = 1)
         {
             this.Step += nb;
-            Sync.Engine.RaiseSynchroEvent(0, Message1, ((decimal)Step / (decimal)StepCount).ToString("P0"), SynchroEventArgs.EState.OnGoing);
+            Sync.Engine.RaiseSynchroEvent(0, Message1, StepCount == 0 ? "" : ((decimal)Step / (decimal)StepCount).ToString("P0"), SynchroEventArgs.EState.OnGoing);
         }
     }
 }
