@@ -87,7 +87,11 @@ namespace engine
             DomainObject obj = DomainObjectFactory.GetObject(intervention.ShapeType, intervention.GetUniqueId());
             // When the factory finds no object or no id, the caller's instance is stored as is.
             if (obj != null && obj.Id != null)
+            {
                 intervention = DataManager.Online.GetObject<Intervention>(obj.ShapeType, obj.Id);
+                if (intervention == null)
+                    return;
+            }
 
             DataManager.Offline.Append(intervention.ShapeType, intervention);
             SyncInterventionData(new List<string> { intervention.Id }, avecPanierHistorique ? new List<string> { intervention.Id } : new List<string>());
