@@ -506,10 +506,10 @@ namespace engine
             {
                 Filtre filtre = ParcFactory.Factory.ConstruireFiltreHistorique(null, codeSite);
                 // Row count rule as for the basket: the configured count up to this version, 10
-                // above it. The basket's count setting is used here too.
+                // above it. The history's own count setting is used here.
                 if (EvrenixServices.VersionEvrenix <= LOD_BO_SYNC_PANIER_HISTO_RENAMED_VERSION)
                 {
-                    int nbPuitITV = ConfigurationManagerAccess.Manager.GetIntValue("synchro.parc.nbPuitsITV");
+                    int nbPuitITV = ConfigurationManagerAccess.Manager.GetIntValue("synchro.parc.nbHistoriqueITV");
                     filtre.NumRow = (nbPuitITV);
                 }
                 else
