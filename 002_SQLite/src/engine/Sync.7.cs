@@ -116,8 +116,8 @@ namespace engine
                 Filtre _filtreProp = new Filtre("ProprieteValeur");
                 _filtreProp.AddFiltreAttribute("Shapetype", "DemandeIntervention");
 
-                // A null idDIRecupComplete gives a null list here.
-                List<DomainObject> diProp = GetObjectsByIds(_filtreProp, idDIRecupComplete, "Identifiant", true, 200);
+                // A null idDIRecupComplete means every local request, so their ids are used here.
+                List<DomainObject> diProp = GetObjectsByIds(_filtreProp, idDIRecupComplete ?? diBase.Select(x => x.Id).ToList(), "Identifiant", true, 200);
                 DataManager.Offline.Append("ProprieteValeur", diProp);
             }
             RaiseSynchroEvent(0, string.Empty, "", SynchroEventArgs.EState.Stop);
@@ -361,13 +361,17 @@ namespace engine
             }
             try
             {
-                // The count passed on is five times the number of ids. Any exception from the
-                // paged pull is swallowed, so items stays empty and, for an IdentifiantId lookup
-                // that is not partial, every id falls through to the one-by-one fetch below.
+                // The count passed on is five times the number of ids. An exception from the
+                // paged pull is swallowed only for an IdentifiantId lookup that is not partial,
+                // where items stays empty and every id falls through to the one-by-one fetch below.
                 items = PullServerDataAsync(filtre, readOnlyids, attribut, strict, nb, nbPage, nbPageTotal, count * 5, notify).Result;
             }
             catch (Exception)
             {
+                if (partiel || attribut != "IdentifiantId")
+                {
+                    throw;
+                }
             }
             // Only lookups by IdentifiantId can be checked against the returned Id values; other
             // attributes return whatever the pages gave.
