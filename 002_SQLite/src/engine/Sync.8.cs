@@ -111,6 +111,7 @@ namespace engine
             catch (Exception e)
             {
                 Diagnostic.Log(Diagnostic.ELevelLog.Error, "Récupération des pages " + filtre.ShapeType, "Erreur fatale", e, true);
+                throw;
             }
 
             return ret;
@@ -235,7 +236,7 @@ namespace engine
                 var t4 = new Task<List<ModelBase>>(() => performPages(filtre, taillePage.Value, step3, count - step3, notify, dbCommit, clearResultAfterCommit));
                 t1.Start(); t2.Start(); t3.Start(); t4.Start();
                 // Reading Result blocks until each task ends. An exception inside a task comes out
-                // here as an AggregateException and makes the whole call return an empty list.
+                // here as an AggregateException and is passed on to the caller.
                 var list1 = t1.Result; var list2 = t2.Result; var list3 = t3.Result; var list4 = t4.Result;
                 // Results are joined in range order, so the output follows page order even though
                 // the pages were fetched in parallel.
@@ -244,7 +245,7 @@ namespace engine
             catch (Exception e)
             {
                 Diagnostic.Log(Diagnostic.ELevelLog.Error, "GetObjects", e.Message, e, true);
-                return new List<ModelBase>();
+                throw;
             }
         }
 
