@@ -664,10 +664,8 @@ namespace engine
                 }
 
                 parties = new List<string>();
-                // Only the Build parts of the server versions are compared at the warning level. A
-                // version such as 5.2.300 against a level of 6.0.200 gives no warning, because 300
-                // is not below 200.
-                if (EvrenixServices.VersionEvrenix.Build < new Version(prerequis.NiveauAlerteBusiness).Build) parties.Add(serveur);
+                // The full server versions are compared at the warning level.
+                if (EvrenixServices.VersionEvrenix < new Version(prerequis.NiveauAlerteBusiness)) parties.Add(serveur);
                 if (EvrenixServices.VersionEvrenixApi < new Version(prerequis.NiveauAlerteAPI)) parties.Add("Evrenix Api");
 
                 if (parties.Count() > 0)
