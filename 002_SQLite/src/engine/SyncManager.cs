@@ -330,6 +330,7 @@ namespace engine
                 filtre.AddFiltreAttribute("DateModif", lastFiltre.DateRecuperation, null, null);
             }
 
+            DateTime dateRecuperation = DateTime.Now;
             List<ModelBase> results = !multithreading ? DataManager.Online.GetObjects(filtre, 0).Select(x => x.Model).ToList() :
                 this.GetObjects(filtre, false, null, new NotifyCaller(step), false, true);
             DataManager.Offline.Append(filtre.ShapeType, results);
@@ -350,7 +351,7 @@ namespace engine
 
             // The retrieval time is stored and the temporary DateModif attribute removed before
             // saving, so the saved filter keeps no date restriction.
-            filtre.DateRecuperation = DateTime.Now;
+            filtre.DateRecuperation = dateRecuperation;
             filtre.Attributes.Remove("DateModif");
             DataManager.AppData.SaveFiltre(filtre);
 
