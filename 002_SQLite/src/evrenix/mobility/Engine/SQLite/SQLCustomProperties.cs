@@ -30,7 +30,7 @@ namespace evrenix.mobility.Engine.SQLite
                 // Same idea over 20 days, e.g. 2024-03-20 gives "2024-03-01T00:00:00".
                 DateTime dtLimit = DateTime.Today.AddDays(-20);
                 string dtLimitSQL = dtLimit.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss");
-                return " ((DEVACCEPTE_Quand <= '" + dateMinValueSQL + @"' OR DEVACCEPTE_Quand IS NULL) AND (DEVREFUSE_Quand <= '" + dateMinValueSQL + @"' OR DEVREFUSE_Quand IS NULL)) OR ((DEVACCEPTE_Quand >= '" + dtLimitSQL + @"' OR DEVACCEPTE_Quand IS NULL) OR (DEVREFUSE_Quand >= '" + dtLimitSQL + @"' OR DEVREFUSE_Quand IS NULL))";
+                return " ((DEVACCEPTE_Quand <= '" + dateMinValueSQL + @"' OR DEVACCEPTE_Quand IS NULL) AND (DEVREFUSE_Quand <= '" + dateMinValueSQL + @"' OR DEVREFUSE_Quand IS NULL)) OR (DEVACCEPTE_Quand >= '" + dtLimitSQL + @"' OR DEVREFUSE_Quand >= '" + dtLimitSQL + @"')";
             }
         }
 
