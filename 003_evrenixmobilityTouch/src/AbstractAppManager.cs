@@ -346,16 +346,31 @@ namespace evrenix.mobility.Touch
         public async void BackgroundWork(Action work, Action onCompleted, bool lockSynchro = true)
         {
 
-            await Task.Run(() =>
+            try
             {
+                await Task.Run(() =>
                 {
-                    work();
+                    if (lockSynchro)
+                    {
+                        lock (lck)
+                        {
+                            work();
+                        }
+                    }
+                    else
+                    {
+                        work();
+                    }
                     if (onCompleted != null)
                     {
                         MainThread.BeginInvokeOnMainThread(() => onCompleted());
                     }
-                }
-            });
+                });
+            }
+            catch (Exception ex)
+            {
+                Diagnostic.Log(Diagnostic.ELevelLog.Critical, "BackgroundWork", ex.Message, null);
+            }
         }
 
         public virtual void Maps(Etablissement etablissement)
@@ -1135,7 +1150,7 @@ namespace evrenix.mobility.Touch
                 {
                     var prevpage = App.PreviousPage;
 
-                    while (!(prevpage is DashboardView))
+                    while (prevpage.GetType() != dashboardType)
                     {
                         App.CurrentPage.Navigation.RemovePage(prevpage);
                         prevpage = App.PreviousPage;
