@@ -32,8 +32,8 @@ namespace evrenix.mobility.Touch
             {
                 // Falls back to the translated "not defined" label when no family is set.
                 string famille = Article?.FamilleArticle?.Libelle ?? Cultures.Trad.non_defini.UpperFirstChar();
-                // Not null-safe on Article, unlike the line above; a null Persistent throws here.
-                if (!string.IsNullOrEmpty(Article.FamilleArticle?.Appellation))
+                // Null-safe on Article, like the line above.
+                if (!string.IsNullOrEmpty(Article?.FamilleArticle?.Appellation))
                 {
                     famille += " (" + Article.FamilleArticle.Appellation + ")";
                 }
