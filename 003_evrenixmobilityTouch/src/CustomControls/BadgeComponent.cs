@@ -99,7 +99,7 @@ namespace evrenix.mobility.Touch.CustomControls
                     WidthRequest = Text.Length > 1 ? -1 : 24
                 };
             });
-            tBadgeBackground.Start();
+            tBadgeBackground.RunSynchronously();
 
             var tBadgeForeground = new Task(() =>
             {
@@ -115,11 +115,11 @@ namespace evrenix.mobility.Touch.CustomControls
                     Margin = Text.Length > 1 ? new Thickness(5, 0) : 0
                 };
             });
-            tBadgeForeground.Start();
+            tBadgeForeground.RunSynchronously();
 
             // Both tasks replace the fields, so positioning and adding wait until both new
             // elements exist.
-            await Task.WhenAll(new[] { tBadgeBackground, tBadgeForeground }).ConfigureAwait(false);
+            await Task.WhenAll(new[] { tBadgeBackground, tBadgeForeground });
 
             // Proportional bounds with all flags make the background fill the whole layout.
             AbsoluteLayout.SetLayoutBounds(badgeBackground, new Rectangle(0, 0, 1, 1));
