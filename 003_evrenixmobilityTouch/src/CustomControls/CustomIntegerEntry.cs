@@ -257,10 +257,11 @@ namespace evrenix.mobility.Touch.CustomControls
                     catch (Exception)
                     {
                         // The fallback for over-long or out-of-range input: with Digits 4 it gives
-                        // 10^4 − 1 = 9999, while negative input takes MinValue.
+                        // 10^4 − 1 = 9999, while negative input takes MinValue, or -9999 when no
+                        // minimum is set.
                         int valueMax = Digits <= 0 ? DEFAULT_MAX_VALUE : (int)(Math.Pow(10, Digits) - 1);
 
-                        Value = isNegative ? MinValue : valueMax;
+                        Value = isNegative ? (MinValue != DEFAULT_MIN_VALUE ? MinValue : -valueMax) : valueMax;
 
                         Text = FormatValue(Value);
                     }
