@@ -108,7 +108,7 @@ namespace evrenix.mobility.Touch.CustomControls
             {
                 if (value != newValue && value is TimeSpan && newValue is TimeSpan)
                 {
-                    int index = 0;
+                    int index = -1;
                     if (((TimeSpan)newValue).Days >= 1)
                     {
                         // Skips the 60 one-minute items and the 23*12 five-minute items, then
