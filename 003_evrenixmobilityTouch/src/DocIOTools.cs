@@ -92,7 +92,7 @@ namespace evrenix.mobility.Touch
 				// across documents from the same template.
 				var tableIndex = 0;
 
-				foreach (WTable table in section.Tables)
+				foreach (WTable table in section.Tables.OfType<WTable>().ToList())
 				{
 					tableIndex++;
 
@@ -335,9 +335,8 @@ namespace evrenix.mobility.Touch
 
 		public static String MergeToPDF(string templateFile, Intervention intervention, List<string> hiddenProperties = null)
 		{
-			// Unlike the quote overload, no null checks on the current user or establishment are
-			// made here.
-			if (Engine.CurrentUser.Etablissement.Logo != null)
+			// As in the quote overload, the current user or establishment may be missing.
+			if (Engine.CurrentUser?.Etablissement?.Logo != null)
 			{
 				AddImageToShape(templateFile, "Logo", new MemoryStream(Engine.CurrentUser.Etablissement.Logo),false);
 			}
@@ -933,7 +932,7 @@ namespace evrenix.mobility.Touch
 				string valeurP = Correspondance(stringToComplete, objetBo, hiddenProperties);
 
 				// replace
-				stringToComplete = stringToComplete.Replace(stringToComplete, valeurP);
+				if (!string.IsNullOrEmpty(stringToComplete)) stringToComplete = stringToComplete.Replace(stringToComplete, valeurP);
 			}
 
 			return stringToComplete;
@@ -1538,7 +1537,7 @@ namespace evrenix.mobility.Touch
 				if (objetBo is Personne)
 				{
 					Personne p = objetBo as Personne;
-					result = p.Etablissement.Fax;
+					result = p.Etablissement?.Fax;
 					return result;
 				}
 			}
@@ -1548,7 +1547,7 @@ namespace evrenix.mobility.Touch
 				if (objetBo is Personne)
 				{
 					Personne p = objetBo as Personne;
-					result = p.TelephoneBureau?.Trim() ?? p.Etablissement.Telephone?.Trim() ?? "";
+					result = p.TelephoneBureau?.Trim() ?? p.Etablissement?.Telephone?.Trim() ?? "";
 					return result;
 				}
 			}
