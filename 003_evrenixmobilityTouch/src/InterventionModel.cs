@@ -233,7 +233,7 @@ namespace evrenix.mobility.Touch
 
         public bool DefautLeve => Intervention?.LeveeDeReserve ?? false;
 
-        public string CodeParc => Intervention?.Parc.Appellation ?? string.Empty;
+        public string CodeParc => Intervention?.Parc?.Appellation ?? string.Empty;
 
         public string CodeAdresse { get; set; }
 
@@ -589,10 +589,11 @@ namespace evrenix.mobility.Touch
         }
 
         /// <summary>
-        /// This does not chain to the parameterless constructor, so ActionsComplementaires stays
-        /// null for time-entry items.
+        /// This chains to the parameterless constructor, so ActionsComplementaires is set for
+        /// time-entry items too.
         /// </summary>
         public InterventionModel(LigneDepense ptg)
+            : this()
         {
             parcAdresse = null;
             client = null;
@@ -725,7 +726,7 @@ namespace evrenix.mobility.Touch
                     }
                     else
                     {
-                        if (ptg.ImputationIntervention != null && ptg.ImputationIntervention.DateButee != DateTime.MinValue && ptg.ImputationIntervention.DateButee.Date < ptg.DateAchatVente)
+                        if (ptg.ImputationIntervention != null && ptg.ImputationIntervention.DateButee != DateTime.MinValue && ptg.ImputationIntervention.DateButee.Date < ptg.DateAchatVente.Date)
                         {
                             this.State = (int)StateImage.UncheckedRed;
                         }
