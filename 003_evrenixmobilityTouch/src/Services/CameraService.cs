@@ -80,7 +80,7 @@ namespace evrenix.mobility.Touch.Services
 		public async Task<MediaFile> TakePhoto(string directoryName="Pictures",string fileName="",bool editable=true,core.CameraCapturedDelegate d=null)
 		{
 			if (!CheckTakePermission()) return null;
-			var fileNameInstance = string.IsNullOrEmpty(fileName) ? System.DateTime.Now.ToString()+".jpg" : fileName;
+			var fileNameInstance = string.IsNullOrEmpty(fileName) ? System.DateTime.Now.ToString("yyyyMMdd_HHmmss", System.Globalization.CultureInfo.InvariantCulture)+".jpg" : fileName;
 			// Names without a .jpg or .png ending get .jpg added, so "site1" becomes "site1.jpg".
 			if(!fileNameInstance.EndsWith(".jpg") && !fileNameInstance.EndsWith(".png"))
 			{
@@ -125,7 +125,7 @@ namespace evrenix.mobility.Touch.Services
 			var options = new StoreVideoOptions
 			{
 				Directory = directoryName,
-				Name = System.DateTime.Now.ToString(),
+				Name = string.IsNullOrEmpty(fileName) ? System.DateTime.Now.ToString("yyyyMMdd_HHmmss", System.Globalization.CultureInfo.InvariantCulture)+".mp4" : fileName,
 				CompressionQuality=80,
 				DefaultCamera = CameraDevice.Rear,
 				SaveToAlbum = true,
