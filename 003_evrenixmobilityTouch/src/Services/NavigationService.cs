@@ -220,8 +220,21 @@ namespace evrenix.mobility.Touch.Services
 					Grid rootGrid = contentPage.Content as Grid;
 
 					var view = await CreateView<TViewModel>(parameters);
+					if (view == null)
+					{
+						return;
+					}
 
 					CurrentModal = new Modal(rootGrid, view);
+					var modal = CurrentModal;
+					modal.ModalBackgroundBlur.GestureRecognizers.Add(new TapGestureRecognizer() { Command = new Command(() =>
+					{
+						if (CurrentModal == modal)
+						{
+							CurrentModal = null;
+							ReloadPreviousRequest();
+						}
+					}) });
 				}
 				else
 				{
@@ -231,7 +244,7 @@ namespace evrenix.mobility.Touch.Services
 			else
 			{
 				var page = await CreatePage<TViewModel>(parameters);
-				if (App.Current.MainPage.Navigation == null)
+				if (page == null || App.Current.MainPage.Navigation == null)
 				{
 					return;
 				}
@@ -242,6 +255,7 @@ namespace evrenix.mobility.Touch.Services
 				if (clearNavigationStack)
 				{
 					// The new page is put at the root, then everything above it is popped.
+					requestStack.Clear();
 					App.Current.MainPage.Navigation.InsertPageBefore(page, App.Current.MainPage.Navigation.NavigationStack.First());
 
 					await App.Current.MainPage.Navigation.PopToRootAsync();
@@ -249,6 +263,10 @@ namespace evrenix.mobility.Touch.Services
 				else
 				{
 					var lastPage = App.Current.MainPage.Navigation.NavigationStack.LastOrDefault();
+					if (removeCurrentPage && requestStack.Count > 0)
+					{
+						requestStack.Pop();
+					}
 					try
 					{
 						// The push is queued for the main thread and not awaited, so the stack
