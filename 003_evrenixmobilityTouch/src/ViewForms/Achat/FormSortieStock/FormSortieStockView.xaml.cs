@@ -125,7 +125,7 @@ namespace evrenix.mobility.Touch.ViewForms.Achat.FormSortieStock
                     });
                     // Unit loading is started once the quantity section exists, so that section
                     // has something to show the units in.
-                    _currentViewModel.LoadUnitesAchatVenteCommand.Execute(null);
+                    MainThread.BeginInvokeOnMainThread(() => _currentViewModel.LoadUnitesAchatVenteCommand.Execute(null));
 
                     return true;
                 }
