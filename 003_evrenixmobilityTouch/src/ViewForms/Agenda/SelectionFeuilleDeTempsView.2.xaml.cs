@@ -89,7 +89,13 @@ namespace evrenix.mobility.Touch.ViewForms.Agenda
 			// Every open pop-up is closed, without animation, before the chosen timesheet is
 			// passed to the caller.
 			await PopupNavigation.Instance.PopAllAsync(false);
-			OnSelected(((FeuilleDeTempsJournaliereTemplateWrapper)_listView.SelectedItem).Model);
+			FeuilleDeTempsJournaliereTemplateWrapper wrapper = _listView.SelectedItem as FeuilleDeTempsJournaliereTemplateWrapper;
+			if (wrapper == null)
+				foreach (FeuilleDeTempsJournaliereTemplateWrapper item in _listView.ItemsSource)
+					if (item.IsChecked)
+						wrapper = item;
+			if (wrapper != null)
+				OnSelected(wrapper.Model);
 		}
 
 		/// <summary>
