@@ -38,7 +38,7 @@ namespace evrenix.mobility.Touch.ViewForms.Components
                 {
                     if (_animationCanellationTokenSource == null)
                         _animationCanellationTokenSource = new CancellationTokenSource();
-                    Task.Run(AnimateBackground, _animationCanellationTokenSource.Token);
+                    Device.BeginInvokeOnMainThread(AnimateBackground);
                 }
                 else
                 {
