@@ -258,7 +258,7 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
                 // receives the tapped item.
                 siAddReleveElement.SetBinding(SwipeItemView.CommandProperty, new Binding { Source = this, Path = "BindingContext.AddNewReadingCommand" });
                 siAddReleveElement.SetBinding(SwipeItemView.CommandParameterProperty, new Binding { Path = "." });
-                siAddReleveElement.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "IsSwippable" });
+                siAddReleveElement.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "IsSwipable" });
                 siAddReleveElement.Style = (Style)GetResource("style_swipeViewItem_large");
 
                 var flAddReleveItemContainer = new FlexLayout { Style = (Style)GetResource("style_swipeViewItem_FlexLayout"), BackgroundColor = (Color)GetResource("Azur1") };
