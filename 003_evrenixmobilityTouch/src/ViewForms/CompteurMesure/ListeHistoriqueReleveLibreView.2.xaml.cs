@@ -189,7 +189,7 @@ namespace evrenix.mobility.Touch.ViewForms.CompteurMesure
                     HorizontalTextAlignment = TextAlignment.Center
                 };
                 text_item.SetBinding(Label.TextProperty, new Binding { Path = "Source", Converter = (IValueConverter)Application.Current.Resources["UpperFirstCharConverter"] });
-                layout_content.Children.Add(text_item, 0, 0);
+                layout_content.Children.Add(text_item, 1, 0);
 
                 TapGestureRecognizer detailsTap = new TapGestureRecognizer
                 {
