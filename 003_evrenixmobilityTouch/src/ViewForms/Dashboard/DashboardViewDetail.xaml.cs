@@ -121,8 +121,9 @@ namespace evrenix.mobility.Touch.ViewForms.Dashboard
                 // that must change on the main thread.
                 await Device.InvokeOnMainThreadAsync(() =>
                 {
-                    // Add runs on each notification, so a visible tile can be added more than
-                    // once; SetGridTuilesChildren then places it once per entry.
+                    // The list is rebuilt from empty on each notification, so a visible tile is
+                    // added once; SetGridTuilesChildren then places it once per entry.
+                    _allowedTuilesList.Clear();
                     if (_currentViewModel.AfficherTuileAgendaPlanification) _allowedTuilesList.Add(tuileAgenda);
                     else _allowedTuilesList.Remove(tuileAgenda);
 
