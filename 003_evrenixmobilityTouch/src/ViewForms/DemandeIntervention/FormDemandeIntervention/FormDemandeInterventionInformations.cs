@@ -79,7 +79,7 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeInterv
                 return editor;
             }
 
-            // Frame hidden when none of the main fields is visible
+            // Frame hidden when none of the fields is visible
             var frame = new Frame {
                 Style = (Style)Resource("roundedFrame"),
                 Padding = new Thickness(0),
@@ -89,6 +89,8 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.FormDemandeInterv
             hiddenTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("Personnalisation.Libelle.Visible"), Value = "False" });
             hiddenTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("Personnalisation.DescriptifDemande.Visible"), Value = "False" });
             hiddenTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("Personnalisation.Reponse.Visible"), Value = "False" });
+            hiddenTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("Personnalisation.CodeExterne.Visible"), Value = "False" });
+            hiddenTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("Personnalisation.CommentaireInterne.Visible"), Value = "False" });
             hiddenTrigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = false });
             frame.Triggers.Add(hiddenTrigger);
 
