@@ -23,19 +23,16 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         /// méthode de chargement de données appelé automatiquement par le systéme pour charger l'ensemble
         /// des éléments nécessaires à l'affichage de la fonctionnalité
         /// </summary>
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             base.OnAppearing();
             // A new store and view model are built on every appearance, so the list is reloaded
             // each time the page opens.
             var dataStrore = new DevisDataStore(ProviderBaseUtilities.GetConfigurator());
             var viewModel = new ListeComptoirDevisViewModel(dataStrore);
-            // Running the load on the thread pool and waiting on it blocks the UI thread until the
-            // quotes are loaded; awaiting directly here would not hold the page back before the
-            // binding.
-            Task.Run(async () => {
-                await viewModel.Load("0",false);
-            }).Wait();
+            // The load is awaited so the UI thread stays free while the quotes are loaded; the
+            // binding below runs once it completes.
+            await viewModel.Load("0",false);
             // The binding context is assigned only after loading completes, so the bindings first
             // see the filled view model.
             BindingContext = viewModel;
