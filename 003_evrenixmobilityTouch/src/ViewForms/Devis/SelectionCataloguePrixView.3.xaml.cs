@@ -53,7 +53,14 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            MessagingCenter.Unsubscribe<App, ZenriVanNfc>(this, AppEvents.NfcControlKey);
+            MessagingCenter.Subscribe<App, ZenriVanNfc>(this, AppEvents.NfcControlKey, (sender, zenriVan) => this.OnNfcControl(zenriVan));
            
+        }
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App, ZenriVanNfc>(this, AppEvents.NfcControlKey);
         }
 
         #region Events
