@@ -111,7 +111,7 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
                 // The converter upper-cases the first character of the combined address, city and
                 // postcode.
                 NameLabelAdresse.SetBinding(Label.TextProperty, new Binding { Path = "Parc.Adresse.AdresseVilleCodePostal", Converter = Application.Current.Resources["UpperFirstCharConverter"] as IValueConverter });
-                NameLabelAdresse.SetBinding(IsVisibleProperty, new Binding { Path = "Parc.Client.AdresseVilleCodePostal", Converter = Application.Current.Resources["StringEmptyBooleanConverter"] as IValueConverter });
+                NameLabelAdresse.SetBinding(IsVisibleProperty, new Binding { Path = "Parc.Adresse.AdresseVilleCodePostal", Converter = Application.Current.Resources["StringEmptyBooleanConverter"] as IValueConverter });
                 NameLabelAdresse.FontFamily = Application.Current.Resources["RegularFont"] as string;
                 NameLabelAdresse.FontSize = (double)Application.Current.Resources["DefaultTextSize"];
                 NameLabelAdresse.TextColor = (Color)Application.Current.Resources["GrayEvrenix"];
