@@ -118,6 +118,13 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention.FormIntervention
             {
                 if ((isFirstLoading || currentViewModel.FormNeedRefresh) && currentViewModel != null)
                 {
+                    if (sectionAffaire != null) gridFormulaire.Children.Remove(sectionAffaire);
+                    if (sectionTypeNature != null) gridFormulaire.Children.Remove(sectionTypeNature);
+                    if (sectionInformations != null) gridFormulaire.Children.Remove(sectionInformations);
+                    if (sectionPersonnes != null) gridFormulaire.Children.Remove(sectionPersonnes);
+                    if (sectionTemps != null) gridFormulaire.Children.Remove(sectionTemps);
+                    if (sectionPhotos != null) gridFormulaire.Children.Remove(sectionPhotos);
+
                     // Each loader is an async void method that returns at its first await. The
                     // sections build concurrently, and exceptions thrown inside their tasks do not
                     // reach this catch.
