@@ -98,11 +98,14 @@ namespace evrenix.mobility.Touch.ViewForms.Map {
                 indicatorView.Margin = App.SafeAreas.IsDeviceWithSafeAreas ? new Thickness(0) : new Thickness(0, 0, 0, 5);
             }
 
-            // Re-applies the translation state after the layout bounds change. Show and Dismiss
-            // are guarded by _isCarouselDismissed, so a state that is already applied is not
-            // translated again.
+            // Re-applies the translation state after the layout bounds change. Show is guarded by
+            // _isCarouselDismissed; a dismissed carousel is translated again so its offset follows
+            // the new size and orientation.
             if (_currentViewModel.IsFlyOverCarouselVisible) ShowCarousel();
-            else DismissCarousel();
+            else {
+                _isCarouselDismissed = false;
+                DismissCarousel();
+            }
 
             //On recalcule l'affichage uniquement en cas de changement d'orientation
             if (orientationChanged) {
@@ -323,7 +326,7 @@ namespace evrenix.mobility.Touch.ViewForms.Map {
                 return 0;
 
             if (coordinatesSet.Count() == 1)
-                return Location.CalculateDistance(center, new Location(coordinatesSet.First().DLatitude, coordinatesSet.First().DLongitude), DistanceUnits.Kilometers);
+                return Location.CalculateDistance(center, new Location(coordinatesSet.First().DLatitude, coordinatesSet.First().DLongitude), DistanceUnits.Kilometers) / (Device.RuntimePlatform.Equals("iOS") ? 2.32d : 1d);
             else {
                 foreach (BaseMapMarker marker in coordinatesSet)
                     maxDistance = Math.Max(maxDistance, Location.CalculateDistance(center, new Location(marker.DLatitude, marker.DLongitude), DistanceUnits.Kilometers));
