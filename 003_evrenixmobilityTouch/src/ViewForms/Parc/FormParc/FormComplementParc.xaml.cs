@@ -27,8 +27,8 @@ namespace evrenix.mobility.Touch.ViewForms.Parc.FormParc
                 bool isFirstAppear = _currentViewModel == null;
 
                 // Déconnecter les messages liés à l'ancien context de données "BindingContext"
+                _currentViewModel?.UnsubscribeComplements();
                 _currentViewModel = BindingContext as FormEditParcViewModel;
-                _currentViewModel.UnsubscribeComplements();
 
                 // Only the first bound view model starts loading here. Later ones wait for the
                 // next appearance.
