@@ -1,5 +1,6 @@
 using evrenix.mobility.Touch.ViewModels.Scan;
 using System;
+using System.Linq;
 using System.Timers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -60,7 +61,8 @@ namespace evrenix.mobility.Touch.ViewForms.Scan
             // "removeCaller" message cannot try to remove this page a second time.
             MessagingCenter.Subscribe<ContentPage>(this, "removeCaller", (sender) => {
                 MessageUnsubscribe();
-                Application.Current.MainPage.Navigation.RemovePage(this);
+                if (Application.Current.MainPage.Navigation.NavigationStack.Contains(this))
+                    Application.Current.MainPage.Navigation.RemovePage(this);
             });
         }
 
