@@ -14,6 +14,7 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
     public partial class FormTacheInterventionView : ContentPage, IBasePage
     {
         private double contentHeight = -1;
+        private bool modificationButtonsShown = false;
         private FormTacheInterventionViewModel currentViewModel = new FormTacheInterventionViewModel ();
 
         public FormTacheInterventionView ()
@@ -120,6 +121,8 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
             // offset 0.
             if (currentViewModel.HasModifications)
             {
+                if (modificationButtonsShown) return;
+                modificationButtonsShown = true;
                 contentHeight = content.Height;
                 Animation animation = new Animation (
                     callback: d => content.HeightRequest = d,
@@ -139,6 +142,7 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
             }
             else
             {
+                modificationButtonsShown = false;
                 contentHeight = content.Height;
                 Animation animation = new Animation (
                     callback: d => content.HeightRequest = d,
