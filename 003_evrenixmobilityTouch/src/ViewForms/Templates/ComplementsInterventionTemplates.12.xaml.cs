@@ -16,6 +16,6 @@ namespace evrenix.mobility.Touch.ViewForms.Templates {
     /// templates it exposes come only from that markup.
     /// </summary>
     [XamlFilePath("ViewForms\\Templates\\ComplementsInterventionTemplates.xaml")]
-    public class ComplementsInterventionTemplates : ResourceDictionary {
+    public partial class ComplementsInterventionTemplates : ResourceDictionary {
     }
 }
