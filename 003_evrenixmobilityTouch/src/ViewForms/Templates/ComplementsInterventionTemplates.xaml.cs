@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using evrenix.mobility.Touch.CustomControls;
 using evrenix.mobility.Touch.ViewModels.Complements;
 using core;
@@ -67,7 +68,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
                         // "1234.5". Text that fails to parse never signals a save.
                         var newValue = e.NewTextValue.Replace(" ", string.Empty).Replace(",", ".");
 
-                        if (decimal.TryParse(newValue, out decimal newValueDecimal))
+                        if (decimal.TryParse(newValue, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal newValueDecimal))
                         {
                             modification = newValueDecimal != propriete.ValeurDecimal;
                         }
