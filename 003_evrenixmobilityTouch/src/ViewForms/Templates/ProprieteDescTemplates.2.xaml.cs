@@ -70,7 +70,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
                 grid.Children.Add(requiredLabel);
 
                 var frame = new Frame();
-                Grid.SetColumn(frame, 1);
+                Grid.SetColumn(frame, 2);
                 Grid.SetRow(frame, 0);
                 frame.Padding = new Thickness(0.0);
                 // Clipping keeps the colored tapped layout inside the 8-point rounded corners.
