@@ -75,7 +75,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
                 label.TextColor = Color.Black;
                 label.FontSize = 12;
             }
-            label.IsVisible = !string.IsNullOrEmpty(desc) ;
+            label.IsVisible = string.IsNullOrEmpty(desc) ;
 
 
 
