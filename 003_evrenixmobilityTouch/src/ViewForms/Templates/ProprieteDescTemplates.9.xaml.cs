@@ -7,7 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
     /// Compiles the paired XAML at build time, so markup errors fail the build.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public class ProprieteDescTemplates : ResourceDictionary
+    public partial class ProprieteDescTemplates : ResourceDictionary
     {
     }
 }
