@@ -71,12 +71,12 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             set
             {
                 SetProperty(ref _dateReceptionView, value);
-                DateAchatVente = value.Date;
+                DateAchatVente = value.Date.Add(_heureReceptionView);
             }
         }
 
         /// <summary>
-        /// The date setter resets DateAchatVente to midnight, so the time must be applied after the
+        /// The date setter keeps the current time, and this setter applies a new time to the current
         /// date. For example, date 2024-03-05 then 14:30 gives 2024-03-05 14:30. The equality check
         /// means setting the same time again does not re-add it.
         /// </summary>
@@ -152,8 +152,8 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
             // not-synchronised label instead of its id.
             if (Entity?.ImputationIntervention != null)
                 InterventionId = Entity.ImputationIntervention.ToCreate || Entity.ImputationIntervention.GetUniqueId().Contains("-") ? Trad.non_synchronise.UpperFirstChar() : Entity?.ImputationIntervention?.GetUniqueId();
-            // Date before time: setting the date clears the time part of DateAchatVente, and the
-            // next line adds it back.
+            // Date before time: setting the date keeps the current time part of DateAchatVente,
+            // and the next line sets the entity's time.
             DateReceptionView = Entity.DateAchatVente.Date;
             HeureReceptionView = Entity.DateAchatVente.TimeOfDay;
         }
