@@ -265,7 +265,7 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 BindToEntity();
 
                 // The issue line's returned quantity is increased and appended offline before this
-                // line is saved. If Save then fails, the increase already written is not undone.
+                // line is saved. If Save then fails, the increase is undone and appended again.
                 var mdlSortie = (ModelLigneDepense)Entity.LigneDepenseSortie.Model;
                 // Submitting twice from the same form adds the quantity twice to the issue line.
                 mdlSortie.QuantiteReintegree += QuantiteAchatVente;
@@ -279,6 +279,8 @@ namespace evrenix.mobility.Touch.ViewModels.Achat
                 }
                 else
                 {
+                    mdlSortie.QuantiteReintegree -= QuantiteAchatVente;
+                    DataManager.Offline.Append(Entity.LigneDepenseSortie.ShapeType, mdlSortie);
                     Toast.Show(Toast.EBadge.Error, Trad.error_reintegration_stock.UpperFirstChar());
                     return false;
                 }
