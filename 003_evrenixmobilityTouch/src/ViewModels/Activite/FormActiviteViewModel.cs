@@ -30,6 +30,7 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
     public class FormActiviteViewModel : LigneDepense.LigneDepenseViewModel
     {
         private bool _persoLoaded = false;
+        private bool _initReadOnly = false;
         private bool _hasModification = false;
         public bool HasModification
         {
@@ -107,8 +108,9 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
             // A new entry counts as modified from the start, so it is treated as unsaved until
             // submitted.
             HasModification = toCreate;
-            // This initial value is replaced when LoadPersonnalisation runs.
-            Personnalisation.ReadOnly = InterventionFactory.Factory.IsReadonly(ligneDepense);
+            // LoadPersonnalisation starts again from this initial value.
+            _initReadOnly = InterventionFactory.Factory.IsReadonly(ligneDepense);
+            Personnalisation.ReadOnly = _initReadOnly;
             DureeAchatView = Entity.DureeAchatVente;
             return result;
         }
@@ -128,7 +130,7 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
             // Customisation is computed once per view model. Later loads keep the first result.
             if (_persoLoaded) return;
 
-            Personnalisation.ReadOnly = false;
+            Personnalisation.ReadOnly = _initReadOnly;
             await Task.Run(() =>
             {
                 // This flag starts true and any rule below can clear it. Once it is cleared, the
@@ -270,7 +272,7 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
                 Diagnostic.Log(Diagnostic.ELevelLog.WARN, "IntervenantSelected", e.Message, e);
             }
 
-            ImputationPersonne = intervenant.Id;
+            ImputationPersonne = intervenant?.Id;
             // An empty name shows the "enter technician" prompt in place of a blank label.
             ImputationPersonneLibelle = string.IsNullOrEmpty(intervenant?.NomComplet) ? Trad.saisir_intervenant.UpperFirstChar() : intervenant.NomComplet;
             IntervenantLibelle = ImputationPersonneLibelle;
@@ -482,6 +484,11 @@ namespace evrenix.mobility.Touch.ViewModels.Activite
                     return;
                 }
 
+            }
+            if (objectToDelete == null)
+            {
+                Toast.Show(Toast.EBadge.ERROR, Trad.error_activite_pas_dispo.UpperFirstChar());
+                return;
             }
             // Deletion is refused when the linked intervention reports any non-zero read-only
             // state.
