@@ -11,7 +11,7 @@ namespace evrenix.mobility.Touch.ViewModels
 {
     public class AgendaDateSelector : ViewModelBase
     {
-        private bool? _isSelected = false;
+        private bool? _isSelected = null;
         private readonly AgendaViewModel vm = null;
         /// <summary>
         /// Captured once at construction, so IsCurrentDay keeps comparing against the day the tile
