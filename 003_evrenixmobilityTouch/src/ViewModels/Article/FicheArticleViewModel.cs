@@ -150,6 +150,7 @@ namespace evrenix.mobility.Touch.ViewModels.Article
                     MenuPlusIsOpen = false;
                 }
                 SetProperty(ref _menuVisible, value);
+                RaisePropertyChange(nameof(MenuIsOpen));
             }
         }
         public ObservableCollectionFast<ModelCommand> MenuContextualPlusSource
@@ -223,7 +224,7 @@ namespace evrenix.mobility.Touch.ViewModels.Article
             CodeArticle = Entity?.Code ?? "";
 
             // GESTION DE L'IMAGE
-            string imageArticle = GetImageArticle(Entity).Result;
+            string imageArticle = await GetImageArticle(Entity);
             if(!string.IsNullOrEmpty(imageArticle))
             {
                 // The image properties are set on the main thread because the lookup runs on a
