@@ -124,7 +124,7 @@ namespace evrenix.mobility.Touch.ViewModels.Complements
                         ValeurString = "";
                         ValeurId = "";
                     }
-                    else if (value < this.Items.Count)
+                    else if (this.Items != null && value < this.Items.Count)
                     {
                         ValeurId = this.Items[value].Id;
                         ValeurString = this.Items[value].Title;
