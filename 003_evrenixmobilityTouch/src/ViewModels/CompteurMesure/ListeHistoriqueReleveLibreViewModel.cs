@@ -78,9 +78,8 @@ namespace evrenix.mobility.Touch.ViewModels.CompteurMesure
         /// <returns></returns>
         public Task Init(ProprieteDesc releveLibre = null)
         {
-            // Returns null rather than a completed task when no description is given, so an
-            // awaiting caller gets a null task.
-            if (releveLibre == null) return null;
+            // Returns a completed task when no description is given.
+            if (releveLibre == null) return Task.CompletedTask;
 
             // Cleared before being set again, so setting the same description twice still goes
             // through the setter.
