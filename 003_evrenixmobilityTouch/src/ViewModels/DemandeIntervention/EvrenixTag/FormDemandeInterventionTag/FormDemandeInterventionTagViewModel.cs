@@ -680,7 +680,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.EvrenixTag.FormD
                 dao.CodeLibelle typeMaintenance = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeMaintenance);
                 if (typeMaintenance != null)
                 {
-                    Match match = Regex.Match(typeMaintenance.Note, @"<SousTypeMaintenanceObligatoire/>", RegexOptions.IgnoreCase);
+                    Match match = Regex.Match(typeMaintenance.Note ?? string.Empty, @"<SousTypeMaintenanceObligatoire/>", RegexOptions.IgnoreCase);
                     return match.Success;
                 }
             }
