@@ -110,8 +110,9 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.EvrenixTag.FormD
             if (Entity.Save())
             {
                 // SaveComplements(false) avoids a second toast, since one is shown just below.
-                if (ComplementsDataSource.Count > 0)
+                if ((ComplementsDataSource?.Count ?? 0) > 0)
                 {
+                    if (!CheckMandatoryComplements(true)) return false;
                     SaveComplements(false);
                 }
                 Toast.Show(Toast.EBadge.INFO, Trad.modifications_enregistrees.UpperFirstChar());
