@@ -918,8 +918,8 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeInter
             {
                 // Restreindre sur les adresses de l'utilisateur et du client, puis ajouter les sous-traitants
                 temp = temp.Where(x => (x.EtablissementId == Sync.Engine.CurrentUser?.EtablissementId) ||
-                                          x.EtablissementId == InterventionFactory.Factory.Entity?.Adresse?.Id ||
-                                          x.EtablissementId == InterventionFactory.Factory.Entity?.Adresse?.EtablissementGroupeId).ToList();
+                                          x.EtablissementId == DemandeInterventionFactory.Factory.Entity?.Adresse?.Id ||
+                                          x.EtablissementId == DemandeInterventionFactory.Factory.Entity?.Adresse?.EtablissementGroupeId).ToList();
                 List<dao.Personne> sousTraitants = Sync.GetSousTraitant();
                 sousTraitants.RemoveAll(x => temp.Exists(y => y.Id == x.Id));
                 temp.AddRange(sousTraitants);
@@ -1251,8 +1251,11 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeInter
                 if (DateArretView <= DateTime.MinValue)
                 {
                     Entity.DateHeureMarcheArret = DateTime.Now;
-                    Entity.Parc.DateTauxMarche = DateTime.Now;
-                    Entity.Parc.TauxMarche = Entity.AlerteArret ? decimal.Zero : new decimal(100);
+                    if (Entity.Parc != null)
+                    {
+                        Entity.Parc.DateTauxMarche = DateTime.Now;
+                        Entity.Parc.TauxMarche = Entity.AlerteArret ? decimal.Zero : new decimal(100);
+                    }
                 }
                 else
                 {
@@ -1260,8 +1263,11 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeInter
                     // part plus the hour, e.g. 2 March plus 14:30 gives 2 March 14:30.
                     Entity.DateHeureMarcheArret = DateArretView;
                     Entity.DateHeureMarcheArret = Entity.DateHeureMarcheArret.Date.Add(HeureArretView);
-                    Entity.Parc.DateTauxMarche = Entity.DateHeureMarcheArret;
-                    Entity.Parc.TauxMarche = Entity.AlerteArret ? decimal.Zero : new decimal(100);
+                    if (Entity.Parc != null)
+                    {
+                        Entity.Parc.DateTauxMarche = Entity.DateHeureMarcheArret;
+                        Entity.Parc.TauxMarche = Entity.AlerteArret ? decimal.Zero : new decimal(100);
+                    }
                 }
 
                 if (Entity.Save())
