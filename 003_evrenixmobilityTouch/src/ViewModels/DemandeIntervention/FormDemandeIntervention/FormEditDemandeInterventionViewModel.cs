@@ -117,6 +117,11 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeInter
                 }
             }
 
+            if ((ComplementsDataSource?.Count ?? 0) > 0 && !CheckMandatoryComplements(true))
+            {
+                return false;
+            }
+
             // The request is saved before its complements; on failure no complement is saved and
             // both modification flags stay set.
             bool saveSucess = Entity.Save();
