@@ -125,9 +125,9 @@ namespace evrenix.mobility.Touch.ViewModels.Devis.FormDevis
                     AbstractAppManager.Instance.Back(true);
                 }
 
-                // Reset even when the save returns false, so a failed save is not flagged as
+                // Reset only when the save succeeds, so a failed save stays flagged as
                 // unsaved afterwards.
-                HasModificationFormulaire = false;
+                if (success) HasModificationFormulaire = false;
             }
             catch (Exception ex)
             {
