@@ -381,7 +381,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                 DevisList.Add(new DevisModel
                 {
                     Persistent = devis,
-                    Client = devis?.Client?.Nom == null ? devis.Client.Id : devis.Client.Nom,
+                    Client = devis?.Client?.Nom ?? devis?.Client?.Id ?? string.Empty,
                     Montant = devis.MontantDevise == 0 && devis.Montant == 0 ? string.Empty : EvrenixUtils.DecimalTostring(devis.MontantDevise == 0 ? devis.Montant : devis.MontantDevise, 2),
                     Devise = devis.Devise?.Libelle ?? EvrenixUtils.GetDeviseDeBase()?.Libelle ?? string.Empty,
                     Libelle = devis.Libelle,
