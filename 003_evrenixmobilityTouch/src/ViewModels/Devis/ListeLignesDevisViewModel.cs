@@ -127,8 +127,8 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
 
                     // The sort key glues level, order number and id as text, so a child sorts
                     // right after its parent: a child of a parent at level 1, order 3 gets "13"
-                    // plus the parent id plus its own order. Sorting is by string, so order 10
-                    // sorts before order 2.
+                    // plus the parent id plus its own order. The list itself is sorted on these
+                    // values, not on this text.
                     string sortKey = ligne.Mere != null ?
                                       $"{ligne.Mere.Niveau}{ligne.Mere.NumeroOrdre}{ligne.MereId}{ligne.NumeroOrdre}" :
                                       $"{ligne.Niveau}{ligne.NumeroOrdre}{ligne.Id}";
@@ -190,9 +190,15 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                     listeLigneModel.Add(model);
                 }
 
-                // The list is re-sorted by SortKey so children follow their parent; the first/last
-                // marking below relies on this order.
-                listeLigneModel = listeLigneModel.OrderBy(x => x.SortKey).ToList();
+                // The list is re-sorted by the parent's level, order and id, then its own order, so
+                // children follow their parent; the first/last marking below relies on this order.
+                listeLigneModel = listeLigneModel
+                    .OrderBy(x => ((dao.LigneDevis)x.Persistent).Mere?.Niveau ?? ((dao.LigneDevis)x.Persistent).Niveau)
+                    .ThenBy(x => ((dao.LigneDevis)x.Persistent).Mere?.NumeroOrdre ?? ((dao.LigneDevis)x.Persistent).NumeroOrdre)
+                    .ThenBy(x => ((dao.LigneDevis)x.Persistent).Mere != null ? ((dao.LigneDevis)x.Persistent).MereId : $"{((dao.LigneDevis)x.Persistent).Id}")
+                    .ThenBy(x => x.IsFille)
+                    .ThenBy(x => ((dao.LigneDevis)x.Persistent).NumeroOrdre)
+                    .ToList();
 
                 idLotMere.ForEach(id =>
                 {
@@ -295,7 +301,7 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
 
                     DataSource.Remove(fill);
 
-                    dao.DevisFactory.RemoveImputationCodeParc(((dao.LigneDevis)ligneDevisModel.Persistent)?.CodeImputationParc ?? string.Empty, default);
+                    dao.DevisFactory.RemoveImputationCodeParc(ligne?.CodeImputationParc ?? string.Empty, default);
 
                     ligne.Delete();
                 }
