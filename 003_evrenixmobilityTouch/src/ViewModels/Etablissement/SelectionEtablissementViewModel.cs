@@ -85,8 +85,7 @@ namespace evrenix.mobility.Touch.ViewModels.Etablissement
 
             var searchContent = SearchText?.ToLowerInvariant() ?? string.Empty;
 
-            // Filters DataSource, but an empty search lists ItemsSource, the result of the
-            // previous search.
+            // Filters DataSource, and an empty search lists the whole of DataSource.
             IEnumerable<ModelItem> query = DataSource;
 
             // Once set, searchRunning stays true, so each later search replaces the token.
@@ -116,7 +115,7 @@ namespace evrenix.mobility.Touch.ViewModels.Etablissement
             }
             else
             {
-                query = from x in ItemsSource.AsParallel().WithCancellation(tokenSource.Token) select x;
+                query = from x in DataSource.AsParallel().WithCancellation(tokenSource.Token) select x;
             }
 
             // ToList runs the parallel query here, outside the try block, so a cancellation throws
