@@ -119,7 +119,7 @@ namespace evrenix.mobility.Touch.ViewModels
         public string Fax { get => _fax; set => SetProperty(ref _fax, value); }
 
         /// <summary>
-        /// No range is enforced on the coordinates. CheckMandatory only rejects values at or below
+        /// No range is enforced on the coordinates. CheckMandatory only rejects a value of exactly
         /// zero, and only when the field is required.
         /// </summary>
         private decimal _latitude;
@@ -686,14 +686,13 @@ namespace evrenix.mobility.Touch.ViewModels
                 return false;
             if (Personnalisation.Fax.Required && string.IsNullOrEmpty( Fax ))
                 return false;
-            // Zero or any negative value counts as not filled in, the same rule as the other
-            // numeric fields. A required latitude of -12.5 is therefore rejected just like 0,
-            // while 0.0001 passes. No upper bound is checked.
-            if (Personnalisation.Latitude.Required && Latitude <= 0)
+            // Only zero counts as not filled in, since coordinates may be negative. A required
+            // latitude of -12.5 therefore passes, while 0 is rejected. No upper bound is checked.
+            if (Personnalisation.Latitude.Required && Latitude == 0)
                 return false;
-            // Same rule as the latitude: a required longitude must be strictly above zero, so both
-            // -1.2 and 0 fail.
-            if (Personnalisation.Longitude.Required && Longitude <= 0)
+            // Same rule as the latitude: a required longitude must be non-zero, so -1.2 passes
+            // and 0 fails.
+            if (Personnalisation.Longitude.Required && Longitude == 0)
                 return false;
             // A required geocoding quality must be at least 1.
             if (Personnalisation.QualiteGeocodage.Required && QualiteGeocodage <= 0)
