@@ -95,8 +95,8 @@ namespace evrenix.mobility.Touch.ViewModels.Facturation
         {
             await Task.Run(() =>
             {
-                // Clear and AddRange run on a worker thread, not the main thread.
-                ArticlesAFacturer.Clear();
+                // Clear and AddRange are sent to the main thread because the collection is bound.
+                MainThread.InvokeOnMainThreadAsync(() => ArticlesAFacturer.Clear()).Wait();
 
                 // When online, the intervention is refreshed from the server and cached offline so
                 // the sales document check below uses current data.
@@ -149,7 +149,7 @@ namespace evrenix.mobility.Touch.ViewModels.Facturation
                     {
                         var data = FacturationFactory.Factory.FacturationData.Select(pp => new PropositionPreparationModel((PropositionPreparation)pp));
 
-                        ArticlesAFacturer.AddRange(data);
+                        MainThread.InvokeOnMainThreadAsync(() => ArticlesAFacturer.AddRange(data)).Wait();
                     }
                 }
             });
