@@ -311,15 +311,13 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
                 // note and renaming the current one.
                 if (Entity?.Entete != null && Entity.Entete.ReferenceBL != ReferenceBL)
                 {
-                    if (ListeMatchingBL != null && ListeMatchingBL.Count > 1)
+                    var matchingRefBL = ListeMatchingBL != null && ListeMatchingBL.Count > 1 ? ListeMatchingBL.Find(x => x.ReferenceBL == ReferenceBL) : null;
+                    if (matchingRefBL != null)
                     {
-                        var matchingRefBL = ListeMatchingBL.Find(x => x.ReferenceBL == ReferenceBL);
-                        if (matchingRefBL != null)
-                        {
-                            Entity.Entete = matchingRefBL;
-                        }
+                        Entity.Entete = matchingRefBL;
                     }
                     else
+                    {
                         Dialog.ShowQuestion("", Trad.ask_confirm_creation_bl.UpperFirstChar(), () =>
                         {
                             Entity.Entete = CreateBL();
@@ -333,9 +331,9 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
                             Submit();
 
                         }, Trad.oui, Trad.non);
-                    // Also reached after a match is picked from several notes. The user then has
-                    // to submit again.
-                    return false;
+                        // The dialog callbacks submit again once the user has decided.
+                        return false;
+                    }
                 }
                 Entity.Entete.Note = NoteBL;
                 Entity.Entete.Save();
