@@ -70,8 +70,8 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
 
         /// <summary>
         /// exit decides whether the page closes in finally. Validation failures clear it so the
-        /// user stays on the form. An exception shows a toast and goes back, and because exit is
-        /// still true the finally block calls Back a second time.
+        /// user stays on the form. An exception shows a toast and goes back, and clears exit so
+        /// the finally block does not call Back again.
         /// </summary>
         private void Submit()
         {
@@ -124,6 +124,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
             catch
             {
                 Toast.Show(Toast.EBadge.BADGE_INFO, Trad.pointage_non_enregistre.UpperFirstChar());
+                exit = false;
                 AbstractAppManager.Instance.Back(true);
             }
             finally
