@@ -40,6 +40,8 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
         /// and LoadData returns before loading ends.
         /// </summary>
         async void LoadFournitures() {
+            try
+            {
             await Task.Run(() =>
             {
                 // ShowLoader dispatches to the main thread, because this body runs on a worker
@@ -77,6 +79,15 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
 
                 ShowLoader(false);
             });
+            }
+            catch (Exception ex)
+            {
+                tools.Diagnostic.Log(tools.Diagnostic.ELevelLog.Error, "LoadFournitures", ex.Message, ex, true);
+            }
+            finally
+            {
+                ShowLoader(false);
+            }
         }
 
         public List<FournitureModel> FournitureJourneeItems()
@@ -189,7 +200,7 @@ namespace evrenix.mobility.Touch.ViewModels.Fourniture
                         stockEmplacement = sortie.Stock.Emplacement;
                         // The stock designation is shown on a second line only when it differs
                         // from the article label, so the same text does not appear twice.
-                        if (sortie.Article.Libelle != sortie.Stock.Designation)
+                        if (sortie.Article?.Libelle != sortie.Stock.Designation)
                             stockDesignation = sortie.Stock.Designation;
                     }
                     else if (sortie.Magasin != null && sortie.Article != null)
