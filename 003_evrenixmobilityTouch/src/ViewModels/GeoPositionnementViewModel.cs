@@ -215,8 +215,8 @@ namespace evrenix.mobility.Touch.ViewModels
 			// Strings count as missing only when null or empty, so a value made only of spaces
 			// passes.
 			if (this.Personnalisation.Note.Required && string.IsNullOrEmpty(this.Note)) return false;
-else if (this.Personnalisation.Longitude.Required && this.Longitude <= 0) return false;
-else if (this.Personnalisation.Latitude.Required && this.Latitude <= 0) return false;
+else if (this.Personnalisation.Longitude.Required && this.Longitude == 0) return false;
+else if (this.Personnalisation.Latitude.Required && this.Latitude == 0) return false;
 else if (this.Personnalisation.Altitude.Required && this.Altitude <= 0) return false;
 else if (this.Personnalisation.DateHeure.Required && !(this.DateHeure.Year > 1901)) return false;
 else if (this.Personnalisation.Origine.Required && string.IsNullOrEmpty(this.Origine)) return false;
