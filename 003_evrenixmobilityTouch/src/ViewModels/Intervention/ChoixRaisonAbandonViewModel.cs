@@ -117,8 +117,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
                         // sous statut abandon
                         List<DomainObject> listSousStatuts = engine.Sync.Engine.GetSousStatuts();
-                        // With no sub-statuses at all, RaisonHidden keeps its previous value and
-                        // no list is built.
+                        // With no sub-statuses at all, RaisonHidden is set and no list is built.
                         if (listSousStatuts.Count > 0)
                         {
                             listSousStatuts.Sort();
@@ -152,6 +151,10 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                                     ListRaisonIndex = -1;
                                 }
                             });
+                        }
+                        else
+                        {
+                            RaisonHidden = true;
                         }
                     }
                     catch (Exception)
