@@ -105,6 +105,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         public InterventionViewModel InterventionViewModel { private set; get; }
         public dao.Intervention Intervention { set; get; }
         public virtual ICommand SubmitCommand { set; get; }
+        private bool _submitting = false;
         /// <summary>
         /// Last fix read by both the loop and Submit; null means no usable position yet, and Submit
         /// then refuses to save.
@@ -171,11 +172,15 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         /// </summary>
         protected virtual async void Submit()
         {
+            if (_submitting)
+                return;
+
             RefreshData = false;
             GeoToken.Cancel();
 
             if (positionXamarin != null)
             {
+                _submitting = true;
                 await Task.Run(() =>
                 {
                     // Appends the accuracy text to the user's note, e.g. note "ok" and precision
@@ -185,7 +190,8 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     GeoPositionnement geolocalisation = DomainObjectFactory.NewObject<GeoPositionnement>();
                     // Double to decimal cast throws OverflowException for NaN or infinity, which
                     // would fault the save.
-                    geolocalisation.Altitude = (decimal)positionXamarin.Altitude;
+                    if (positionXamarin.Altitude.HasValue)
+                        geolocalisation.Altitude = (decimal)positionXamarin.Altitude.Value;
                     geolocalisation.Intervention = Intervention;
                     geolocalisation.Latitude = (decimal)positionXamarin.Latitude;
                     geolocalisation.Longitude = (decimal)positionXamarin.Longitude;
@@ -208,7 +214,8 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
                         if (geoPositionnement != null)
                         {
-                            geoPositionnement.Altitude = (decimal)positionXamarin.Altitude;
+                            if (positionXamarin.Altitude.HasValue)
+                                geoPositionnement.Altitude = (decimal)positionXamarin.Altitude.Value;
                             geoPositionnement.Latitude = (decimal)positionXamarin.Latitude;
                             geoPositionnement.Longitude = (decimal)positionXamarin.Longitude;
                             geoPositionnement.DateHeure = DateTime.Now;
@@ -226,7 +233,8 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                             GeoPositionnement geoparc = DomainObjectFactory.NewObject<GeoPositionnement>();
                             geoparc.Parc = Intervention.Parc;
                             geoparc.CodeParc = Intervention.Parc.CodeParc;
-                            geoparc.Altitude = (decimal)positionXamarin.Altitude;
+                            if (positionXamarin.Altitude.HasValue)
+                                geoparc.Altitude = (decimal)positionXamarin.Altitude.Value;
                             geoparc.Latitude = (decimal)positionXamarin.Latitude;
                             geoparc.Longitude = (decimal)positionXamarin.Longitude;
                             geoparc.DateHeure = DateTime.Now;
