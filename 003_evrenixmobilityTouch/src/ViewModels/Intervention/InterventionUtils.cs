@@ -91,7 +91,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     // Second pass runs only when the user has no open entry and has a preferred
                     // team service, and accepts any entry whose person is not explicitly flagged
                     // as outside a team service.
-                    if(ptg == null && Sync.Engine.CurrentUser.ServiceEquipePreferentiel != null)
+                    if((ptg == null || ptg.Realise) && Sync.Engine.CurrentUser.ServiceEquipePreferentiel != null)
                     {
                         foreach (LigneDepense p in pointages)
                         {
