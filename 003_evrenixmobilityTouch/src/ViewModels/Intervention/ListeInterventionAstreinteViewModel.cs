@@ -215,6 +215,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     researchCts.Cancel();
                     researchCts = new CancellationTokenSource();
                 }
+                CancellationTokenSource cts = researchCts;
 
 
                 if (!string.IsNullOrEmpty(searchParameter))
@@ -222,12 +223,12 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     try
                     {
                         searchRunning = true;
-                        IEnumerable<ListAstreinte> query = OfficialDataSource.AsParallel().WithCancellation(researchCts.Token)
+                        IEnumerable<ListAstreinte> query = OfficialDataSource.AsParallel().WithCancellation(cts.Token)
                             .Where(x => x.ZoneAstreinte.ToSearchString().Contains(searchParameter.ToSearchString()));
 
                         // Count() runs the parallel query, so cancellation shows up here as an
                         // exception, and the empty catch swallows it.
-                        if (!researchCts.Token.IsCancellationRequested && query.Count() > 0)
+                        if (!cts.Token.IsCancellationRequested && query.Count() > 0)
                         {
                             foreach (ListAstreinte listAstreinte in query)
                             {
@@ -251,7 +252,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 }
 
                 // When every zone already matched by name, the per-intervention pass is skipped.
-                if (zonesFound.Count < OfficialDataSource.Count && !researchCts.Token.IsCancellationRequested)
+                if (zonesFound.Count < OfficialDataSource.Count && !cts.Token.IsCancellationRequested)
                 {
                     IList<Task> tasks = new List<Task>();
                     // This runs only over zones that did not match by name, so no zone is added
@@ -262,12 +263,12 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                         // threads at once.
                         Task task = new Task(() =>
                         {
-                            IEnumerable<ListInterventionModel> query0 = listAstreinte.ToList().AsParallel().WithCancellation(researchCts.Token).Where(x => SearchIntervention(x.Model, searchParameter, searchParameter.ToLowerInvariant().ToSearchString()));
+                            IEnumerable<ListInterventionModel> query0 = listAstreinte.ToList().AsParallel().WithCancellation(cts.Token).Where(x => SearchIntervention(x.Model, searchParameter, searchParameter.ToLowerInvariant().ToSearchString()));
 
-                            if (!researchCts.Token.IsCancellationRequested && query0.Count() > 0)
+                            if (!cts.Token.IsCancellationRequested && query0.Count() > 0)
                             {
                                 ListAstreinte result = new ListAstreinte() { ZoneAstreinte = listAstreinte.ZoneAstreinte };
-                                if (!researchCts.IsCancellationRequested)
+                                if (!cts.IsCancellationRequested)
                                 {
                                     // A zone that matched by name keeps the order it had at load
                                     // time; here its matching interventions are sorted again.
@@ -291,6 +292,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     }
                 }
 
+                if (cts.IsCancellationRequested) return;
                 sortedList = new List<ListAstreinte>();
                 IList<ListAstreinte> copy = new List<ListAstreinte>(blockingCollection.ToList());
                 // The tasks finish in any order, so the groups are sorted again by zone name
@@ -299,6 +301,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 searchRunning = false;
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
+                    if (cts.IsCancellationRequested) return;
                     try
                     {
                         DataSource = new ObservableCollectionFast<ListAstreinte>(sortedList);
