@@ -205,10 +205,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 					LoadInterventionsNonPlanifiees();
 					break;
 			}
-			// This flag is set as soon as the loads have been started, before their background
-			// work finishes. LoadMore then still falls back on OfficialDataSource for the local
-			// ids.
-			_hasFirstLoaded = true;
+			// Each load sets the flag once its data is in OfficialDataSource.
 		}
 
 		private async Task LoadHistorique()
@@ -253,6 +250,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 				// need to send action to main thread since collation in plinq doesn't respect current culture... 
 				_localIds = res.Select(x => x.Model.Id.ToString()).ToArray();
 				OfficialDataSource = officialDataSourceCopy;
+				_hasFirstLoaded = true;
 				IsSwitchEnable = true;
 				Search();
 				ShowLoader(false);
@@ -296,6 +294,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 			{
 				_localIds = res.Select(x => x.Model.Id.ToString()).ToArray();
 				OfficialDataSource = res;
+				_hasFirstLoaded = true;
 				// il faut sortir les interventions du panier avant le search sinon elles ne seront pas affiché 
 				Search();
 				// l'ordre des ces appels devrait pas avoir d'importance
@@ -362,6 +361,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 				MainThread.BeginInvokeOnMainThread(() =>
 				{
 					OfficialDataSource = temp;
+					_hasFirstLoaded = true;
 					IsMapVisible = true;
 					// The mode here is picked from a service check, not from ModeList, and only
 					// chooses how the content search runs.
@@ -407,6 +407,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 				MainThread.BeginInvokeOnMainThread(() =>
 				{
 					OfficialDataSource = temp;
+					_hasFirstLoaded = true;
 					Search();
 					SortList();
 					ShowLoader(false);
@@ -611,7 +612,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 				// Waits at most LOD_TIMEOUT (5 s = 5000 ms). When the wait runs out, the token is
 				// cancelled and the screen switches to local search only. Rows coming back later
 				// are dropped only if the task sees the cancellation before it queues them.
-				if (searchOnlineTask.Wait((int)LOD_TIMEOUT.TotalMilliseconds, cts.Token))
+				if (await Task.WhenAny(searchOnlineTask, Task.Delay(LOD_TIMEOUT)) == searchOnlineTask)
 				{
 					if (searchOnlineTask.IsCompleted)
 					{
