@@ -24,6 +24,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
     public class PlanificationCreationInterventionViewModel : PlanificationViewModel
     {
         private bool _persoLoaded = false;
+        private bool _submitting = false;
 
         public PlanificationCreationInterventionViewModel(dao.Intervention intervention) : base(null)
         {
@@ -72,9 +73,8 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             {
                 // Load types of pointage
                 var options = new List<ModelItem> { new ModelItem { Title = Cultures.Trad.non_defini, Tag = -1 } };
-                // Set off the UI thread before the list is published, so the change is raised
-                // again once the data source is assigned.
-                TypePointageIndex = 0;
+                // Set on the UI thread together with the list, so the change is raised once the
+                // data source is assigned.
 
                 foreach (EtatPointage etatPointage in DataManager.Offline.GetObjects<EtatPointage>(engine.Filtres.GetEtatsPointagesFiltre(), 0))
                 {
@@ -85,6 +85,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
                     TypePointageDataSource = options;
+                    TypePointageIndex = 0;
                     RaisePropertyChange(nameof(TypePointageIndex));
                 });
             });
@@ -96,7 +97,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             {
                 // Load types of taux horaires
                 var options = new List<ModelItem> { new ModelItem { Title = Cultures.Trad.non_defini, Tag = -1 } };
-                TauxHoraireIndex = 0;
+                int tauxIndex = 0;
 
                 foreach (TauxHoraire tauxHoraire in DataManager.Offline.GetObjects<TauxHoraire>(engine.Filtres.GetTauxHoraireFiltre(), 0))
                 {
@@ -107,13 +108,14 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     // placeholder.
                     if (tauxHoraire.Id == Intervenant?.TauxHoraireId)
                     {
-                        TauxHoraireIndex = options.Count - 1;
+                        tauxIndex = options.Count - 1;
                     }
                 }
 
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
                     TauxHoraireDataSource = options;
+                    TauxHoraireIndex = tauxIndex;
                     RaisePropertyChange(nameof(TauxHoraireIndex));
                 });
             });
@@ -151,11 +153,12 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         }
 
         /// <summary>
-        /// Runs off the UI thread and, unlike the base, has no re-entry guard, so a double tap can
-        /// save two entries.
+        /// Runs off the UI thread; taps made while a save is running are ignored.
         /// </summary>
         protected override async void Submit()
         {
+            if (_submitting) return;
+            _submitting = true;
             await Task.Run(() =>
             {
 
@@ -193,7 +196,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 }
 
                 EtatPointage etatPointage = null;
-                if (TypePointageIndex > -1)
+                if (TypePointageIndex > -1 && TypePointageIndex < TypePointageDataSource?.Count)
                 {
                     // The index indexes the current data source, so it must stay in range of the
                     // list the loader published.
@@ -205,7 +208,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 }
 
                 TauxHoraire tauxHoraire = null;
-                if (TauxHoraireIndex > -1)
+                if (TauxHoraireIndex > -1 && TauxHoraireIndex < TauxHoraireDataSource?.Count)
                 {
                     ModelItem selectedOption = TauxHoraireDataSource[TauxHoraireIndex];
                     if (selectedOption.Tag.ToString() != "-1")
@@ -258,6 +261,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
                 AbstractAppManager.Instance.Back(true);
             });
+            _submitting = false;
         }
     }
 }
