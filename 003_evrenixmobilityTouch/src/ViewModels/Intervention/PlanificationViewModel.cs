@@ -248,9 +248,9 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                 // it.
                 if (Date.Date < DateTime.Today || Date.Date == DateTime.Today && Time > TimeSpan.Zero)
                 {
-                    // Compares only times of day in UTC, allowing one minute of slack; a 10:00
+                    // Compares full date and time in UTC, allowing one minute of slack; a 10:00
                     // plan checked at 10:00:30 passes, at 10:02 fails.
-                    if (Date.ToUniversalTime().TimeOfDay.Subtract(now.TimeOfDay).TotalMinutes < -1)
+                    if (Date.ToUniversalTime().Subtract(now).TotalMinutes < -1)
                     {
                         Toast.Show(Toast.EBadge.Error, core.StringExtensions.UpperFirstChar(Cultures.Trad.date_saisie_passee));
                         return false;
