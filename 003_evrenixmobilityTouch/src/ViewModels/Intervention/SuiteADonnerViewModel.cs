@@ -35,8 +35,8 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
             InterventionViewModel = interventionViewModel;
 
-            // Dereferences interventionViewModel without a check, so the default null throws here.
-            Title = core.StringExtensions.UpperFirstChar(Cultures.Trad.intervention) + " " + (InterventionViewModel.Entity?.ToCreate == false && InterventionViewModel.Entity?.GetUniqueId()?.Contains("-") == false ? Cultures.Trad.num : Cultures.Trad.non_synchronise) + InterventionViewModel.Entity?.Id + " > " + core.StringExtensions.UpperFirstChar(Cultures.Trad.echec);
+            // Reads interventionViewModel through null-conditional access, so the default null is tolerated here.
+            Title = core.StringExtensions.UpperFirstChar(Cultures.Trad.intervention) + " " + (InterventionViewModel?.Entity?.ToCreate == false && InterventionViewModel?.Entity?.GetUniqueId()?.Contains("-") == false ? Cultures.Trad.num : Cultures.Trad.non_synchronise) + InterventionViewModel?.Entity?.Id + " > " + core.StringExtensions.UpperFirstChar(Cultures.Trad.echec);
             SubmitCommand = new Command(Submit);
         }
 
