@@ -209,11 +209,12 @@ namespace evrenix.mobility.Touch.ViewModels.Journal
             foreach (var txt in arrReleaseNote)
             {
                 // For "abc*def" the spans are "Abc", "*" and "Def". The prefix is cut at the '*'
-                // position found in the raw entry, but only after "\t" has been removed, so an
-                // entry that contains "\t" before its '*' is cut at the wrong place.
+                // position found after "\t" has been removed.
                 if (txt.Contains('*') && !txt.StartsWith("*"))//info
                 {
                     int symbolIndex = txt.IndexOf('*');
+                    string preText = txt.Replace("\\t", string.Empty);
+                    preText = preText.Substring(0, preText.IndexOf('*'));
                     // A '*' at the very end leaves the trailing span empty instead of letting
                     // Substring go past the end.
                     string postText = symbolIndex < txt.Length - 1 ? txt.Substring(symbolIndex + 1) : string.Empty;
@@ -224,7 +225,7 @@ namespace evrenix.mobility.Touch.ViewModels.Journal
                         {
                             Spans =
                             {
-                                new Span() { Text = symbolIndex > 0 ? txt.Replace("\\t", string.Empty).Substring(0, symbolIndex).UpperFirstChar() : string.Empty, ForegroundColor = Color.Black },
+                                new Span() { Text = preText.Length > 0 ? preText.UpperFirstChar() : string.Empty, ForegroundColor = Color.Black },
                                 new Span() { Text = "*", ForegroundColor = (Color)App.GetResourceValue("BlueElectriqueEvrenix") },
                                 new Span() { Text = postText.UpperFirstChar(), ForegroundColor = Color.Black }
                             }
@@ -319,10 +320,9 @@ namespace evrenix.mobility.Touch.ViewModels.Journal
             }
 
             // The notifications are refreshed first so that the pending list read on the next line
-            // is current. That line assumes the list is not null, even though the check below
-            // tests for null.
+            // is current. A null list counts as 0.
             DashBoardFactory.Factory.MAJNotifications();
-            result.NbFichiersASynchroniser = DashBoardFactory.Factory.Data.FichiersASynchroniser.Where(s => !s.Erreur).Count();
+            result.NbFichiersASynchroniser = DashBoardFactory.Factory.Data.FichiersASynchroniser?.Where(s => !s.Erreur).Count() ?? 0;
             HasFilesToSync = result.NbFichiersASynchroniser > 0;
             if (DashBoardFactory.Factory.Data.FichiersASynchroniser != null)
             {
@@ -563,7 +563,10 @@ namespace evrenix.mobility.Touch.ViewModels.Journal
         /// </summary>
         private async Task<bool> SendLogMobilite()
         {
-            var res = await Task.Run(() =>
+            bool res;
+            try
+            {
+            res = await Task.Run(() =>
             {
                 LoaderMessage = evrenix.mobility.Touch.Cultures.Trad.envoi_par_email;
                 ShowLoader();
@@ -629,11 +632,17 @@ namespace evrenix.mobility.Touch.ViewModels.Journal
                     "EVRENIX Touch log", report.ToString(), service.EvrenixServices.Licence, files);
 
 
-                // The loader is only hidden on this path. If an exception is thrown above, it
-                // stays visible.
+                // The loader is hidden here on success. If an exception is thrown above, the
+                // catch below hides it.
                 ShowLoader(false);
                 return isOk;
             });
+            }
+            catch
+            {
+                ShowLoader(false);
+                res = false;
+            }
 
             Toast.Show(res ? EBadge.Info : EBadge.Error, res ? evrenix.mobility.Touch.Cultures.Trad.envoi_mail_realise.UpperFirstChar() : evrenix.mobility.Touch.Cultures.Trad.erreur_envoi.UpperFirstChar());
             return res;
