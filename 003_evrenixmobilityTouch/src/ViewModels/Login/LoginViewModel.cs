@@ -600,6 +600,8 @@ namespace evrenix.mobility.Touch.ViewModels.Login
             if (FromSession == false)
             {
                 PushConfig();
+                if (!Uri.TryCreate(FormulaireModel.Services, UriKind.Absolute, out _))
+                    return;
                 OpenSession(EvrenixServices.SessionUser);
             }
             else
