@@ -117,7 +117,8 @@ namespace evrenix.mobility.Touch.ViewModels
 			// overwrite replaces a copy left by an earlier run.
 			var copyTemplatePath = filePath.Replace(".dotx", "_copy.dotx");
 
-			System.IO.File.Copy(filePath, copyTemplatePath, overwrite: true);
+			if (copyTemplatePath != filePath)
+				System.IO.File.Copy(filePath, copyTemplatePath, overwrite: true);
 
 			// Each cast yields null unless the entity has that type. LoadPDF tries them in the
 			// order intervention, reading report, quote.
@@ -270,13 +271,13 @@ namespace evrenix.mobility.Touch.ViewModels
 		private async void Close ()
         {
 			// A signed PDF is handed to the callback before leaving the screen. An unsigned one is
-			// deleted after navigating back.
+			// deleted after navigating back, unless it is the file shown as it stands.
 			if (this?.Signed ?? false)
 				SignatureCaptured(PdfFile, Signature, ModeCaptured, NomSignataire, FileName);
 
 			Back();
 
-			if (!Signed && System.IO.File.Exists(PdfFile))
+			if (!Signed && PdfFile != FilePath && System.IO.File.Exists(PdfFile))
 				System.IO.File.Delete(PdfFile);
 		}
 	}
