@@ -313,8 +313,8 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                     // sharing an id share the destination type.
                     if (elementParcsDestinations.First().TypeElementParc == CodeLibelles.TypeElementParc.ObjAtelierReparation)
                     {
-                        // Workshops and machines take whole arrays. A store transfer passes only
-                        // the first part of the group.
+                        // Workshops and machines take whole arrays. A store transfer passes the
+                        // parts of the group one at a time.
                         ParcFactory.Factory.TransfertReparablesAteliers(elementParcsDestinations.ToArray(), elementParcsReparables.ToArray(), InterventionInitiale);
 
                         await Task.Run(() =>
@@ -366,13 +366,13 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                             }
 
                             int indexArbo = navigationStack.FindIndex(x => x.GetType() == typeof(ArboParcView));
-                            if (indexArbo > 0 && indexArbo < navigationStack.Count)
+                            if (indexArbo > 0 && indexArbo < navigationStack.Count && (index < 0 || indexArbo < index))
                             {
                                 App.CurrentPage.Navigation.RemovePage(navigationStack[indexArbo]);
                             }
 
                             int indexListItvs = navigationStack.FindIndex(x => x.GetType() == typeof(ListeHistoriquePanierIntervention));
-                            if (indexListItvs > 0 && indexListItvs < navigationStack.Count)
+                            if (indexListItvs > 0 && indexListItvs < navigationStack.Count && (index < 0 || indexListItvs < index))
                             {
                                 App.CurrentPage.Navigation.RemovePage(navigationStack[indexListItvs]);
                             }
@@ -380,7 +380,10 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                     }
                     else if (elementParcsDestinations.First().TypeElementParc == CodeLibelles.TypeElementParc.ObjMagasin)
                     {
-                        ParcFactory.Factory.TransfertReparableMagasin(elementParcsDestinations.First(), elementParcsReparables.First(), InterventionInitiale);
+                        foreach (ElementParc elementParcReparable in elementParcsReparables)
+                        {
+                            ParcFactory.Factory.TransfertReparableMagasin(elementParcsDestinations.First(), elementParcReparable, InterventionInitiale);
+                        }
                         await Task.Run(() =>
                         {
                             EvrenixServices.Execute(() => Sync.Engine.SyncIntervention(InterventionInitiale, true, true), notify: true);
@@ -427,13 +430,13 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                             }
 
                             int indexArbo = navigationStack.FindIndex(x => x.GetType() == typeof(ArboParcView));
-                            if (indexArbo > 0 && indexArbo < navigationStack.Count)
+                            if (indexArbo > 0 && indexArbo < navigationStack.Count && (index < 0 || indexArbo < index))
                             {
                                 App.CurrentPage.Navigation.RemovePage(navigationStack[indexArbo]);
                             }
 
                             int indexListItvs = navigationStack.FindIndex(x => x.GetType() == typeof(ListeHistoriquePanierIntervention));
-                            if (indexListItvs > 0 && indexListItvs < navigationStack.Count)
+                            if (indexListItvs > 0 && indexListItvs < navigationStack.Count && (index < 0 || indexListItvs < index))
                             {
                                 App.CurrentPage.Navigation.RemovePage(navigationStack[indexListItvs]);
                             }
@@ -490,13 +493,13 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                             int indexArbo = navigationStack.FindIndex(x => x.GetType() == typeof(ArboParcView));
                             // Here FindIndex returns -1 or a valid index, so the extra upper bound
                             // used in the other branches changes nothing.
-                            if (indexArbo > 0)
+                            if (indexArbo > 0 && (index < 0 || indexArbo < index))
                             {
                                 App.CurrentPage.Navigation.RemovePage(navigationStack[indexArbo]);
                             }
 
                             int indexListItvs = navigationStack.FindIndex(x => x.GetType() == typeof(ListeHistoriquePanierIntervention));
-                            if (indexListItvs > 0)
+                            if (indexListItvs > 0 && (index < 0 || indexListItvs < index))
                             {
                                 App.CurrentPage.Navigation.RemovePage(navigationStack[indexListItvs]);
                             }
