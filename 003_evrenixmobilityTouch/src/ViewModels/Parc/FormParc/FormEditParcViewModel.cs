@@ -218,7 +218,10 @@ namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc
             this.IsLoading = true;
             // Stops when the base submit rejects the form. Nothing below is saved in that case.
             if (!await base.Submit())
+            {
+                IsLoading = false;
                 return false;
+            }
 
             Dictionary<string, FormComplementsViewModel> complements = new Dictionary<string, FormComplementsViewModel>();
 
@@ -248,6 +251,11 @@ namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc
 
             if (this.ComplementsDataSource.Count > 0)
             {
+                if (!CheckMandatoryComplements(true))
+                {
+                    IsLoading = false;
+                    return false;
+                }
                 this.SaveComplements(false);
             }
             
