@@ -487,8 +487,19 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
                     ParcFactory.Factory.Persistent = elementParc;
                     // Creation runs off the UI thread while the loading indicator is shown; the
                     // indicator is hidden after the task completes.
-                    await Task.Run(async () => await Intervention.InterventionUtils.Create(omModele));
-                    UserDialogs.Instance.HideLoading();
+                    try
+                    {
+                        await Task.Run(async () => await Intervention.InterventionUtils.Create(omModele));
+                    }
+                    catch (Exception ex)
+                    {
+                        Toast.Show(Toast.EBadge.Error, ex.Message, 0);
+                        return false;
+                    }
+                    finally
+                    {
+                        UserDialogs.Instance.HideLoading();
+                    }
                 }
 
 
