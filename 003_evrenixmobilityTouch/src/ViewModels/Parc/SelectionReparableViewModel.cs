@@ -73,7 +73,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc
         public Task Init(String title, ActionCallBack<Object> callback, List<ModelItem> listDestinationsReparable, ModelDeplacement deplacementCourant = null, dao.Intervention interventionInitiale = null)
         {
             ListDestinationsReparableModelItem = listDestinationsReparable;
-            DeplacementCourantModelItem = deplacementCourant;
+            DeplacementCourantModelItem = deplacementCourant ?? new ModelDeplacement();
             InterventionInitiale = interventionInitiale;
 
             Task base_init = base.Init(title, listDestinationsReparable, callback, false, false);
