@@ -56,7 +56,7 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
             {
             get
             {
-                return core.ConfigurationManagerAccess.Manager.GetBoolPersonnalisation("droit.relusager.modifier", true);
+                return !core.ConfigurationManagerAccess.Manager.GetBoolPersonnalisation("droit.relusager.modifier", true);
             }
         }
 
@@ -207,16 +207,29 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
         /// </summary>
         private async void Submit()
         {
-            await Task.Run(() =>
+            try
             {
-                IsLoading = true;
-                if (Save())
+                await Task.Run(() =>
                 {
-                    CallBack?.Invoke(Entity);
-                    AbstractAppManager.Instance.Back( true);
-                 }
-                IsLoading = false;
-            });
+                    IsLoading = true;
+                    try
+                    {
+                        if (Save())
+                        {
+                            CallBack?.Invoke(Entity);
+                            AbstractAppManager.Instance.Back( true);
+                         }
+                    }
+                    finally
+                    {
+                        IsLoading = false;
+                    }
+                });
+            }
+            catch (Exception ex)
+            {
+                Toast.Show(Toast.EBadge.error_noico, ex.Message);
+            }
         }
 
         public virtual bool Save()
