@@ -401,6 +401,7 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
                 _tokenSource.Cancel();
                 _tokenSource = new CancellationTokenSource();
             }
+            var tokenSource = _tokenSource;
             foreach (var entry in OfficialDataSource)
             {
 
@@ -419,7 +420,7 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
                     _searchRunning = true;
                     // Checked before filtering so that a search cancelled before this task started
                     // returns nothing and adds nothing.
-                    if (_tokenSource.IsCancellationRequested)
+                    if (tokenSource.IsCancellationRequested)
                     {
                         // Tasks that are cancelled or fail return an empty group. Only groups
                         // added to blockingCollection are shown.
@@ -430,12 +431,12 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
                         if (!string.IsNullOrEmpty(searchContent))
                         {
                             filtresLst = entry.PersonnesModelItem
-                                          .AsParallel().WithCancellation(_tokenSource.Token)
+                                          .AsParallel().WithCancellation(tokenSource.Token)
                                           .Where(personne => SearchPersonne(personne, searchContent, Tools.ToSearchString(searchContent)));
                         }
                         else
                         {
-                            filtresLst = entry.PersonnesModelItem.AsParallel().WithCancellation(_tokenSource.Token);
+                            filtresLst = entry.PersonnesModelItem.AsParallel().WithCancellation(tokenSource.Token);
                         }
                         var item = new ServiceEtablissement
                         {
@@ -443,7 +444,7 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
                             Heading = entry.Heading,
                             Service = entry.Service
                         };
-                        if (!_tokenSource.IsCancellationRequested)
+                        if (!tokenSource.IsCancellationRequested)
                         {
                             // The parallel query is evaluated again by each Count() and ToList().
                             // WithCancellation can throw OperationCanceledException here, and the
@@ -466,6 +467,8 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
             }
             /// problème avec le tri par titre 6 -> 9 -> 10
             await Task.WhenAll(tasksOnGoing).ConfigureAwait(false);
+            if (tokenSource.IsCancellationRequested)
+                return;
             // Groups finish in any order, so they are sorted afterwards. The "no choice" group's
             // empty Id sorts before the "." of the site groups. Title comparison is ordinal text,
             // so "10" comes before "6".
@@ -482,9 +485,9 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
         }
         private void Submit()
         {
-            // Only marked items among the ones currently visible are returned, so marks hidden by
-            // the active search filter are left out.
-            List<ModelItem> listPersonnes = ItemsSource.SelectMany(pl => pl).Where(personne => personne.Focused).ToList();
+            // Marked items are taken from the full list, so marks hidden by the active search
+            // filter are kept.
+            List<ModelItem> listPersonnes = OfficialDataSource.SelectMany(pl => pl).Where(personne => personne.Focused).ToList();
             if (listPersonnes.Count == 0)
             {
                 Toast.Show(Toast.EBadge.Warning, Trad.select_personne_obligatoire.UpperFirstChar());
