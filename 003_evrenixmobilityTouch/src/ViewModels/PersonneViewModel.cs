@@ -471,10 +471,10 @@ namespace evrenix.mobility.Touch.ViewModels
             if (Personnalisation.Adresse3.Required && string.IsNullOrEmpty(Adresse3)) return false;
             if (Personnalisation.CodePostal.Required && string.IsNullOrEmpty(CodePostal)) return false;
             if (Personnalisation.Ville.Required && string.IsNullOrEmpty(Ville)) return false;
-            // Any value of zero or below counts as not filled in, so a required negative latitude
-            // or longitude fails this check just like an unset one.
-            if (Personnalisation.Latitude.Required && Latitude <= decimal.Zero) return false;
-            if (Personnalisation.Longitude.Required && Longitude <= decimal.Zero) return false;
+            // A value of exactly zero counts as not filled in; a negative latitude or longitude
+            // is a valid coordinate and passes.
+            if (Personnalisation.Latitude.Required && Latitude == decimal.Zero) return false;
+            if (Personnalisation.Longitude.Required && Longitude == decimal.Zero) return false;
             // For these counters, a required field must be at least 1. For example, NbErreurMDP =
             // 0 fails when it is marked required.
             if (Personnalisation.QualiteGeocodage.Required && QualiteGeocodage <= 0) return false;
