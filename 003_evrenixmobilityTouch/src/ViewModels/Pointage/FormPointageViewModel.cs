@@ -455,11 +455,10 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
                     this.ImputationPersonne = personne?.Id;
                     this.ImputationPersonneLibelle = personne?.NomComplet ?? Trad.saisir_intervenant.UpperFirstChar();
                     IntervenantLibelle = ImputationPersonneLibelle;
-                    // personne.TauxHoraire is dereferenced with no null check, unlike the name
-                    // line above it.
-                    TauxHoraire = personne.TauxHoraire.Id;
+                    // personne.TauxHoraire may be missing, like the name line above it.
+                    TauxHoraire = personne?.TauxHoraire?.Id;
                     // FindIndex gives -1 when the worker's rate is not in the loaded list.
-                    TauxHoraireIndex = TauxHoraireDataSource.FindIndex(item => { return item.Persistent == personne.TauxHoraire; });
+                    TauxHoraireIndex = TauxHoraireDataSource.FindIndex(item => { return item.Persistent == personne?.TauxHoraire; });
                     HasModification = true;
                     Personnalisation.TauxHoraire.ReadOnly = false;
                     MultiplesIntervenants = false;
@@ -476,7 +475,7 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
                     Personnalisation.TauxHoraire.ReadOnly = false;
                     IntervenantsItemSource = listPersonnesSelected;
                     MultiplesIntervenants = true;
-                    TauxHoraire = firstInlistPersonnesSelected.TauxHoraire.Id;
+                    TauxHoraire = firstInlistPersonnesSelected.TauxHoraire?.Id;
 
                     TauxHoraireIndex = TauxHoraireDataSource.FindIndex(item => item.Persistent == firstInlistPersonnesSelected.TauxHoraire);
                 }
@@ -501,7 +500,7 @@ namespace evrenix.mobility.Touch.ViewModels.Pointage
                     this.ImputationPersonne = personne?.Id;
                     this.ImputationPersonneLibelle = personne?.NomComplet ?? Trad.saisir_intervenant.UpperFirstChar();
                     IntervenantLibelle = ImputationPersonneLibelle;
-                    TauxHoraire = personne.TauxHoraire.Id;
+                    TauxHoraire = personne.TauxHoraire?.Id;
                     TauxHoraireIndex = TauxHoraireDataSource.FindIndex(item => { return item.Persistent == personne.TauxHoraire; });
                     HasModification = true;
                     Personnalisation.TauxHoraire.ReadOnly = false;
