@@ -60,6 +60,8 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
         public LigneLivraisonAchatViewModel(LigneLivraisonAchat ligneLivraison = null)
         {
             LigneLivraison = ligneLivraison;
+            if (ligneLivraison == null)
+                return;
             InitialQuantiteReceptionnee = ligneLivraison.QuantiteAchatVente;
             QuantiteReceptionnee = ligneLivraison.QuantiteAchatVente;
             // Fallback when the line has neither an order line nor a purchase request: ordered
