@@ -540,6 +540,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
                 _tokenSource.Cancel();
                 _tokenSource = new CancellationTokenSource();
             }
+            var searchToken = _tokenSource.Token;
 
             // An empty search text skips filtering, and the full list is restored from
             // OfficialDataSource.
@@ -621,10 +622,11 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
                     }
                     // Once the search finishes, _tempDataSource holds the filtered groups, and it
                     // is published to DataSource on the main thread below.
-                    _tempDataSource = result.ToList();
+                    if (!searchToken.IsCancellationRequested) _tempDataSource = result.ToList();
                 });
             }
 
+            if (searchToken.IsCancellationRequested) return;
             var filteredCommandeAchatList = new ObservableCollectionFast<OrderList>(_tempDataSource);
             _searchRunning = false;
 
