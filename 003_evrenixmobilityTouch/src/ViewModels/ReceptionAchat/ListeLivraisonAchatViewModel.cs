@@ -288,7 +288,7 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
 
                     // The list is reloaded from offline storage after sync so that it shows the
                     // synchronised data.
-                    LoadData();
+                    MainThread.BeginInvokeOnMainThread(LoadData);
                     return true;
                 }
                 else
