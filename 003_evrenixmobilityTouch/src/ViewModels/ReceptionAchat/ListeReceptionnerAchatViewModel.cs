@@ -655,6 +655,8 @@ namespace evrenix.mobility.Touch.ViewModels.ReceptionAchat
             else
             {
                 UserDialogs.Instance.Toast(Trad.maj_deja_encours.UpperFirstChar());
+                IsRefreshing = false;
+                IsSwitchFilterEnabled = true;
             }
         }
 
