@@ -144,7 +144,7 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
                 if (value >= 0 && value < ValeurItemsDataSource.Count)
                 {
                     ValeurEnum = value;
-                    ValeurString = ValeurItemsDataSource[value]?.Title ?? string.Empty;
+                    ValeurString = ValeurItemsDataSource[value]?.Id == KEY_VALEUR_NON_DEFINIE ? string.Empty : ValeurItemsDataSource[value]?.Title ?? string.Empty;
                 }
             }
         }
@@ -304,8 +304,8 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
             Task.Run(LoadAnomalies).ConfigureAwait(false);
             Task.Run(LoadLieux).ConfigureAwait(false);
             Task.Run(LoadMatriculeAppareil).ConfigureAwait(false);
-            // This runs on a worker thread and assigns ValeurItemsDataSource and ValeurItemIndex
-            // directly, unlike the other loaders which marshal to the main thread.
+            // This runs on a worker thread and, like the other loaders, hands its property
+            // assignments back to the main thread.
             Task.Run(LoadValeurReleve).ConfigureAwait(false);
             // Read-only is forced when the intervention is not NotReadOnly or the linked report is
             // signed; it is only ever OR-ed in, so a read-only state coming from the base Init is
@@ -689,16 +689,22 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
                 // "b; a" gives the clear entry, then "a", then "b". The clear entry stays first,
                 // at index 0.
                 listeItems.AddRange(proprieteDesc.Format.Split(';').Select(arg => new ModelItem() { Id = arg.Trim(), Title = arg.Trim() }).OrderBy(x => x.Title));
-                ValeurItemsDataSource = listeItems;
-                // Index 0 is the clear entry, so selecting it sets ValeurEnum to 0 and
-                // ValeurString to the clear title.
-                ValeurItemIndex = string.IsNullOrEmpty(ValeurString) ? -1 : listeItems.FindIndex(x => x.Id == ValeurString);
+                MainThread.BeginInvokeOnMainThread(() =>
+                {
+                    ValeurItemsDataSource = listeItems;
+                    // Index 0 is the clear entry, so selecting it sets ValeurEnum to 0 and
+                    // clears ValeurString.
+                    ValeurItemIndex = string.IsNullOrEmpty(ValeurString) ? -1 : listeItems.FindIndex(x => x.Id == ValeurString);
+                });
             }
             else if (proprieteDesc.TypePropriete?.Code == data.Referentiel.CodeLibelles.TypePropriete.CodeInt ||
                     proprieteDesc.TypePropriete?.Code == data.Referentiel.CodeLibelles.TypePropriete.CodeDecimal)
             {
-                Digits = proprieteDesc.NumberOfDigits;
-                DecimalDigits = proprieteDesc.NumberOfDecimalDigits;
+                MainThread.BeginInvokeOnMainThread(() =>
+                {
+                    Digits = proprieteDesc.NumberOfDigits;
+                    DecimalDigits = proprieteDesc.NumberOfDecimalDigits;
+                });
             }
             else if (proprieteDesc.TypePropriete?.Code == data.Referentiel.CodeLibelles.TypePropriete.CodeString)
             {
@@ -706,16 +712,19 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
                 // MaxLength to 50, and a non-numeric prefix keeps the default 255.
                 if (proprieteDesc.Format.Contains("|") && proprieteDesc.Format.Length >= 2)
                 {
-                    if (int.TryParse(proprieteDesc.Format.Split('|')[0], out int maxLength)) MaxLength = maxLength;
+                    if (int.TryParse(proprieteDesc.Format.Split('|')[0], out int maxLength)) MainThread.BeginInvokeOnMainThread(() => MaxLength = maxLength);
                 }
             }
             else if (proprieteDesc.TypePropriete?.Code == data.Referentiel.CodeLibelles.TypePropriete.CodeDate)
             {
                 // Time entry is allowed when Format is empty or contains "T"; otherwise
                 // ValeurDateView keeps only the date part.
-                TimeAllowed = string.IsNullOrEmpty(proprieteDesc.Format) || proprieteDesc.Format.Contains("T");
-                ValeurDateView = ValeurDate.Date;
-                ValeurHeureView = ValeurDate.TimeOfDay;
+                MainThread.BeginInvokeOnMainThread(() =>
+                {
+                    TimeAllowed = string.IsNullOrEmpty(proprieteDesc.Format) || proprieteDesc.Format.Contains("T");
+                    ValeurDateView = ValeurDate.Date;
+                    ValeurHeureView = ValeurDate.TimeOfDay;
+                });
             }
         }
 
