@@ -626,7 +626,7 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
             PDFViewerViewModel vm = new PDFViewerViewModel();
             try
             {
-                vm.Init(rapportReleveModel, filePath, fileName, true, SignatureCaptured, _currentRapport.NomComplet, new List<string>(), _currentRapport.Signe ? EModeSignature.VISUALISATION : EModeSignature.NORMAL);
+                vm.Init(rapportReleveModel, filePath, fileName, true, SignatureCaptured, _currentRapport.NomComplet, hiddenProp, _currentRapport.Signe ? EModeSignature.VISUALISATION : EModeSignature.NORMAL);
             }
             catch (FileNotFoundException e)
             {
