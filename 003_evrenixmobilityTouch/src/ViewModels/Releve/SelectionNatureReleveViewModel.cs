@@ -101,12 +101,13 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
                 // with an empty id, which clears the nature.
                 this.DataSource.Insert(0, def);
 
-                this.ItemsSource = new ObservableCollectionFast<ModelItem>(this.DataSource);
-                this.ItemsSourceEmpty = this.ItemsSource.Count == 0;
                 // An unfiltered copy is kept so filtering can restore the full list, including the
                 // top entry.
                 this._officialDataSource = new ObservableCollectionFast<ModelItem>(this.DataSource);
             });
+
+            this.ItemsSource = new ObservableCollectionFast<ModelItem>(this.DataSource);
+            this.ItemsSourceEmpty = this.ItemsSource.Count == 0;
         }
 
         private void SelectNatureReleve(ModelItem model)
