@@ -169,11 +169,12 @@ namespace evrenix.mobility.Touch.ViewModels.Selections
                 IsRefreshing = true;
                 var tasks = DataManager.Offline.GetObjects<DomainObject>("Tache");
                 tasks.Sort();
+                var loaded = new List<SelectTacheDataViewModel>(DataSource);
                 // Each object is cast to Tache, so any other type in the "Tache" result throws
                 // here.
                 foreach (Tache tache in tasks)
                 {
-                    DataSource.Add(new SelectTacheDataViewModel()
+                    loaded.Add(new SelectTacheDataViewModel()
                     {
                         Model = new ModelItem(tache)
                         {
@@ -185,6 +186,7 @@ namespace evrenix.mobility.Touch.ViewModels.Selections
                         }
                     });
                 }
+                DataSource = loaded;
                 Search();
 
                 IsRefreshing = false;
@@ -224,9 +226,17 @@ namespace evrenix.mobility.Touch.ViewModels.Selections
                              .Where((x) => SearchTache(x.Model, searchParameter, Tools.ToSearchString(searchParameter)))
                              .OrderBy(x => x.Model.Title);
 
-                // Unlike the base Search, the query runs here on the worker thread, so a
-                // cancellation is thrown out of this method.
-                var res = new List<SelectTacheDataViewModel>(query.ToList<SelectTacheDataViewModel>());
+                // Unlike the base Search, the query runs here on the calling thread, so a
+                // cancellation is caught here and the superseded result is dropped.
+                List<SelectTacheDataViewModel> res;
+                try
+                {
+                    res = new List<SelectTacheDataViewModel>(query.ToList<SelectTacheDataViewModel>());
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
 
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
@@ -288,7 +298,7 @@ namespace evrenix.mobility.Touch.ViewModels.Selections
                     if (DataManager.AppData is AbstractCacheDataManager) { ((AbstractCacheDataManager)DataManager.AppData).StartBuffer(); }
                     try
                     {
-                        if (itemsSelected.Count > 0)
+                        if (itemsSelected?.Count > 0)
                         {
                             var indexTask = 0;
                             foreach (ModelItem item in itemsSelected?.Select(x => x.Model))
