@@ -34,7 +34,7 @@ namespace SQLite
 			sqlServerProvider.StatutPrincipalId = StatutPrincipalId;
 			// A null or empty stored string yields a null condition. Text that is not valid JSON
 			// throws from JsonConvert.
-			sqlServerProvider.EvrenixVisibilityCondition = Newtonsoft.Json.JsonConvert.DeserializeObject<data.EvrenixVisibility>(this.EvrenixVisibilityCondition, SQLiteModelBase.JsonSettings);
+			sqlServerProvider.EvrenixVisibilityCondition = this.EvrenixVisibilityCondition == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<data.EvrenixVisibility>(this.EvrenixVisibilityCondition, SQLiteModelBase.JsonSettings);
 		}
 		
 	}
