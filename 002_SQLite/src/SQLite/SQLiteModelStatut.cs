@@ -41,7 +41,7 @@ namespace SQLite
 			sqlServerProvider.CouleurTexte = CouleurTexte;
 			sqlServerProvider.Note = Note;
 			// A null stored string gives a null condition. Malformed JSON throws.
-			sqlServerProvider.EvrenixVisibilityCondition = Newtonsoft.Json.JsonConvert.DeserializeObject<data.EvrenixVisibility>(this.EvrenixVisibilityCondition, SQLiteModelBase.JsonSettings);
+			sqlServerProvider.EvrenixVisibilityCondition = this.EvrenixVisibilityCondition == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<data.EvrenixVisibility>(this.EvrenixVisibilityCondition, SQLiteModelBase.JsonSettings);
 		}
 		
 	}
