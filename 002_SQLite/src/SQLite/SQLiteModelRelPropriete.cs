@@ -82,7 +82,7 @@ namespace SQLite
             element.TypeElementParcId = this.TypeElementParcId;
             // The stored JSON is parsed back into a EvrenixVisibility with the same settings used
             // to write it, and malformed text makes Json.NET throw.
-            element.EvrenixVisibilityCondition = JsonConvert.DeserializeObject<data.EvrenixVisibility>(this.EvrenixVisibilityCondition, SQLiteModelBase.JsonSettings);
+            element.EvrenixVisibilityCondition = this.EvrenixVisibilityCondition == null ? null : JsonConvert.DeserializeObject<data.EvrenixVisibility>(this.EvrenixVisibilityCondition, SQLiteModelBase.JsonSettings);
         }
         #endregion
     }
