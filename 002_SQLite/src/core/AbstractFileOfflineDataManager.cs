@@ -84,6 +84,8 @@ namespace core
         public override List<T> GetObjectsById<T>(string shapType, IEnumerable<string> ids)
         {
             Dictionary<string, data.ModelBase> Dic = modelsFromFiles(shapType);
+            if (Dic == null)
+                return new List<T>();
             // ids.Contains is evaluated for every stored model, so a large id list makes this
             // quadratic.
             return DomainObject.FromModels<T>(shapType, Dic.Values.Where(x => ids.Contains(x.Id)));
