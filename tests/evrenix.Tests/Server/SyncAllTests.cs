@@ -57,5 +57,17 @@ namespace evrenix.Tests.Server
 			Assert.True(stored.Actif);
 			Assert.Contains("\"Id\": \"" + pointage.Id + "\"", _server.ReadData("LigneDepense.json"));
 		}
+
+		[Fact]
+		public void ResetSynchro_PartialDropsTheFiltersOfTheEmptiedTables()
+		{
+			Assert.True(Sync.Engine.Authenticate(_server.Url, null, null, "TECH1", "tech1", false));
+			Sync.Engine.SyncAll(true);
+			Assert.Contains(DataManager.AppData.GetFiltres(), f => DomainObject.ALIVE_DATA.Contains(f.ShapeType));
+
+			Sync.Engine.ResetSynchro(false);
+
+			Assert.DoesNotContain(DataManager.AppData.GetFiltres(), f => DomainObject.ALIVE_DATA.Contains(f.ShapeType));
+		}
 	}
 }
