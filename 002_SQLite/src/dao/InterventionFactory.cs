@@ -2073,8 +2073,8 @@ namespace dao
 
         /// <summary>
         /// The position is taken in the background, so the record is saved later, or never when no
-        /// fix is obtained. Failures are only logged. The altitude is read with Value, so a fix
-        /// without altitude throws inside the callback.
+        /// fix is obtained. Failures are only logged. A fix without altitude keeps the default
+        /// altitude.
         /// </summary>
         public void LocaliserAction(Intervention itv, string origine, string note = "")
         {
@@ -2082,7 +2082,8 @@ namespace dao
                 loc =>
                 {
                     GeoPositionnement geo = DomainObjectFactory.NewObject<GeoPositionnement>();
-                    geo.Altitude = (decimal)loc.Altitude.Value;
+                    if (loc.Altitude.HasValue)
+                        geo.Altitude = (decimal)loc.Altitude.Value;
                     geo.Intervention = itv;
                     geo.Latitude = (decimal)loc.Latitude;
                     geo.Longitude = (decimal)loc.Longitude;
