@@ -588,7 +588,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeInter
                 var objCodeLibelle = DomainObjectFactory.GetObject<dao.CodeLibelle>(TypeMaintenance);
                 if (objCodeLibelle != null)
                 {
-                    var match = System.Text.RegularExpressions.Regex.Match(objCodeLibelle.Note, "<SousTypeMaintenanceObligatoire/>", 
+                    var match = System.Text.RegularExpressions.Regex.Match(objCodeLibelle.Note ?? string.Empty, "<SousTypeMaintenanceObligatoire/>", 
                         System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     return match.Success;
                 }
