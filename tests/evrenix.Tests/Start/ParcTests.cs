@@ -67,6 +67,29 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// Résidence Bellecour (PARC8), an address whose establishment has a postal code and a city
+        /// but no street line and no coordinates, visited by ITV8: its sheet's Localiser hands the
+        /// city to the maps app (which the device lacks, so the app tells so).
+        /// </summary>
+        [Fact]
+        public void AnAddressWithoutStreetIsLocatedByItsCity()
+        {
+            using var device = new SignedIn()
+                .Add("Etablissement.json", "[{ \"Id\": \"CLI3\", \"Code\": \"CLI3\", \"Libelle\": \"Résidence Bellecour\", \"Nom\": \"Résidence Bellecour\", \"CodePostal\": \"69100\", "
+                    + "\"Ville\": \"Villeurbanne\", \"Client\": true, \"EtablissementClientId\": \"CLI3\", \"AdresseLivraisonIntervention\": true, \"Actif\": true }]")
+                .Add("ElementParc.json", "[{ \"Id\": \"PARC8\", \"CodeParc\": \"0004\", \"Libelle\": \"Résidence Bellecour\", \"TypeElementParcId\": \"TYPE_ELEMENT_PARC#ADRESSE\", "
+                    + "\"AdresseId\": \"CLI3\", \"Niveau\": 1, \"Actif\": true }]")
+                .Add("Intervention.json", "[{ \"Id\": \"ITV8\", \"Numero\": 1008, \"Libelle\": \"Visite de la résidence\", \"StatutId\": \"ITVAFAIRE\", \"AdresseId\": \"CLI3\", "
+                    + "\"ParcId\": \"PARC8\", \"CodeParc\": \"0004\", \"ResponsableId\": \"TECH1\", \"Actif\": true }]");
+
+            var screens = device.SignIn("until tap: Parc", "tap Parc", "until tap: Résidence Bellecour", "tap 8", "wait Recap (ContentPage)", "until button: Localiser",
+                "tap Localiser", "until maps activity not found");
+
+            Assert.Contains("label: 69100 Villeurbanne", SignedIn.After(screens, "Recap (ContentPage)"));
+            Assert.Contains("~~ Warning: Erreur maps activity not found", screens);
+        }
+
+        /// <summary>
         /// The intervention sheet's scan: an equipment scanned other than the intervention's is
         /// assigned to it once confirmed, and the change reaches the server at the next sync.
         /// </summary>
