@@ -149,5 +149,23 @@ namespace evrenix.Tests.Start
             Assert.Contains("picker: Curatif", form);
             Assert.Contains("label: Urgente", form);
         }
+
+        /// <summary>
+        /// With mandatory maintenance sub-types on, a request whose type (Curatif) has no note asks
+        /// for no sub-type: taking it into account shows its new status at once.
+        /// </summary>
+        [Fact]
+        public void ARequestWhoseTypeHasNoNoteIsTakenIntoAccount()
+        {
+            using var device = new SignedIn()
+                .Add("options.json", "{ \"option.di.sousTypeMaintenance\": \"true\" }")
+                .Add("DemandeIntervention.json", "[{ Id: 'DI7', DateCreation: '2026-12-13T09:00:00', Libelle: 'Fuite vanne', StatutId: 'DIENVOYEE', PrioriteId: 'PRIORITE_ITV#P1', "
+                    + "TypeMaintenanceId: 'TYPE_MAINTENANCE#CUR', AdresseId: 'CLI1', ParcId: 'PARC3', DemandeurId: 'DEM1', DestinataireId: 'TECH1', Actif: true }]");
+
+            var screens = device.SignIn("tap Favoris", "until tap: (3) · Demandes à traiter", "tap 10", "until tap: Fuite vanne", "tap 5", "until tap: ENVOYÉE", "tap ENVOYÉE",
+                "choose Prise en compte", "until label: PRISE EN COMPTE");
+
+            Assert.Contains("label: PRISE EN COMPTE", SignedIn.After(screens, "Recap (ContentPage)"));
+        }
     }
 }
