@@ -110,6 +110,8 @@ namespace engine
             DomainObject obj = DomainObjectFactory.GetObject(demandeIntervention.ShapeType, demandeIntervention.GetUniqueId());
             if (obj != null && obj.Id != null)
                 demandeIntervention = DataManager.Online.GetObject<DemandeIntervention>(obj.ShapeType, obj.Id);
+            if (demandeIntervention == null)
+                return;
 
             DataManager.Offline.Append(demandeIntervention.ShapeType, demandeIntervention);
             RecupererDonneesParentesDemandeIntervention(new List<string> { demandeIntervention.Id});
