@@ -85,6 +85,21 @@ namespace evrenix.Tests.Engine
         }
 
         [Fact]
+        public void A_quote_decided_long_ago_is_no_longer_current()
+        {
+            DataManager.Offline.Append("Devis", new List<ModelBase>
+            {
+                new ModelDevis { Id = "DVR-OLD", UniqueId = "DVR-OLD", DEVACCEPTE_Quand = DateTime.Today.AddDays(-60), Actif = true },
+                new ModelDevis { Id = "DVR-NEW", UniqueId = "DVR-NEW", DEVACCEPTE_Quand = DateTime.Today.AddDays(-2), Actif = true },
+                new ModelDevis { Id = "DVR-OPEN", UniqueId = "DVR-OPEN", Actif = true },
+            });
+
+            var ids = DataManager.Offline.GetObjects<Devis>(new Filtre("Devis", "DevisCourant")).Select(d => d.Id).Where(id => id.StartsWith("DVR-")).OrderBy(x => x);
+
+            Assert.Equal(new[] { "DVR-NEW", "DVR-OPEN" }, ids);
+        }
+
+        [Fact]
         public void A_duration_not_set_yet_is_shown_as_nothing()
         {
             Assert.Equal(string.Empty, tools.EvrenixUtils.DurationToString(TimeSpan.MinValue));
