@@ -203,7 +203,7 @@ namespace evrenix.mobility.Touch.ViewForms.Achat.FormDemandeArticle
                     // after the section exists so it can show them.
                     if (_formDemandeAchatVM != null)
                     {
-                        _formDemandeAchatVM.LoadUnitesAchatVenteCommand.Execute(null);
+                        MainThread.BeginInvokeOnMainThread(() => _formDemandeAchatVM.LoadUnitesAchatVenteCommand.Execute(null));
                     }
                     return true;
                 }
