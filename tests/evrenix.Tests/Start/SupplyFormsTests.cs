@@ -28,5 +28,23 @@ namespace evrenix.Tests.Start
 
             Assert.Contains("item: Joint special · Qte · 2,00", SignedIn.After(screens, "Fournitures (ListeFournitureView)"));
         }
+
+        /// <summary>
+        /// A request's wished reception date changed alone keeps its time: the saved request
+        /// reopens on the new date at the same time.
+        /// </summary>
+        [Fact]
+        public void ANewReceptionDateKeepsItsTime()
+        {
+            using var device = new SignedIn()
+                .Add("DemandeAchat.json", "[{ Id: 'SUP-DA1', Libelle: 'Joint special', StatutId: 'DACREEE', QuantiteAchatVente: 2, ImputationInterventionId: 'ITV1', DateAchatVente: '2026-12-14T10:30:00', Actif: true }]");
+
+            var screens = device.SignIn(OpenSupplies.Concat(new[] { "tap Joint special", "until time: 10:30", "tap 21", "type 2026-12-20", "choose Valider",
+                "tap 28", "choose Unité", "tap Enregistrer", "until item: Joint special", "tap Joint special", "until date: 20/12/2026" }).ToArray());
+
+            var reopened = SignedIn.After(screens, "(FormDemandeArticleView)");
+            Assert.Contains("date: 20/12/2026", reopened);
+            Assert.Contains("time: 10:30", reopened);
+        }
     }
 }
