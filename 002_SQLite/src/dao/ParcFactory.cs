@@ -1291,7 +1291,8 @@ namespace dao
                             // is created for the asset, with no intervention.
                             if (geopositionnement != null)
                             {
-                                geopositionnement.Altitude = (decimal)loc.Altitude;
+                                if (loc.Altitude.HasValue)
+                                    geopositionnement.Altitude = (decimal)loc.Altitude.Value;
                                 geopositionnement.Latitude = ((decimal)loc.Latitude);
                                 geopositionnement.Longitude = ((decimal)loc.Longitude);
                                 geopositionnement.Personne = engine.Sync.Engine.CurrentUser;
@@ -1306,7 +1307,8 @@ namespace dao
                             {
                                 var geo = DomainObjectFactory.NewObject<GeoPositionnement>();
                                 geo.Parc = equipement;
-                                geo.Altitude = (decimal)loc.Altitude;
+                                if (loc.Altitude.HasValue)
+                                    geo.Altitude = (decimal)loc.Altitude.Value;
                                 geo.Intervention = null; //suppression de l'association d'une intervention lors d'un geoloclacisation en dehors de la mise en marche
                                 geo.Latitude = ((decimal)loc.Latitude);
                                 geo.Longitude = ((decimal)loc.Longitude);
