@@ -149,6 +149,20 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// A GPS fix that comes without altitude is saved all the same, with its position.
+        /// </summary>
+        [Fact]
+        public void AGpsFixWithoutAltitudeIsSaved()
+        {
+            using var device = new SignedIn();
+            File.WriteAllText(Path.Combine(device.DeviceFolder, "androidhost.json"), "{ \"latitude\": \"48.8566\", \"longitude\": \"2.3522\", \"accuracy\": \"12\" }");
+
+            device.SignIn(Then("tap kebab", "tap Save gps", "wait (GeolocalisationView", "tap Enregistrer", "sleep 3", "look"));
+
+            Assert.Equal(48.8566, Stored<double>(device, "select Latitude from SQLiteModelGeoPositionnement"));
+        }
+
+        /// <summary>
         /// On the planning page (the sheet's Planifier, for its time entry), the duration picker's
         /// dialog takes a typed duration.
         /// </summary>
