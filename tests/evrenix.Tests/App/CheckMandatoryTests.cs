@@ -18,5 +18,19 @@ namespace evrenix.Tests.Ui
             vm.Libelle = "Terme A";
             Assert.True(vm.CheckMandatory());
         }
+
+        /// <summary>A person geocoded west of Greenwich passes a required latitude and longitude.</summary>
+        [Fact]
+        public void ANegativeCoordinateFillsARequiredOne()
+        {
+            MainThread.EnsureStarted();
+            var vm = new PersonneViewModel();
+            vm.Personnalisation.Latitude.Required = true;
+            vm.Personnalisation.Longitude.Required = true;
+            vm.Latitude = 47.2184m;
+            vm.Longitude = -1.5536m;
+
+            Assert.True(vm.CheckMandatory());
+        }
     }
 }
