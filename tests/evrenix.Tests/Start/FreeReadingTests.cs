@@ -48,6 +48,28 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// A list reading's clear entry, chosen in its picker, saves no value: the reading reaches
+        /// the server not done and without the entry's label as its value.
+        /// </summary>
+        [Fact]
+        public void TheClearEntryOfAListReadingSavesNoValue()
+        {
+            using var device = new SignedIn()
+                .Add("CodeLibelle.json", "[{ \"Id\": \"TYPE_PROP#ENUM\", \"Code\": \"ENUM\", \"Libelle\": \"Liste\", \"ClasseId\": \"TYPE_PROP\", \"Actif\": true }]")
+                .Add("ProprieteDesc.json", "[{ \"Id\": \"PD3\", \"Code\": \"ASPECT\", \"Libelle\": \"Aspect du joint\", \"TypeProprieteId\": \"TYPE_PROP#ENUM\", \"Format\": \"Bon;Usé\", \"NatureReleveId\": \"NREL-NORMAL\", \"Actif\": true }]");
+
+            device.SignIn(new[] { "tap Favoris", "until tap: (2) · Mes interventions en cours", "tap 5", "until tap: NumITV1", "tap 8",
+                "wait Recap (ContentPage)", "until image button: plus.png", "tap plus.png", "until tap: Ajouter autre releve", "tap Ajouter autre releve",
+                "until [Rapport annuel]", "choose Rapport annuel", "wait (FormRapportReleveView)", "tap Enregistrer" }
+                .Concat(AddReading("Aspect du joint")).Concat(new[] { "until 9. picker: [", "tap 9", "choose Picker clear value title", "tap Enregistrer",
+                    "until item: Aspect du joint", "back", "sleep 2", "back", "sleep 2", "back", "sleep 2", "tap Favoris", "until button: Information",
+                    "tap Information", "wait (JournalView)", "tap Synchroniser", "wait busy: ...", "until 5. button: Synchroniser" }).ToArray());
+            var reading = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "HistoriqueCompteurMesure.json"))).Single(r => (string)r["ProprieteDescId"] == "PD3");
+            Assert.Equal("", (string)reading["ValeurString"] ?? "");
+            Assert.False((bool?)reading["ReleveFait"] ?? false);
+        }
+
+        /// <summary>
         /// CPT31's reading in RAP1 typed as 2181 reaches the server, which makes it the counter's
         /// last one: a device signed in after the sync shows it as the previous reading and refuses
         /// a lower one.
