@@ -127,7 +127,7 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.FormDemandeInter
             bool saveSucess = Entity.Save();
             if (saveSucess)
             {
-                if (ComplementsDataSource.Count > 0)
+                if ((ComplementsDataSource?.Count ?? 0) > 0)
                 {
                     // The toast is suppressed so the user sees only the single toast shown after
                     // it.
