@@ -1380,8 +1380,11 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.EvrenixTag.FormD
                 if (DateArretView <= DateTime.MinValue)
                 {
                     Entity.DateHeureMarcheArret = DateTime.Now;
-                    Entity.Parc.DateTauxMarche = DateTime.Now;
-                    Entity.Parc.TauxMarche = Entity.AlerteArret ? 0 : 100;
+                    if (Entity.Parc != null)
+                    {
+                        Entity.Parc.DateTauxMarche = DateTime.Now;
+                        Entity.Parc.TauxMarche = Entity.AlerteArret ? 0 : 100;
+                    }
                 }
                 else
                 {
@@ -1389,8 +1392,11 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.EvrenixTag.FormD
                     // Date and time come from two pickers, so the time of day is added onto the
                     // date part. Example: 12 March plus 14:30 gives 12 March 14:30.
                     Entity.DateHeureMarcheArret = Entity.DateHeureMarcheArret.Date.Add(HeureArretView);
-                    Entity.Parc.DateTauxMarche = Entity.DateHeureMarcheArret;
-                    Entity.Parc.TauxMarche = Entity.AlerteArret ? 0 : 100;
+                    if (Entity.Parc != null)
+                    {
+                        Entity.Parc.DateTauxMarche = Entity.DateHeureMarcheArret;
+                        Entity.Parc.TauxMarche = Entity.AlerteArret ? 0 : 100;
+                    }
                 }
 
                 // Photos are attached only after a successful save, because AjouterPhoto is given
