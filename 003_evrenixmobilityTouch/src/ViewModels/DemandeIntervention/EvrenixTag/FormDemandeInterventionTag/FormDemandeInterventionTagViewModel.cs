@@ -1052,10 +1052,10 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention.EvrenixTag.FormD
             if (personnes.Count > 0)
             {
                 // The filter runs only on a non-empty list. It keeps people of the current user's
-                // establishment or of the intervention's address. The result is then ordered by
+                // establishment or of the request's address. The result is then ordered by
                 // displayed name.
                 personnes = personnes.Where(x => x.EtablissementId == engine.Sync.Engine.CurrentUser?.EtablissementId ||
-                                                 x.EtablissementId == InterventionFactory.Factory.Entity?.Adresse?.Id).ToList<dao.Personne>();
+                                                 x.EtablissementId == DemandeInterventionFactory.Factory.Entity?.Adresse?.Id).ToList<dao.Personne>();
             }
             personnes.Sort();
             _listDestinataires.Clear();
