@@ -63,5 +63,26 @@ namespace evrenix.Tests.Start
             Assert.Equal(13.5m, (decimal)line["Montant"]);
             Assert.Equal(13.5m, (decimal)ParcTests.Stored(device, "Devis.json", "DEV8")["Montant"]);
         }
+
+        /// <summary>
+        /// A quote whose lines are numbered 2 and 10 lists them in that order: line 2 above line 10.
+        /// </summary>
+        [Fact]
+        public void LinesAreListedInTheirNumberOrder()
+        {
+            using var device = new SignedIn()
+                .Add("Devis.json", "[{ Id: 'DEV9', DateCreation: '2026-12-10T14:00:00', Code: 'D26-0109', Indice: 1, Libelle: 'Deux lignes', ClientId: 'CLI1', InterlocuteurId: 'DEM1', "
+                    + "VendeurId: 'TECH1', TypeDevisId: 'TYPE_DEVIS#TRAVAUX', StatutId: 'DEVCREE', Montant: 2, DateValidite: '2027-01-10T00:00:00', Actif: true }]")
+                .Add("LigneDevis.json", "[{ Id: 'LDV9A', EnteteId: 'DEV9', NumeroOrdre: 10, Niveau: 1, Libelle: 'Ligne dix', TypeLigneId: 'TYPE_LDEVIS#TEXTE', "
+                    + "TypeAchatVenteId: 'TYPE_ACHAT_VENTE#VPI', UniteAchatVenteId: 'U', QuantiteAchatVente: 1, PrixUnitaire: 1, Montant: 1, StatutId: 'LDEVCREE', Actif: true }, "
+                    + "{ Id: 'LDV9B', EnteteId: 'DEV9', NumeroOrdre: 2, Niveau: 1, Libelle: 'Ligne deux', TypeLigneId: 'TYPE_LDEVIS#TEXTE', "
+                    + "TypeAchatVenteId: 'TYPE_ACHAT_VENTE#VPI', UniteAchatVenteId: 'U', QuantiteAchatVente: 1, PrixUnitaire: 1, Montant: 1, StatutId: 'LDEVCREE', Actif: true }]");
+
+            var screens = device.SignIn("tap Devis", "until tap: Clinique du Parc · Deux lignes", "sleep 2", "tap 8", "until tap: 2 Lignes devis", "tap 2 Lignes devis", "until Ligne dix");
+
+            var list = SignedIn.After(screens, "(ListeLignesDevisView)");
+            Assert.Contains("Ligne deux", list);
+            Assert.True(list.IndexOf("Ligne deux") < list.IndexOf("Ligne dix"), list);
+        }
     }
 }
