@@ -10,6 +10,21 @@ namespace evrenix.Tests.Start
     /// </summary>
     public class QuoteJobsTests
     {
+        /// <summary>A quote with no client is listed with the others, by its label.</summary>
+        [Fact]
+        public void AQuoteWithNoClientIsListed()
+        {
+            using var device = new SignedIn()
+                .Add("Devis.json", "[{ Id: 'DEV9', DateCreation: '2026-12-10T14:00:00', Code: 'D26-0109', Indice: 1, Libelle: 'Sans client', "
+                    + "VendeurId: 'TECH1', TypeDevisId: 'TYPE_DEVIS#TRAVAUX', StatutId: 'DEVCREE', Montant: 2, DateValidite: '2027-01-10T00:00:00', Actif: true }]");
+
+            var screens = device.SignIn("tap Devis", "until tap: Lycée Ampère · Filtres CTA", "sleep 2", "?");
+
+            var list = SignedIn.After(screens, "(ListeDevisView)");
+            Assert.Contains("Sans client · 2,00 · D26-0109", list);
+            Assert.Contains("Lycée Ampère · Filtres CTA du lycée", list);
+        }
+
         /// <summary>
         /// A created quote of Clinique du Parc (one line of 8,50 on Chaudière gaz, a stale total of
         /// 10): the price catalogue lists the sale prices the sync brought for the user's site
