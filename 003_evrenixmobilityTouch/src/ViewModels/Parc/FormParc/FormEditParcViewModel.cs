@@ -249,7 +249,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc
             if (this.Entity.HaveChanged)
                 this.Entity.Save();
 
-            if (this.ComplementsDataSource.Count > 0)
+            if ((this.ComplementsDataSource?.Count ?? 0) > 0)
             {
                 if (!CheckMandatoryComplements(true))
                 {
