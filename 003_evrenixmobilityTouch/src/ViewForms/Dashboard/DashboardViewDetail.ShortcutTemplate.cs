@@ -5,7 +5,7 @@ using Xamarin.Forms.Internals;
 
 namespace evrenix.mobility.Touch.ViewForms.Dashboard {
     public partial class DashboardViewDetail : ContentPage, IBasePage {
-        private sealed partial class bhj {
+        private sealed partial class ShortcutItemTemplate {
             internal object[] parentValues;
             /// <summary>
             /// Builds one shortcut tile in code: a vertical stack holding a 70x70 badge area and a
