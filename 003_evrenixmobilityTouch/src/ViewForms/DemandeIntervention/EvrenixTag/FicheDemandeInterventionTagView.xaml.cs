@@ -7,7 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.DemandeIntervention.EvrenixTag
 {
     public partial class FicheDemandeInterventionTagView : evrenix.mobility.Touch.CustomControls.CustomTabbedPage, IBasePage
     {
-        private sealed partial class bgq
+        private sealed partial class DemandeInterventionCardTemplate
         {
             internal object[] parentValues;
             /// <summary>
