@@ -6,7 +6,7 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
 {
     public partial class FicheInterventionView : CustomTabbedPage, IBasePage
     {
-        private sealed partial class bik
+        private sealed partial class TappedItemTemplate
         {
             internal object[] parentValues;
 
