@@ -6,7 +6,7 @@ namespace evrenix.mobility.Touch.ViewForms.Login
 {
     /// <summary>
     /// The constructors and the handlers the code-built page wires (provider sign-in, server
-    /// settings, new session) and its row template, built by bdx.
+    /// settings, new session) and its row template, built by SessionItemTemplate.
     /// </summary>
     public partial class SessionsUtilisateursView : ContentPage, IBasePage
     {
@@ -29,7 +29,7 @@ namespace evrenix.mobility.Touch.ViewForms.Login
 
         private object LoadDataTemplate()
         {
-            return new bdx { parentValues = new object[] { this } }.LoadDataTemplate();
+            return new SessionItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate();
         }
 
         private void OnProviderConnexion(object sender, EventArgs e)

@@ -11,7 +11,7 @@ namespace evrenix.mobility.Touch.ViewForms.Login
 {
     public partial class SessionsUtilisateursView : ContentPage, IBasePage
     {
-        private sealed partial class bdx
+        private sealed partial class SessionItemTemplate
         {
             internal object[] parentValues;
             /// <summary>
