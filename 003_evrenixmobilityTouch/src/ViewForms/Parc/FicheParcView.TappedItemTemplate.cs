@@ -5,7 +5,7 @@ namespace evrenix.mobility.Touch.ViewForms.Parc
 {
     public partial class FicheParcView : CustomTabbedPage, IBasePage
     {
-        private sealed partial class bci
+        private sealed partial class TappedItemTemplate
         {
             internal object[] parentValues;
             /// <summary>
