@@ -6,7 +6,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
     public partial class AgendaTemplates : global::Xamarin.Forms.ResourceDictionary {
 
-        private sealed partial class ayd {
+        private sealed partial class ActiviteCellTemplate {
             internal object[] parentValues;
             /// <summary>
             /// Builds one agenda card for each list item. Every binding path starts with "Model."

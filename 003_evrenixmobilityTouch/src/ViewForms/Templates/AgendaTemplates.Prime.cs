@@ -9,7 +9,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class AgendaTemplates : ResourceDictionary
     {
-        private sealed partial class ayh
+        private sealed partial class PrimeCellTemplate
         {
             internal object[] parentValues;
             /// <summary>
