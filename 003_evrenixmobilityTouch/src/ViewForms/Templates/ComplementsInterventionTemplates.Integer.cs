@@ -5,7 +5,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
 	public partial class ComplementsInterventionTemplates : global::Xamarin.Forms.ResourceDictionary
 	{
-		private sealed partial class ayl
+		private sealed partial class IntegerComplementTemplate
 		{
 			internal ComplementsInterventionTemplates root;
 			internal object LoadDataTemplate()

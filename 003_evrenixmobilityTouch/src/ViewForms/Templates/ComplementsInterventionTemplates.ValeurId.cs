@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 namespace evrenix.mobility.Touch.ViewForms.Templates {
     public partial class ComplementsInterventionTemplates : Xamarin.Forms.ResourceDictionary {
 
-        private sealed partial class ayp {
+        private sealed partial class ValeurIdComplementTemplate {
             internal object[] parentValues;
             internal object LoadDataTemplate()
             {
