@@ -9,7 +9,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class DetailInterventionTemplates : ResourceDictionary
     {
-        private sealed partial class ays
+        private sealed partial class TacheCellTemplate
         {
             internal object[] parentValues;
             /// <summary>
