@@ -7,7 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class DomainObjectTemplates : ResourceDictionary
     {
-        private sealed partial class ayw
+        private sealed partial class DemandeInterventionCardTemplate
         {
             internal object[] parentValues;
             internal DomainObjectTemplates root;

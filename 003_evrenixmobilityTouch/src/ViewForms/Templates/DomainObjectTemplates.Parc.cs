@@ -5,7 +5,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class DomainObjectTemplates : ResourceDictionary
     {
-        private sealed partial class ayx
+        private sealed partial class InterventionCardTemplate
         {
             internal object[] parentValues;
             internal DomainObjectTemplates root;

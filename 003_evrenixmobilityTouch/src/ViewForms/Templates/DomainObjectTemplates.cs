@@ -7,7 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class DomainObjectTemplates : ResourceDictionary
     {
-        private sealed partial class ayv
+        private sealed partial class DevisCardTemplate
         {
             /// <summary>
             /// Builds one card per item. The elements are nested as ContentView &gt; Frame &gt;

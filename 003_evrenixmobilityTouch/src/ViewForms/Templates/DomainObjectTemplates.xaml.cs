@@ -18,7 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 		void InitializeComponent()
 		{
 			var devisTemplate = new DataTemplate();
-			var devisLoader = new ayv
+			var devisLoader = new DevisCardTemplate
 			{
 				parentValues = new object[] { devisTemplate, this },
 				root = this
@@ -27,7 +27,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 			Add("domainObject-devis", devisTemplate);
 
 			var demandeInterventionTemplate = new DataTemplate();
-			var demandeInterventionLoader = new ayw
+			var demandeInterventionLoader = new DemandeInterventionCardTemplate
 			{
 				parentValues = new object[] { demandeInterventionTemplate, this },
 				root = this
@@ -36,7 +36,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 			Add("domainObject-demandeIntervention", demandeInterventionTemplate);
 
 			var interventionTemplate = new DataTemplate();
-			var interventionLoader = new ayx
+			var interventionLoader = new InterventionCardTemplate
 			{
 				parentValues = new object[] { interventionTemplate, this },
 				root = this
@@ -45,7 +45,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 			Add("domainObject-intervention", interventionTemplate);
 		}
 
-		private sealed partial class ayv
+		private sealed partial class DevisCardTemplate
 		{
 			internal object[] parentValues;
 			internal DomainObjectTemplates root;
