@@ -9,7 +9,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 
     public partial class ListeFournitureTemplates : ResourceDictionary
     {
-        private sealed partial class azb
+        private sealed partial class LigneCommandeAchatTemplate
         {
             internal object[] parentValues;
             /// <summary>

@@ -17,7 +17,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         private void InitializeComponent()
         {
             Add("listFourniture-template-default", new DataTemplate(CreateDefaultTemplate));
-            Add("listFourniture-template-ligne-commande-achat", new DataTemplate(new azb { parentValues = new object[] { this } }.LoadDataTemplate));
+            Add("listFourniture-template-ligne-commande-achat", new DataTemplate(new LigneCommandeAchatTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
             Add("listFourniture-template-sortie-stock", new DataTemplate(LoadDataTemplate));
         }
 
