@@ -8,7 +8,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ListeGeolocalisationTemplates : ResourceDictionary
     {
-        private sealed partial class aze
+        private sealed partial class GeopositionnementItemTemplate
         {
             internal object[] parentValues;
             internal object LoadDataTemplate()
