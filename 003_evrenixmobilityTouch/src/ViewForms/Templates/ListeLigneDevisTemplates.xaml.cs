@@ -43,22 +43,22 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
             Add("style_response", responseStyle);
 
             var infoTemplate = new DataTemplate();
-            var infoLoader = new azf { parentValues = new object[] { infoTemplate, this }, root = this };
+            var infoLoader = new LigneInfoTemplate { parentValues = new object[] { infoTemplate, this }, root = this };
             ((IDataTemplate)infoTemplate).LoadTemplate = infoLoader.LoadDataTemplate;
             Add("listLigneDevis-info", infoTemplate);
 
             var libreTemplate = new DataTemplate();
-            var libreLoader = new azg { parentValues = new object[] { libreTemplate, this }, root = this };
+            var libreLoader = new LigneLibreTemplate { parentValues = new object[] { libreTemplate, this }, root = this };
             ((IDataTemplate)libreTemplate).LoadTemplate = libreLoader.LoadDataTemplate;
             Add("listLigneDevis-libre", libreTemplate);
         }
 
-        private sealed partial class azf
+        private sealed partial class LigneInfoTemplate
         {
             internal object[] parentValues;
             internal ListeLigneDevisTemplates root;
 
-            public azf()
+            public LigneInfoTemplate()
             {
             }
 
@@ -76,7 +76,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         /// <summary>
         /// Free line: the row built under the key "linker" (open on tap, delete on swipe).
         /// </summary>
-        private sealed partial class azg
+        private sealed partial class LigneLibreTemplate
         {
             internal object[] parentValues;
             internal ListeLigneDevisTemplates root;
