@@ -8,7 +8,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates {
 
     public partial class ListeReceptionnerAchatTemplates : ResourceDictionary {
 
-        private sealed partial class azl {
+        private sealed partial class CommandeAchatTemplate {
 
             internal object LoadDataTemplate() {
                 var cell = new ViewCell();

@@ -25,31 +25,31 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
             var selectionTemplate = new DataTemplate();
             var aucunElementTemplate = new DataTemplate();
 
-            var listeLoader = new azl();
+            var listeLoader = new CommandeAchatTemplate();
             listeLoader.parentValues = new object[] { listeTemplate, this };
             listeLoader.root = this;
             ((IDataTemplate)listeTemplate).LoadTemplate = listeLoader.LoadDataTemplate;
             this.Add("listeReceptionnerAchat-template-liste", listeTemplate);
 
-            var selectionLoader = new azm();
+            var selectionLoader = new FournisseurSelectionTemplate();
             selectionLoader.parentValues = new object[] { selectionTemplate, this };
             selectionLoader.root = this;
             ((IDataTemplate)selectionTemplate).LoadTemplate = selectionLoader.LoadDataTemplate;
             this.Add("listeReceptionnerAchat-template-selection", selectionTemplate);
 
-            var aucunElementLoader = new azn();
+            var aucunElementLoader = new AucunElementTemplate();
             aucunElementLoader.parentValues = new object[] { aucunElementTemplate, this };
             aucunElementLoader.root = this;
             ((IDataTemplate)aucunElementTemplate).LoadTemplate = aucunElementLoader.LoadDataTemplate;
             this.Add("listeReceptionnerAchat-template-aucun-element", aucunElementTemplate);
         }
 
-        private sealed partial class azl
+        private sealed partial class CommandeAchatTemplate
         {
             internal object[] parentValues;
             internal ListeReceptionnerAchatTemplates root;
 
-            public azl()
+            public CommandeAchatTemplate()
             {
             }
         }
@@ -57,7 +57,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         /// <summary>
         /// Supplier row in selection mode: its label and a check box showing whether it is chosen.
         /// </summary>
-        private sealed partial class azm
+        private sealed partial class FournisseurSelectionTemplate
         {
             internal object[] parentValues;
             internal ListeReceptionnerAchatTemplates root;
@@ -78,7 +78,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         /// <summary>
         /// Placeholder row shown when there is nothing to receive.
         /// </summary>
-        private sealed partial class azn
+        private sealed partial class AucunElementTemplate
         {
             internal object[] parentValues;
             internal ListeReceptionnerAchatTemplates root;
