@@ -7,7 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ProprieteDescTemplates : ResourceDictionary
     {
-        private sealed partial class bac
+        private sealed partial class BooleanFieldTemplate
         {
             internal object[] parentValues;
             internal object LoadDataTemplate()

@@ -6,7 +6,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates {
 
     public partial class ProprieteDescTemplates : ResourceDictionary {
 
-        private sealed partial class bai {
+        private sealed partial class EnumFieldTemplate {
             internal object[] parentValues;
             internal ProprieteDescTemplates root;
 

@@ -8,7 +8,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ProprieteDescTemplates : ResourceDictionary
     {
-        private sealed partial class baf
+        private sealed partial class StringFieldTemplate
         {
             internal object[] parentValues;
             internal ProprieteDescTemplates root;

@@ -13,13 +13,13 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
             InitializeComponent();
             InitialiserPiece4();
             // Each value field is built in code, from the loaders the pieces of this class hold.
-            ((IDataTemplate)this["proprieteDesc-bool-template"]).LoadTemplate = new bac { parentValues = new object[] { this } }.LoadDataTemplate;
+            ((IDataTemplate)this["proprieteDesc-bool-template"]).LoadTemplate = new BooleanFieldTemplate { parentValues = new object[] { this } }.LoadDataTemplate;
             ((IDataTemplate)this["proprieteDesc-int-template"]).LoadTemplate = TemplateLabel.CreateContent;
             ((IDataTemplate)this["proprieteDesc-decimal-template"]).LoadTemplate = LoadDecimalTemplate;
-            ((IDataTemplate)this["proprieteDesc-string-template"]).LoadTemplate = new baf { parentValues = new object[] { this }, root = this }.LoadDataTemplate;
-            ((IDataTemplate)this["proprieteDesc-text-template"]).LoadTemplate = new bag { root = this }.LoadDataTemplate;
+            ((IDataTemplate)this["proprieteDesc-string-template"]).LoadTemplate = new StringFieldTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate;
+            ((IDataTemplate)this["proprieteDesc-text-template"]).LoadTemplate = new TextFieldTemplate { root = this }.LoadDataTemplate;
             ((IDataTemplate)this["proprieteDesc-datetime-template"]).LoadTemplate = CreateDateTimeTemplate;
-            ((IDataTemplate)this["proprieteDesc-enum-template"]).LoadTemplate = new bai { parentValues = new object[] { this }, root = this }.LoadDataTemplate;
+            ((IDataTemplate)this["proprieteDesc-enum-template"]).LoadTemplate = new EnumFieldTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate;
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using evrenix.mobility.Touch.CustomControls;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates {
     public partial class ProprieteDescTemplates : ResourceDictionary {
-        private sealed partial class bag {
+        private sealed partial class TextFieldTemplate {
             internal ProprieteDescTemplates root;
             internal object LoadDataTemplate() {
                 var container = new StackLayout {
