@@ -23,7 +23,7 @@ namespace evrenix.mobility.Touch.ViewForms.Devis
     {
         SelectionCataloguePrixViewModel vm;
 
-        private void InitialiserPiece3()
+        private void BindViewModelAndSubscribe()
         {
             vm = new SelectionCataloguePrixViewModel(Navigation);
             BindingContext = vm;
