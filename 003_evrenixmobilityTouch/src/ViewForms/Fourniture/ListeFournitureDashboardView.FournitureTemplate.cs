@@ -8,7 +8,7 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
 {
 	public partial class ListeFournitureDashboardView : ContentPage, IBasePage
 	{
-		private void InitialiserPiece2()
+		private void ClearBackButtonTitle()
 		{
             // An empty back-button title on pages pushed from here shows only the arrow.
             NavigationPage.SetBackButtonTitle(this, "");

@@ -43,7 +43,7 @@ namespace evrenix.mobility.Touch.ViewForms.Fourniture
         public ListeFournitureDashboardView(ListeFournitureDashboardViewModel fourniturePresentation)
         {
             InitializeComponent();
-            InitialiserPiece2();
+            ClearBackButtonTitle();
 
             this._presentation = fourniturePresentation;
 
