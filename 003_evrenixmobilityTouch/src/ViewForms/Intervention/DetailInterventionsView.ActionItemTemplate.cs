@@ -7,7 +7,7 @@ namespace evrenix.mobility.Touch.ViewForms.Intervention
     public partial class DetailInterventionsView : ContentPage, IBasePage
     {
 #if CULTUREMANAGER // another variant's constructor: CultureManager and its CONs_ keys stand nowhere in the tree
-        private void InitialiserPiece2()
+        private void TranslateTitle()
         {
             // The XAML sets Title to a culture key, so this must run after InitializeComponent,
             // which replaces the key with its translated text.
