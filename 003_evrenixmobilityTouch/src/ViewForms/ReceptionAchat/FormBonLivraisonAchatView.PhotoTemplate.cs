@@ -10,7 +10,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
 {
     public partial class FormBonLivraisonAchatView : ContentPage
     {
-        private void InitialiserPiece2()
+        private void SetPhotoTemplate()
         {
             var dt = new DataTemplate(() => {
                 var customStacklayout = new CustomTappedStackLayout();

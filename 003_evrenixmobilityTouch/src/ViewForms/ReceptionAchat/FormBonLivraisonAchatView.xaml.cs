@@ -18,7 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         public FormBonLivraisonAchatView()
         {
             InitializeComponent();
-            InitialiserPiece2();
+            SetPhotoTemplate();
         }
 
         protected override void OnBindingContextChanged()
