@@ -24,7 +24,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         /// </summary>
         BaseSearchViewModel vm;
 
-        private void InitialiserPiece2()
+        private void BindViewModel()
         {
 
             vm = (BaseSearchViewModel)BindingContext;
