@@ -11,7 +11,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         /// <summary>
         /// Compiled XAML wires named elements and event handlers in InitializeComponent.
         /// </summary>
-        private void InitialiserPiece2()
+        private void HideBackButton()
         {
             // Hides the system back arrow, as the XAML also does; the title view supplies its own
             // back button bound to BackCommand, so enabling this would show two.

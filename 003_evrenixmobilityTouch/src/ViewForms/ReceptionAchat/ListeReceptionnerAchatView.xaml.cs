@@ -17,7 +17,7 @@ namespace evrenix.mobility.Touch.ViewForms.ReceptionAchat
         public ListeReceptionnerAchatView()
         {
             InitializeComponent();
-            InitialiserPiece2();
+            HideBackButton();
         }
 
         protected override void OnBindingContextChanged()
