@@ -17,7 +17,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
         /// </summary>
         private StackLayout sl_buttons;
 
-        private void InitialiserPiece2()
+        private void HideBackButton()
         {
 			// The back button is hidden, so leaving the page goes through BackCommand.
 			NavigationPage.SetHasBackButton(this, false);

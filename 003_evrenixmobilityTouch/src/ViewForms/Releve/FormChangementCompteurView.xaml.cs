@@ -18,7 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
             // Builds the page from its compiled XAML and assigns the named elements, so any code
             // that touches the date area, time picker or buttons must follow this call.
             InitializeComponent();
-            InitialiserPiece2();
+            HideBackButton();
         }
     }
 }
