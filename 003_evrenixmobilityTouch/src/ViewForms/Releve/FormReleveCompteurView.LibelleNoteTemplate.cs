@@ -10,7 +10,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
 	{
 		FormReleveCompteurViewModel _viewModel => BindingContext as FormReleveCompteurViewModel;
 
-		private void InitialiserPiece3()
+		private void SetExperimentalFlags()
 		{
 			// Experimental flags must be set before InitializeComponent, since the compiled XAML
 			// may create a CarouselView or IndicatorView that needs them.

@@ -27,7 +27,7 @@ namespace evrenix.mobility.Touch.ViewForms.Releve
         #region Constructor
         public FormReleveCompteurView()
         {
-            InitialiserPiece3();
+            SetExperimentalFlags();
             InitializeComponent();
             MessageSubscribing();
         }
