@@ -13,7 +13,7 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
     /// </summary>
     public partial class SelectionTacheView : ContentPage, IBasePage
     {
-        private void InitialiserPiece2()
+        private void SetupListViewTache()
         {
 
 			ListViewTache.ItemTemplate = new DataTemplate(CreateTacheCell);

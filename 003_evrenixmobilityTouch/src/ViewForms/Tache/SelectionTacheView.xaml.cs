@@ -18,7 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.Tache
         public SelectionTacheView()
         {
             InitializeComponent();
-            InitialiserPiece2();
+            SetupListViewTache();
         }
 
         protected override void OnBindingContextChanged()
