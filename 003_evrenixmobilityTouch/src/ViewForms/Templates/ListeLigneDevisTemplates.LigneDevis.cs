@@ -10,7 +10,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
 {
     public partial class ListeLigneDevisTemplates : ResourceDictionary
     {
-        private void InitialiserPiece2()
+        private void AddLinkerTemplate()
         {
             // Registers the row template under the key "linker"; every style, colour and converter
             // looked up in the application's resources must already be there, or the lookup throws

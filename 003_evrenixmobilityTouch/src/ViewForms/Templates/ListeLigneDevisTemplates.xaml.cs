@@ -18,7 +18,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         public ListeLigneDevisTemplates()
         {
             InitializeComponent();
-            InitialiserPiece2();
+            AddLinkerTemplate();
         }
         #endregion
 
