@@ -7,11 +7,11 @@ using evrenix.mobility.Touch.Cultures;
 
 namespace evrenix.mobility.Touch.ViewForms.Templates {
 	public partial class ProprieteDescTemplates : ResourceDictionary {
-		private DataTemplate TemplateLabel;
+		private DataTemplate IntegerTemplate;
 
-        private void InitialiserPiece4()
+        private void CreateIntegerTemplate()
         {
-            TemplateLabel = new DataTemplate(() => {
+            IntegerTemplate = new DataTemplate(() => {
                 // Create the views
                 var sl = new StackLayout {
 					StyleId = "sl-int-container",

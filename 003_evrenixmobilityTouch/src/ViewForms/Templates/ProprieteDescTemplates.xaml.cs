@@ -11,10 +11,10 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         public ProprieteDescTemplates()
         {
             InitializeComponent();
-            InitialiserPiece4();
+            CreateIntegerTemplate();
             // Each value field is built in code, from the loaders the pieces of this class hold.
             ((IDataTemplate)this["proprieteDesc-bool-template"]).LoadTemplate = new BooleanFieldTemplate { parentValues = new object[] { this } }.LoadDataTemplate;
-            ((IDataTemplate)this["proprieteDesc-int-template"]).LoadTemplate = TemplateLabel.CreateContent;
+            ((IDataTemplate)this["proprieteDesc-int-template"]).LoadTemplate = IntegerTemplate.CreateContent;
             ((IDataTemplate)this["proprieteDesc-decimal-template"]).LoadTemplate = LoadDecimalTemplate;
             ((IDataTemplate)this["proprieteDesc-string-template"]).LoadTemplate = new StringFieldTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate;
             ((IDataTemplate)this["proprieteDesc-text-template"]).LoadTemplate = new TextFieldTemplate { root = this }.LoadDataTemplate;
