@@ -13,7 +13,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         /// "ListeRelevesTemplate"; it must run after InitializeComponent so that entry is added on
         /// top of whatever the XAML part declares.
         /// </summary>
-        private void InitialiserPiece()
+        private void AddListeRelevesTemplate()
         {
             {
                 // The factory runs once per realised cell, so every view below is new for each row

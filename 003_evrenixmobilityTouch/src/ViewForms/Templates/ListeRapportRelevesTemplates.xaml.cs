@@ -12,7 +12,7 @@ namespace evrenix.mobility.Touch.ViewForms.Templates
         {
             // Fills this dictionary with the keyed XAML templates; without it, key lookups fail.
             InitializeComponent();
-            InitialiserPiece();
+            AddListeRelevesTemplate();
             // The rows are built in code: the report (its XAML template), the free, meter and yes/no readings.
             ((IDataTemplate)this["listeRapportReleve-template-rapport"]).LoadTemplate = ((DataTemplate)this["LoadDataTemplate"]).CreateContent;
             ((IDataTemplate)this["listeRapportReleve-template-default"]).LoadTemplate = CreateReleveViewCell;
