@@ -32,14 +32,14 @@ namespace dao
         public void LoadFournituresJournees()
         {
             this.FournituresData = new List<DomainObject>();
-            data.Filtre f1 = new Filtre("LigneDepense");
-            f1.AddFiltreAttribute("ImputationPersonne", EvrenixServices.Utilisateur + "!");
-            f1.AddFiltreAttribute("TypeMouvement", CodeLibelles.TypeMouvement.CodeT40PointageHeures);
-            f1.AddFiltreAttribute("Realise", false);
+            data.Filtre filtreLignesDepense = new Filtre("LigneDepense");
+            filtreLignesDepense.AddFiltreAttribute("ImputationPersonne", EvrenixServices.Utilisateur + "!");
+            filtreLignesDepense.AddFiltreAttribute("TypeMouvement", CodeLibelles.TypeMouvement.CodeT40PointageHeures);
+            filtreLignesDepense.AddFiltreAttribute("Realise", false);
             // The window bounds are day offsets from today: with borneInf -7 and borneSup 14 the
             // range runs from 7 days ago to 14 days ahead, both at midnight.
-            f1.AddFiltreAttribute("DateAchatVente", DateTime.Now.AddDays(Convert.ToDouble(ConfigurationManagerAccess.Manager.GetValue("synchro.calendrier.borneInf", ""))).Date, null, DateTime.Now.AddDays(Convert.ToDouble(ConfigurationManagerAccess.Manager.GetValue("synchro.calendrier.borneSup", ""))).Date);
-            List<LigneDepense> fournitures = DataManager.Offline.GetObjects<LigneDepense>(f1, 0);
+            filtreLignesDepense.AddFiltreAttribute("DateAchatVente", DateTime.Now.AddDays(Convert.ToDouble(ConfigurationManagerAccess.Manager.GetValue("synchro.calendrier.borneInf", ""))).Date, null, DateTime.Now.AddDays(Convert.ToDouble(ConfigurationManagerAccess.Manager.GetValue("synchro.calendrier.borneSup", ""))).Date);
+            List<LigneDepense> fournitures = DataManager.Offline.GetObjects<LigneDepense>(filtreLignesDepense, 0);
             foreach (LigneDepense fourniture in fournitures)
             {
                 // Finished, abandoned and archived work orders are skipped, and each work order is
