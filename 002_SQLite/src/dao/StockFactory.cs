@@ -60,17 +60,17 @@ namespace dao
             bool Stored = false;
             if (article != null) //Check if it's a real Article
             {
-                data.Filtre f1 = new Filtre("RelQteArticleMagasin");
-                f1.AddFiltreAttribute("Id", article.Id);
+                data.Filtre filtreStockParId = new Filtre("RelQteArticleMagasin");
+                filtreStockParId.AddFiltreAttribute("Id", article.Id);
                 // A stock row whose id equals the article id counts as stored at once.
-                if (DataManager.Offline.Has(f1, 1))
+                if (DataManager.Offline.Has(filtreStockParId, 1))
                     return true;
 
-                Filtre fi = new Filtre("RelQteArticleMagasin");
-                fi.AddFiltreAttribute("ArticleId", article.Id);
+                Filtre filtreStocksArticle = new Filtre("RelQteArticleMagasin");
+                filtreStocksArticle.AddFiltreAttribute("ArticleId", article.Id);
                 // Otherwise the article is stored when any of its stock rows has at least one
                 // matching store.
-                RelQteArticleMagasin stocks = DataManager.Offline.GetObjects<RelQteArticleMagasin>(fi, 0).Where(rel => Factory.RechercherMagasin(rel.Article).Count >= 1).FirstOrDefault();
+                RelQteArticleMagasin stocks = DataManager.Offline.GetObjects<RelQteArticleMagasin>(filtreStocksArticle, 0).Where(rel => Factory.RechercherMagasin(rel.Article).Count >= 1).FirstOrDefault();
                 Stored = stocks != null;
             }
 
@@ -107,9 +107,9 @@ namespace dao
                     if (onlineEntity != null)
                     {
                         DataManager.Offline.Append(filter.ShapeType, onlineEntity);
-                        Filtre f1 = new Filtre("RelQteArticleMagasin");
-                        f1.AddFiltreAttribute("Article", onlineEntity.Id);
-                        DataManager.Offline.Append(f1.ShapeType, DataManager.Online.GetObjects(f1, 0));
+                        Filtre filtreStocks = new Filtre("RelQteArticleMagasin");
+                        filtreStocks.AddFiltreAttribute("Article", onlineEntity.Id);
+                        DataManager.Offline.Append(filtreStocks.ShapeType, DataManager.Online.GetObjects(filtreStocks, 0));
                     }
                     return onlineEntity;
                 });
