@@ -459,19 +459,19 @@ namespace engine
 
         public IList<string> SyncSousTraitant(DateTime? lastSyncEntity = null)
         {
-            Filtre f2 = new Filtre("RelFournisseur");
-            f2.AddFiltreAttribute("SiteImpute", Engine.CurrentUser?.EtablissementId ?? "${Site}");
-            List<ModelBase> fournisseurs = RecupererDonneesFiltrePartiel(f2, (lastSyncEntity.HasValue ? "" : Cultures.Trad.synchro_fournisseurs_comptoir.UpperFirstChar()), true);
+            Filtre filtreFournisseurs = new Filtre("RelFournisseur");
+            filtreFournisseurs.AddFiltreAttribute("SiteImpute", Engine.CurrentUser?.EtablissementId ?? "${Site}");
+            List<ModelBase> fournisseurs = RecupererDonneesFiltrePartiel(filtreFournisseurs, (lastSyncEntity.HasValue ? "" : Cultures.Trad.synchro_fournisseurs_comptoir.UpperFirstChar()), true);
 
             IEnumerable<string> idEtablissement = fournisseurs.OfType<ModelRelFournisseur>().Select(f => f.FournisseurId).Distinct();
             RecupererDonnees("Etablissement", idEtablissement);
 
             if (idEtablissement.Count() > 0)
             {
-                Filtre f3 = new Filtre("Personne");
-                f3.AddFiltreAttribute("Ressource", true);
-                f3.AddFiltreAttribute("Etablissement", idEtablissement.Aggregate((a, b) => a + "|" + b));
-                RecupererDonneesFiltrePartiel(f3);
+                Filtre filtreRessources = new Filtre("Personne");
+                filtreRessources.AddFiltreAttribute("Ressource", true);
+                filtreRessources.AddFiltreAttribute("Etablissement", idEtablissement.Aggregate((a, b) => a + "|" + b));
+                RecupererDonneesFiltrePartiel(filtreRessources);
             }
 
             return new string[] { "RelFournisseur" };
@@ -518,8 +518,8 @@ namespace engine
                 false
             );
 
-            Filtre f2 = Filtres.GetMesDevisFiltre();
-            List<DomainObject> dos = DataManager.Online.GetObjects(f2);
+            Filtre filtreDevis = Filtres.GetMesDevisFiltre();
+            List<DomainObject> dos = DataManager.Online.GetObjects(filtreDevis);
             DataManager.Offline.Append("Devis", dos);
             List<string> iddevs = dos.Select(d => d.Id).Distinct().ToList();
             RecupererDonneesEtablissement(dos.Select(x => ((Devis)x).ClientId).Distinct());
