@@ -32,9 +32,9 @@ namespace evrenix.Tests.Start
             var model = Path.Combine(device.ServerFolder, "files", "FICSIG.dotx");
             Directory.CreateDirectory(Path.GetDirectoryName(model));
             var root = System.AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "003_evrenixmobilityTouch")))
+            while (!Directory.Exists(Path.Combine(root, "evrenix.mobility.Touch")))
                 root = Path.GetDirectoryName(root);
-            File.Copy(Path.Combine(root, "003_evrenixmobilityTouch", "src", "Resources", "ModeleRapportIntervention_FR.dotx"), model);
+            File.Copy(Path.Combine(root, "evrenix.mobility.Touch", "src", "Resources", "ModeleRapportIntervention_FR.dotx"), model);
 
             var screens = device.SignIn(new[] { "tap Favoris", "until Mes interventions en cours", "tap 5", "until NumITV1 · Chaudière", "tap 8", "until tap: PARC",
                 "tap kebab.png", "until tap: Demarrer", "tap Demarrer", "until Pointage demarre", "tap kebab.png", "until tap: Realiser", "tap Realiser",
