@@ -13,7 +13,8 @@ namespace SQLite
     /// The local SQLite database (sqlite-net): one table per SQLiteModel* type, a backup copy, and
     /// the queries SQLLocalManager and the synchronisation run. Dates are stored as ISO text so the
     /// given SQL can compare and format them. Parameters written by QueryStatementFromFiltre
-    /// (@p_…) are bound from their names.
+    /// (@p_…) are bound from their names. The one connection is used by one thread at a time:
+    /// a query on another thread while it is closed, or beside another query, crashed the app.
     /// </summary>
     public class SQLiteToolbox
     {
@@ -91,15 +92,18 @@ namespace SQLite
         public void CreateNewTable(Type sqliteModelType, bool recreate = false)
         {
             if (sqliteModelType == null) return;
-            var mapping = Connection.GetMapping(sqliteModelType);
-            if (recreate) Connection.DropTable(mapping);
-            Connection.CreateTable(sqliteModelType);
+            lock (_verrou)
+            {
+                var mapping = Connection.GetMapping(sqliteModelType);
+                if (recreate) Connection.DropTable(mapping);
+                Connection.CreateTable(sqliteModelType);
+            }
         }
 
         public void TruncateTable(Type sqliteModelType)
         {
             if (sqliteModelType == null) return;
-            Connection.DeleteAll(Connection.GetMapping(sqliteModelType));
+            lock (_verrou) Connection.DeleteAll(Connection.GetMapping(sqliteModelType));
         }
         #endregion
 
@@ -132,13 +136,13 @@ namespace SQLite
 
         public List<SQLiteModelBase> GetRowsFromQuery(Type sqliteModelType, string query)
         {
-            return Command(query).ExecuteQuery<object>(Connection.GetMapping(sqliteModelType)).Cast<SQLiteModelBase>().ToList();
+            lock (_verrou) return Command(query).ExecuteQuery<object>(Connection.GetMapping(sqliteModelType)).Cast<SQLiteModelBase>().ToList();
         }
 
         public SQLiteModelBase GetRow(string id, Type sqliteModelType)
         {
             if (id == null || sqliteModelType == null) return null;
-            return (SQLiteModelBase)Connection.Find(id, Connection.GetMapping(sqliteModelType));
+            lock (_verrou) return (SQLiteModelBase)Connection.Find(id, Connection.GetMapping(sqliteModelType));
         }
 
         /// <summary>
@@ -150,11 +154,14 @@ namespace SQLite
             try
             {
                 var retour = new List<SQLiteModelBase>();
-                var mapping = Connection.GetMapping(t);
-                foreach (var lot in Lots(ids.Where(x => x != null).Distinct()))
+                lock (_verrou)
                 {
-                    string query = "SELECT * FROM " + mapping.TableName + " WHERE Id IN (" + string.Join(",", lot.Select(x => "?")) + ")";
-                    retour.AddRange(Connection.Query(mapping, query, lot.Cast<object>().ToArray()).Cast<SQLiteModelBase>());
+                    var mapping = Connection.GetMapping(t);
+                    foreach (var lot in Lots(ids.Where(x => x != null).Distinct()))
+                    {
+                        string query = "SELECT * FROM " + mapping.TableName + " WHERE Id IN (" + string.Join(",", lot.Select(x => "?")) + ")";
+                        retour.AddRange(Connection.Query(mapping, query, lot.Cast<object>().ToArray()).Cast<SQLiteModelBase>());
+                    }
                 }
                 return retour;
             }
@@ -170,24 +177,27 @@ namespace SQLite
         /// </summary>
         public List<string> Exists(string shapeType, IEnumerable<string> ids)
         {
-            var mapping = Connection.GetMapping(GenerateSQLiteModelType(shapeType));
             var retour = new List<string>();
-            foreach (var lot in Lots(ids))
+            lock (_verrou)
             {
-                string query = "SELECT Id FROM " + mapping.TableName + " WHERE Id IN (" + string.Join(",", lot.Select(x => "?")) + ")";
-                retour.AddRange(Connection.QueryScalars<string>(query, lot.Cast<object>().ToArray()));
+                var mapping = Connection.GetMapping(GenerateSQLiteModelType(shapeType));
+                foreach (var lot in Lots(ids))
+                {
+                    string query = "SELECT Id FROM " + mapping.TableName + " WHERE Id IN (" + string.Join(",", lot.Select(x => "?")) + ")";
+                    retour.AddRange(Connection.QueryScalars<string>(query, lot.Cast<object>().ToArray()));
+                }
             }
             return retour;
         }
 
         public string[] GetIdsFromTable(string query)
         {
-            return Command(query).ExecuteQueryScalars<string>().ToArray();
+            lock (_verrou) return Command(query).ExecuteQueryScalars<string>().ToArray();
         }
 
         public List<T> GetDataFromTable<T>(T modele, string query) where T : new()
         {
-            return Command(query).ExecuteQuery<T>();
+            lock (_verrou) return Command(query).ExecuteQuery<T>();
         }
 
         /// <summary>
@@ -196,9 +206,13 @@ namespace SQLite
         /// </summary>
         public T GetDatabaseGenericValue<T>(string query)
         {
-            if (query.TrimStart().StartsWith("SELECT", StringComparison.OrdinalIgnoreCase))
-                return Command(query).ExecuteScalar<T>();
-            int rows = Command(query).ExecuteNonQuery();
+            int rows;
+            lock (_verrou)
+            {
+                if (query.TrimStart().StartsWith("SELECT", StringComparison.OrdinalIgnoreCase))
+                    return Command(query).ExecuteScalar<T>();
+                rows = Command(query).ExecuteNonQuery();
+            }
             if (typeof(T) == typeof(bool)) return (T)(object)(rows > 0);
             return (T)Convert.ChangeType(rows, typeof(T));
         }
@@ -251,15 +265,18 @@ namespace SQLite
 
         public int DeleteRow(string id, Type sqliteModelType)
         {
-            return Connection.Delete(id, Connection.GetMapping(sqliteModelType));
+            lock (_verrou) return Connection.Delete(id, Connection.GetMapping(sqliteModelType));
         }
 
         public int DeleteRows(List<string> ids, string shapeType)
         {
-            var mapping = Connection.GetMapping(GenerateSQLiteModelType(shapeType));
             int rows = 0;
-            foreach (var lot in Lots(ids.Where(x => x != null).Distinct()))
-                rows += Connection.Execute("DELETE FROM " + mapping.TableName + " WHERE Id IN (" + string.Join(",", lot.Select(x => "?")) + ")", lot.Cast<object>().ToArray());
+            lock (_verrou)
+            {
+                var mapping = Connection.GetMapping(GenerateSQLiteModelType(shapeType));
+                foreach (var lot in Lots(ids.Where(x => x != null).Distinct()))
+                    rows += Connection.Execute("DELETE FROM " + mapping.TableName + " WHERE Id IN (" + string.Join(",", lot.Select(x => "?")) + ")", lot.Cast<object>().ToArray());
+            }
             return rows;
         }
 
