@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using core;
 using dao;
 using data;
@@ -51,6 +52,26 @@ namespace evrenix.Tests.Engine
 
             Assert.DoesNotContain("Bleu", filtre.QueryStatementFromFiltre("SQLiteModelCouleurPlanning"));
             Assert.Equal(new[] { "CP3", "CP4" }, Ids(filtre));
+        }
+
+        /// <summary>
+        /// The journal's database size closes and reopens the connection while lists load on
+        /// other threads: a query beside the close crashed the process (a segfault in SQLite).
+        /// </summary>
+        [Fact]
+        public void The_database_size_beside_queries_on_other_threads_keeps_the_process_alive()
+        {
+            var fini = false;
+            var lecteurs = Enumerable.Range(0, 3).Select(_ => new Thread(() =>
+            {
+                while (!Volatile.Read(ref fini))
+                    Assert.Equal(4, DataManager.Offline.GetObjects<CouleurPlanning>(new Filtre("CouleurPlanning")).Count);
+            })).ToList();
+            lecteurs.ForEach(t => t.Start());
+            for (int i = 0; i < 300; i++)
+                SQLite.SQLLocalManager.DatabaseSize();
+            fini = true;
+            lecteurs.ForEach(t => t.Join());
         }
     }
 }
