@@ -128,8 +128,8 @@ namespace evrenix.Tests.Start
             using var device = new SignedIn();
 
             var screens = device.SignIn(OpenList.Concat(new[] { "tap plus", "until 46. button: Enregistrer", "tap Select responsable", "until tap: Paul Martin", "tap 7",
-                "until 47. button: Enregistrer", "tap Enregistrer", "wait Modifications enregistrees", "back" }).Concat(Synchronise).Concat(new[] { "back", "tap 5",
-                "until tap: NumITV1", "tap kebab.png", "until tap: Synchroniser", "tap Synchroniser", "until 10. tap: NumINTERVENTION", "tap 10", "until label: PARC", "tap PARC",
+                "until tap: Paul Martin ·", "tap Enregistrer", "wait Modifications enregistrees", "back" }).Concat(Synchronise).Concat(new[] { "back", "tap 5",
+                "until tap: NumITV1", "tap kebab.png", "until tap: Synchroniser", "tap Synchroniser", "sleep 10", "until 10. tap: NumINTERVENTION", "tap 10", "until label: PARC", "tap PARC",
                 "tap kebab.png", "until tap: Changer parc", "tap Changer parc", "until tap: Lycée Ampère", "tap 3", "until tap: Chaudière gaz bâtiment A", "tap 4", "until label: Chaudière gaz bâtiment A" })
                 .Concat(Sync(2)).ToArray());
 
