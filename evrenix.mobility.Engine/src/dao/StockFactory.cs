@@ -34,7 +34,7 @@ namespace dao
                 if (_listFamilleGaz == null)
                 {
                     //define query
-                    String statement = "SELECT Id FROM SQLiteModelElementPerspective WHERE Appellation ='" + ConfigurationManagerAccess.Manager.GetPersonnalisation("option.gaz.famille.gazNeuf")?.Replace("'", "''") + "' OR Appellation ='" + ConfigurationManagerAccess.Manager.GetPersonnalisation("option.gaz.famille.gazNeuf")?.Replace("'", "''") + "' OR Appellation ='" + ConfigurationManagerAccess.Manager.GetPersonnalisation("option.gaz.famille.parcFroid")?.Replace("'", "''") + "'";
+                    String statement = "SELECT Id FROM SQLiteModelElementPerspective WHERE Appellation ='" + ConfigurationManagerAccess.Manager.GetPersonnalisation("option.gaz.famille.gazNeuf")?.Replace("'", "''") + "' OR Appellation ='" + ConfigurationManagerAccess.Manager.GetPersonnalisation("option.gaz.famille.gazUsage")?.Replace("'", "''") + "' OR Appellation ='" + ConfigurationManagerAccess.Manager.GetPersonnalisation("option.gaz.famille.parcFroid")?.Replace("'", "''") + "'";
                     //execute query
                     List<DomainObject> listFamille = AbstractSQLOfflineDataManager.Instance.ToolBox.QueryRows("ElementPerspective", statement);
                     this._listFamilleGaz = listFamille.Select(o => o.Id).ToList();

@@ -16,9 +16,11 @@ namespace evrenix.Tests.Engine
     public class FiltreRulesTests
     {
         static readonly DateTime Jour = new DateTime(2026, 3, 10);
+        private readonly EngineFixture _engine;
 
         public FiltreRulesTests(EngineFixture engine)
         {
+            _engine = engine;
             DataManager.Offline.Append("CodeLibelle", new List<ModelBase>
             {
                 new ModelCodeLibelle { Id = "TYPE_MOUVEMENT#T40", UniqueId = "TYPE_MOUVEMENT#T40", Code = "T40", ClasseId = "TYPE_MOUVEMENT", Libelle = "Pointage", Actif = true },
@@ -97,6 +99,22 @@ namespace evrenix.Tests.Engine
             var ids = DataManager.Offline.GetObjects<Devis>(new Filtre("Devis", "DevisCourant")).Select(d => d.Id).Where(id => id.StartsWith("DVR-")).OrderBy(x => x);
 
             Assert.Equal(new[] { "DVR-NEW", "DVR-OPEN" }, ids);
+        }
+
+        [Fact]
+        public void An_article_of_the_used_gas_family_is_a_gas_article()
+        {
+            _engine.Config["option.gaz.famille.gazNeuf"] = "Gaz neuf";
+            _engine.Config["option.gaz.famille.gazUsage"] = "Gaz usage";
+            _engine.Config["option.gaz.famille.parcFroid"] = "Parc froid";
+            DataManager.Offline.Append("ElementPerspective", new List<ModelBase>
+            {
+                new ModelElementPerspective { Id = "FAM-NEUF", UniqueId = "FAM-NEUF", Appellation = "Gaz neuf" },
+                new ModelElementPerspective { Id = "FAM-USAGE", UniqueId = "FAM-USAGE", Appellation = "Gaz usage" },
+            });
+            DataManager.Offline.Append("Article", new List<ModelBase> { new ModelArticle { Id = "ART-GAZU", UniqueId = "ART-GAZU", FamilleArticleId = "FAM-USAGE" } });
+
+            Assert.True(StockFactory.Factory.IsFamilleGaz(DomainObjectFactory.GetObject<Article>("ART-GAZU")));
         }
 
         [Fact]
