@@ -133,7 +133,7 @@ namespace evrenix.mobility.Touch.ViewModels.Parc.FormParc {
 
                     // Associer le complément (dao.ProprieteValeur) avec l'objet en cours de modification/création 
                     // on enregistre directement le nouveau compléments
-                    complement.BindToEntity(Entity, CodeLibelles.EntiteAvecProprietes.ObjIntervention, null, null);
+                    complement.BindToEntity(Entity, null, Entity?.TypeElementParc, Entity?.PerspectiveFamille);
                     if (complement.Entity != null) {
                         // pour les propriétés ObjId, seules celles au format CODELIBELLE| sont enregistrées
                         if (complement.Entity.Description?.TypeProprieteId == CodeLibelles.TypePropriete.ObjId.Id
