@@ -173,6 +173,8 @@ namespace evrenix.mobility.Touch.ViewModels
                 CreationMode = true;
             }
 
+            // Another task is another personalisation: its read-only state and field rules.
+            if (tacheIntervention != Entity) _persoLoaded = false;
             var resp = base.Init(tacheIntervention);
             Load(true);
             Title = Trad.tache.UpperFirstChar(); ;
@@ -187,8 +189,8 @@ namespace evrenix.mobility.Touch.ViewModels
         }
 
         /// <summary>
-        /// Runs once per instance. Because _persoLoaded stays true, moving to another task keeps
-        /// the first task's read-only state and field rules.
+        /// Runs once per task: Init clears _persoLoaded when it moves to another task, so each task
+        /// gets its own read-only state and field rules.
         /// </summary>
         private async void LoadPersonnalisation()
         {

@@ -118,6 +118,23 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// A task's field rules are its own: with the report required on control tasks, ITV1's
+        /// cleaning task (TI2) moves back to its control task (TI1), which refuses to move on
+        /// without its report.
+        /// </summary>
+        [Fact]
+        public void ThePreviousTaskTakesItsOwnFieldRules()
+        {
+            using var device = new SignedIn().Add("options.json", "{ \"tacheintervention.DescriptifCompteRendu.required\": \"${TypeTache}=TYPE_TACHE#CONTROLE\" }");
+
+            var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until tab*: Recap", "tap Detail", "until tap: NETTOYAGE DU BRÛLEUR · TYPE · Nettoyage · A FAIRE",
+                "tap 15", "until button: Precedent", "tap Precedent", "until button: Suivant", "sleep 2", "tap Suivant", "wait Erreur validation message" }).ToArray());
+
+            Assert.Contains("entry: Contrôle de combustion", SignedIn.After(screens, "Tache (FormTacheInterventionView)"));
+            Assert.Contains("~~ Warning: Erreur validation message", screens);
+        }
+
+        /// <summary>
         /// A new intervention saved from the list's plus starts A faire and reaches the server at
         /// the sync; listed once the list is synchronised, it opens with no equipment (no error, its
         /// PARC row opens nothing) and gets one through Changer parc, up to the server.
