@@ -549,13 +549,13 @@ namespace evrenix.mobility.Touch.ViewModels.Devis
                 IsLoading = true;
                 FormLigneInfoViewModel formLigneInfoViewModel = new FormLigneInfoViewModel();
                 formLigneInfoViewModel.Create(Entity);
-                FormLigneInfoView formLigneInfoView = new FormLigneInfoView
-                {
-                    BindingContext = formLigneInfoViewModel
-                };
 
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
+                    FormLigneInfoView formLigneInfoView = new FormLigneInfoView
+                    {
+                        BindingContext = formLigneInfoViewModel
+                    };
                     HideMenu();
                     Navigation.PushAsync(formLigneInfoView);
                 });
