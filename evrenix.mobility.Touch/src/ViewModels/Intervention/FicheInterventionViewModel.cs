@@ -589,9 +589,10 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
             // The form view model is kept across Init calls, so pending form edits survive a
             // re-init.
+            Task formulaire = Task.CompletedTask;
             if (FormInterventionViewModel == null)
             {
-                LoadFormulaireIntervention();
+                formulaire = LoadFormulaireIntervention();
             }
 
             LoadDetailIntervention();
@@ -633,22 +634,23 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
             PreparePage();
 
-            if (isScanParcToFinish) ScanParcToFinish();
+            if (isScanParcToFinish) ScanParcToFinish(formulaire);
 
             return task;
         }
 
-        private void ScanParcToFinish()
+        private async void ScanParcToFinish(Task formulaire)
         {
             // Starts the on-site state, then submits the report form with status Terminée and no
             // sub-status. This mirrors the path in ChangeInterventionStatus, without the
             // confirmation.
-            ActionPointage(new ActionPointageParametre() { State = EWorkFlowInterventionState.EnCoursIntervention });
+            await formulaire;
+            await ActionPointage(new ActionPointageParametre() { State = EWorkFlowInterventionState.EnCoursIntervention });
             FormInterventionViewModel.InstanceInterventionViewModel = InstanceInterventionViewModel;
             FormInterventionViewModel.ModeCompteRendu = true;
             FormInterventionViewModel.ActionCodeStatut = Referentiel.Statuts.Intervention.CodeTerminee;
             FormInterventionViewModel.ActionCodeSoutStaut = null;
-            FormInterventionViewModel.Submit();
+            await FormInterventionViewModel.Submit();
         }
 
         private async void LoadPanierBadge()
@@ -1885,7 +1887,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
         /// <summary>
         /// Méthode de chargement du formulaire d'intervention
         /// </summary>
-        public async void LoadFormulaireIntervention()
+        public async Task LoadFormulaireIntervention()
         {
             await Task.Run(() =>
             {
