@@ -65,6 +65,23 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// Julien Roux (DEM2), listed on Lycée Ampère (PARC5) as a contact of its address with no
+        /// role: without the right to create a role link, his role picker is refused with the
+        /// warning.
+        /// </summary>
+        [Fact]
+        public void AContactWithNoRoleGetsNoRolePickerWithoutTheNewRoleRight()
+        {
+            using var device = new SignedIn().Add("options.json", "{ \"droit.relusager.nouveau\": \"false\" }");
+
+            var screens = device.SignIn(new[] { "until tap: Parc", "tap Parc", "until tap: Lycée Ampère", "tap 5", "wait Recap (ContentPage)", "until 11. tap: Julien Roux",
+                "tap 11", "wait (FormPersonneView)", "until 8. tap: Select role", "tap 8", "wait Avertissement droit nouveau role", "sleep 2" });
+
+            Assert.Contains("~~ Error: Avertissement droit nouveau role", screens);
+            Assert.DoesNotContain("(SelectionCodeLibelleView)", screens);
+        }
+
+        /// <summary>
         /// Sortir article from the equipment's plus menu: the stock-out of the chosen article is
         /// charged to the equipment, on the server after the next sync.
         /// </summary>

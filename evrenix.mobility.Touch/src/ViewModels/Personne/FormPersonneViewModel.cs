@@ -158,9 +158,9 @@ namespace evrenix.mobility.Touch.ViewModels.Personne
         {
             await Task.Run(() =>
             {
-                // With no role set, choosing one means creating a link, which needs the "new"
-                // right. An empty string is not null and passes this check.
-                if (Role == null && !ConfigurationManagerAccess.Manager.GetBoolPersonnalisation("droit.relusager.nouveau", true))
+                // With no role set (null, or empty as the form starts), choosing one means
+                // creating a link, which needs the "new" right.
+                if (string.IsNullOrEmpty(Role) && !ConfigurationManagerAccess.Manager.GetBoolPersonnalisation("droit.relusager.nouveau", true))
                 {
                     Toast.Show(Toast.EBadge.Error, Trad.avertissement_droit_nouveau_role.UpperFirstChar());
                     return;
