@@ -376,9 +376,9 @@ namespace evrenix.mobility.Touch.ViewModels.Document
                         }
                         else if (rel.Fichier != null)
                         {
-                            // This filter tests the title of the previous entry, because title is
-                            // only assigned below.
-                            if (EvrenixServices.IsValid("AA82") && title != null && title.ToLower().Contains("cc_")) continue;
+                            // A file whose own name contains "cc_" is not listed while "AA82" is
+                            // valid.
+                            if (EvrenixServices.IsValid("AA82") && (rel.Fichier.Nom ?? rel.NomFichierLocal ?? string.Empty).ToLower().Contains("cc_")) continue;
 
                             subTitle = rel.Fichier.Id;
                             title = rel.Fichier.Nom != null ? rel.Fichier.Nom : rel.NomFichierLocal;
