@@ -200,21 +200,20 @@ namespace evrenix.mobility.Touch.ViewModels.DemandeIntervention
             // matched, so the matching filter is found again on the next load.
             FiltreId = filtre == null ? string.Empty : filtre.GetUniqueId();
             PageSubName = filtre == null ? string.Empty : filtre.Libelle;
-            LoadDemandeIntervention();
+            LoadDemandeIntervention(filtre);
         }
 
         /// <summary>
-        /// Runs on a worker thread; bound collections are set only through the main-thread dispatch
-        /// below.
+        /// Runs on a worker thread on the filter LoadData resolved; bound collections are set only
+        /// through the main-thread dispatch below.
         /// </summary>
-        private async void LoadDemandeIntervention(bool actualiser=false)
+        private async void LoadDemandeIntervention(Filtre filtre, bool actualiser=false)
         {
             await Task.Run(() =>
             {
                 ShowLoader();  
-                // FiltreDI is tried first here, which is the reverse of the order in LoadData; if
-                // neither source gives a filter, filtre.Id below throws.
-                Filtre filtre = this.FiltreDI;
+                // LoadData has already tried the park filter and emptied FiltreId when nothing
+                // matched, so this finds none either; with no filter, filtre.Id below throws.
                 //projet passé directemment !
                 if (filtre == null)
                 {
