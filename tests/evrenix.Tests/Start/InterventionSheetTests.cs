@@ -120,7 +120,8 @@ namespace evrenix.Tests.Start
         /// <summary>
         /// A task's field rules are its own: with the report required on control tasks, ITV1's
         /// cleaning task (TI2) moves back to its control task (TI1), which refuses to move on
-        /// without its report.
+        /// without its report. The sheet's background loads share the factory's detail, so the
+        /// task opens once they are done (else it may find no previous task).
         /// </summary>
         [Fact]
         public void ThePreviousTaskTakesItsOwnFieldRules()
@@ -128,7 +129,7 @@ namespace evrenix.Tests.Start
             using var device = new SignedIn().Add("options.json", "{ \"tacheintervention.DescriptifCompteRendu.required\": \"${TypeTache}=TYPE_TACHE#CONTROLE\" }");
 
             var screens = device.SignIn(OpenList.Concat(new[] { "tap 8", "until tab*: Recap", "tap Detail", "until tap: NETTOYAGE DU BRÛLEUR · TYPE · Nettoyage · A FAIRE",
-                "tap 15", "until button: Precedent", "tap Precedent", "until button: Suivant", "sleep 2", "tap Suivant", "wait Erreur validation message" }).ToArray());
+                "sleep 10", "tap 15", "until button: Precedent", "tap Precedent", "until button: Suivant", "sleep 2", "tap Suivant", "wait Erreur validation message" }).ToArray());
 
             Assert.Contains("entry: Contrôle de combustion", SignedIn.After(screens, "Tache (FormTacheInterventionView)"));
             Assert.Contains("~~ Warning: Erreur validation message", screens);
