@@ -1112,7 +1112,7 @@ namespace Service
                     action.DesriptionErreur += result.Exception.Trim() + "<br/>";
                 }
 
-				foreach (var msg in result.OperationMessages)
+				foreach (var msg in result.OperationMessages ?? new List<OperationMessage>())
 				{
 					if(msg.Errors != null)
 					{

@@ -81,5 +81,22 @@ namespace evrenix.Tests.Server
 
 			Assert.Equal("PARC1", page.Single().Id);
 		}
+
+		class FailingSave : ServiceDataManager
+		{
+			public FailingSave() => prox = evrenix.Tests.Engine.Double.Create<IDataService>(new() { ["SaveObjects"] = a => new EvrenixServiceResult { OperationMessages = null } });
+		}
+
+		[Fact]
+		public void SaveObjects_AFailureWithoutOperationMessagesMarksTheStateInError()
+		{
+			var state = new ModificationState { Id = Guid.NewGuid().ToString(), Identifiant = "ITV1", ShapeType = "Intervention", ModifiedProperties = new Dictionary<string, string>() };
+
+			var states = new List<SaveState> { state };
+			new FailingSave().SaveObjects(states);
+
+			Assert.True(state.Erreur);
+			DataManager.AppData.RemoveSaveStates(states);
+		}
 	}
 }
