@@ -725,7 +725,7 @@ namespace dao
                 var remise = this.Remise > 0.00m ? $"- {EvrenixUtils.PercentageToString(this.Remise)}" : string.Empty;
                 // Lines that are not lots get a leading newline, even when the discount text is
                 // empty.
-                if (this.TypeLigne.Code != Referentiel.CodeLibelles.TypeLigneDevis.CodeLot)
+                if (this.TypeLigne?.Code != Referentiel.CodeLibelles.TypeLigneDevis.CodeLot)
                     remise = "\n" + remise;
                 return remise;
             }
