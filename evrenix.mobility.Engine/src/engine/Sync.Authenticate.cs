@@ -554,6 +554,8 @@ namespace engine
             DomainObject x = DomainObjectFactory.GetObject(devis.ShapeType, devis.GetUniqueId());
             if (x != null && x.Id != null)
                 devis = DataManager.Online.GetObject<Devis>(x.ShapeType, x.Id);
+            if (devis == null)
+                return;
             DataManager.Offline.Append(devis.ShapeType, devis);
 
             RecupererDonneesEtablissement(new List<string>() { devis.ClientId});

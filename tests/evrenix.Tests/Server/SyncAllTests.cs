@@ -69,5 +69,16 @@ namespace evrenix.Tests.Server
 
 			Assert.DoesNotContain(DataManager.AppData.GetFiltres(), f => DomainObject.ALIVE_DATA.Contains(f.ShapeType));
 		}
+
+		[Fact]
+		public void SyncDevis_AQuoteDeletedOnTheServerKeepsItsLocalCopy()
+		{
+			Assert.True(Sync.Engine.Authenticate(_server.Url, null, null, "TECH1", "tech1", false));
+			DataManager.Offline.Append("Devis", new ModelDevis { Id = "DEV9", Libelle = "Supprimé" });
+
+			Sync.Engine.SyncDevis(DataManager.Offline.GetObject<Devis>("Devis", "DEV9"));
+
+			Assert.Equal("Supprimé", DataManager.Offline.GetObject<Devis>("Devis", "DEV9").Libelle);
+		}
 	}
 }
