@@ -251,24 +251,24 @@ namespace dao
                         sousItv.Save();
                         // Récupération des Tâches selon la sous gamme
                         var filtreSsTacheOp = new Filtre("TacheOperation");
-                        // Sub-operation lookups pass the bare Id, while the main-operation lookups
-                        // above append "!".
-                        filtreSsTacheOp.AddFiltreAttribute("OperationId", gamme.Id);
+                        // Sub-operation lookups append "!" as the main-operation lookups above do:
+                        // a bare Id would also match the operations whose Id starts with it.
+                        filtreSsTacheOp.AddFiltreAttribute("OperationId", gamme.Id + "!");
                         var ssTachesOperation = ((IDataManager)DataManager.Offline).GetObjects<TacheOperation>(filtreSsTacheOp, 0).ToList<DomainObject>();
 
                         // Récupération des ressources nécessaires à la sous-gamme
                         var filtreSsRelResOM = new Filtre("RelRessourceOM");
-                        filtreSsRelResOM.AddFiltreAttribute("OperationId", gamme.Id);
+                        filtreSsRelResOM.AddFiltreAttribute("OperationId", gamme.Id + "!");
                         var ssRelRessourcesOM = ((IDataManager)DataManager.Offline).GetObjects<RelRessourceOM>(filtreSsRelResOM, 0);
 
                         // Récupération des consignes rattachées à la sous-gamme
                         var filtreSsConsignesOp = new Filtre("ConsigneOperation");
-                        filtreSsConsignesOp.AddFiltreAttribute("OperationId", gamme.Id);
+                        filtreSsConsignesOp.AddFiltreAttribute("OperationId", gamme.Id + "!");
                         var ssConsignesOperation = ((IDataManager)DataManager.Offline).GetObjects<ConsigneOperation>(filtreSsConsignesOp, 0).ToList<DomainObject>();
 
                         // Récupération des rel reléves rattachées à la sous-gamme
                         var filtreSsRelevesOp = new Filtre("RelReleveCompteur");
-                        filtreSsRelevesOp.AddFiltreAttribute("OperationId", gamme.Id);
+                        filtreSsRelevesOp.AddFiltreAttribute("OperationId", gamme.Id + "!");
                         var ssRelevesOperation = ((IDataManager)DataManager.Offline).GetObjects<RelReleveCompteur>(filtreSsRelevesOp, 0).ToList<DomainObject>();
                         
                         // Switches the persistent object to the sub-order so the following links

@@ -122,5 +122,26 @@ namespace evrenix.Tests.Engine
         {
             Assert.Equal(string.Empty, tools.EvrenixUtils.DurationToString(TimeSpan.MinValue));
         }
+
+        [Fact]
+        public void A_sub_range_gives_its_order_the_tasks_of_that_range_only()
+        {
+            DataManager.Offline.Append("OperationMaintenance", new List<ModelBase>
+            {
+                new ModelOperationMaintenance { Id = "OMR", UniqueId = "OMR", Libelle = "Gamme" },
+                new ModelOperationMaintenance { Id = "OMR1", UniqueId = "OMR1", MereId = "OMR", Libelle = "Sous-gamme" },
+            });
+            DataManager.Offline.Append("TacheOperation", new List<ModelBase>
+            {
+                new ModelTacheOperation { Id = "TOR1", UniqueId = "TOR1", OperationId = "OMR1", Libelle = "Purger" },
+                new ModelTacheOperation { Id = "TOR2", UniqueId = "TOR2", OperationId = "OMR10", Libelle = "Autre gamme" },
+            });
+
+            OperationMaintenanceFactory.Factory.CreerIntervention(DomainObjectFactory.GetObject<OperationMaintenance>("OMR")).Wait();
+
+            var taches = _engine.States.Values.OfType<ModificationState>().Where(s => s.ShapeType == "TacheIntervention").Select(s => s.ModifiedProperties.GetValueOrDefault("Libelle"));
+            Assert.Contains("Purger", taches);
+            Assert.DoesNotContain("Autre gamme", taches);
+        }
     }
 }
