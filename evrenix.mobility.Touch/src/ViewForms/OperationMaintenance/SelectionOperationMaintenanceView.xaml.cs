@@ -11,6 +11,12 @@ namespace evrenix.mobility.Touch.ViewForms.OperationMaintenance
             InitializeComponent();
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            (BindingContext as ViewModels.OperationMaintenance.SelectionOperationMaintenanceViewModel)?.LoadData();
+        }
+
         public void ApplyOnAppearing()
         {
             OnAppearing();
