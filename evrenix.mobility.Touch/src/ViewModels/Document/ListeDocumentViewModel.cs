@@ -649,7 +649,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
             RelDocumentFichier document = BaseAvecDocumentsFactory<dao.Document>.GetDocument(relId);
 
             // A document with a URL is opened in the browser instead of as a local file.
-            if (!string.IsNullOrEmpty(document.Document?.Url ?? string.Empty))
+            if (!string.IsNullOrEmpty(document?.Document?.Url ?? string.Empty))
             {
                 //lien externe
                 type = EApplicationContentType.Url;
@@ -668,7 +668,7 @@ namespace evrenix.mobility.Touch.ViewModels.Document
                     }
                 }
 
-                await LauncherAppService.OpenFileAsync(file, type, document.NomFichier);
+                await LauncherAppService.OpenFileAsync(file, type, document?.NomFichier);
 
             }
         }
