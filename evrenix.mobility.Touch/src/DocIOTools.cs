@@ -615,8 +615,8 @@ namespace evrenix.mobility.Touch
 		#region AddImageToShape
 
 		/// <summary>
-		/// Rewrites the template file on disk with the picture added, so later opens of the same
-		/// file see the logo.
+		/// Rewrites the template file on disk with the picture in place of what the shape held, so
+		/// later opens of the same file see the logo once.
 		/// </summary>
 		public static void AddImageToShape(string wordFile, string mapping, System.IO.Stream fileImage, bool isShapeVisible = true)
 		{
@@ -639,6 +639,7 @@ namespace evrenix.mobility.Touch
 					//Appending pictures to body							
 					picture.LoadImage(fileImage);
 
+					shape.TextBody.ChildEntities.Clear();
 					picture = (WPicture)shape.TextBody.AddParagraph().AppendPicture(picture.ImageBytes);
 					// The larger of the two ratios decides the scaling, so the picture fits both
 					// dimensions, with a further margin of 1.12. Example: a 200x100 picture in a

@@ -81,6 +81,13 @@ namespace Syncfusion.DocIO.DLS
         /// <summary>Takes the entity out of the document.</summary>
         public void RemoveAt(int index) => this[index].Element.Remove();
 
+        /// <summary>Takes every entity of the collection out of the document.</summary>
+        public void Clear()
+        {
+            foreach (var entity in items().ToList())
+                entity.Element.Remove();
+        }
+
         public IEnumerator<Entity> GetEnumerator() => items().ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -88,5 +88,27 @@ namespace evrenix.Tests.Start
             Assert.Contains(Directory.GetFiles(Path.Combine(device.DeviceFolder, "evrenix", "update"), "_*.pdf", SearchOption.AllDirectories),
                 pdf => File.ReadAllText(pdf).Contains("Rapport d'intervention"));
         }
+
+        /// <summary>
+        /// The establishment's logo is put in the report once: the report rebuilt after the
+        /// technician's signature holds the logo and the signature, not a second logo.
+        /// </summary>
+        [Fact]
+        public void TheLogoIsInTheReportOnceAfterASignature()
+        {
+            using var device = new SignedIn();
+            var sites = Path.Combine(device.ServerFolder, "Etablissement.json");
+            var list = Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(sites));
+            list.Single(e => (string)e["Id"] == "SITE1")["Logo"] = "iVBORw0KGgoAAAANSUhEUgAAACgAAAAUCAIAAABwJOjsAAAAJElEQVR4nO3NMQ0AAAwEofdvupVxCwk7uy3RrGKxWCwWi8WJB336HQ594lo5AAAAAElFTkSuQmCC";
+            File.WriteAllText(sites, list.ToString());
+
+            device.SignIn(Then("tap kebab.png", "until tap: Demarrer", "tap Demarrer", "until Pointage demarre", "tap kebab.png", "until tap: Realiser", "tap Realiser",
+                "choose Oui", "until tap: Pointages", "tap kebab.png", "until tap: Signer", "tap Signer", "choose Non", "until button: SIGNER CLIENT", "tap SIGNER TECHNICIEN", "until signature pad: blank", "sign 1", "until signature pad: 1 stroke", "tap Enregistrer", "until button: FERMER"));
+
+            var copy = Directory.GetFiles(device.DeviceFolder, "*_copy.dotx", SearchOption.AllDirectories).Single();
+            using var zip = System.IO.Compression.ZipFile.OpenRead(copy);
+            var xml = new StreamReader(zip.GetEntry("word/document.xml").Open()).ReadToEnd();
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(xml, "<a:blip ").Count);
+        }
     }
 }
