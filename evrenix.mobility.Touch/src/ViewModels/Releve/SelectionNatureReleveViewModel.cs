@@ -38,8 +38,8 @@ namespace evrenix.mobility.Touch.ViewModels.Releve
         private ObservableCollectionFast<ModelItem> _itemsSource = new ObservableCollectionFast<ModelItem>();
         public ObservableCollectionFast<ModelItem> ItemsSource
         {
-            get => _itemsSource;
-            set => SetProperty(ref _itemsSource, value);
+            get => base.ItemsSource;
+            set => base.ItemsSource = value;
         }
 
 		/// <summary>
