@@ -76,12 +76,12 @@ namespace evrenix.mobility.Touch.ViewModels.Document
             get { return _menuVisible; }
             set
             {
-                // Opening the document menu closes the photo menu first. That setter raises
-                // MenuIsOpen, so the combined state is refreshed even though this setter does not
-                // raise it itself.
+                // Opening the document menu closes the photo menu first. MenuIsOpen is raised once
+                // the backing field holds the new value, so the combined state is read afresh.
                 if (value) MenuPhotoIsOpen = false;
 
                 SetProperty(ref _menuVisible, value);
+                RaisePropertyChange("MenuIsOpen");
             }
         }
 
