@@ -2392,10 +2392,9 @@ namespace dao
                 // Valide toutes les interventions filles non terminées
                 foreach (Intervention sousItv in listeSousItv)
                 {
-                    // Sub-interventions that are not finished are set to abandoned or finished
-                    // with no sub-status. When abandoning, an already finished one keeps its
-                    // status.
-                    if (sousItv.StatutId != Referentiel.Statuts.Intervention.ObjTerminee?.Id)
+                    // Sub-interventions that are not finished, abandoned or archived are set to
+                    // abandoned or finished with no sub-status. The closed ones keep their status.
+                    if (sousItv.StatutId != Referentiel.Statuts.Intervention.ObjTerminee?.Id && sousItv.StatutId != Referentiel.Statuts.Intervention.CodeAbandonnee && sousItv.StatutId != Referentiel.Statuts.Intervention.CodeHistorisee)
                     {
                         sousItv.Statut = abandonnerIntervention ? Referentiel.Statuts.Intervention.ObjAbandonnee : Referentiel.Statuts.Intervention.ObjTerminee;
                         sousItv.SousStatut = null;

@@ -56,5 +56,24 @@ namespace evrenix.Tests.Engine
             var itv = _engine.States.Values.OfType<ModificationState>().Last(s => s.Identifiant == "ITV1");
             Assert.Equal(Referentiel.CodeLibelles.TypeIntervention.ObjTechnique.Id, itv.ModifiedProperties["TypeInterventionId"]);
         }
+
+        static Intervention Itv(string id, string statut = "ITVAFAIRE", string mere = null, string parc = null)
+        {
+            DataManager.Offline.Append("Intervention", new List<ModelBase> { new ModelIntervention { Id = id, UniqueId = id, StatutId = statut, MereId = mere, ParcId = parc, CodeParc = parc } });
+            return DomainObjectFactory.GetObject<Intervention>(id);
+        }
+
+        [Fact]
+        public void Closing_a_parent_keeps_the_status_of_its_abandoned_and_archived_sub_interventions()
+        {
+            var mere = Itv("ITVM", "ITVENCOURS");
+            Itv("ITVMA", "ITVABANDON", "ITVM");
+            Itv("ITVMH", "ITVHISTO", "ITVM");
+
+            InterventionFactory.Factory.ApplyStatut(mere, false).Wait();
+
+            Assert.Equal(new[] { "ITVABANDON", "ITVHISTO" }, new[] { "ITVMA", "ITVMH" }.Select(id => DataManager.Offline.GetObject<Intervention>("Intervention", id).StatutId));
+        }
+
     }
 }
