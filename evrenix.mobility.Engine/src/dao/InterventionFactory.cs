@@ -2897,7 +2897,8 @@ namespace dao
                 {
                     if (AutoriserStatutTerminee(itv, false) == EAutorisationStatut.Autoriser)
                     {
-                        ApplyStatut(itv, false, Referentiel.Statuts.Intervention.ObjTerminee);
+                        ApplyStatut(itv, false, Referentiel.Statuts.TacheIntervention.ObjFait);
+                        itv.Statut = Referentiel.Statuts.Intervention.ObjTerminee;
                     }
                 }
                 if (itv.HaveChanged)

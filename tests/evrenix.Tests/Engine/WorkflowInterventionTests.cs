@@ -75,5 +75,16 @@ namespace evrenix.Tests.Engine
             Assert.Equal(new[] { "ITVABANDON", "ITVHISTO" }, new[] { "ITVMA", "ITVMH" }.Select(id => DataManager.Offline.GetObject<Intervention>("Intervention", id).StatutId));
         }
 
+        [Fact]
+        public void A_matching_tag_finishes_an_intervention_with_no_load()
+        {
+            if (DataManager.Online == null) DataManager.SetOnlineDataManager(new Service.ServiceDataManager());
+            var itv = Itv("ITVTAG", "ITVENCOURS", parc: "P-TAG");
+
+            Assert.True(InterventionFactory.Factory.ControlTag(itv, "P-TAG"));
+
+            Assert.Equal("ITVTERMIN", DataManager.Offline.GetObject<Intervention>("Intervention", "ITVTAG").StatutId);
+        }
+
     }
 }
