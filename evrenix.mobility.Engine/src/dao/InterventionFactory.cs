@@ -1608,7 +1608,7 @@ namespace dao
                     continue;
                 if (!string.IsNullOrEmpty(query))
                 {
-                    if (t.Libelle.ToUpper().Contains(query.ToUpper()) || t.Note.ToUpper().Contains(query.ToUpper()) || (t.Tache != null && t.Tache.Libelle.ToUpper().Contains(query.ToUpper())))
+                    if (t.Libelle.ToUpper().Contains(query.ToUpper()) || (t.Note ?? string.Empty).ToUpper().Contains(query.ToUpper()) || (t.Tache != null && t.Tache.Libelle.ToUpper().Contains(query.ToUpper())))
                     {
                         tachesData.Add(t);
                     }

@@ -86,5 +86,15 @@ namespace evrenix.Tests.Engine
             Assert.Equal("ITVTERMIN", DataManager.Offline.GetObject<Intervention>("Intervention", "ITVTAG").StatutId);
         }
 
+        [Fact]
+        public void Searching_tasks_passes_a_task_without_note()
+        {
+            DataManager.Offline.Append("TacheIntervention", new List<ModelBase> { new ModelTacheIntervention { Id = "TIQ", UniqueId = "TIQ", Libelle = "Purge", InterventionId = "ITVQ" } });
+            InterventionFactory.Factory.Persistent = Itv("ITVQ");
+
+            Assert.True(InterventionFactory.Factory.LoadTaches("purge"));
+            Assert.False(InterventionFactory.Factory.LoadTaches("vanne"));
+        }
+
     }
 }
