@@ -1552,7 +1552,7 @@ namespace dao
             try
             {
                 if (DetailData.Count == 0)
-                    LoadDetail();
+                    LoadDetail().Wait();
             }
             catch
             {

@@ -87,6 +87,19 @@ namespace evrenix.Tests.Engine
         }
 
         [Fact]
+        public void The_readings_of_the_round_are_loaded_when_the_detail_is_empty()
+        {
+            DataManager.Offline.Append("ElementParc", new List<ModelBase> { new ModelElementParc { Id = "P-REL", UniqueId = "P-REL", CodeParc = "P-REL" } });
+            DataManager.Offline.Append("HistoriqueCompteurMesure", new[] { "RELA", "RELB" }
+                .Select(id => (ModelBase)new ModelHistoriqueCompteurMesure { Id = id, UniqueId = id, InterventionId = "ITVREL", ElementParcId = "P-REL" }).ToList());
+            InterventionFactory.Factory.Persistent = Itv("ITVVIDE");
+            InterventionFactory.Factory.LoadDetail().Wait();
+            InterventionFactory.Factory.Persistent = Itv("ITVREL", parc: "P-REL");
+
+            Assert.Equal(new[] { "RELA", "RELB" }, InterventionFactory.Factory.GetRelevesTournee().Select(r => r.Id).OrderBy(id => id));
+        }
+
+        [Fact]
         public void Searching_tasks_passes_a_task_without_note()
         {
             DataManager.Offline.Append("TacheIntervention", new List<ModelBase> { new ModelTacheIntervention { Id = "TIQ", UniqueId = "TIQ", Libelle = "Purge", InterventionId = "ITVQ" } });
