@@ -681,9 +681,9 @@ namespace dao
         {
             List<GeoPositionnement> geopositionnements = new List<GeoPositionnement>();
 
-            // This replaces the cached filter with one for the given intervention. Later reads of
-            // FiltreGeoPositionnements reuse it until ResetPersistent clears it.
-            filtreGeoPositionnements = new Filtre("GeoPositionnement");
+            // A filter of its own for the given intervention; the cached FiltreGeoPositionnements
+            // keeps targeting the current one.
+            Filtre filtreGeoPositionnements = new Filtre("GeoPositionnement");
             filtreGeoPositionnements.AddFiltreAttribute("Intervention", intervention.Id + "!");
 
             geopositionnements = DataManager.Offline.GetObjects<GeoPositionnement>(filtreGeoPositionnements)

@@ -109,5 +109,17 @@ namespace evrenix.Tests.Engine
             Assert.False(InterventionFactory.Factory.LoadTaches("vanne"));
         }
 
+        [Fact]
+        public void The_positions_of_another_intervention_do_not_reach_the_current_one()
+        {
+            DataManager.Offline.Append("GeoPositionnement", new[] { "ITVGA", "ITVGB" }
+                .Select(id => (ModelBase)new ModelGeoPositionnement { Id = "GEO" + id, UniqueId = "GEO" + id, InterventionId = id, Origine = "Intervention" }).ToList());
+            InterventionFactory.Factory.Persistent = Itv("ITVGA");
+            InterventionFactory.Factory.GetGeopositionnements(Itv("ITVGB"));
+
+            InterventionFactory.Factory.LoadGeopositionnements();
+
+            Assert.Equal("GEOITVGA", Assert.Single(InterventionFactory.Factory.GeoPositionnementsData).Id);
+        }
     }
 }
