@@ -558,6 +558,7 @@ namespace dao
             filtreFilles = null;
             detailData = null;
             filtreSorties = null;
+            filtreReintegrations = null;
             filtreDemandesAchat = null;
             filtreLigneCommandeAchat = null;
             filtreLigneLivraisonAchat = null;
