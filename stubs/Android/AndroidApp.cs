@@ -530,14 +530,17 @@ namespace Android.Content
         }
 
         /// <summary>
-        /// A file to view (ACTION_VIEW on a file or content uri) goes to the device's file viewer,
-        /// which prints the intent; no other application is installed, so nothing handles any
+        /// A file to view (ACTION_VIEW on a content uri) goes to the device's file viewer, which
+        /// prints the intent; a file uri leaving the app is refused as on Android 7 and later
+        /// (FileUriExposedException); no other application is installed, so nothing handles any
         /// other intent.
         /// </summary>
         public virtual void StartActivity(Intent intent)
         {
             var data = intent.Data?.ToString() ?? string.Empty;
-            if (intent.Action == Intent.ActionView && (data.StartsWith("file:") || data.StartsWith("content:")))
+            if (data.StartsWith("file:"))
+                throw new Android.OS.FileUriExposedException(data + " exposed beyond app through Intent.getData()");
+            if (intent.Action == Intent.ActionView && data.StartsWith("content:"))
             {
                 System.Console.WriteLine("[Activity] " + intent);
                 return;
@@ -746,6 +749,14 @@ namespace Android.OS
 {
     public class Bundle : Java.Lang.Object
     {
+    }
+
+    /// <summary>Thrown when an intent carries a file:// uri out of the app.</summary>
+    public class FileUriExposedException : Exception
+    {
+        public FileUriExposedException(string message) : base(message)
+        {
+        }
     }
 
     public interface IBinder

@@ -103,7 +103,8 @@ namespace evrenix.Tests.Start
 
         /// <summary>
         /// Documents: a PDF of the server not yet on the device is downloaded when tapped, then
-        /// handed to the device's viewer (an ACTION_VIEW intent of its type).
+        /// handed to the device's viewer (an ACTION_VIEW intent of its type, on the app's file
+        /// provider: Android refuses a file:// uri).
         /// </summary>
         [Fact]
         public void ServerDocumentIsDownloadedAndOpened()
@@ -119,8 +120,8 @@ namespace evrenix.Tests.Start
 
             var downloaded = Directory.GetFiles(Path.Combine(device.DeviceFolder, "evrenix", "update"), "in_FICPDF.pdf", SearchOption.AllDirectories);
             Assert.Contains("% Notice pompe", File.ReadAllText(Assert.Single(downloaded)));
-            var viewed = System.Text.RegularExpressions.Regex.Match(screens, @"\[Activity\] Intent \{ act=android.intent.action.VIEW dat=file://(\S+) typ=application/pdf \}");
-            Assert.Equal(Path.GetFullPath(downloaded[0]), viewed.Groups[1].Value);
+            var viewed = System.Text.RegularExpressions.Regex.Match(screens, @"\[Activity\] Intent \{ act=android.intent.action.VIEW dat=content://\S+\.fileprovider/(\S+) typ=application/pdf \}");
+            Assert.Equal(Path.GetFileName(downloaded[0]), viewed.Groups[1].Value);
         }
 
         /// <summary>

@@ -121,7 +121,7 @@ namespace evrenix.evrenixTouch.Service
                         }
                     }
 
-                    Android.Net.Uri uri = Android.Net.Uri.FromFile(file);
+                    Android.Net.Uri uri = FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".fileprovider", file);
 
                     Intent intent = new Intent(Intent.ActionView);
                     intent.SetDataAndType(uri, mimeType);
