@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace evrenix.mobility.Touch.CustomControls
 {
     /// <summary>
-    /// ListView of the complement fields; its renderer lays it out only when its size changes.
+    /// ListView of the complement fields, under its own renderer.
     /// </summary>
     public class CustomComplementsListView : ListView
     {

@@ -15,15 +15,12 @@ namespace evrenix.evrenixTouch.Renderers
         }
 
         /// <summary>
-        /// The base layout runs only when the bounds changed. Passes with unchanged bounds skip
-        /// laying out the list's children.
+        /// The base layout runs on every pass, so rows added or resized within unchanged bounds
+        /// are laid out again.
         /// </summary>
         protected override void OnLayout(bool changed, int l, int t, int r, int b)
         {
-            if (changed)
-            {
-                base.OnLayout(changed, l, t, r, b);
-            }
+            base.OnLayout(changed, l, t, r, b);
         }
     }
 }
