@@ -25,7 +25,6 @@ namespace evrenix.evrenixTouch
 		{
 			public const int RedBorderDrawable = 2131165381;
 			public const int bgd_notification = 2131165382;
-			// Read by its number in CustomAutoSuggestBoxRenderer.
 			public const int bordered_editor = 2131165383;
 		}
 

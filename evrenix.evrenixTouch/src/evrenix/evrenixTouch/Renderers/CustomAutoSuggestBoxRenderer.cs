@@ -77,7 +77,7 @@ namespace evrenix.evrenixTouch.Renderers
             }
 
            
-            Control.Background = ResourcesCompat.GetDrawable(Resources, 2131165383, null);
+            Control.Background = ResourcesCompat.GetDrawable(Resources, Resource.Drawable.bordered_editor, null);
         }
 
         private void AddInputFilter()
