@@ -124,8 +124,8 @@ namespace core
         public void InstallLocalApplication(string pathToApp)
         {
             var intent = new Intent(Intent.ActionView);
-            intent.SetDataAndType(Android.Net.Uri.FromFile(new Java.IO.File(pathToApp)), "application/vnd.android.package-archive");
-            intent.SetFlags(ActivityFlags.NewTask);
+            intent.SetDataAndType(AndroidX.Core.Content.FileProvider.GetUriForFile(CurrentContext, CurrentContext.PackageName + ".fileprovider", new Java.IO.File(pathToApp)), "application/vnd.android.package-archive");
+            intent.SetFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.NewTask);
             CurrentContext.StartActivity(intent);
         }
 
