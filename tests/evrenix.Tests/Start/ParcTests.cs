@@ -67,6 +67,34 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// Nouvelle intervention gamme on an equipment's plus: a maintenance range of the chosen
+        /// equipment's site is listed; chosen, it gives an intervention with the range's own task and
+        /// a sub-order with its sub-range's task alone (not that of OMD10, whose Id starts alike).
+        /// </summary>
+        [Fact]
+        public void AMaintenanceRangeGivesAnInterventionAndItsSubOrder()
+        {
+            using var device = WithPompe(new SignedIn())
+                .Add("config.json", "{ \"synchro.intervention.saisieLibre\": \"true\" }")
+                .Add("OperationMaintenance.json", "[{ Id: 'OMD', Libelle: 'Entretien annuel chaudière', CodeParc: '00020001', ElementParcId: 'PARC2', Actif: true }, "
+                    + "{ Id: 'OMD1', Libelle: 'Sous-gamme brûleur', CodeParc: '00020001', ElementParcId: 'PARC2', MereId: 'OMD', Actif: true }, "
+                    + "{ Id: 'OMD10', Libelle: 'Autre gamme', CodeParc: '00020001', ElementParcId: 'PARC2', MereId: 'OMX', Actif: true }]")
+                .Add("TacheOperation.json", "[{ Id: 'TOD1', OperationId: 'OMD1', Libelle: 'Nettoyer le brûleur', Actif: true }, "
+                    + "{ Id: 'TOD2', OperationId: 'OMD10', Libelle: 'Autre tâche', Actif: true }, { Id: 'TOD3', OperationId: 'OMD', Libelle: 'Contrôler la pression', Actif: true }]");
+
+            device.SignIn(OpenPompe.Concat(new[] { "tap plus.png", "until tap: Nouvelle intervention gamme", "tap Nouvelle intervention gamme", "until tap: Clinique du Parc",
+                "tap 3", "until tap: Chaudière gaz bâtiment A", "tap 4", "until tap: Entretien annuel chaudière", "tap 2", "choose Ok", "until tap: A FAIRE",
+                "sleep 3", "back", "until tap: Centrale de traitement d'air", "back", "until label: POMPE DE RELEVAGE", "sleep 3", "back", "until tap: Pompe de relevage" }).Concat(Sync).ToArray());
+
+            var itvs = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "Intervention.json")));
+            var mere = itvs.Single(i => (string)i["Libelle"] == "Entretien annuel chaudière");
+            var fille = itvs.Single(i => (string)i["MereId"] == (string)mere["Id"]);
+            var taches = JArray.Parse(File.ReadAllText(Path.Combine(device.ServerFolder, "TacheIntervention.json")));
+            Assert.Equal(new[] { "Contrôler la pression" }, taches.Where(t => (string)t["InterventionId"] == (string)mere["Id"]).Select(t => (string)t["Libelle"]));
+            Assert.Equal(new[] { "Nettoyer le brûleur" }, taches.Where(t => (string)t["InterventionId"] == (string)fille["Id"]).Select(t => (string)t["Libelle"]));
+        }
+
+        /// <summary>
         /// Résidence Bellecour (PARC8), an address whose establishment has a postal code and a city
         /// but no street line and no coordinates, visited by ITV8: its sheet's Localiser hands the
         /// city to the maps app (which the device lacks, so the app tells so).
