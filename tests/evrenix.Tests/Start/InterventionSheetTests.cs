@@ -157,6 +157,25 @@ namespace evrenix.Tests.Start
         }
 
         /// <summary>
+        /// An intervention with no address, on equipment whose site has none, opens its sheet (its
+        /// menu loads in the background) and then its menu.
+        /// </summary>
+        [Fact]
+        public void AnInterventionWithoutAddressOpensItsSheet()
+        {
+            using var device = new SignedIn()
+                .Add("ElementParc.json", "[{ Id: 'PARC7', Libelle: 'Site', TypeElementParcId: 'TYPE_ELEMENT_PARC#ADRESSE', Actif: true }, "
+                    + "{ Id: 'PARC8', Libelle: 'Pompe', TypeElementParcId: 'TYPE_ELEMENT_PARC#TECHMACHIN', PereId: 'PARC7', Actif: true }]")
+                .Add("Intervention.json", "[{ Id: 'ITV9', Numero: 1009, Libelle: 'Pompe bruyante', StatutId: 'ITVAFAIRE', ParcId: 'PARC8', ResponsableId: 'TECH1', "
+                    + "DebutPrevu: '2026-12-14T07:00:00', FinPrevu: '2026-12-14T08:00:00', Actif: true }]");
+
+            var screens = device.SignIn(new[] { "tap Favoris", "until tap: (3) · Mes interventions en cours", "tap 5", "until 6. tap: NumITV9", "tap 6", "until 9. tap: A FAIRE", "sleep 5",
+                "tap kebab.png", "until tap: Changer parc" });
+
+            Assert.Contains("tap: Changer parc", SignedIn.After(screens, "Recap (ContentPage)"));
+        }
+
+        /// <summary>
         /// Ajouter prime on ITV1's plus: Prime de panier at 8,75 reaches the server; the form
         /// offers no NOTE, which the line does not keep.
         /// </summary>

@@ -1268,7 +1268,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                         ElementParc parc = Entity?.Parc;
                         // When a repairable item is finished, the user is reminded to record its
                         // moves before going to another work order.
-                        if (statut.Id == Referentiel.Statuts.Intervention.CodeTerminee && parc != null && Entity.Adresse.ControleReparable)
+                        if (statut.Id == Referentiel.Statuts.Intervention.CodeTerminee && parc != null && Entity.Adresse?.ControleReparable == true)
                         {
                             //Cas d'une Intervention terminée avec au moins un Objet réparable dans ses parcs parents,
                             // afficher une popup d'information avertissant l'utilisateur d'effectuer les opérations de déplacements avant de se rendre sur une autre intervention.
@@ -1926,7 +1926,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     ElementParc parc = Entity?.Parc;
                     // Repairable moves need address-level control, a connection, and server
                     // product version 460 or later.
-                    if (parc != null && Entity.Adresse.ControleReparable && EvrenixServices.CanConnect && EvrenixServices.ProductVersionEvrenix >= 460)
+                    if (parc != null && Entity.Adresse?.ControleReparable == true && EvrenixServices.CanConnect && EvrenixServices.ProductVersionEvrenix >= 460)
                     {
                         ///Un Objet réparable affecté par l'utilisateur à l'Intervention possédant un déplacement de type « Aller » est en attente de traitement
                         ////  => condition pour reprendre un objet réparable en atelier
@@ -1977,7 +1977,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
                     parc = Entity?.Parc;
                     // Sending back to a store also needs the work order to be finished and the
                     // item to sit under a repair workshop.
-                    if (parc != null && Entity.Adresse.ControleReparable && Entity.StatutId == Referentiel.Statuts.Intervention.CodeTerminee && EvrenixServices.CanConnect && EvrenixServices.ProductVersionEvrenix >= 460)
+                    if (parc != null && Entity.Adresse?.ControleReparable == true && Entity.StatutId == Referentiel.Statuts.Intervention.CodeTerminee && EvrenixServices.CanConnect && EvrenixServices.ProductVersionEvrenix >= 460)
                     {
                         ///Un Objet réparable affecté par l'utilisateur à l'Intervention possédant un déplacement de type « Retour » est en attente de traitement
                         ///OU
