@@ -1534,7 +1534,7 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
 
                 // The placeholders are replaced with values from the selected work order and its
                 // asset's address. Missing address values become empty.
-                action = action.Replace("@@ADRESSE@@", parc?.Adresse.Id ?? "");
+                action = action.Replace("@@ADRESSE@@", parc?.Adresse?.Id ?? "");
 
                 action = action.Replace("@@NOMADRESSE@@", parc?.Adresse?.Nom ?? "");
 
