@@ -704,8 +704,9 @@ namespace evrenix.mobility.Touch.ViewModels.Intervention
             {
                 Dialog.ShowQuestion(StringExtensions.UpperFirstChar(Trad.ask_affecter_parc), elementParc.Libelle, () => ParcChanged(elementParc));
             }
-            // Cas où le parc scanné est le même que celui de l'intervention
-            else if (intervention.Parc?.Id == elementParc?.Id)
+            // Other cases, as in InterventionViewModel: the intervention's own asset, a child's asset
+            // on a parent work order, or else the asset sheet
+            else
             {
                 //#9273
                 dao.Intervention interventionToEdit = o as dao.Intervention;
