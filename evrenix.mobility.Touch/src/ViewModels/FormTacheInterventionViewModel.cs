@@ -260,8 +260,12 @@ namespace evrenix.mobility.Touch.ViewModels
                     Personnalisation.Statut.ReadOnly = true;
                     Personnalisation.SousStatut.ReadOnly = true;
                 }
-                StatutDataSource = new ObservableCollectionFast<ModelItem>(lstStatut);
-                StatutTacheIndex = index;
+                // The picker's source and index are bound, so they are set on the main thread.
+                MainThread.BeginInvokeOnMainThread(() =>
+                {
+                    StatutDataSource = new ObservableCollectionFast<ModelItem>(lstStatut);
+                    StatutTacheIndex = index;
+                });
             });
         }
 
@@ -286,8 +290,11 @@ namespace evrenix.mobility.Touch.ViewModels
                 {
                     Personnalisation.CauseNonRealisation.ReadOnly = true;
                 }
-                CauseNonRealisationDataSource = new ObservableCollectionFast<dao.CodeLibelle>(lstCauseNonRealisation);
-                CauseNonRealisationIndex = index;
+                MainThread.BeginInvokeOnMainThread(() =>
+                {
+                    CauseNonRealisationDataSource = new ObservableCollectionFast<dao.CodeLibelle>(lstCauseNonRealisation);
+                    CauseNonRealisationIndex = index;
+                });
             });
         }
 
