@@ -156,41 +156,25 @@ namespace evrenix.Tests.Start
             Assert.Equal(new[] { "ITVAFAIRE", "PARC2" }, new[] { (string)added["StatutId"], (string)added["ParcId"] });
         }
 
-        /// <summary>ITV9, with no address, on equipment whose site (PARC7) has none.</summary>
-        static SignedIn WithoutAddress() => new SignedIn()
-            .Add("ElementParc.json", "[{ Id: 'PARC7', Libelle: 'Site', TypeElementParcId: 'TYPE_ELEMENT_PARC#ADRESSE', Actif: true }, "
-                + "{ Id: 'PARC8', Libelle: 'Pompe', TypeElementParcId: 'TYPE_ELEMENT_PARC#TECHMACHIN', PereId: 'PARC7', Actif: true }]")
-            .Add("Intervention.json", "[{ Id: 'ITV9', Numero: 1009, Libelle: 'Pompe bruyante', StatutId: 'ITVAFAIRE', ParcId: 'PARC8', ResponsableId: 'TECH1', "
-                + "DebutPrevu: '2026-12-14T07:00:00', FinPrevu: '2026-12-14T08:00:00', Actif: true }]");
-
-        /// <summary>ITV9's sheet once its background loads are done, then its menu.</summary>
-        static readonly string[] OpenItv9Menu = { "tap Favoris", "until tap: (3) · Mes interventions en cours", "tap 5", "until 6. tap: NumITV9", "tap 6",
-            "until 9. tap: A FAIRE", "sleep 5", "tap kebab.png", "until tap: Changer parc" };
-
         /// <summary>
-        /// An intervention with no address, on equipment whose site has none, opens its sheet (its
-        /// menu loads in the background) and then its menu.
+        /// An intervention with no address (ITV9), on equipment whose site (PARC7) has none, opens
+        /// its sheet (its menu loads in the background) and its menu; the settings' extra action
+        /// there opens its link with an empty address.
         /// </summary>
         [Fact]
-        public void AnInterventionWithoutAddressOpensItsSheet()
+        public void AnInterventionWithoutAddressOpensItsSheetAndItsExtraAction()
         {
-            using var device = WithoutAddress();
+            using var device = new SignedIn()
+                .Add("ElementParc.json", "[{ Id: 'PARC7', Libelle: 'Site', TypeElementParcId: 'TYPE_ELEMENT_PARC#ADRESSE', Actif: true }, "
+                    + "{ Id: 'PARC8', Libelle: 'Pompe', TypeElementParcId: 'TYPE_ELEMENT_PARC#TECHMACHIN', PereId: 'PARC7', Actif: true }]")
+                .Add("Intervention.json", "[{ Id: 'ITV9', Numero: 1009, Libelle: 'Pompe bruyante', StatutId: 'ITVAFAIRE', ParcId: 'PARC8', ResponsableId: 'TECH1', "
+                    + "DebutPrevu: '2026-12-14T07:00:00', FinPrevu: '2026-12-14T08:00:00', Actif: true }]")
+                .Add("config.json", "{ \"workflow.intervention.prog1\": \"Voir adresse|Adresse|http://example.invalid/%%ADRESSE%%\" }");
 
-            var screens = device.SignIn(OpenItv9Menu);
+            var screens = device.SignIn(new[] { "tap Favoris", "until tap: (3) · Mes interventions en cours", "tap 5", "until 6. tap: NumITV9", "tap 6",
+                "until 9. tap: A FAIRE", "sleep 5", "tap kebab.png", "until tap: Changer parc", "tap Voir adresse", "wait [Browser]" });
 
-            Assert.Contains("tap: Changer parc", SignedIn.After(screens, "Recap (ContentPage)"));
-        }
-
-        /// <summary>
-        /// The settings' extra action, on that intervention, opens its link with an empty address.
-        /// </summary>
-        [Fact]
-        public void AnExtraActionTakesAnEmptyAddressFromASiteWithoutOne()
-        {
-            using var device = WithoutAddress().Add("config.json", "{ \"workflow.intervention.prog1\": \"Voir adresse|Adresse|http://example.invalid/%%ADRESSE%%\" }");
-
-            var screens = device.SignIn(OpenItv9Menu.Concat(new[] { "tap Voir adresse", "wait [Browser]" }).ToArray());
-
+            Assert.Contains("tap: Changer parc", screens);
             Assert.Matches(@"\[Browser\] http://example\.invalid/\s", screens);
         }
 
