@@ -1474,15 +1474,15 @@ namespace dao
 
             // Readings are placed after the last non-reading section of the same park code, so
             // each park's tasks are followed by that park's readings. Readings of a park with no
-            // other section are appended at the end. This step requires every section to have a
-            // Parc.
-            List<string> codeParcUtilises = new List<string>(( from x in sectionsWithoutReleves select x.Parc.CodeParc).Distinct());
+            // other section are appended at the end. Sections with no Parc (no address found) form
+            // one group of their own.
+            List<string> codeParcUtilises = new List<string>(( from x in sectionsWithoutReleves select x.Parc?.CodeParc).Distinct());
             foreach(var codeParc in codeParcUtilises)
             {
-                var releves = sectionsWithReleves.Where(x => x.Parc.CodeParc.Equals(codeParc)).ToList();
+                var releves = sectionsWithReleves.Where(x => x.Parc?.CodeParc == codeParc).ToList();
                 try
                 {
-                    int index = sectionsWithoutReleves.FindLastIndex(x => x.Parc.CodeParc.Equals(codeParc));
+                    int index = sectionsWithoutReleves.FindLastIndex(x => x.Parc?.CodeParc == codeParc);
                     if(index >= 0)
                     {
                         sectionsWithoutReleves.InsertRange(index + 1, releves);
@@ -1498,7 +1498,7 @@ namespace dao
                 }
                 // Readings already placed are removed, so the AddRange below only appends readings
                 // whose park had no other section.
-                sectionsWithReleves = sectionsWithReleves.Where(x => !x.Parc.CodeParc.Equals(codeParc)).ToList();
+                sectionsWithReleves = sectionsWithReleves.Where(x => x.Parc?.CodeParc != codeParc).ToList();
             }
 
             // Après avoir trié chaque élément, on ajoute le reste (déjà trier auparavant)

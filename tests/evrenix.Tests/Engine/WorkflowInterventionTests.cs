@@ -100,6 +100,19 @@ namespace evrenix.Tests.Engine
         }
 
         [Fact]
+        public void The_detail_holds_the_task_of_an_intervention_whose_park_has_no_address()
+        {
+            DataManager.Offline.Append("ElementParc", new List<ModelBase> { new ModelElementParc { Id = "P-SANS", UniqueId = "P-SANS", CodeParc = "P-SANS" } });
+            DataManager.Offline.Append("TacheIntervention", new List<ModelBase> { new ModelTacheIntervention { Id = "TISANS", UniqueId = "TISANS", InterventionId = "ITVSANS" } });
+            DataManager.Offline.Append("HistoriqueCompteurMesure", new List<ModelBase> { new ModelHistoriqueCompteurMesure { Id = "RELSANS", UniqueId = "RELSANS", InterventionId = "ITVSANS", ElementParcId = "P-SANS" } });
+            InterventionFactory.Factory.Persistent = Itv("ITVSANS", parc: "P-SANS");
+
+            InterventionFactory.Factory.LoadDetail().Wait();
+
+            Assert.Equal(new[] { "TISANS", "RELSANS" }, InterventionFactory.Factory.DetailData.Select(d => d.Id));
+        }
+
+        [Fact]
         public void Searching_tasks_passes_a_task_without_note()
         {
             DataManager.Offline.Append("TacheIntervention", new List<ModelBase> { new ModelTacheIntervention { Id = "TIQ", UniqueId = "TIQ", Libelle = "Purge", InterventionId = "ITVQ" } });
